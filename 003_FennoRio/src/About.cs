@@ -1,0 +1,11 @@
+using PelsaTra;
+
+namespace FennoRio
+{
+    /// <summary>
+    /// Declares no members, so an instance holds no state of its own.
+    /// </summary>
+    public class About
+    {
+    }
+}

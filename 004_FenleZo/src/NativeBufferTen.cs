@@ -1,0 +1,67 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace FenleZo {
+
+/// <summary>
+/// Owns an 8-byte native basket item block and releases it on dispose.
+/// </summary>
+public class NativeBufferTen : IDisposable
+{
+    private unsafe NativeStd.NativeBasketItem* target_;
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public override unsafe bool Equals(object obj)
+    {
+      // Equality needs the same runtime type and the same first int in both blocks.
+      if (obj != null && this.GetType().Equals(obj.GetType()))
+      {
+        NativeBufferTen other = (NativeBufferTen) obj;
+        bool flag = *(int*) this.target_ == *(int*) other.target_;
+        GC.KeepAlive((object) this);
+        return flag;
+      }
+      return false;
+    }
+
+    internal unsafe NativeStd.NativeBasketItem* Target => this.target_;
+
+    private unsafe void ReleaseTarget()
+    {
+      NativeStd.NativeBasketItem* targetAddress = this.target_;
+      if (targetAddress != null)
+      {
+        // A nonzero int at offset 4 is released through dbt before the 8-byte block is deleted.
+        IntPtr num = (IntPtr) (*(int*) ((nint) targetAddress + 4));
+        switch (num.ToInt32())
+        {
+          case 0:
+            break;
+          default:
+            Module1.dbt((uint) num.ToInt32());
+            break;
+        }
+        Module1.delete((void*) targetAddress, 8U);
+      }
+      GC.KeepAlive((object) this);
+    }
+
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    {
+      if (A_0)
+      {
+        this.ReleaseTarget();
+      }
+      else
+      {
+        this.ReleaseTarget();
+      }
+    }
+
+    public void Dispose()
+    {
+      this.Dispose(true);
+      GC.SuppressFinalize((object) this);
+    }
+}
+}

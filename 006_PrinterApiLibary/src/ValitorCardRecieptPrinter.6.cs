@@ -1,0 +1,10 @@
+using Helpers;
+using System.Drawing.Imaging;
+using System.Text.Json;
+
+namespace PrinterApiLibary
+{
+    partial class ValitorCardRecieptPrinter : DocumentPrinter
+    {
+    }
+}

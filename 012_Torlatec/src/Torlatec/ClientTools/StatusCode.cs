@@ -1,0 +1,11 @@
+namespace Torlatec.ClientTools
+{
+    public enum StatusCode
+    {
+        /// <summary>
+        /// Members are ordered alphabetically, not by meaning, and numbered implicitly. Inserting a
+        /// name shifts the values of every member after it.
+        /// </summary>
+        AKTIV, FREMTID, NORMAL, OPHØRT, OPLØST, OPLØSTEFTERERKLÆRING, OPLØSTEFTERFRIVILLIGLIKVIDATION, OPLØSTEFTERFUSION, OPLØSTEFTERGRÆNSEOVERSKRIDENDEFUSION, OPLØSTEFTERGRÆNSEOVERSKRIDENDEHJEMSTEDSFLYTNING, OPLØSTEFTERKONKURS, OPLØSTEFTERSPALTNING, SLETTET, TVANGSOPLØST, UDENRETSVIRKNING, UNDERFRIVILLIGLIKVIDATION, UNDERKONKURS, UNDERREASSUMERING, UNDERREKONSTRUKTION, UNDERTVANGSOPLØSNING
+    }
+}

@@ -1,0 +1,5 @@
+namespace Microsoft.CodeAnalysis;
+
+internal sealed class EmbeddedAttribute : System.Attribute
+{
+}

@@ -1,0 +1,14 @@
+namespace System.Runtime.CompilerServices;
+
+[AttributeUsage(
+    AttributeTargets.Class | AttributeTargets.Delegate | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Struct,
+    AllowMultiple=false, Inherited=false)]
+internal sealed class NullableContextAttribute : Attribute
+{    
+    public readonly byte Flag;
+
+    public NullableContextAttribute(byte w)
+    {
+        Flag = w;
+    }
+}

@@ -1,0 +1,5 @@
+namespace Xpress.Controls.Base;
+
+public partial class DepositWindow
+{
+}
