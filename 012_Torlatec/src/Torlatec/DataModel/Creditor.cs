@@ -18,6 +18,10 @@ namespace Torlatec.DataModel
       {
         return typeof(Creditor);
       }
+
+      public double CurBalance { get { return _CurBalance; } }
+      public double Overdue { get { return _Overdue; } }
+      public double CreditMax { get { return _CreditMax; } }
     }
 
      /// <summary>
