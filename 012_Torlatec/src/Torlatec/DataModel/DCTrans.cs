@@ -546,7 +546,7 @@ namespace Torlatec.DataModel
                     if (Session.GlobalSession == null)
                         return null;
                     comp.GLPosted = new IRowIdCache<GLDailyJournalPostedClient>();
-                    comp.GLPosted.Load(new API.System.QueryAPI(Session.GlobalSession, comp));
+                    comp.GLPosted.Load(new ZenmeTor.System.QueryAPI(Session.GlobalSession, comp));
                 }
                 return comp.GLPosted.Get(_JournalPostedId);
             }

@@ -14,7 +14,7 @@ namespace Torlatec.DataModel
         public SubscriptionPackage _Package;
         public SubscriptionProduct _Product;
         public double _Price;
-        public int? _UnitSize;
+        public int _UnitSize;
         public string _Text;
 
         public bool MasterIsSet() { return _Pid != 0; }

@@ -980,7 +980,7 @@ namespace Torlatec.DataModel
             get { return _CompanyId; }
         }
 
-        public Torlatec.Common.CompanyDocumentUse UseFor { get { return (Torlatec.Common.CompanyDocumentUse)_UseFor; } set { _UseFor = (byte)value; } }
+        public Torlatec.DataModel.CompanyDocumentUse UseFor { get { return (Torlatec.DataModel.CompanyDocumentUse)_UseFor; } set { _UseFor = (byte)value; } }
     }
 
 }

@@ -219,7 +219,7 @@ namespace Torlatec.ClientTools.DataModel
       if (document != null)
       {
         _ext = document._Fileextension;
-        _img = document._Data ?? document._Url;        
+        _img = (object)document._Data ?? document._Url;        
       }
 
       if (_img == null)
@@ -253,7 +253,7 @@ namespace Torlatec.ClientTools.DataModel
       { 
         // The result is either bytes or, failing that, the URL string, which is why Img is typed
         // object.
-        _img = await LoadVoucher(document, company) ?? document?._Url; 
+        _img = (object)await LoadVoucher(document, company) ?? document?._Url; 
       } 
       catch 
       { 
@@ -290,7 +290,7 @@ namespace Torlatec.ClientTools.DataModel
 
       if (document != null)
       {
-        _img = document._Data ?? document._Url;
+        _img = (object)document._Data ?? document._Url;
         _ext = document._Fileextension;
       }
 
@@ -323,7 +323,7 @@ namespace Torlatec.ClientTools.DataModel
       if (Voucher == null)
         return null;
 
-      _img = LoadVoucher(voucher, comp).GetAwaiter().GetResult() ?? voucher?._Url;
+      _img = (object)LoadVoucher(voucher, comp).GetAwaiter().GetResult() ?? voucher?._Url;
 
       if (_img != null)
       {

@@ -84,7 +84,7 @@ namespace Torlatec.ClientTools.DataModel
         {
             get
             {
-                var profileLevel = User.AccessLevel.GetFixedProfile(_Rights);
+                var profileLevel = Torlatec.Common.User.AccessLevel.GetFixedProfile(_Rights);
                 return AppEnums.FixedProfiles.ToString((int)profileLevel);
             }
         }
@@ -162,7 +162,7 @@ namespace Torlatec.ClientTools.DataModel
         /// unchanged.
         /// </summary>
         [DisplayAttribute(Name = "Role", ResourceType = typeof(UserClientText))]
-        public User.UserRoles Role { get { return (User.UserRoles)_Role; } }
+        public Torlatec.Common.User.UserRoles Role { get { return (Torlatec.Common.User.UserRoles)_Role; } }
 
         [DisplayAttribute(Name = "HasTwoFactor", ResourceType = typeof(UserClientText))]
         public bool HasTwoFactor { get { return _HasTwoFactor; } }
@@ -188,12 +188,12 @@ namespace Torlatec.ClientTools.DataModel
         public static string GenerateTaskString(long Rights)
         {
             var b = StringBuilderReuse.Create();
-            var tasks = Enum.GetValues(typeof(User.CompanyTasks));
-            foreach (User.CompanyTasks rt in tasks)
+            var tasks = Enum.GetValues(typeof(Torlatec.Common.User.CompanyTasks));
+            foreach (Torlatec.Common.User.CompanyTasks rt in tasks)
             {
                 b.Append(AppEnums.CompanyTasks.ToString((int)rt));
                 b.Append('=');
-                b.Append(AppEnums.CompanyPermissions.ToString((int)User.AccessLevel.Get(Rights, rt)));
+                b.Append(AppEnums.CompanyPermissions.ToString((int)Torlatec.Common.User.AccessLevel.Get(Rights, rt)));
                 b.Append(';');
             }
             return b.ToStringAndRelease();

@@ -11,7 +11,7 @@ namespace Torlatec.ClientTools.DataModel
     /// PropertyChanged so bound views refresh.
     /// </summary>
     [ClientTable(LabelKey = "CreditorPaymentFormats")]
-    public class CreditorPaymentFormatClient : CreditorPaymentFormat, System.ComponentModel.INotifyPropertyChanged
+    public class CreditorPaymentFormatClient : CreditorPaymentFormat, IdKey, TorlatecBaseEntity, System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Format is the key, is required, and holds at most 20 characters.

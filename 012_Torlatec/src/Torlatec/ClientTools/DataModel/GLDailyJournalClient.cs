@@ -1,5 +1,5 @@
 using Torlatec.ClientTools.Controls;
-using Torlatec.ClientTools.Localization;
+using static Torlatec.ClientTools.Localization;
 
 using Torlatec.Common;
 using Torlatec.DataModel;
@@ -23,7 +23,7 @@ namespace Torlatec.ClientTools.DataModel
         /// The journal code is the key. It is required and limited to 10 characters.
         /// </summary>
         [StringLength(10), Display(Name = "Journal", ResourceType = typeof(GLDailyJournalText)), Key, Required]
-        public override string Journal
+        public string Journal
         {
             get { return _Journal; }
             set
@@ -34,7 +34,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [StringLength(30), Display(Name = "Name", ResourceType = typeof(GLDailyJournalText))]
-        public override string Name
+        public string Name
         {
             get { return _Name; }
             set
@@ -45,7 +45,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [StringLength(20), Display(Name = "FirstField", ResourceType = typeof(GLDailyJournalText))]
-        public override string NextLineField
+        public string NextLineField
         {
             get { return _NextLineField; }
             set
@@ -79,7 +79,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [StringLength(20), Display(Name = "Account", ResourceType = typeof(GLDailyJournalText))]
-        public override string Account
+        public string Account
         {
             get { return _Account; }
             set
@@ -110,7 +110,7 @@ namespace Torlatec.ClientTools.DataModel
 
 
         [StringLength(20), Display(Name = "OffsetAccount", ResourceType = typeof(GLDailyJournalText))]
-        public override string OffsetAccount
+        public string OffsetAccount
         {
             get { return _OffsetAccount; }
             set
@@ -122,7 +122,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLVat))]
         [Display(Name = "Vat", ResourceType = typeof(GLDailyJournalText))]
-        public override string Vat
+        public string Vat
         {
             get { return _Vat; }
             set
@@ -134,7 +134,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.NumberSerie))]
         [Display(Name = "NumberSerie", ResourceType = typeof(GLDailyJournalText)), Required]
-        public override string NumberSerie
+        public string NumberSerie
         {
             get { return _NumberSerie; }
             set
@@ -146,7 +146,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLTransType))]
         [Display(Name = "TransType", ResourceType = typeof(GLDailyJournalText))]
-        public override string TransType
+        public string TransType
         {
             get { return _TransType; }
             set
@@ -157,7 +157,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "Blocked", ResourceType = typeof(GLDailyJournalText))]
-        public override bool Blocked
+        public bool Blocked
         {
             get { return _Blocked; }
             set
@@ -168,7 +168,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "TwoVATCodes", ResourceType = typeof(GLDailyJournalText))]
-        public override bool TwoVatCodes
+        public bool TwoVatCodes
         {
             get { return _TwoVatCodes; }
             set
@@ -179,7 +179,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "EmptyAccountOnHold", ResourceType = typeof(GLDailyJournalText))]
-        public override bool EmptyAccountOnHold
+        public bool EmptyAccountOnHold
         {
             get { return _EmptyAccountOnHold; }
             set
@@ -190,7 +190,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "ShowUnbalance", ResourceType = typeof(GLDailyJournalText))]
-        public override bool ShowUnbalance
+        public bool ShowUnbalance
         {
             get { return _ShowUnbalance; }
             set
@@ -201,7 +201,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "JumpOnUnbalance", ResourceType = typeof(GLDailyJournalText))]
-        public override bool JumpOnUnbalance
+        public bool JumpOnUnbalance
         {
             get { return _JumpOnUnbalance; }
             set
@@ -212,7 +212,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "UseDCVat", ResourceType = typeof(GLDailyJournalText))]
-        public override bool UseDCVat
+        public bool UseDCVat
         {
             get { return _UseDCVat; }
             set
@@ -223,7 +223,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "DeletePostedLines", ResourceType = typeof(GLDailyJournalText))]
-        public override bool DeleteLines
+        public bool DeleteLines
         {
             get { return _DeleteLines; }
             set
@@ -237,7 +237,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "CheckForInvoice", ResourceType = typeof(GLDailyJournalText))]
-        public override bool CheckForInvoice
+        public bool CheckForInvoice
         {
             get { return _CheckForInvoice; }
             set
@@ -269,7 +269,7 @@ namespace Torlatec.ClientTools.DataModel
 
 
         [Display(Name = "GenerateVoucher", ResourceType = typeof(GLDailyJournalText))]
-        public override bool GenerateVoucher
+        public bool GenerateVoucher
         {
             get { return _GenerateVoucher; }
             set
@@ -283,14 +283,14 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "OneVoucherForAll", ResourceType = typeof(GLDailyJournalText))]
-        public override bool OneVoucherForAll
+        public bool OneVoucherForAll
         {
             get { return _OneVoucherForAll; }
             set { _OneVoucherForAll = value; NotifyPropertyChanged("OneVoucherForAll"); }
         }
 
         [Display(Name = "NewVoucherPerLine", ResourceType = typeof(GLDailyJournalText))]
-        public override bool NewVoucherPerLine
+        public bool NewVoucherPerLine
         {
             get { return _NewVoucherPerLine; }
             set { _NewVoucherPerLine = value; NotifyPropertyChanged("NewVoucherPerLine"); }
@@ -332,7 +332,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "ManualAllocation", ResourceType = typeof(GLDailyJournalText))]
-        public override bool ManualAllocation
+        public bool ManualAllocation
         {
             get { return _ManualAllocation; }
             set
@@ -346,14 +346,14 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "DateMustBeZero", ResourceType = typeof(GLDailyJournalText))]
-        public override bool DateMustBeZero
+        public bool DateMustBeZero
         {
             get { return _DateMustBeZero; }
             set { _DateMustBeZero = value; NotifyPropertyChanged("DateMustBeZero"); }
         }
 
         [Display(Name = "VoucherMustBeZero", ResourceType = typeof(GLDailyJournalText))]
-        public override bool VoucherMustBeZero
+        public bool VoucherMustBeZero
         {
             get { return _VoucherMustBeZero; }
             set { _VoucherMustBeZero = value; NotifyPropertyChanged("VoucherMustBeZero"); }
@@ -362,7 +362,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLAccount))]
         [Display(Name = "TraceAccount", ResourceType = typeof(GLDailyJournalText))]
-        public override string TraceAccount
+        public string TraceAccount
         {
             get { return _TraceAccount; }
             set { _TraceAccount = value; NotifyPropertyChanged("TraceAccount"); }
@@ -370,7 +370,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLAccount))]
         [Display(Name = "TraceAccount2", ResourceType = typeof(GLDailyJournalText))]
-        public override string TraceAccount2
+        public string TraceAccount2
         {
             get { return _TraceAccount2; }
             set { _TraceAccount2 = value; NotifyPropertyChanged("TraceAccount2"); }
@@ -378,7 +378,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLAccount))]
         [Display(Name = "TraceAccount3", ResourceType = typeof(GLDailyJournalText))]
-        public override string TraceAccount3
+        public string TraceAccount3
         {
             get { return _TraceAccount3; }
             set { _TraceAccount3 = value; NotifyPropertyChanged("TraceAccount3"); }
@@ -386,7 +386,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLAccount))]
         [Display(Name = "TraceAccount4", ResourceType = typeof(GLDailyJournalText))]
-        public override string TraceAccount4
+        public string TraceAccount4
         {
             get { return _TraceAccount4; }
             set { _TraceAccount4 = value; NotifyPropertyChanged("TraceAccount4"); }
@@ -394,7 +394,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLAccount))]
         [Display(Name = "TraceAccount5", ResourceType = typeof(GLDailyJournalText))]
-        public override string TraceAccount5
+        public string TraceAccount5
         {
             get { return _TraceAccount5; }
             set { _TraceAccount5 = value; NotifyPropertyChanged("TraceAccount5"); }
@@ -402,7 +402,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.ForeignKey(ForeignKeyTable = typeof(Torlatec.DataModel.GLAccount))]
         [Display(Name = "TraceAccount6", ResourceType = typeof(GLDailyJournalText))]
-        public override string TraceAccount6
+        public string TraceAccount6
         {
             get { return _TraceAccount6; }
             set { _TraceAccount6 = value; NotifyPropertyChanged("TraceAccount6"); }
@@ -425,42 +425,42 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "SaveDocumentOnPayment", ResourceType = typeof(GLDailyJournalText))]
-        public override bool SaveDocumentOnPayment
+        public bool SaveDocumentOnPayment
         {
             get { return _SaveDocumentOnPayment; }
             set { _SaveDocumentOnPayment = value; NotifyPropertyChanged("SaveDocumentOnPayment"); }
         }
 
         [Display(Name = "AutoSave", ResourceType = typeof(GLDailyJournalText))]
-        public override bool AutoSave
+        public bool AutoSave
         {
             get { return _AutoSave; }
             set { _AutoSave = value; NotifyPropertyChanged("AutoSave"); }
         }
 
         [Display(Name = "GenOffsetAmount", ResourceType = typeof(GLDailyJournalText))]
-        public override bool GenOffsetAmount
+        public bool GenOffsetAmount
         {
             get { return _GenOffsetAmount; }
             set { _GenOffsetAmount = value; NotifyPropertyChanged("GenOffsetAmount"); }
         }
 
         [Display(Name = "UseApproved", ResourceType = typeof(GLDailyJournalText))]
-        public override bool UseApproved
+        public bool UseApproved
         {
             get { return _UseApproved; }
             set { _UseApproved = value; NotifyPropertyChanged("UseApproved"); }
         }
 
         [Display(Name = "NoVATCalculation", ResourceType = typeof(GLDailyJournalText))]
-        public override bool NoVATCalculation
+        public bool NoVATCalculation
         {
             get { return _NoVATCalculation; }
             set { _NoVATCalculation = value; NotifyPropertyChanged("NoVATCalculation"); }
         }
 
         [Display(Name = "NumberOfLines", ResourceType = typeof(GLDailyJournalText))]
-        public override int NumberOfLines
+        public int NumberOfLines
         {
             get { return _NumberOfLines; }
             set { _NumberOfLines = value; NotifyPropertyChanged("NumberOfLines"); }
@@ -493,7 +493,7 @@ namespace Torlatec.ClientTools.DataModel
         }
 
         [Display(Name = "AskOverwriteAmount", ResourceType = typeof(GLDailyJournalText))]
-        public override bool AskOverwriteAmount
+        public bool AskOverwriteAmount
         {
             get { return _AskOverwriteAmount; }
             set { _AskOverwriteAmount = value; NotifyPropertyChanged("AskOverwriteAmount"); }

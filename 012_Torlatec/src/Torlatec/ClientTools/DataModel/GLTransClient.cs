@@ -638,7 +638,7 @@ namespace Torlatec.ClientTools.DataModel
                                 return null;
 
                             comp.GLPosted = new IRowIdCache<GLDailyJournalPostedClient>();
-                            comp.GLPosted.Load(new API.System.QueryAPI(API.Service.Session.GlobalSession, comp));
+                            comp.GLPosted.Load(new ZenmeTor.System.QueryAPI(ZenmeTor.Service.Session.GlobalSession, comp));
                         }
                         return comp.GLPosted.Get(_JournalPostedId);
                     }

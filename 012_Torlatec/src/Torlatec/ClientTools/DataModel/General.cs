@@ -227,7 +227,7 @@ namespace Torlatec.ClientTools.DataModel
                 // instead. Example: invoice currency 0 means the document prints in the company
                 // currency. This must run before PriceFormat below, which reads
                 // creditor._Currency.
-                creditor._Currency = (byte)_invoiceClient._Currency != 0 ? _invoiceClient._Currency : _company._Currency;
+                creditor._Currency = (byte)_invoiceClient._Currency != 0 ? _invoiceClient._Currency : (Currencies)_company._Currency;
                 _reportName = StandardReportUtility.GetLocalizedReportName(creditor, company, reportName);
                 // Currencies with decimals print two places and others none. Under an English
                 // culture, 1234.5 shows as 1,234.50 with n2 or 1,235 with n0.
@@ -432,7 +432,7 @@ namespace Torlatec.ClientTools.DataModel
                 debtorClient.InventoryTransInvoice = _invTransLines;
                 // A zero invoice currency falls back to the company currency. PriceFormat below
                 // depends on this running first.
-                debtorClient._Currency = (byte)_invoiceClient._Currency != 0 ? _invoiceClient._Currency : _company._Currency;
+                debtorClient._Currency = (byte)_invoiceClient._Currency != 0 ? _invoiceClient._Currency : (Currencies)_company._Currency;
                 IsCreditNote = isCreditNote;
                 _reportName = StandardReportUtility.GetLocalizedReportName(debtorClient, company, report);
                 PriceFormat = CurrencyUtil.HasDecimals(debtorClient._Currency) ? "n2" : "n0";

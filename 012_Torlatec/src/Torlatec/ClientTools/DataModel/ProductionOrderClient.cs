@@ -5,7 +5,7 @@ using Torlatec.Common;
 using Torlatec.Common.Utility;
 using System.ComponentModel.DataAnnotations;
 using ZenmeTor.Consts;
-using Torlatec.ClientTools.Localization;
+using static Torlatec.ClientTools.Localization;
 
 namespace Torlatec.ClientTools.DataModel
 {

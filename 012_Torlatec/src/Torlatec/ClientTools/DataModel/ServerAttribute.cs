@@ -278,10 +278,10 @@ namespace Torlatec.ClientTools.DataModel
 
                 // Reached only when the cache delegate returns no cache; falls back to loading
                 // through the global session, which must exist and be logged in.
-                if (API.Service.Session.GlobalSession != null && API.Service.Session.GlobalSession._LoggendIn)
+                if (ZenmeTor.Service.Session.GlobalSession != null && ZenmeTor.Service.Session.GlobalSession._LoggendIn)
                 {
                     var c = Torlatec.DataModel.Company.Get(CompanyId);
-                    cache = c?.GetCache(TableType, new QueryAPI(API.Service.Session.GlobalSession, c));
+                    cache = c?.GetCache(TableType, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c));
                     if (cache != null)
                     {
                         val = cache.Get(Key);
@@ -304,10 +304,10 @@ namespace Torlatec.ClientTools.DataModel
                 var cache = dlgGetCache(CompanyId, TableType);
                 if (cache != null)
                     return cache.Get(Key);
-                if (API.Service.Session.GlobalSession != null && API.Service.Session.GlobalSession._LoggendIn)
+                if (ZenmeTor.Service.Session.GlobalSession != null && ZenmeTor.Service.Session.GlobalSession._LoggendIn)
                 {
                     var c = Torlatec.DataModel.Company.Get(CompanyId);
-                    return c?.GetCache(TableType, new QueryAPI(API.Service.Session.GlobalSession, c))?.Get(Key);
+                    return c?.GetCache(TableType, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c))?.Get(Key);
                 }
             }
             return null;
@@ -325,11 +325,11 @@ namespace Torlatec.ClientTools.DataModel
                     var cache = c.GetUserTableCache(TableId);
                     if (cache == null)
                     {
-                        if (API.Service.Session.GlobalSession == null)
+                        if (ZenmeTor.Service.Session.GlobalSession == null)
                             return null;
                         // Blocks on the async load; returns null when there is no session or the
                         // load yields no cache.
-                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(API.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
+                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
                         if (cache == null)
                             return null;
                     }
@@ -353,9 +353,9 @@ namespace Torlatec.ClientTools.DataModel
                     var cache = c.GetUserTableCache(TableId);
                     if (cache == null)
                     {
-                        if (API.Service.Session.GlobalSession == null)
+                        if (ZenmeTor.Service.Session.GlobalSession == null)
                             return null;
-                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(API.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
+                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
                         if (cache == null)
                             return null;
                     }
@@ -592,11 +592,11 @@ namespace Torlatec.ClientTools.DataModel
                 {
                     // Without a logged-in global session nothing can be loaded, so a missing cache
                     // yields null.
-                    if (API.Service.Session.GlobalSession == null || !API.Service.Session.GlobalSession._LoggendIn)
+                    if (ZenmeTor.Service.Session.GlobalSession == null || !ZenmeTor.Service.Session.GlobalSession._LoggendIn)
                         return null;
                     // Disabling UpdateCacheOnQuery keeps this load from being written back as the
                     // shared cache.
-                    cache = c.GetCache(TableType, new QueryAPI(API.Service.Session.GlobalSession, c) 
+                    cache = c.GetCache(TableType, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c) 
                     { UpdateCacheOnQuery = false }); // dont update cache on return as this cache might be unsafe to use in another thread
                 }
                 return cache;

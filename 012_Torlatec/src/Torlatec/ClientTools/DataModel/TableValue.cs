@@ -221,7 +221,7 @@ namespace Torlatec.ClientTools.DataModel
                 if (value == null)
                     return;
                 // The label's position in the CompanyPermissions list is taken as the enum value.
-                var rights = (User.CompanyPermissions)AppEnums.CompanyPermissions.IndexOf(value);
+                var rights = (Torlatec.Common.User.CompanyPermissions)AppEnums.CompanyPermissions.IndexOf(value);
                 // Raises a notification only on a real change, so setting the same label again is
                 // silent.
                 if (rights != _Rights)
@@ -277,7 +277,7 @@ namespace Torlatec.ClientTools.DataModel
                 // stay as they were.
                 if (rightsIndex == 0 || rightsIndex == 1)
                 {
-                    var rights = (User.CompanyPermissions)rightsIndex;
+                    var rights = (Torlatec.Common.User.CompanyPermissions)rightsIndex;
                     if (rights != _Rights)
                     {
                         _Rights = rights;
@@ -339,7 +339,7 @@ namespace Torlatec.ClientTools.DataModel
                 var rights = AppEnums.CompanyPermissions.IndexOf(value);
                 if (rights != (int)_Rights)
                 {
-                    _Rights = (User.CompanyPermissions)rights;
+                    _Rights = (Torlatec.Common.User.CompanyPermissions)rights;
                     NotifyPropertyChanged("Rights");
                 }
             }

@@ -86,13 +86,13 @@ namespace Torlatec.ClientTools.DataModel
                     {
                         // The cache cannot be loaded without a session. It stays null, so a later
                         // call retries the load.
-                        if (API.Service.Session.GlobalSession == null)
+                        if (ZenmeTor.Service.Session.GlobalSession == null)
                             return null;
                         comp.CreditorInvoices = new IRowIdCache<CreditorInvoiceClient>();
                         // The filter is an open-ended date range starting 18 months before today.
                         // Older invoices are never loaded, so their transactions get the empty
                         // invoice.
-                        comp.CreditorInvoices.Load(new QueryAPI(API.Service.Session.GlobalSession, comp), new[] { PropValuePair.GenereteWhereElements("Date", typeof(DateTime), DateTime.Today.AddMonths(-18).ToShortDateString() + "..") });
+                        comp.CreditorInvoices.Load(new QueryAPI(ZenmeTor.Service.Session.GlobalSession, comp), new[] { PropValuePair.GenereteWhereElements("Date", typeof(DateTime), DateTime.Today.AddMonths(-18).ToShortDateString() + "..") });
                     }
                     // The sorted array is built only while it is null. It reflects the cache as it
                     // stood then, and clearing it forces a rebuild.
@@ -170,10 +170,10 @@ namespace Torlatec.ClientTools.DataModel
                 {
                     if (comp.DebtorInvoices == null)
                     {
-                        if (API.Service.Session.GlobalSession == null)
+                        if (ZenmeTor.Service.Session.GlobalSession == null)
                             return null;
                         comp.DebtorInvoices = new IRowIdCache<DebtorInvoiceClient>();
-                        comp.DebtorInvoices.Load(new QueryAPI(API.Service.Session.GlobalSession, comp), new[] { PropValuePair.GenereteWhereElements("Date", typeof(DateTime), DateTime.Today.AddMonths(-18).ToShortDateString() + "..") });
+                        comp.DebtorInvoices.Load(new QueryAPI(ZenmeTor.Service.Session.GlobalSession, comp), new[] { PropValuePair.GenereteWhereElements("Date", typeof(DateTime), DateTime.Today.AddMonths(-18).ToShortDateString() + "..") });
                     }
                     if (comp.DebtorInvoicesArr == null)
                     {

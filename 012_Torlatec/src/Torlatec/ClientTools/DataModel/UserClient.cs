@@ -348,7 +348,7 @@ namespace Torlatec.ClientTools.DataModel
         public string? Email { get { return _Email; } set { _Email = value; NotifyPropertyChanged("Email"); } }
 
         [Display(Name = "Status", ResourceType = typeof(UserClientText))]
-        public User.UserStatus Status { get { return (User.UserStatus)_Status; } set { _Status = (byte)value; NotifyPropertyChanged("Status"); } }
+        public Torlatec.Common.User.UserStatus Status { get { return (Torlatec.Common.User.UserStatus)_Status; } set { _Status = (byte)value; NotifyPropertyChanged("Status"); } }
 
         [Display(Name = "BelongsTo", ResourceType = typeof(UserClientText))]
         public int Belongs2Pid { get { return _Belongs2Pid; } set { _Belongs2Pid = value; NotifyPropertyChanged("BelongsTo"); } }
@@ -364,7 +364,7 @@ namespace Torlatec.ClientTools.DataModel
         public string? Company { get { return _CompanyName; } set { _CompanyName = value; NotifyPropertyChanged("Company"); } }
 
         [Display(Name = "Role", ResourceType = typeof(UserClientText))]
-        public User.UserRoles Role { get { return (User.UserRoles)_Role; } set { _Role = (byte)value; NotifyPropertyChanged("Role"); } }
+        public Torlatec.Common.User.UserRoles Role { get { return (Torlatec.Common.User.UserRoles)_Role; } set { _Role = (byte)value; NotifyPropertyChanged("Role"); } }
 
         /// <summary>
         /// This is read-only local time. It is converted from the stored value on each read, the
