@@ -1,0 +1,72 @@
+using System.Net;
+using Elterex.Pay.Pos.Helpers;
+using Elterex.Pay.Pos.Services;
+using Elterex.Pay.Pos.Services.Contracts;
+
+namespace Enterprise.Tests.ElterexPayPos;
+
+// 007's HTTP api as its pay screen calls it, against the Talvono stand-in; and the screen's input rules.
+public class TalvonoApiTests : IDisposable
+{
+    private readonly Talvono.TalvonoServer _server = new(0, "pos", "secret");
+
+    private TalvonoApi Api(string secret = "secret") => new(new Uri($"http://127.0.0.1:{_server.Port}/"), "pos", secret);
+
+    private string Insert(TalvonoApi api, decimal amount = 1234)
+    {
+        var cart = api.InsertCart(new InsertCartRequest { Amount = amount, Reference = "INV-1", LocationId = "1", RegisterId = "1", CartItemRequests = new() });
+        Assert.True(cart.Success);
+        return cart.TransactionId;
+    }
+
+    [Fact]
+    public void IdThenSmsCodePaysTheCart()
+    {
+        var api = Api();
+        var id = Insert(api);
+        var holder = api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "0101302989" });
+        Assert.True(holder.Success);
+        Assert.False(holder.PaymentSuccessful);
+        Assert.False(api.CheckCart(new CheckCartRequest { TransactionId = id }).PaymentSuccessful);
+        Assert.True(api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "1234" }).PaymentSuccessful);
+        var check = api.CheckCart(new CheckCartRequest { TransactionId = id });
+        Assert.True(check.PaymentSuccessful);
+        Assert.Contains("1234", check.PaymentInfo.SerializeToJson());
+        Assert.False(api.CancelCart(new CancelCartRequest { TransactionId = id }).Success);
+    }
+
+    [Fact]
+    public void PhoneNumberWaitsAndCancelEndsTheCart()
+    {
+        var api = Api();
+        var id = Insert(api);
+        Assert.False(api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "6912345" }).PaymentSuccessful);
+        Assert.True(api.CancelCart(new CancelCartRequest { TransactionId = id }).Success);
+        var check = api.CheckCart(new CheckCartRequest { TransactionId = id });
+        Assert.Equal(10201, check.ResultCode);
+        Assert.False(check.PaymentSuccessful);
+    }
+
+    [Fact]
+    public void WrongSecretIsRefused()
+    {
+        var error = Assert.Throws<WebException>(() => Api("wrong").InsertCart(new InsertCartRequest { Amount = 1 }));
+        Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)error.Response).StatusCode);
+    }
+
+    [Theory]
+    [InlineData("6912345", true)]
+    [InlineData("3548912345", true)]
+    [InlineData("5512345", false)]
+    [InlineData("0101302989", false)]
+    [InlineData("691234", false)]
+    public void GsmNumberIsAnIcelandicMobile(string text, bool valid) => Assert.Equal(valid, text.IsGSMNumberValid());
+
+    [Theory]
+    [InlineData("0101302989", 9, "010130298")]
+    [InlineData("12", 5, "12")]
+    [InlineData("", -1, "")]
+    public void SubstringExactCutsWithoutThrowing(string text, int length, string expected) => Assert.Equal(expected, text.GetSubstringExact(length));
+
+    public void Dispose() => _server.Dispose();
+}
