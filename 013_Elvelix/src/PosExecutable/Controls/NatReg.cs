@@ -8,6 +8,11 @@ namespace PosExecutable.Controls
 { 
     public class NatReg : IDisposable
     {
+        /// <summary>
+        /// The registry's service address; a run may point it elsewhere (http means no TLS).
+        /// </summary>
+        public static string ServiceAddress = "https://xml.ferli.is/tjodarsyn/service.asmx";
+
         private string _password { get; set; }
         private TjodarsynXMLSoapClient serviceClient { get; set;}
 
@@ -20,8 +25,8 @@ namespace PosExecutable.Controls
         public NatReg(String password)
         {
             _password = password;
-            var binding = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
-            var endpointAddress = new EndpointAddress("https://xml.ferli.is/tjodarsyn/service.asmx");
+            var endpointAddress = new EndpointAddress(ServiceAddress);
+            var binding = new BasicHttpBinding(endpointAddress.Uri.Scheme == "https" ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None);
             serviceClient = new TjodarsynXMLSoapClient(binding, endpointAddress);
 
         }

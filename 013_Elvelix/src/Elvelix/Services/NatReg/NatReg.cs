@@ -381,6 +381,7 @@ namespace Elvelix.Services.NatReg {
         public TjodarsynXMLSoapClient() {
         }
         
+#if NETFRAMEWORK // endpoint configuration by name needs app.config, which .NET's WCF client lacks
         public TjodarsynXMLSoapClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
         }
@@ -393,6 +394,7 @@ namespace Elvelix.Services.NatReg {
                 base(endpointConfigurationName, remoteAddress) {
         }
         
+#endif
         public TjodarsynXMLSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }
