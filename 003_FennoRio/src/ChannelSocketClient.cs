@@ -13,6 +13,11 @@ namespace FennoRio
         {
         }
 
+        public unsafe ChannelSocketClient(string host, int port, int timeout)
+        {
+            myChannel = PelsaTra.IChannel.Create(host, port, timeout);
+        }
+
         public override unsafe PelsaTra.IChannel* getChannel()
         {
             return myChannel;

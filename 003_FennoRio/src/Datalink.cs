@@ -8,5 +8,10 @@ namespace FennoRio
         /// Name of the plain framing type, as it appears in the factory list.
         /// </summary>
         public const string DATALINK_TYPE_VALUE = "Datalink";
+
+        public override unsafe PelsaTra.IDatalink* getDatalink()
+        {
+            return myDatalink;
+        }
     }
 }
