@@ -133,11 +133,26 @@ namespace Torlatec.DataModel
         [JsonIgnore]
         public object Attachment { get; set; }
 
+        public DateTime UpdatedOn { get { return _UpdatedAt; } }
+        public string YourRef { get { return _YourRef; } set { _YourRef = value; NotifyPropertyChanged("YourRef"); } }
+        public string OurRef { get { return _OurRef; } set { _OurRef = value; NotifyPropertyChanged("OurRef"); } }
+        public string Employee { get { return _Employee; } set { _Employee = value; NotifyPropertyChanged("Employee"); } }
+        public string PrCategory { get { return _PrCategory; } set { _PrCategory = value; NotifyPropertyChanged("PrCategory"); } }
+        public string Payment { get { return _Payment; } set { _Payment = value; NotifyPropertyChanged("Payment"); } }
+        public string ContactName { get { return _ContactName; } set { _ContactName = value; NotifyPropertyChanged("ContactName"); } }
+        public bool DeleteLines { get { return _DeleteLines; } set { _DeleteLines = value; NotifyPropertyChanged("DeleteLines"); } }
+        public string Dimension1 { get { return _Dim1; } set { _Dim1 = value; NotifyPropertyChanged("Dimension1"); } }
+        public string Dimension2 { get { return _Dim2; } set { _Dim2 = value; NotifyPropertyChanged("Dimension2"); } }
+        public string Dimension3 { get { return _Dim3; } set { _Dim3 = value; NotifyPropertyChanged("Dimension3"); } }
+        public string Dimension4 { get { return _Dim4; } set { _Dim4 = value; NotifyPropertyChanged("Dimension4"); } }
+        public string Dimension5 { get { return _Dim5; } set { _Dim5 = value; NotifyPropertyChanged("Dimension5"); } }
+
         public virtual Type BaseEntityType() { return typeof(DCOrder); }
 
         /// <summary>
-        /// The account comes from a debtor or creditor, the item from a production master and the
-        /// project (with its account) from a project. Any master gives the company.
+        /// The account comes from a debtor or creditor, the item from a production master, the
+        /// project (with its account) from a project and the contact from a contact. Any master
+        /// gives the company.
         /// </summary>
         public void SetMaster(TorlatecBaseEntity MasterEntity)
         {
@@ -151,6 +166,11 @@ namespace Torlatec.DataModel
             {
                 _Project = project._Number;
                 _DCAccount = project._DCAccount;
+            }
+            else if (MasterEntity is Contact contact)
+            {
+                _ContactRef = contact.RowId;
+                _ContactName = contact._Name;
             }
             // Bit 8 (round to 100) follows the currency, or the company's currency when the
             // order has none.

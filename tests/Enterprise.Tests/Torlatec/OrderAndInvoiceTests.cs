@@ -1,0 +1,84 @@
+using Torlatec.ClientTools.DataModel;
+using Torlatec.Common;
+using Torlatec.DataModel;
+
+namespace Enterprise.Tests.Torlatec;
+
+public class OrderAndInvoiceTests
+{
+    // The sale as the till's InitPage/SetOrderLineValues/PostInvoice fill it, then cloned
+    // through saveFields/loadFields the way the till copies its initial order.
+    [Fact]
+    public void OrderWithLines_SurvivesSaveAndLoad()
+    {
+        var order = new DebtorOrderClient { _DeliveryCountry = CountryCode.Iceland, PricesInclVat = true, PrCategory = "SALA" };
+        order.SetMaster(new DebtorClient { _Account = "1000" });
+        order.Employee = "E7";
+        order.LayoutGroup = "Xpress";
+        order.YourRef = "B-17";
+        order.Payment = "KRED";
+        order.Dimension2 = "Store1";
+        order.OrderNumber = 42;
+        order.DeleteLines = true;
+        var line = new DebtorOrderLineClient { EAN = "5690000000017", Qty = 2, Price = 1000, DiscountPct = 10, Text = "Shirt (Blue)", Vat = "S24", Warehouse = "W1", Dimension2 = "Store1", Employee = "E7" };
+        line.Item = "SHIRT";
+        line.Variant1 = "Blue";
+        line.SetMaster(order);
+
+        var o = (DebtorOrderClient)StreamingManager.Clone(order);
+        var l = (DebtorOrderLineClient)StreamingManager.Clone(line);
+
+        Assert.Equal(("1000", "E7", "Xpress", "B-17", "KRED", "Store1", "SALA", 42), (o.Account, o.Employee, o.LayoutGroup, o.YourRef, o.Payment, o.Dimension2, o.PrCategory, o.OrderNumber));
+        Assert.True(o.PricesInclVat && o.DeleteLines);
+        Assert.Equal(CountryCode.Iceland, o._DeliveryCountry);
+        Assert.Equal(("SHIRT", "5690000000017", "Shirt (Blue)", "S24", "W1", "Blue", "Store1", "42"), (l.Item, l.EAN, l.Text, l.Vat, l.Warehouse, l.Variant1, l.Dimension2, l.OrderNumber));
+        Assert.Equal((2d, 1000d, 10d, 1800d), (l.Qty, l.Price, l.DiscountPct, l._Amount));
+    }
+
+    [Fact]
+    public void LineAmount_AppliesDiscount_AndFallsBackToEnteredAmount()
+    {
+        var line = new DebtorOrderLineClient { Qty = 3, Price = 333.33, DiscountPct = 10 };
+        Assert.Equal(899.99, line._Amount);
+        line.Qty = 0;
+        line._AmountEntered = 50;
+        Assert.Equal(50, line._Amount);
+    }
+
+    // Setting margin or margin ratio works the price back through quantity and discount.
+    [Fact]
+    public void LineMargin_SetsPrice_NotWithoutQuantity()
+    {
+        var line = new DebtorOrderLineClient { Qty = 2, _CostPrice = 30, DiscountPct = 20 };
+        line.Margin = 40;
+        Assert.Equal(62.5, line.Price);
+        Assert.Equal(40, line.Margin, 2);
+        line.MarginRatio = 25;
+        Assert.Equal(25, line.MarginRatio);
+        line.Qty = 0;
+        line.Margin = 100;
+        Assert.Equal(50, line.Price);
+    }
+
+    // The printed totals (TotalAmount, VatTotal) of a posted invoice header.
+    [Fact]
+    public void InvoiceTotals_AddVat_OrKeepItWhenPricesIncludeVat()
+    {
+        var inv = new DebtorInvoiceClient { _LineTotal = 1000, _VatBase = 1000, _VatPct = 24 };
+        Assert.Equal((240d, 1240d), (inv.VatTotal, inv.TotalAmount));
+        inv._PricesInclVat = true;
+        inv._VatBase = 806.45;
+        Assert.Equal((193.55, 1000d, 806.45), (inv.VatTotal, inv.TotalAmount, inv._NetAmount));
+        inv.SetFlags(8 | 4); // whole-unit currency (ISK) rounds VAT to whole units
+        Assert.Equal(194, inv.VatTotal);
+    }
+
+    [Fact]
+    public void InvoiceVat_SurvivesSaveAndLoad()
+    {
+        var inv = new DebtorInvoiceClient { _LineTotal = 1000, _VatBase = 800, _VatPct = 24, _VatBase2 = 200, _VatPct2 = 12.25, _DCAccount = "1000", _Employee = "E7" };
+        var c = (DebtorInvoiceClient)StreamingManager.Clone(inv);
+        Assert.Equal((24d, 12.25, 800d, 200d, "E7"), (c.VatPct, c.VatPct2, c._VatBase, c._VatBase2, c.Employee));
+        Assert.Equal(inv.TotalAmount, c.TotalAmount);
+    }
+}
