@@ -13,7 +13,7 @@ namespace Torlatec.DataModel
     /// Accountant's record of one client company, keyed by the client's company id and its debtor
     /// account number.
     /// </summary>
-    public class AccountantClientInfo : TorlatecChildEntity, IRowId
+    public class AccountantClientInfo : TorlatecChildEntity, IRowId, IdKey
     {
         public const int CLASSID = 394;
 
@@ -58,6 +58,13 @@ namespace Torlatec.DataModel
         {
             return typeof(AccountantClientInfo);
         }
+        public string KeyStr { get { return _Account; } set { _Account = value; } }
+        public string KeyName { get { return _CompanyName; } }
+        public string PropertyOfKeyStr { get { return "Account"; } }
+        public DateTime UpdatedAt { get; set; }
+        public bool HasNotes { get { return false; } set { } }
+        public bool HasDocs { get { return false; } set { } }
+        public object Attachment { get; set; }
         public override bool Equals(object obj)
         {
             var other = obj as AccountantClientInfo;

@@ -1261,40 +1261,39 @@ namespace Torlatec.DataModel
 
         public Int64 GetUserFieldInt64(int index)
         {
-            // When there are neither unpacked fields nor stored bytes, the call is made on a null
-            // row, so what is returned depends on how _getInt64 handles a null receiver. The typed
-            // getters below all work the same way.
-            return (userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null))._getInt64(index);
+            // When there are neither unpacked fields nor stored bytes, _getInt64 gets a null row.
+            // The typed getters below all work the same way.
+            return TableFieldDataRowBase._getInt64(userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null), index);
         }
 
         public DateTime GetUserFieldDateTime(int index)
         {
-            return (userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null))._getDateTime(index);
+            return TableFieldDataRowBase._getDateTime(userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null), index);
         }
 
         public DateTime? GetUserFieldDateTimeNull(int index)
         {
-            return (userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null))._getDateTimeNull(index);
+            return TableFieldDataRowBase._getDateTimeNull(userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null), index);
         }
 
         public double GetUserFieldDouble(int index)
         {
-            return (userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null))._getDouble(index);
+            return TableFieldDataRowBase._getDouble(userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null), index);
         }
 
         public float GetUserFieldSingle(int index)
         {
-            return (userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null))._getSingle(index);
+            return TableFieldDataRowBase._getSingle(userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null), index);
         }
 
         public Boolean GetUserFieldBoolean(int index)
         {
-            return (userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null))._getBoolean(index);
+            return TableFieldDataRowBase._getBoolean(userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null), index);
         }
 
         public string GetUserFieldString(int index)
         {
-            return (userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null))._getString(index);
+            return TableFieldDataRowBase._getString(userFields ?? (_CustomFields != null ? (TableFieldDataRow)UserField : null), index);
         }
 
         public Int64 GetUserFieldInt64(string Name)

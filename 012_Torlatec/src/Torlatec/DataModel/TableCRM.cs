@@ -14,7 +14,7 @@ namespace Torlatec.DataModel
     /// <summary>
     /// Product tag with group type 2, so ClassId() gives 190 + 2 = 192, matching CLASSID.
     /// </summary>
-    public class CrmProduct : CrmMember, TorlatecBaseEntity, TorlatecStreamableEntity
+    public class CrmProduct : CrmMember, TorlatecBaseEntity, TorlatecStreamableEntity, IdKey
     {
         public const int CLASSID = 192;
 
@@ -31,7 +31,7 @@ namespace Torlatec.DataModel
     /// <summary>
     /// Interest tag with group type 1, so ClassId() gives 191, matching CLASSID.
     /// </summary>
-    public class CrmInterest : CrmMember, TorlatecBaseEntity, TorlatecStreamableEntity
+    public class CrmInterest : CrmMember, TorlatecBaseEntity, TorlatecStreamableEntity, IdKey
     {
         public const int CLASSID = 191;
 

@@ -484,7 +484,7 @@ namespace Torlatec.DataModel
 
         public string ToolTip()
         {
-            var sb = Utility.StringBuilderReuse.Create();
+            var sb = Torlatec.Common.Utility.StringBuilderReuse.Create();
             sb.Append(_Code).Append(' ').Append(_Name);
             if (_Address1 != null)
                 sb.Append("\n").Append(_Address1);

@@ -459,7 +459,7 @@ namespace Torlatec.ClientTools.DataModel
 
         [Torlatec.Common.Attributes.Reporting]
         [Newtonsoft.Json.JsonIgnore]
-        public IndustryCodeClient IndustryCodeRef { get { return Torlatec.ClientTools.ClientHelper.GetRefClient<IndustryCodeClient>(CompanyId, typeof(IndustryCode), _IndustryCode); } }
+        public IndustryCodeClient IndustryCodeRef { get { return ClientHelper.GetRefClient<IndustryCodeClient>(CompanyId, typeof(IndustryCode), _IndustryCode); } }
 
         /// <summary>
         /// Turns the SendApproveReminder bit mask into the names from AppEnums.Weekdays, joined by

@@ -39,7 +39,7 @@ namespace Torlatec.ClientTools.DataModel
         /// Util.ConcatParenthesis combines the item-number caption with the zero-invoice qualifier
         /// into one label.
         /// </summary>
-        public static string ZeroInvoiceItem { get { return Util.ConcatParenthesis(Torlatec.ClientTools.Localization.lookup("ItemNumber"), Torlatec.ClientTools.Localization.lookup("ZeroInvoice")); } }
+        public static string ZeroInvoiceItem { get { return Torlatec.Common.Utility.Util.ConcatParenthesis(Torlatec.ClientTools.Localization.lookup("ItemNumber"), Torlatec.ClientTools.Localization.lookup("ZeroInvoice")); } }
         /// <summary>
         /// The translated "EmailForOBJ" text is used as a format string. If it has no {0}, the
         /// "Approval" word is dropped. If it refers to an index above 0, string.Format throws a
@@ -51,11 +51,11 @@ namespace Torlatec.ClientTools.DataModel
         public static string Payment { get { return Torlatec.ClientTools.Localization.lookup("Collection"); } }
         public static string Number { get { return Torlatec.ClientTools.Localization.lookup("Number"); } }
         public static string Type { get { return Torlatec.ClientTools.Localization.lookup("Type"); } }
-        public static string GraceDays { get { return Util.ConcatParenthesis(Torlatec.ClientTools.Localization.lookup("GraceDays"), Torlatec.ClientTools.Localization.lookup("CashDiscount")); } }
+        public static string GraceDays { get { return Torlatec.Common.Utility.Util.ConcatParenthesis(Torlatec.ClientTools.Localization.lookup("GraceDays"), Torlatec.ClientTools.Localization.lookup("CashDiscount")); } }
         /// <summary>
         /// ToLower uses the current culture, so the result can differ between languages.
         /// </summary>
-        public static string EDeliveryFee { get { return Util.ConcatParenthesis(Torlatec.ClientTools.Localization.lookup("ItemNumber"), Torlatec.ClientTools.Localization.lookup("eInvoice") + ' ' + Torlatec.ClientTools.Localization.lookup("Fee").ToLower()); } }
+        public static string EDeliveryFee { get { return Torlatec.Common.Utility.Util.ConcatParenthesis(Torlatec.ClientTools.Localization.lookup("ItemNumber"), Torlatec.ClientTools.Localization.lookup("eInvoice") + ' ' + Torlatec.ClientTools.Localization.lookup("Fee").ToLower()); } }
     }
 
     /// <summary>

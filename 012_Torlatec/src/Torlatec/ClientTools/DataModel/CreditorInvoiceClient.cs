@@ -96,7 +96,7 @@ namespace Torlatec.ClientTools.DataModel
         /// raises InvoiceNumber as well, since setting the text can change the number too.
         /// </summary>
         [Display(Name = "Invoice", ResourceType = typeof(GLDailyJournalText))]
-        public string InvoiceAN { get { return _InvoiceAN ?? _InvoiceNumber.ToStringNull(); } set { SetInvoice(value); NotifyPropertyChanged("InvoiceNumber"); NotifyPropertyChanged("InvoiceAN"); } }
+        public string InvoiceAN { get { return _InvoiceAN ?? NumberConvert.ToStringNull(_InvoiceNumber); } set { SetInvoice(value); NotifyPropertyChanged("InvoiceNumber"); NotifyPropertyChanged("InvoiceAN"); } }
 
         /// <summary>
         /// A voucher counts as attached whenever the document reference is non-zero.

@@ -405,7 +405,7 @@ namespace Torlatec.ClientTools.DataModel
         [Reporting]
         public Torlatec.ClientTools.DataModel.CompanyClient CompanyRef
         {
-            get { return Torlatec.ClientTools.Global.CompanyRef(CompanyId); }
+            get { return Global.CompanyRef(CompanyId); }
         }
 
         /// <summary>

@@ -308,7 +308,7 @@ namespace Torlatec.ClientTools.DataModel
         {
             // Combines the group hashes with the base hash by multiplication; any factor of zero
             // makes the whole hash zero.
-            return Util.GetHashCode(_invGroup) * Util.GetHashCode(_StatisticsGroup) * Util.GetHashCode(_debGroup) * base.GetHashCode();
+            return Torlatec.Common.Utility.Util.GetHashCode(_invGroup) * Torlatec.Common.Utility.Util.GetHashCode(_StatisticsGroup) * Torlatec.Common.Utility.Util.GetHashCode(_debGroup) * base.GetHashCode();
         }
 
 

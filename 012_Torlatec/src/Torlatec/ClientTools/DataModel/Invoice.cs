@@ -113,8 +113,8 @@ namespace Torlatec.ClientTools.DataModel
         /// <summary>
         /// Built from two looked-up captions joined by Util.ConcatParenthesis.
         /// </summary>
-        public static string ShipmentText { get { return Util.ConcatParenthesis(Localization.lookup("Shipment"), Localization.lookup("Name")); } }
-        public static string DeliveryTermText { get { return Util.ConcatParenthesis(Localization.lookup("DeliveryTerm"), Localization.lookup("Name")); } }
+        public static string ShipmentText { get { return Torlatec.Common.Utility.Util.ConcatParenthesis(Localization.lookup("Shipment"), Localization.lookup("Name")); } }
+        public static string DeliveryTermText { get { return Torlatec.Common.Utility.Util.ConcatParenthesis(Localization.lookup("DeliveryTerm"), Localization.lookup("Name")); } }
         public static string MobilePayLink { get { return Localization.lookup("MobilePayLink"); } }
         public static string ErrorEmail { get { return Localization.lookup("ErrorEmail"); } }
         public static string ErrorOIO { get { return Localization.lookup("ErrorOIO"); } }
@@ -122,6 +122,6 @@ namespace Torlatec.ClientTools.DataModel
         /// The key drops the "Is" prefix of the property name.
         /// </summary>
         public static string IsOneTimeDebtor { get { return Localization.lookup("OneTimeDebtor"); } }
-        public static string CreditnoteDate { get {return Util.ConcatParenthesis(Localization.lookup("Date"), Localization.lookup("Creditnote"));}}
+        public static string CreditnoteDate { get {return Torlatec.Common.Utility.Util.ConcatParenthesis(Localization.lookup("Date"), Localization.lookup("Creditnote"));}}
     }
 }

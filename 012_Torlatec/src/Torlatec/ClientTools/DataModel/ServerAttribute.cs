@@ -227,12 +227,12 @@ namespace Torlatec.ClientTools.DataModel
                         rec = Activator.CreateInstance(TableType) as IdKey;
                         if (rec == null)
                             return null;
-                        rec.CompanyId = CompanyId;
+                        ((TorlatecBaseEntity)rec).CompanyId = CompanyId;
                         // Unlike GetEmptyRow, this Add is not under lock, so a concurrent add of
                         // the same type can throw on the duplicate key.
                         c.EmptyRows.Add(TableType, rec);
                     }
-                    return c.GetCache(rec);
+                    return c.GetCache((TorlatecBaseEntity)rec);
                 }
             }
             return null;
@@ -425,7 +425,7 @@ namespace Torlatec.ClientTools.DataModel
                 return val as T;
 
             var rec = c.CreateUserType<T>();
-            rec.CompanyId = CompanyId;
+            ((TorlatecBaseEntity)rec).CompanyId = CompanyId;
             // Only the Add is locked; a thread that missed TryGetValue can still reach Add after
             // another has added the same type and throw on the duplicate key.
             lock (rows)
@@ -449,7 +449,7 @@ namespace Torlatec.ClientTools.DataModel
             if (bType != null)
             {
                 val = (IdKey)Activator.CreateInstance(bType);
-                val.CompanyId = CompanyId;
+                ((TorlatecBaseEntity)val).CompanyId = CompanyId;
                 lock (rows)
                     rows.Add(TableType, val);
                 return val;
@@ -477,7 +477,7 @@ namespace Torlatec.ClientTools.DataModel
             // Copy fallback when the cached record is not of type T: a new T receives the copied
             // values.
             rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
@@ -496,7 +496,7 @@ namespace Torlatec.ClientTools.DataModel
                 return rec;
 
             rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
@@ -529,7 +529,7 @@ namespace Torlatec.ClientTools.DataModel
             if (dlgGetType != null)
                 return (T)dlgGetType(CompanyId, val, typeof(T));
             T rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
@@ -554,7 +554,7 @@ namespace Torlatec.ClientTools.DataModel
             if (dlgGetType != null)
                 return (T)dlgGetType(CompanyId, val, typeof(T));
             T rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
