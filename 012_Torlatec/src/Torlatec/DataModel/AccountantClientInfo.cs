@@ -58,13 +58,6 @@ namespace Torlatec.DataModel
         {
             return typeof(AccountantClientInfo);
         }
-        public string KeyStr { get { return _Account; } set { _Account = value; } }
-        public string KeyName { get { return _CompanyName; } }
-        public string PropertyOfKeyStr { get { return "Account"; } }
-        public DateTime UpdatedAt { get; set; }
-        public bool HasNotes { get { return false; } set { } }
-        public bool HasDocs { get { return false; } set { } }
-        public object Attachment { get; set; }
         public override bool Equals(object obj)
         {
             var other = obj as AccountantClientInfo;

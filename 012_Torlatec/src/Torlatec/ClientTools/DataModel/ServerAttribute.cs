@@ -575,7 +575,7 @@ namespace Torlatec.ClientTools.DataModel
                     if (dlgGetType != null)
                         return (T)dlgGetType(MasterKey.CompanyId, rec, typeof(T));
                     T val = Activator.CreateInstance<T>();
-                    StreamingManager.Copy(rec, val);
+                    StreamingManager.Copy((TorlatecBaseEntity)rec, val);
                     return val;
                 }
             }
