@@ -6,8 +6,8 @@ namespace Enterprise.Tests.Torlatec;
 
 public class OrderAndInvoiceTests
 {
-    // What the program's connection start-up sets up (Startup.OnLoad) plus the company registry.
-    public OrderAndInvoiceTests() { Startup.OnLoad(); Company.Init(false); }
+    // What the program's connection (TorlatecConnection) sets up first.
+    public OrderAndInvoiceTests() { Startup.OnLoad(); }
 
     // The sale as the till's InitPage/SetOrderLineValues/PostInvoice fill it, then cloned
     // through saveFields/loadFields the way the till copies its initial order.

@@ -27,6 +27,7 @@ namespace Torlatec.Common
 
             UnistreamReuse.Init();
             StreamingManagerReuse.Init();
+            Torlatec.DataModel.Company.Init(false);
         }
 
         public static void OnRun()
