@@ -1146,6 +1146,13 @@ namespace Torlatec.DataModel
         RowIdRef = 11,
         EnumInt = 12,
         RowIdRefKey = 13,
+        // Argument tags of UserSQLDB calls; the first four are the same codes under other names.
+        NullMarker = Empty,
+        Bool = Boolean,
+        SmallDate = Date,
+        Float = Single,
+        Long = 14,
+        RowId = 15,
     }
 
     /// <summary>

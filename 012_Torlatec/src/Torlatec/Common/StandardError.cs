@@ -12,7 +12,7 @@ namespace Torlatec.Common
         {
             return 1;
         }
-        public override int ClassId()
+        public int ClassId()
         {
             return 125;
         }
@@ -25,7 +25,7 @@ namespace Torlatec.Common
         public DateTime time;
         public StandardError Next;
 
-        public override void saveFields(CustomWriter w, int SaveVersion)
+        public void saveFields(CustomWriter w, int SaveVersion)
         {
             // Write order must match the read order in loadFields exactly; the stream carries no
             // field tags.
@@ -38,7 +38,7 @@ namespace Torlatec.Common
             StreamingManager.writeSmallDateTime(time, w);
         }
 
-        public override void loadFields(CustomReader r, int SavedWithVersion)
+        public void loadFields(CustomReader r, int SavedWithVersion)
         {
             // Only format version 1 is readable; any other saved version is rejected rather than
             // guessed at.

@@ -25,6 +25,8 @@ namespace Torlatec.Common
             StringSplit.Init();
             Country2Language.SetEU();
 
+            Utility.ReuseBuffer.Init();
+            Utility.StringBuilderReuse.Init();
             UnistreamReuse.Init();
             StreamingManagerReuse.Init();
         }

@@ -173,6 +173,11 @@ namespace Torlatec.Common
             return data;
         }
 
+        public byte[] ToByteArrayAndExit()
+        {
+            return ToByteArrayAndExit(0);
+        }
+
         public byte[] ToByteArrayAndExit(int count, bool ok)
         {
             // The first 4 bytes of the result are overwritten with count, little-endian. Whatever

@@ -466,6 +466,14 @@ internal string GetInstance(string keystr)
         return arr[index];
     return keystr;
 }
+/// <summary>
+/// Reads the entry's text from the stream and resolves it as GetInstance(string) does.
+/// </summary>
+internal string GetInstance(Torlatec.Common.Unistream st)
+{
+    var keystr = st.readString();
+    return keystr == null ? null : GetInstance(keystr);
+}
 internal string GetInstance(int Index)
 {
     var arr = getArray();

@@ -113,6 +113,25 @@ namespace Torlatec.ClientTools.Util
             return text == null ? null : String.Intern(text);
         }
 
+        /// <summary>
+        /// Puts a space before each capital that follows a lower-case letter or digit, e.g.
+        /// "UnitedKingdom" gives "United Kingdom".
+        /// </summary>
+        public static string PascalToSpace(string text)
+        {
+            if (text == null)
+                return null;
+            var sb = new StringBuilder(text.Length + 8);
+            for (int i = 0; i < text.Length; i++)
+            {
+                var ch = text[i];
+                if (i > 0 && char.IsUpper(ch) && char.IsLetterOrDigit(text[i - 1]) && !char.IsUpper(text[i - 1]))
+                    sb.Append(' ');
+                sb.Append(ch);
+            }
+            return sb.ToString();
+        }
+
         public static string IsInterned(string text)
         {
             // Returns the pooled instance when one exists, otherwise the original string, without

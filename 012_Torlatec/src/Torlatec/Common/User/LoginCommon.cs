@@ -11,7 +11,7 @@ namespace Torlatec.Common.User
         {
             return 1;
         }
-        public override int ClassId()
+        public int ClassId()
         {
             return 6;
         }
@@ -57,7 +57,7 @@ namespace Torlatec.Common.User
             set { Flags = (byte)((Flags & ~0x04) | (value ? 0x04 : 0x00)); }
         }
 
-        public override void loadFields(CustomReader r, int SavedWithVersion)
+        public void loadFields(CustomReader r, int SavedWithVersion)
         {
             // The first byte is a layout marker: 4 means a 16-byte cookie follows, 3 means no
             // cookie; anything else is rejected.
@@ -81,7 +81,7 @@ namespace Torlatec.Common.User
             DefaultLanguage = (Language)r.readByte();
         }
 
-        public override void saveFields(CustomWriter w, int SaveVersion)
+        public void saveFields(CustomWriter w, int SaveVersion)
         {
             // The marker must match loadFields, which reads exactly 16 cookie bytes after a 4, so
             // the cookie must be 16 bytes long.

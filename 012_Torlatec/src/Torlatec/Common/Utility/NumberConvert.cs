@@ -101,7 +101,9 @@ namespace Torlatec.Common.Utility
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public static void ToStream(StreamWriter st, long n) { ToStream((TextWriter)st, n); }
 
-        public static DateTime ToDate(string s)
+        public static void ToStream(TextWriter st, long n) { st.Write(ToString(n)); }
+
+        public static DateTime ToDate(this string s)
         {
             if (DateTime.TryParse(s, out DateTime dt))
                 return dt;
@@ -146,7 +148,7 @@ namespace Torlatec.Common.Utility
             return (long)(pl - 0.5);
         }
 
-        public static float ToFloat(string str)
+        public static float ToFloat(this string str)
         {
             var d = ToDoubleNoThousandSeperator(str);
             if (!double.IsNaN(d))
@@ -154,7 +156,7 @@ namespace Torlatec.Common.Utility
             return Single.NaN;
         }
 
-        public static long ToInt(string str)
+        public static long ToInt(this string str)
         {
             if (str != null)
             {
@@ -165,7 +167,7 @@ namespace Torlatec.Common.Utility
             return 0;
         }
 
-        public static long ToInt(string str, int offset)
+        public static long ToInt(this string str, int offset)
         {
             return ToInt(str, offset, str.Length - offset);
         }
@@ -231,7 +233,7 @@ namespace Torlatec.Common.Utility
             return (ToLong(value * 1000000) / 1000000d);
         }
 
-        public static double ToDouble(string str)
+        public static double ToDouble(this string str)
         {
             int decimals;
             // Max2Decimals is off and IgnoreSpace is on here, and the decimal separator is
@@ -410,7 +412,7 @@ namespace Torlatec.Common.Utility
             return negative ? -retValue : retValue;
         }
 
-        public static double ToDoubleNoThousandSeperator(string str)
+        public static double ToDoubleNoThousandSeperator(this string str)
         {
             int dec;
             return ToDoubleNoThousandSeperator(str, out dec);

@@ -3,7 +3,6 @@ using System.Runtime;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using Torlatec.Client;
 
 #if !SILVERLIGHT
 using System.Threading.Tasks;
@@ -663,6 +662,20 @@ public partial class StringBuilderReuse : IDisposable, IReuseClass<StringBuilder
     public StringBuilderReuse Append(long n)
     {
         return AppendNum(n);
+    }
+
+    public StringBuilderReuse AppendNum(long n)
+    {
+        return Append(NumberConvert.ToString(n));
+    }
+
+    /// <summary>
+    /// Pads with leading zeros to Size digits, e.g. 7 with Size 2 gives "07".
+    /// </summary>
+    public StringBuilderReuse AppendNum0(long n, int Size)
+    {
+        var s = NumberConvert.ToString(n);
+        return Append('0', Size - s.Length).Append(s);
     }
 
     /// <summary>

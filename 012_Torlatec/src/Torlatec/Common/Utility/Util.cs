@@ -51,23 +51,23 @@ namespace Torlatec.Common.Utility
         /// numeric zero as no value. For nullables only null counts as no value, so a nullable
         /// holding 0 has a value.
         /// </summary>
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(string val) { return !string.IsNullOrEmpty(val); }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(Guid? val) { return val != null; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(Guid val) { return val != Guid.Empty; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(DateTime val) { return val != DateTime.MinValue; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(DateTime? val) { return val != null; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(double val) { return val != 0d; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(float val) { return val != 0d; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(long val) { return val != 0; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(int val) { return val != 0; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(short val) { return val != 0; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(byte val) { return val != 0; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(double? val) { return val != null; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(float? val) { return val != null; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(long? val) { return val != null; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(int? val) { return val != null; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(short? val) { return val != null; }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(byte? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this string val) { return !string.IsNullOrEmpty(val); }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this Guid? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this Guid val) { return val != Guid.Empty; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this DateTime val) { return val != DateTime.MinValue; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this DateTime? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this double val) { return val != 0d; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this float val) { return val != 0d; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this long val) { return val != 0; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this int val) { return val != 0; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this short val) { return val != 0; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this byte val) { return val != 0; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this double? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this float? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this long? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this int? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this short? val) { return val != null; }
+        [MethodImpl(MethodImplOptions.AggressiveInlining)] public static bool HasValue(this byte? val) { return val != null; }
 
         /// <summary>
         /// The ValueNull overloads map the no-value default to null: false, 0, MinValue or
@@ -172,21 +172,26 @@ namespace Torlatec.Common.Utility
             }
         }
 
-        public static string ConcatParenthesis(string str1, long Num)
+        public static string ConcatParenthesis(this string str1, long Num)
         {
             return str1 + " (" + NumberConvert.ToString(Num) + ")";
         }
 
-        public static string ConcatParenthesis(string str1, object obj)
+        public static string ConcatParenthesis(this string str1, object obj)
         {
             // A null object gives empty parentheses, " ()".
             return str1 + " (" + obj?.ToString() + ")";
         }
 
-        public static string ConcatParenthesis(string str1, string str2)
+        public static string ConcatParenthesis(this string str1, string str2)
         {
             return str1 + " (" + str2 + ")";
         }
+
+        /// <summary>
+        /// Lets callers reach SmallDate as Util.SmallDate.
+        /// </summary>
+        public class SmallDate : Torlatec.Common.Utility.SmallDate { }
 
         static public string GetName(System.Reflection.FieldInfo[] fields, int value)
         {
