@@ -151,7 +151,8 @@ namespace Torlatec.ClientTools
                     baseLoc = _getLocalization(Language.de);
                 loc = new Localization(res, baseLoc);
             }
-            return loc ?? Eng;
+            // A language with no text file of its own falls back to English.
+            return loc.LanDict != null ? loc : Eng;
         }
 
         public static bool Valid(Language res)
