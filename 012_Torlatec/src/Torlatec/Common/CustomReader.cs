@@ -7,8 +7,9 @@ namespace Torlatec.Common
     /// <summary>
     /// Reads records back from a stream. A record is its class id and version (writeNum each)
     /// followed by what its saveFields wrote; class id 0 is a null record. A list is a uint32
-    /// count, a byte that is 1 when all records share one class (class id and version then come
-    /// once), the records, and a trailing byte that is 0 when the server truncated the list.
+    /// count, a byte that is 1 when every record carries its own class id and version (with 0
+    /// they come once, before the first), the records, and a trailing byte that is 0 when the
+    /// server truncated the list.
     /// </summary>
     public class CustomReader : Unistream
     {
@@ -78,12 +79,12 @@ namespace Torlatec.Common
         {
             QueryTruncated = false;
             uint num = readUInt32();
-            bool same = readByte() > 0;
+            bool mixed = readByte() > 0;
             var res = (TorlatecStreamableEntity[])Array.CreateInstance(objectType, (int)num);
             int classId = 0, version = 0;
             for (int i = 0; i < num; i++)
             {
-                if (i == 0 || !same)
+                if (i == 0 || mixed)
                 {
                     classId = (int)readNum();
                     version = (int)readNum();
@@ -118,11 +119,11 @@ namespace Torlatec.Common
         public IEnumerator<T> GetEnumerator()
         {
             uint num = ms.readUInt32();
-            bool same = ms.readByte() > 0;
+            bool mixed = ms.readByte() > 0;
             int classId = 0, version = 0;
             for (int i = 0; i < num; i++)
             {
-                if (i == 0 || !same)
+                if (i == 0 || mixed)
                 {
                     classId = (int)ms.readNum();
                     version = (int)ms.readNum();

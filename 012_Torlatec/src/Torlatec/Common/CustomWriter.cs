@@ -42,7 +42,7 @@ namespace Torlatec.Common
         public int ToStream(IEnumerable<TorlatecStreamableEntity> lst, bool MixedTypes = false)
         {
             int start = PrepareListStreaming();
-            writeByte(MixedTypes ? (byte)0 : (byte)1);
+            writeByte(MixedTypes ? (byte)1 : (byte)0);
             int count = 0;
             if (lst != null)
                 foreach (var rec in lst)
