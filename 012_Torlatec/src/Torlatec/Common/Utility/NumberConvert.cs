@@ -85,6 +85,11 @@ namespace Torlatec.Common.Utility
             return n.HasValue ? ToString(n.Value) : null;
         }
 
+        public static string ToString(long n)
+        {
+            return n.ToString(CultureInfo.InvariantCulture);
+        }
+
         public static string ToStringNull(long n)
         {
             return n == 0 ? null : ToString(n);
