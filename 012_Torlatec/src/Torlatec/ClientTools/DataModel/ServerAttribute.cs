@@ -33,9 +33,6 @@ namespace Torlatec.ClientTools.DataModel
 
     public class ReportingAttribute : Attribute
     {
-        public readonly Torlatec.Common.HelperClasses.REPORTINGTYPE Type;
-        public ReportingAttribute() { }
-        public ReportingAttribute(Torlatec.Common.HelperClasses.REPORTINGTYPE Type) { this.Type = Type; }
     }
 
     public class PriceAttribute : System.Attribute
