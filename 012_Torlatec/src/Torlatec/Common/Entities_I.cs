@@ -60,6 +60,7 @@ namespace Torlatec.Common
         en_sg = 25,
         ro = 26,
         ar = 27,
+        en_US = en_us, en_GB = 28, en_AU = 29, en_CA = 30,
 
     }
 
@@ -79,7 +80,8 @@ namespace Torlatec.Common
         Distinct,
         WhereClause,
         GroupBy,
-        Parameter
+        Parameter,
+        Where = And, WhereString = WhereClause, // names of the property filter and of the where string
     }
     public interface SetSize
     {
@@ -689,7 +691,10 @@ namespace Torlatec.DataModel
         CollectionLetter,
         Interest,
         CrmEmail,
-        DocumentApproval
+        DocumentApproval,
+        // Table ids (the entities' CLASSID) that UserDocs compares with its _TableId
+        GLAccount = 4, InvItem = 23, Debtor = 50, Creditor = 51, Contact = 60, DebtorOrder = 71, CreditorOrder = 72, DebtorOffer = 73,
+        Project = 91, Employee = 95, CrmProspect = 184, ProductionOrder = 205,
     }
 
     /// <summary>
@@ -1113,6 +1118,7 @@ namespace Torlatec.DataModel
         Contact = 4,
         Project = 5,
         ProjectTask = 6,
+        Order = Debtor, // a sales order, whose __DCType() is 1
     }
 
     /// <summary>
@@ -1172,7 +1178,8 @@ namespace Torlatec.DataModel
         LS,
         Claims,
         SDD,
-        eDelivery
+        eDelivery,
+        UBL = eDelivery,
     }
 
     public enum DCPostType : byte
@@ -1556,13 +1563,15 @@ namespace Torlatec.DataModel
         Finans = 0,
         Debtor = 1,
         Creditor = 2,
+        Finance = Finans, LedgerAccount = Finans, GLAccount = Finans,
     }
 
     public enum GLJournalDate
     {
         Free = 0,
         Today = 1,
-        Fixed = 2
+        Fixed = 2,
+        NA = Free, None = Free, // no posting date: each line keeps its own
     }
 
     /// <summary>
@@ -1574,6 +1583,7 @@ namespace Torlatec.DataModel
         Debtor = 1,
         Creditor = 2,
         Asset = 3,
+        None = Finans, Account = Finans, GLAccount = Finans,
     }
 
     /// <summary>
@@ -1583,7 +1593,8 @@ namespace Torlatec.DataModel
     {
         Brutto = 0,
         Netto = 1,
-        Automatic = 2
+        Automatic = 2,
+        Gross = Brutto, InclVat = Brutto, ExclVat = Netto,
     }
 
     public enum GLVatSaleBuy
@@ -1686,6 +1697,8 @@ namespace Torlatec.DataModel
         Opening,
         Project,
         WarehouseMovement, // used when creating javascript
+        Invoice = Debtor, Sales = Debtor, Withdrawal = Project, Delivery = Creditor, StockReceive = Creditor, Correction = Adjustment,
+        PhysicalInventory = Counting, ProductionOutput = ReportAsFinished, Production = IncludedInBOM, TransferProduction = WarehouseMovement,
     }
 
     public enum InvPackagingCategoryEnum : byte
@@ -1792,7 +1805,8 @@ namespace Torlatec.DataModel
         PlasticCarrierBags = 84, 
         WetWipes = 85, 
         Balloons = 86, 
-        FiltersTobacco = 87
+        FiltersTobacco = 87,
+        BBShopperBags = BB, SeaShippingContainers20 = Temp, MedicalBags = FoodContainers, // first member of each range
     }
 
     /// <summary>

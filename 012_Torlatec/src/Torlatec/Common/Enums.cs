@@ -1145,7 +1145,8 @@ namespace Torlatec.Common
         BudgetGroupIsMissing, BudgetIsBlocked, ProjectIsMissing, CannotMakeQueryOnNoneIndexFields, WorkspaceIsMissing, RepetitiveCallsIgnored, LoginAuthenticationPending, LinesNeedSameItem, ErrorInDateFormat,
         ReceiverCountryNoPeppol, PeppolNotActive, NoRightToMethod, ToDateTooSmall, ProjectCannotBeChanged, AiiaNotActivated, AutoBankingNotActivated, ContainOpenTransactions, CannotChangeValue, EndDiscountNotAllowed,
         OriginalNotExists, GroupMissing, PackageError, ReconciledCannotBeChanged, WorkspaceIsBlocked, NoAccessToApp, CannotChangeItemType, NotAllowToChange, AiiaUpdateConnection, CannotPostInTwoYears, ModuleNotEnabled,
-        DataExportedToDATEV, OnAccountIsDeleted, NoBankConnection, DocumentScannerDisabled, NoPaperflowOrgNumber, NoLicensToUploadVoucher, VatIsBlocked, VatHasBeenReported, TryRemoveVat, DateIsTooOld, NoRightsToModifyField, NoRightsToApprove, NoRightsToSkipCreditMax, eInvoiceNotActivated
+        DataExportedToDATEV, OnAccountIsDeleted, NoBankConnection, DocumentScannerDisabled, NoPaperflowOrgNumber, NoLicensToUploadVoucher, VatIsBlocked, VatHasBeenReported, TryRemoveVat, DateIsTooOld, NoRightsToModifyField, NoRightsToApprove, NoRightsToSkipCreditMax, eInvoiceNotActivated,
+        NetworkError, ReadingFile, Succeeded = Succes
     }
 		
     /// <summary>
@@ -1163,7 +1164,8 @@ namespace Torlatec.Common
   /// directions (Ascending, Descending) and set membership (In). Members are numbered implicitly
   /// from Equal = 0.
   /// </summary>
-  public enum CompareOperator { Equal , NotEqual , GreaterThan , GreaterThanOrEqual, LessThan , LessThanOrEqual , BitWiseAnd , StartsWith , EndsWith, Contains, Ascending, Descending, In
+  public enum CompareOperator { Equal , NotEqual , GreaterThan , GreaterThanOrEqual, LessThan , LessThanOrEqual , BitWiseAnd , StartsWith , EndsWith, Contains, Ascending, Descending, In,
+        Between, NotBetween
 	}
 
   /// <summary>

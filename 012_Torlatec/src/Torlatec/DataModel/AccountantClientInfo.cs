@@ -171,15 +171,15 @@ namespace Torlatec.DataModel
             }
         }
         [DontTransfer]
-        [Display(ResourceType = typeof(Torlatec.ClientTools.Localization.lub.Items), Name = "KeyName", ShortName = "KeyName")]
+        [Display(ResourceType = typeof(UserDocsClientText), Name = "KeyName", ShortName = "KeyName")]
         [Browsable(false)]
         public virtual string KeyName { get { return _Account; } }
 
-        [Display(ResourceType = typeof(Torlatec.ClientTools.Localization.lub.Items), Name = "KeyName", ShortName = "KeyName")]
+        [Display(ResourceType = typeof(UserDocsClientText), Name = "KeyName", ShortName = "KeyName")]
         public string KeyStr { get { return _Account; } set { _Account = value; } }
 
         [DontTransfer]
-        [Display(Name = "PropertyOfKeyStr", ResourceType = typeof(Torlatec.ClientTools.Localization.lub.Navigation))]
+        [Display(Name = "PropertyOfKeyStr", ResourceType = typeof(UserDocsClientText))]
         [Browsable(false)]
         public virtual string PropertyOfKeyStr { get { return "Account"; } }
 

@@ -367,7 +367,7 @@ namespace Torlatec.DataModel
             // The account key is looked up by the account type that was just read, so AccountType
             // has to come before Account in the stream.
             if ((bits & (int)LineBits.Account) != 0)
-                _Account = Streaming.ReadKeyStr(r, _AccountType == (int)AccountTypes.GLAccount ? typeof(GLAccount) : _AccountType == (int)AccountTypes.Debtor ? typeof(Debtor) : typeof(Creditor));
+                _Account = Streaming.ReadKeyStr(r, _AccountType == (int)GLJournalAccountType.GLAccount ? typeof(GLAccount) : _AccountType == (int)GLJournalAccountType.Debtor ? typeof(Debtor) : typeof(Creditor));
             else
                 _Account = null;
 

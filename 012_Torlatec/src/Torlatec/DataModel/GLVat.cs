@@ -1,7 +1,5 @@
 using System;
 using Torlatec.Common;
-using Torlatec.Common.Schema;
-using Torlatec.Common.Services;
 using Torlatec.Common.User;
 using Torlatec.Common.Attributes;
 using Torlatec.Common.Utility;

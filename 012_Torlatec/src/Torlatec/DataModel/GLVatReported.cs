@@ -1,6 +1,5 @@
 using System;
 using Torlatec.Common;
-using Torlatec.Common.Services;
 using Torlatec.Common.Attributes;
 using Torlatec.Common.Utility;
 using Torlatec.Common.User;

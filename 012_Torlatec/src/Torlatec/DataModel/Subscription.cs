@@ -9,7 +9,6 @@ using Torlatec.Common.Utility;
 #if !SILVERLIGHT
 using Newtonsoft.Json;
 using Torlatec.ClientTools.DataModel;
-using Torlatec.Common.Localization;
 #endif
 namespace Torlatec.DataModel
 {

@@ -10,7 +10,7 @@ namespace Torlatec.DataModel
     /// A row of user-defined field values, kept as an object array that is aligned by index with
     /// the table's field definitions.
     /// </summary>
-    public class TableFieldDataRow : TableFieldDataRowBase
+    public partial class TableFieldDataRow : TableFieldDataRowBase
     {
         /// <summary>
         /// Static switch that is not referenced in this class.
@@ -299,16 +299,16 @@ namespace Torlatec.DataModel
                             {
                                 switch (FieldType)
                                 {
-                                    case Torlatec.Common.DataType.String:
+                                    case DataType.String:
                                         o = o.ToString();
                                         break;
-                                    case Torlatec.Common.DataType.Enum:
+                                    case DataType.Enum:
                                         if (o is long)
                                             o = fld.GetInstance((int)((long)o));
                                         else
                                             o = fld.GetInstance(o.ToString().Trim());
                                         break;
-                                    case Torlatec.Common.DataType.Bool:
+                                    case DataType.Bool:
                                         s = o.ToString().Trim();
                                         if (s == "1" || String.Compare(s, "true", StringComparison.OrdinalIgnoreCase) == 0)
                                             o = IdObject.get(true);
@@ -325,8 +325,8 @@ namespace Torlatec.DataModel
                                         else
                                             o = null;
                                         break;
-                                    case Torlatec.Common.DataType.Int:
-                                    case Torlatec.Common.DataType.Integer:
+                                    case DataType.Int:
+                                    case DataType.Integer:
                                         // This compares the stream tag against DataType constants,
                                         // which relies on the two numbering schemes lining up for
                                         // Int and Integer.
@@ -338,8 +338,8 @@ namespace Torlatec.DataModel
                                         else
                                             o = null;
                                         break;
-                                    case Torlatec.Common.DataType.Money:
-                                    case Torlatec.Common.DataType.Amount:
+                                    case DataType.Money:
+                                    case DataType.Amount:
                                         if (b != StreamingType.Amount && b != StreamingType.Money)
                                         {
                                             if (Double.TryParse(o.ToString(), out d))
@@ -355,15 +355,15 @@ namespace Torlatec.DataModel
                                                 o = null;
                                         }
                                         break;
-                                    case Torlatec.Common.DataType.Float:
+                                    case DataType.Float:
                                         f = o.ToString().ToFloat();
                                         if (!float.IsNaN(f) && f != 0)
                                             o = f;
                                         else
                                             o = null;
                                         break;
-                                    case Torlatec.Common.DataType.Date:
-                                    case Torlatec.Common.DataType.DateTime:
+                                    case DataType.Date:
+                                    case DataType.DateTime:
                                         if (b != StreamingType.Date && b != StreamingType.DateTime)
                                         {
                                             dt = o.ToString().ToDate();

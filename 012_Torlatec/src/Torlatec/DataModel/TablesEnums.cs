@@ -1,7 +1,6 @@
 using System;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
-using Torlatec.Common.Localization;
 using System.Collections.Generic;
 using System.ServiceModel;
 

@@ -11,7 +11,7 @@ namespace Torlatec.DataModel
     public class DebtorLayoutGroup : DCLayoutGroup, TorlatecBaseEntity, TorlatecStreamableEntity, IdKey, IRowId
     {
         public const int CLASSID = 161;
-        public override byte __SetupType() { return (byte)SetupType.Debtor; }
+        public override byte __SetupType() { return (byte)CompanySetupType.Debtor; }
 
         public Type BaseEntityType() { return typeof(DebtorLayoutGroup); }
         public DebtorLayoutGroup() : base() { }
@@ -24,7 +24,7 @@ namespace Torlatec.DataModel
     public class CreditorLayoutGroup : DCLayoutGroup, TorlatecBaseEntity, TorlatecStreamableEntity, IdKey, IRowId
     {
         public const int CLASSID = 162;
-        public override byte __SetupType() { return (byte)SetupType.Creditor; }
+        public override byte __SetupType() { return (byte)CompanySetupType.Creditor; }
         
         public Type BaseEntityType() { return typeof(CreditorLayoutGroup); }
         public CreditorLayoutGroup() : base() { }

@@ -1,8 +1,6 @@
 using System;
 using Torlatec.Common.User;
 using Torlatec.Common;
-using Torlatec.Common.Schema;
-using Torlatec.Common.Services;
 using Torlatec.Common.Attributes;
 using Torlatec.Common.Utility;
 

@@ -3,7 +3,6 @@ using Torlatec.Common;
 using Torlatec.DataModel;
 using ZenmeTor.Service;
 using System;
-using Torlatec.DataModel.Generic;
 
 using System.Collections.Generic;
 using System.Linq;
@@ -12,11 +11,8 @@ using System.ServiceModel;
 
 using System.IO;
 using Torlatec.Common.Utility;
-using Torlatec.Common.Helpers;
 using ZenmeTor.System;
-using TorlatecMessages;
 using Torlatec.Common.Enums;
-using ZenmeTor.Service.Web;
 
 
 namespace ZenmeTor.GeneralLedger

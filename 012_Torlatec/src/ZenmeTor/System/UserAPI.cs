@@ -69,7 +69,7 @@ namespace ZenmeTor.System
         {
             // Only the runtime type of CompanyType is used, to choose which Company subclass to
             // return; its field values are ignored. A null CompanyType throws here.
-            return session.GetCompanies(0, CountryCode.NotUsed, Uid, CompanyType.GetType());
+            return session.GetCompanies(0, CountryCode.Unknown, Uid, CompanyType.GetType());
         }
     }
 }

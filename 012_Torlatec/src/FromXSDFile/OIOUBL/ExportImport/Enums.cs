@@ -7,7 +7,8 @@ namespace FromXSDFile.OIOUBL.ExportImport
     {
         Undefined,
         True,
-        False
+        False,
+        None = Undefined
     }
 
     /// <summary>

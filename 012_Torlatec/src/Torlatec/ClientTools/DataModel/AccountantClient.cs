@@ -1,4 +1,3 @@
-using TorlatecClient.Labels;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.ClientTools.Util;
 using Torlatec.Common;

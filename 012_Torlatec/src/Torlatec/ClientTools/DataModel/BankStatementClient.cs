@@ -324,7 +324,7 @@ namespace Torlatec.ClientTools.DataModel
         /// Looks up the company from CompanyId on every read. It is kept out of JSON like
         /// GLAccount.
         /// </summary>
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public CompanyClient CompanyRef { get { return Global.CompanyRef(this.CompanyId); } }
     }

@@ -457,7 +457,7 @@ namespace Torlatec.ClientTools.DataModel
 
         public int SQLDb { get { return SQLdb; } }
 
-        [Torlatec.Common.Attributes.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public IndustryCodeClient IndustryCodeRef { get { return Torlatec.ClientTools.ClientHelper.GetRefClient<IndustryCodeClient>(CompanyId, typeof(IndustryCode), _IndustryCode); } }
 

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Torlatec.ClientTools.Controls;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
-using Torlatec.AppEnumFields;
 using Torlatec.DataModel;
 using DocTypes = Torlatec.DataModel.CompanyDocumentUse;
 

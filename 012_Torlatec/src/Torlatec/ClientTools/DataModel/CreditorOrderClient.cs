@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Torlatec.ClientTools.DataModel
 {
-    [Torlatec.Common.ClientTable(LabelKey="CreditorOrders")]
+    [ClientTable(LabelKey="CreditorOrders")]
     public class CreditorOrderClient : Torlatec.DataModel.CreditorOrder, Torlatec.Common.TorlatecChildEntity, System.ComponentModel.INotifyPropertyChanged
     {
         /// <inheritdoc/>

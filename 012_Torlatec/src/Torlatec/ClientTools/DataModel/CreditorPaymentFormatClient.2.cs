@@ -402,7 +402,7 @@ namespace Torlatec.ClientTools.DataModel
         /// </summary>
         [Display(Name = "NoneBankDayAction", ResourceType = typeof(PaymentFormatText))]
         [AppEnum(EnumName = "NoneBankDayAction")]
-        public string? NoneBankDayAction { get { return AppEnums.NoneBankDayAction.ToString(_PaymentAction); } set { NoneBankDayAction nPaymentAction = (NoneBankDayAction)AppEnums.NoneBankDayAction.IndexOf(value); if (nPaymentAction != _PaymentAction) { _PaymentAction = nPaymentAction; NotifyPropertyChanged("PaymentAction"); } } }
+        public string? NoneBankDayAction { get { return AppEnums.NoneBankDayAction.ToString((int)_PaymentAction); } set { NoneBankDayAction nPaymentAction = (NoneBankDayAction)AppEnums.NoneBankDayAction.IndexOf(value); if (nPaymentAction != _PaymentAction) { _PaymentAction = nPaymentAction; NotifyPropertyChanged("PaymentAction"); } } }
 
         public event System.ComponentModel.PropertyChangedEventHandler? PropertyChanged;
         public void NotifyPropertyChanged(string propertyName)

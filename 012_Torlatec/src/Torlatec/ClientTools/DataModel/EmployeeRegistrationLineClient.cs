@@ -162,7 +162,7 @@ namespace Torlatec.ClientTools.DataModel
         /// 8 gives 8, so summing a day's lines yields 7.5.
         /// </summary>
         [Display(Name = "WorkingHours", ResourceType = typeof(EmployeeRegistrationLineClientText))]
-        public double WorkingHours { get { if (_Activity == Torlatec.DataModel.InternalType.Pause) return -Qty; if (_Activity == Torlatec.DataModel.InternalType.Normal) return Qty; return 0d; } }
+        public double WorkingHours { get { if (_Activity == Torlatec.DataModel.InternalType.Pause) return -Qty; if (_Activity == Torlatec.DataModel.InternalType.Hours) return Qty; return 0d; } }
 
         /// <summary>
         /// Reference objects are resolved through ClientHelper on every read. JsonIgnore keeps

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using Torlatec.DataModel;
-using Torlatec.Client.Pages;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
 using ZenmeTor.System;

@@ -702,8 +702,8 @@ namespace Torlatec.ClientTools.DataModel
             // Heading and sum accounts, and accounts blocked in general or in journals, are hidden
             // from the lookup. Every other account type passes.
             var acc = (GLAccount)rec;
-            if (acc._AccountType == GLAccountType.Heading ||
-                acc._AccountType == GLAccountType.Sum ||
+            if (acc.AccountTypeEnum == GLAccountTypes.Header ||
+                acc.AccountTypeEnum == GLAccountTypes.Sum ||
                 acc._BlockedInJournal ||
                 acc._Blocked
                 )

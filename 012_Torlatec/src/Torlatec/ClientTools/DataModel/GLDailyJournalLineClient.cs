@@ -1,4 +1,3 @@
-using TorlatecClient.Utilities;
 using System;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
@@ -25,9 +24,9 @@ namespace Torlatec.ClientTools.DataModel
             var _cwserver = _CompanyId;
             switch (AccType)
             {
-                case (int)GLAccountType.Debtor:
+                case (int)GLJournalAccountType.Debtor:
                     return ClientHelper.GetName(_cwserver, typeof(Debtor), Acc);
-                case (int)GLAccountType.Finance:
+                case (int)GLJournalAccountType.Finance:
                     return ClientHelper.GetName(_cwserver, typeof(GLAccount), Acc);
             }
             return ClientHelper.GetName(_cwserver, typeof(Creditor), Acc);
@@ -1117,9 +1116,9 @@ namespace Torlatec.ClientTools.DataModel
             {
                 // The main account is checked before the offset account. If both are debtors, the
                 // debtor of the main account is returned.
-                if (_AccountType == (byte)GLAccountType.Debtor)
+                if (_AccountType == (byte)GLJournalAccountType.Debtor)
                     return ClientHelper.GetRefClient<DebtorClient>(_CompanyId, typeof(Torlatec.DataModel.Debtor), _Account);
-                if (_OffsetAccountType == (byte)GLAccountType.Debtor)
+                if (_OffsetAccountType == (byte)GLJournalAccountType.Debtor)
                     return ClientHelper.GetRefClient<DebtorClient>(_CompanyId, typeof(Torlatec.DataModel.Debtor), _OffsetAccount);
                 return null;
             }
@@ -1135,9 +1134,9 @@ namespace Torlatec.ClientTools.DataModel
             get
             {
                 // The main account wins over the offset account, as in DebtorRef.
-                if (_AccountType == (byte)GLAccountType.Creditor)
+                if (_AccountType == (byte)GLJournalAccountType.Creditor)
                     return ClientHelper.GetRefClient<CreditorClient>(_CompanyId, typeof(Torlatec.DataModel.Creditor), _Account);
-                if (_OffsetAccountType == (byte)GLAccountType.Creditor)
+                if (_OffsetAccountType == (byte)GLJournalAccountType.Creditor)
                     return ClientHelper.GetRefClient<CreditorClient>(_CompanyId, typeof(Torlatec.DataModel.Creditor), _OffsetAccount);
                 return null;
             }
@@ -1293,7 +1292,7 @@ namespace Torlatec.ClientTools.DataModel
             // code keeps exactly what it came with.
             if (_Vat == null && _OffsetVat == null)
             {
-                if (_AccountType == (byte)GLAccountType.Finance)
+                if (_AccountType == (byte)GLJournalAccountType.Finance)
                 {
                     var Acc = ClientHelper.GetRef(CWServer, typeof(GLAccount), _Account) as GLAccount;
                     if (Acc != null)
@@ -1311,7 +1310,7 @@ namespace Torlatec.ClientTools.DataModel
                 // The offset account is handled after the main account. When the journal does not
                 // use two VAT codes, the main account's VAT already stored in _Vat wins over the
                 // offset account's VAT.
-                if (_OffsetAccountType == (byte)GLAccountType.Finance && _OffsetAccount != null)
+                if (_OffsetAccountType == (byte)GLJournalAccountType.Finance && _OffsetAccount != null)
                 {
                     var Acc = ClientHelper.GetRef(CWServer, typeof(GLAccount), _OffsetAccount) as GLAccount;
                     if (Acc != null && Acc._Vat != null)

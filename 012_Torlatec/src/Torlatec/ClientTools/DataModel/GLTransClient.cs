@@ -203,7 +203,7 @@ namespace Torlatec.ClientTools.DataModel
                 }
                 // Fallback when no text could be built: the posting origin, except for
                 // adjustments, which show the account name instead.
-                return hdrText ?? ((LedgerPostingTypes)_Origin != LedgerPostingTypes.Adjustment ? Origin : Name);
+                return hdrText ?? (_Origin != LedgerPostingType.Adjustment ? Origin : Name);
             }
         }
 

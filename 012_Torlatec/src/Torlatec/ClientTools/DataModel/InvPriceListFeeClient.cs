@@ -1,5 +1,4 @@
 using System;
-using Torlatec.Common.Solver;
 using Torlatec.Common;
 using Torlatec.DataModel;
 using Torlatec.Common.Utility;
@@ -128,7 +127,7 @@ namespace Torlatec.ClientTools.DataModel
         public void NotifyPropertyChanged(String propertyName) { PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
         public object CalculatedFields { get { return this; } }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public CompanyClient CompanyRef { get { return Global.CompanyRef(this.CompanyId); } }
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UC = Torlatec.Common;
 using DM = Torlatec.DataModel;
 using Torlatec.Common;
-using TorlatecClient.Utilities;
 using System.ComponentModel.DataAnnotations;
 
 
@@ -512,33 +511,33 @@ namespace Torlatec.ClientTools.DataModel
             }
         }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public InvItemClient InvItem { get { return ClientHelper.GetRefClient<InvItemClient>(CompanyId, typeof(DM.InvItem), _Item); } }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public InvGroupClient InvItemGroup { get { return ClientHelper.GetRefClient<InvGroupClient>(CompanyId, typeof(DM.InvGroup), _ItemGroup); } }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public InvDiscountGroupClient InvItemDiscountGroup { get { return ClientHelper.GetRefClient<InvDiscountGroupClient>(CompanyId, typeof(DM.InvDiscountGroup), _DiscountGroup); } }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public DebtorPriceListClient MasterDebtorPriceList
         {
             get { return _DCType == 1 ? ClientHelper.GetRefClient<DebtorPriceListClient>(CompanyId, typeof(DM.DebtorPriceList), _PriceList) : null; }
         }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public CreditorPriceListClient MasterCreditorPriceList
         {
             get { return _DCType == 2 ? ClientHelper.GetRefClient<CreditorPriceListClient>(CompanyId, typeof(DM.CreditorPriceList), _PriceList) : null; }
         }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public InvUnitGroupClient UnitGroupRef
         {
@@ -553,7 +552,7 @@ namespace Torlatec.ClientTools.DataModel
         /// </summary>
         public object CalculatedFields { get { return this; } }
 
-        [Torlatec.Common.Reporting]
+        [Reporting]
         [Newtonsoft.Json.JsonIgnore]
         public Torlatec.ClientTools.DataModel.CompanyClient CompanyRef { get { return Global.CompanyRef(CompanyId); } }
     }

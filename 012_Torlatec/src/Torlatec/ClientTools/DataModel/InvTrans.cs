@@ -6,7 +6,6 @@ using Torlatec.ClientTools;
 using Torlatec.ClientTools.Controls;
 using Torlatec.ClientTools.Util;
 using Torlatec.Common;
-using Torlatec.Common.Localization;
 using Torlatec.Common.User;
 using Torlatec.Common.Utility;
 using Torlatec.DataModel;

@@ -14,11 +14,8 @@ using ZenmeTor.GeneralLedger;
 using System.ComponentModel;
 using Torlatec.Common.User;
 using Torlatec.Common.Utility;
-using TorlatecClient.Models;
 using Torlatec.ClientTools.Util;
-using static TorlatecClient.Models.LogisticHelper;
 using System.Threading.Tasks;
-using Torlatec.ClientTools.Page;
 
 namespace Torlatec.ClientTools.DataModel
 {
@@ -59,12 +56,12 @@ namespace Torlatec.ClientTools.DataModel
                     // Delivery accounts are named from creditors, while invoice and withdrawal
                     // accounts are named from debtors. Every other movement type has no account
                     // name.
-                    switch (_MovementType)
+                    switch (MovementTypeEnum)
                     {
                         case InvMovementType.Invoice:
                         case InvMovementType.Delivery:
                         case InvMovementType.Withdrawal:
-                            return ClientHelper.GetName(CompanyId, (_MovementType == InvMovementType.Delivery) ? typeof(Torlatec.DataModel.Creditor) : typeof(Torlatec.DataModel.Debtor), _DCAccount);
+                            return ClientHelper.GetName(CompanyId, (MovementTypeEnum == InvMovementType.Delivery) ? typeof(Torlatec.DataModel.Creditor) : typeof(Torlatec.DataModel.Debtor), _DCAccount);
                     }
                     return null;
             } }
@@ -72,7 +69,7 @@ namespace Torlatec.ClientTools.DataModel
 
             [AppEnum(EnumName = "InvMovementType")]
             [Display(Name = "MovementType", ResourceType = typeof(InvTransText))]
-            public string MovementType { get { return AppEnums.InvMovementType.ToString((int)_MovementType); } set { if (value != null) { _MovementType = (InvMovementType)(AppEnums.InvMovementType.IndexOf(value)); NotifyPropertyChanged("MovementType"); } } }
+            public string MovementType { get { return AppEnums.InvMovementType.ToString((int)MovementTypeEnum); } set { if (value != null) { MovementTypeEnum = (InvMovementType)(AppEnums.InvMovementType.IndexOf(value)); NotifyPropertyChanged("MovementType"); } } }
 
             [Display(Name = "Qty", ResourceType = typeof(DCOrderText))]
             public double Qty { get { return (double)_Qty; } set { _Qty = value; NotifyPropertyChanged("Qty"); } }
@@ -91,7 +88,7 @@ namespace Torlatec.ClientTools.DataModel
                         return _AmountEnteredCur;
                     return _AmountEntered;
                 }
-                else if (_MovementType == Torlatec.DataModel.InvMovementType.Invoice)
+                else if (MovementTypeEnum == Torlatec.DataModel.InvMovementType.Invoice)
                 {
                     if (_Currency == 0)
                         return -1 * _InvoiceAmount();
@@ -124,7 +121,7 @@ namespace Torlatec.ClientTools.DataModel
                     // Margin exists only for invoice rows and is cost value minus net amount, so
                     // its sign follows how those two amounts are stored. Adding 0.0 forces double
                     // arithmetic.
-                    if (_MovementType != InvMovementType.Invoice)
+                    if (MovementTypeEnum != InvMovementType.Invoice)
                         return 0;
                     return (0.0 + _CostValue - _AmountNet); } }
                 
@@ -132,7 +129,7 @@ namespace Torlatec.ClientTools.DataModel
             [NoSQL]
             public Double MarginRatio { get {
                     double sale = _AmountNet;
-                    if (sale == 0 || _MovementType != InvMovementType.Invoice)
+                    if (sale == 0 || MovementTypeEnum != InvMovementType.Invoice)
                         return 0;
                     // This equals (sale minus cost) divided by sale, as a percentage rounded to 2
                     // decimals, because sale times 100 puts it in cents like _CostValueCent. For
@@ -443,7 +440,7 @@ namespace Torlatec.ClientTools.DataModel
                 {
                     // The debtor group is given only for invoice rows. Withdrawal rows return null
                     // here, although AccountName names them from debtors.
-                    if (_DCAccount== null || _MovementType != InvMovementType.Invoice)
+                    if (_DCAccount== null || MovementTypeEnum != InvMovementType.Invoice)
                         return null;
                     var prop = ClientHelper.GetRef(_CompanyId, typeof(Debtor), _DCAccount) as Debtor;
                     return (prop == null) ? null : ((Debtor)prop)._Group;
@@ -459,7 +456,7 @@ namespace Torlatec.ClientTools.DataModel
                 get
                 {
                     // The creditor group is given only for delivery rows.
-                    if (_DCAccount == null || _MovementType != InvMovementType.Delivery)
+                    if (_DCAccount == null || MovementTypeEnum != InvMovementType.Delivery)
                         return null;
                     var prop = ClientHelper.GetRef(_CompanyId, typeof(Creditor), _DCAccount) as Creditor;
                     return (prop == null) ? null : ((Creditor)prop)._Group;
@@ -626,7 +623,7 @@ namespace Torlatec.ClientTools.DataModel
             {
                 // A debtor is returned for invoice and withdrawal rows, or when __DCType reports a
                 // debtor. Any other row returns null, even when _DCAccount is filled.
-                if (_MovementType == InvMovementType.Invoice || _MovementType == InvMovementType.Withdrawal || (int)__DCType() == (int)DCType.Debtor)
+                if (MovementTypeEnum == InvMovementType.Invoice || MovementTypeEnum == InvMovementType.Withdrawal || (int)__DCType() == (int)DCType.Debtor)
                     return ClientHelper.GetRefClient<DebtorClient>(_CompanyId, typeof(Torlatec.DataModel.Debtor), _DCAccount);
                 return null;
             }
@@ -639,7 +636,7 @@ namespace Torlatec.ClientTools.DataModel
             get
             {
                 // A creditor is returned for delivery rows, or when __DCType reports a creditor.
-                if (_MovementType == InvMovementType.Delivery || (int)__DCType() == (int)DCType.Creditor)
+                if (MovementTypeEnum == InvMovementType.Delivery || (int)__DCType() == (int)DCType.Creditor)
                     return ClientHelper.GetRefClient<CreditorClient>(_CompanyId, typeof(Torlatec.DataModel.Creditor), _DCAccount);
                 return null;
             }

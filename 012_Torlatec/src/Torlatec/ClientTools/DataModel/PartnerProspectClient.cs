@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TorlatecClient.Labels;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.ClientTools.Util;
 using Torlatec.Common;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TorlatecClient.Labels;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.ClientTools.Util;
 using Torlatec.Common;

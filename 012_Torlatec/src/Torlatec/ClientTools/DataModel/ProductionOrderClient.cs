@@ -4,7 +4,6 @@ using Torlatec.DataModel;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
 using System.ComponentModel.DataAnnotations;
-using ZenmeTor.Consts;
 using Torlatec.ClientTools.Localization;
 
 namespace Torlatec.ClientTools.DataModel
@@ -290,7 +289,7 @@ namespace Torlatec.ClientTools.DataModel
                 NotifyPropertyChanged("Remaining");
             }
         }
-        [Attributes.AppEnum(EnumName="StorageRegisterPurchage")]
+        [AppEnum(EnumName="StorageRegisterPurchage")]
         [Display(Name = "Storage", ResourceType = typeof(DCOrderText))]
         public string Storage
         {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torlatec.Common;
-using TorlatecClient.Utilities;
 using Torlatec.ClientTools.Util;
 using Torlatec.ClientTools.DataModel;
 using ZenmeTor.DebtorCreditor;

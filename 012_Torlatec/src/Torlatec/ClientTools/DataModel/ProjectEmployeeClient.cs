@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using Torlatec.Common.Utility;
-using Torlatec.Client.Pages;
 using Torlatec.DataModel;
 using Torlatec.Common;
 using System.Dynamic;

@@ -1,5 +1,4 @@
 using Torlatec;
-using Torlatec.Client.Pages;
 using Torlatec.Common;
 using Torlatec.DataModel;
 using System;

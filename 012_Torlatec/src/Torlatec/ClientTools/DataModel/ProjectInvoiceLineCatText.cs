@@ -1,4 +1,4 @@
-using Localization = Torlatec.Common.Localization;
+using Localization = Torlatec.ClientTools.Localization;
 
 namespace Torlatec.ClientTools.DataModel
 {

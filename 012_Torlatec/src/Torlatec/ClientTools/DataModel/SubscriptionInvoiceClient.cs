@@ -5,7 +5,6 @@ using System.ComponentModel.DataAnnotations;
 using Torlatec.Common.Attributes;
 using Torlatec.ClientTools.Controls;
 using ZenmeTor.DebtorCreditor;
-using Torlatec.ClientTools.Controls.ReportBuilder;
 using Newtonsoft.Json;
 using Torlatec.DataModel;
 using Torlatec.ClientTools;

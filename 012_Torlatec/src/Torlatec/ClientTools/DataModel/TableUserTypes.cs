@@ -49,6 +49,7 @@ namespace Torlatec.ClientTools.DataModel
         /// </summary>
         public static string KeyStr { get { return Torlatec.ClientTools.Localization.lookup("Key"); } }
         public static string KeyName { get { return Torlatec.ClientTools.Localization.lookup("Name"); } }
+        public static string PropertyOfKeyStr { get { return Torlatec.ClientTools.Localization.lookup("PropertyOfKeyStr"); } }
         public static string TableId { get { return Torlatec.ClientTools.Localization.lookup("TableId"); } }
         public static string UserName { get { return Torlatec.ClientTools.Localization.lookup("UserName"); } }
         public static string CreateDate { get { return Torlatec.ClientTools.Localization.lookup("CreateDate"); } }

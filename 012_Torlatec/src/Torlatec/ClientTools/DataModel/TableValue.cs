@@ -3,7 +3,6 @@ using Torlatec.DataModel;
 using Torlatec.Common;
 using Torlatec.ClientTools.Util;
 using ZenmeTor.GeneralLedger;
-using Torlatec.Client.Pages;
 using System.Collections.Generic;
 using Torlatec.ClientTools;
 using Torlatec.Common.Utility;

@@ -203,7 +203,7 @@ namespace Torlatec.ClientTools.Util
         {
             if (debtor != null)
             {
-                if (debtor._Language != Language.NotSet)
+                if (debtor._Language != Language.Default)
                     return debtor._Language;
                 if (debtor._Country != 0)
                     return Country2Language.Convert(debtor._Country);
@@ -245,7 +245,7 @@ namespace Torlatec.ClientTools.Util
         {
             try
             {
-                return language != Language.NotSet
+                return language != Language.Default
                     ? new CultureInfo(GetCultureNameFromLanguage(language))
                     : CultureInfo.CurrentCulture;
             }
@@ -259,7 +259,7 @@ namespace Torlatec.ClientTools.Util
         {
             try
             {
-                return language != Language.NotSet
+                return language != Language.Default
                     ? new CultureInfo(GetCultureNameFromLanguage(language))
                     : CultureInfo.CurrentUICulture;
             }

@@ -3,7 +3,6 @@ using System.Runtime;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using Torlatec.Client;
 
 #if !SILVERLIGHT
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using System.Runtime;
-using Torlatec.Client;
 
 namespace Torlatec.Common.Utility
 {
