@@ -33,6 +33,10 @@ namespace Torlatec.ClientTools.DataModel
 
     public class ReportingAttribute : Attribute
     {
+        public ReportingAttribute() { }
+        /// <summary>Marks the kind of reporting field (a HelperClasses.REPORTINGTYPE value).</summary>
+        public ReportingAttribute(object reportingType) { ReportingType = reportingType; }
+        public object ReportingType { get; }
     }
 
     public class PriceAttribute : System.Attribute
