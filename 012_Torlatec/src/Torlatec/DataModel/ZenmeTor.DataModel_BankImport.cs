@@ -383,6 +383,7 @@ namespace Torlatec.DataModel
         public Bank _Bank;
         public LogTypeEnum _LogType;
         public RequestTypeEnum _RequestType;
+        public enum MessageType : byte { None } // index of the AppEnums bank log text; nested, as 020 has its own MessageType
         public MessageType _Message;
         public CamtTypeEnum _CamtType;
         public double _Balance;
@@ -528,7 +529,7 @@ namespace Torlatec.DataModel
             else _LogType = obj._LogType;
             if ((flags & 0x20) != 0) _RequestType = (Torlatec.DataModel.RequestTypeEnum)r.readByte();
             else _RequestType = obj._RequestType;
-            if ((flags & 0x40) != 0) _Message = (Torlatec.DataModel.MessageType)r.readByte();
+            if ((flags & 0x40) != 0) _Message = (MessageType)r.readByte();
             else _Message = obj._Message;
             if ((flags & 0x1000) != 0) _CamtType = (Torlatec.DataModel.CamtTypeEnum)r.readByte();
             else _CamtType = obj._CamtType;

@@ -81,10 +81,9 @@ namespace Torlatec.DataModel
     }
     public enum MandateStatus : byte { None, Register, Unregister, FileSent, Registered, Unregistered, Error, Change }
 
-    /// <summary>Bank communication log (BankLog); MessageType indexes the AppEnums bank log texts.</summary>
+    /// <summary>Bank communication log (BankLog, which holds its own MessageType).</summary>
     public enum LogTypeEnum : byte { Info, Warning, Error }
     public enum RequestTypeEnum : byte { None }
-    public enum MessageType : byte { None }
     public enum MapTypeEnum : byte { Account, Invoice }
 
     [Flags]
