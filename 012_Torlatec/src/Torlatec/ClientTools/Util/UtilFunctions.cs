@@ -222,7 +222,7 @@ namespace Torlatec.ClientTools.Util
         {
             if (debtor != null)
             {
-                if (debtor._Language != Language.NotSet)
+                if (debtor._Language != Language.Default)
                     return debtor._Language;
                 if (debtor._Country != 0)
                     return Country2Language.Convert(debtor._Country);
@@ -264,7 +264,7 @@ namespace Torlatec.ClientTools.Util
         {
             try
             {
-                return language != Language.NotSet
+                return language != Language.Default
                     ? new CultureInfo(GetCultureNameFromLanguage(language))
                     : CultureInfo.CurrentCulture;
             }
@@ -278,7 +278,7 @@ namespace Torlatec.ClientTools.Util
         {
             try
             {
-                return language != Language.NotSet
+                return language != Language.Default
                     ? new CultureInfo(GetCultureNameFromLanguage(language))
                     : CultureInfo.CurrentUICulture;
             }
