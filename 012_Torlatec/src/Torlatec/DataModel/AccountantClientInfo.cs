@@ -13,7 +13,7 @@ namespace Torlatec.DataModel
     /// Accountant's record of one client company, keyed by the client's company id and its debtor
     /// account number.
     /// </summary>
-    public class AccountantClientInfo : TorlatecChildEntity, IRowId
+    public class AccountantClientInfo : TorlatecChildEntity, IRowId, IdKey
     {
         public const int CLASSID = 394;
 

@@ -4,7 +4,7 @@ using Torlatec.DataModel;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
 using System.ComponentModel.DataAnnotations;
-using Torlatec.ClientTools.Localization;
+using static Torlatec.ClientTools.Localization;
 
 namespace Torlatec.ClientTools.DataModel
 {
