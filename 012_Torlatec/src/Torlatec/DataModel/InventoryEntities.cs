@@ -154,4 +154,47 @@ namespace Torlatec.DataModel
     {
         public override byte __DCType() { return (byte)DCOrDebtorOrCreditor.Creditor; }
     }
+
+    /// <summary>
+    /// One e-delivery tag setting of a document type and version: the table and property the tag
+    /// takes its value from, and the format. Property and Format fall back to the defaults while
+    /// no override is stored.
+    /// </summary>
+    public class EDeliverySetting : CompanyEntity
+    {
+        public const int CLASSID = 525;
+        public int _Id, _ParentId, _TableId;
+        public string _TagName, _Property, _DefaultProperty, _Format, _DefaultFormat;
+        public eDeliveryDocumentVersion _TypeVersion;
+        public eDeliveryDocumentType _DocumentType;
+        public bool _IsEditable;
+        public override int ClassId() { return CLASSID; }
+        public override Type BaseEntityType() { return typeof(EDeliverySetting); }
+        public override void saveFields(CustomWriter w, int SaveVersion)
+        {
+            StreamingManager.writeNum(_Id, w);
+            StreamingManager.writeNum(_ParentId, w);
+            StreamingManager.writeNum(_TableId, w);
+            foreach (var s in new[] { _TagName, _Property, _DefaultProperty, _Format, _DefaultFormat })
+                StreamingManager.writeString(s, w);
+            w.writeByte((byte)_TypeVersion);
+            w.writeByte((byte)_DocumentType);
+            w.writeByte((byte)(_IsEditable ? 1 : 0));
+        }
+        public override void loadFields(CustomReader r, int SavedWithVersion)
+        {
+            checkVersion(r, SavedWithVersion);
+            _Id = (int)StreamingManager.readNum(r);
+            _ParentId = (int)StreamingManager.readNum(r);
+            _TableId = (int)StreamingManager.readNum(r);
+            _TagName = StreamingManager.readString(r);
+            _Property = StreamingManager.readString(r);
+            _DefaultProperty = StreamingManager.readString(r);
+            _Format = StreamingManager.readString(r);
+            _DefaultFormat = StreamingManager.readString(r);
+            _TypeVersion = (eDeliveryDocumentVersion)r.readByte();
+            _DocumentType = (eDeliveryDocumentType)r.readByte();
+            _IsEditable = r.readByte() != 0;
+        }
+    }
 }
