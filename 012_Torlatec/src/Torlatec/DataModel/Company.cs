@@ -14,7 +14,7 @@ using Torlatec.ClientTools.Util;
 using ZenmeTor.System;
 using Torlatec.Common.Utility;
 using Newtonsoft.Json;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using Torlatec.ClientTools.DataModel;
 using ZenmeTor.Service;
 

@@ -6,7 +6,7 @@ using Torlatec.Common;
 using Torlatec.Common.User;
 using Torlatec.DataModel;
 using Torlatec.Common.Utility;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 
 namespace Torlatec.DataModel
 {

@@ -1,5 +1,5 @@
 using Torlatec.Common;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using Torlatec.Common.Utility;
 using System;
 using System.Collections.Generic;

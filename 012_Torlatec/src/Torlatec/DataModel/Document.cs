@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 using Torlatec.Common;
 using Torlatec.DataModel;
 using Torlatec.Common.Utility;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 namespace Torlatec.DataModel
 {
 	public class Document : ITableFieldData, TorlatecBaseEntity, TorlatecStreamableEntity

@@ -11,7 +11,7 @@ using Torlatec.Common;
 using Torlatec.Common.User;
 using Torlatec.Common.Utility;
 using Torlatec.DataModel;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using ZenmeTor.Service;
 using System.Threading.Tasks;
 

@@ -4,7 +4,7 @@ using Torlatec.Common.Utility;
 using Torlatec.Common;
 using Torlatec.ClientTools;
 using Torlatec.DataModel;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using Torlatec.ClientTools.DataModel;
 using System.Threading.Tasks;
 using ZenmeTor.System;

@@ -6,7 +6,7 @@ using Torlatec.Common;
 using Torlatec.DataModel;
 using Torlatec.Common.Utility;
 using System.Collections.Generic;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 
 namespace Torlatec.DataModel
 {

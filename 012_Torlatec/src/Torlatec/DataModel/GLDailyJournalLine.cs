@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 #nullable enable
 
 namespace Torlatec.DataModel

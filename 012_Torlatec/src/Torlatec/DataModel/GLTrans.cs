@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Torlatec.Common.Utility;
 using Torlatec.Common;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 namespace Torlatec.DataModel
 {
     public class GLTrans : ITableFieldData, TorlatecBaseEntity, TorlatecStreamableEntity

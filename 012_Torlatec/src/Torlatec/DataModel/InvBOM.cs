@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 #endif
 using Torlatec.Common.Utility;
 #if !SILVERLIGHT
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 #endif
 using System;
 using System.Collections.Generic;

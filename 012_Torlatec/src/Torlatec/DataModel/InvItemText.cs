@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
 using Torlatec.DataModel;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using Newtonsoft.Json;
 
 namespace Torlatec.DataModel

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 namespace Torlatec.DataModel
 {
     public class InvPriceListLine : ITableFieldData, TorlatecChildEntity

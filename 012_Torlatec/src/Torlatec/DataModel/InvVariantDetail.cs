@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Torlatec.DataModel;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using Torlatec.ClientTools.DataModel;
 namespace Torlatec.DataModel
 {

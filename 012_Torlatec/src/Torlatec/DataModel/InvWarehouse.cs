@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torlatec.Common;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using Torlatec.ClientTools.DataModel;
 using ZenmeTor.System;
 using ZenmeTor.Service;

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 
 using Torlatec.Common;
 using Torlatec.DataModel;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using Torlatec.Common.Utility;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.ClientTools.Util;

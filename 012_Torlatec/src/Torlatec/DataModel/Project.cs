@@ -2,7 +2,7 @@ using Torlatec.Common;
 using System;
 using Torlatec.Common.Utility;
 #if !SILVERLIGHT
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using ZenmeTor.System;
 using ZenmeTor.Service;
 using System.Threading.Tasks;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ZenmeTor.DebtorCreditor;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 
 namespace Torlatec.DataModel
 {

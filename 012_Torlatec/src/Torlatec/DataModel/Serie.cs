@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Torlatec.Common.Utility;
 using ZenmeTor.System;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using System;
 using System.Collections;
 namespace Torlatec.DataModel

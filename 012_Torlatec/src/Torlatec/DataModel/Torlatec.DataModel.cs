@@ -7,7 +7,7 @@ using UC = Torlatec.Common;
 using UT = Torlatec.Common.Utility;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using System.Collections;
 
 namespace Torlatec.DataModel

@@ -34,7 +34,7 @@ namespace ZenmeTor.Plugin
                 method.Company = comp as Torlatec.ClientTools.DataModel.CompanyClient;
         }
 
-        public void SetCompany(API.System.CrudAPI api)
+        public void SetCompany(ZenmeTor.System.CrudAPI api)
         {
             if (method != null)
             {

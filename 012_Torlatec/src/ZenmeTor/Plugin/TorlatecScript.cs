@@ -1,7 +1,7 @@
 namespace ZenmeTor.Plugin
 {
     using Torlatec.Script;
-    using System;
+    using global::System;
 
     public class TorlatecScript
     {
@@ -27,6 +27,9 @@ namespace ZenmeTor.Plugin
         {
             if (this.px != null)
             {
+                // The record type gives the fields that "rec.Field" may name.
+                if (RecordType != null)
+                    this.px.AddExtern("rec", Activator.CreateInstance(RecordType));
                 Torlatec.Script.expressionStart expr = this.px.parse(script, returnType);
                 if (expr != null)
                 {
