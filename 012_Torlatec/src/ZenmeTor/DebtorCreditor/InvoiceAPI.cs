@@ -17,7 +17,7 @@ namespace ZenmeTor.DebtorCreditor
     /// <summary>
     /// Enables creation and posting of invoices.
     /// </summary>
-    public class InvoiceAPI : API.Service.BaseAPI
+    public class InvoiceAPI : ZenmeTor.Service.BaseAPI
     {
         public override byte Version { get { return 3; } }
         /// <summary>
@@ -31,7 +31,7 @@ namespace ZenmeTor.DebtorCreditor
         /// Initiates a new instance of InvoiceAPI based on the assigned BaseAPI instance.
         /// </summary>
         /// <param name="api">The BaseAPI, containing a session and a CompanyId</param>
-        public InvoiceAPI(API.Service.BaseAPI api) : base(api) { }
+        public InvoiceAPI(ZenmeTor.Service.BaseAPI api) : base(api) { }
 
         /// <summary>
         /// Test SMTP server
@@ -479,7 +479,7 @@ namespace ZenmeTor.DebtorCreditor
         /// <param name="Documents">related documents</param>
         /// <param name="PostOnlyDelivered">if set the results project order only posts the delivered.</param>
         /// <returns>PostingResult.</returns>
-        public Task<InvoicePostingResult> PostProjectReservation(Project order, IEnumerable<DCOrderLine> lines, DateTime Date, bool Simulate, GLTrans? GLTransType, IEnumerable<TableAddOnData>? Documents, bool PostOnlyDelivered)
+        public Task<InvoicePostingResult> PostProjectReservation(Torlatec.DataModel.Project order, IEnumerable<DCOrderLine> lines, DateTime Date, bool Simulate, GLTrans? GLTransType, IEnumerable<TableAddOnData>? Documents, bool PostOnlyDelivered)
         {
             int flags = 256 | 2;
 

@@ -31,7 +31,7 @@ namespace ZenmeTor.DebtorCreditor
         /// <summary>
         /// Combined two content of debtors / creditors
         /// </summary>
-        public System.Threading.Tasks.Task<ErrorCodes> JoinTwoAccounts(DCAccount ToBeDeleted, DCAccount JoinInto)
+        public global::System.Threading.Tasks.Task<ErrorCodes> JoinTwoAccounts(DCAccount ToBeDeleted, DCAccount JoinInto)
         {
             CheckCompany(ToBeDeleted);
             CheckCompany(JoinInto);
@@ -64,7 +64,7 @@ namespace ZenmeTor.DebtorCreditor
         /// <summary>
         /// Settle all open conversion transactions after accounting year was converted.
         /// </summary>
-        public System.Threading.Tasks.Task<ErrorCodes> SettleAllAfterConversion()
+        public global::System.Threading.Tasks.Task<ErrorCodes> SettleAllAfterConversion()
         {
             return CallErrorCode(InitCall(new Guid("1cf33174-1c04-48ef-bd8b-465036bde4a2")));
         }
@@ -74,7 +74,7 @@ namespace ZenmeTor.DebtorCreditor
         /// </summary>
         /// <param name="Cred">Creditor</param>
         /// <param name="Deb">Debtor</param>
-        public System.Threading.Tasks.Task<ErrorCodes> MergeCreditorWithDebtor(Creditor Cred, Debtor Deb)
+        public global::System.Threading.Tasks.Task<ErrorCodes> MergeCreditorWithDebtor(Creditor Cred, Debtor Deb)
         {
             CheckCompany(Cred);
             CheckCompany(Deb);

@@ -17,12 +17,12 @@ namespace ZenmeTor.DebtorCreditor
         /// This cache lives as long as this instance and only ever grows. Entries are never
         /// refreshed, so member changes made after the first load for an account are not seen.
         /// </summary>
-        System.Collections.Generic.List<eDeliveryMappingMemberClient> members = new System.Collections.Generic.List<eDeliveryMappingMemberClient>();
+        global::System.Collections.Generic.List<eDeliveryMappingMemberClient> members = new global::System.Collections.Generic.List<eDeliveryMappingMemberClient>();
 
         public NHRAPI(Session session, Company CompanyEntity) : base(session, CompanyEntity) { }
         public NHRAPI(BaseAPI api) : base(api) { }
 
-        public Task<ErrorCodes> NHROperation(System.Collections.Generic.IEnumerable<eDeliveryNHR> lst)
+        public Task<ErrorCodes> NHROperation(global::System.Collections.Generic.IEnumerable<eDeliveryNHR> lst)
         {
             var reuse = InitCall(new Guid("{0F7C7F6F-52A6-4815-A8FE-6DABBE1B4936}"));
             // The item count is written before the items so the server knows how many records to
@@ -98,7 +98,7 @@ namespace ZenmeTor.DebtorCreditor
             // The server is queried only when the cache has no entry for this debtor's account.
             if (mapInDbDebtor == null || mapInDbDebtor.Count == 0)
             {
-                mapInDbDebtor = (await crudAPI.Query<eDeliveryMappingMemberClient>(deb))?.ToList() ?? new System.Collections.Generic.List<eDeliveryMappingMemberClient>();
+                mapInDbDebtor = (await crudAPI.Query<eDeliveryMappingMemberClient>(deb))?.ToList() ?? new global::System.Collections.Generic.List<eDeliveryMappingMemberClient>();
                 foreach (var map in mapInDbDebtor)
                 {
                     if (!members.Contains(map))
@@ -128,7 +128,7 @@ namespace ZenmeTor.DebtorCreditor
             return mappings;
         }
 
-        public Task<string> GetValidatedeDeliveryMappingDoc(DebtorInvoiceClient invoice, System.Collections.Generic.Dictionary<string, string> xmlPathAndValue)
+        public Task<string> GetValidatedeDeliveryMappingDoc(DebtorInvoiceClient invoice, global::System.Collections.Generic.Dictionary<string, string> xmlPathAndValue)
         {
             var reuse = InitCall(new Guid("EDB28B3B-09E5-4494-947A-9A6BB6956E36"));
             reuse.write(invoice.__DCType());

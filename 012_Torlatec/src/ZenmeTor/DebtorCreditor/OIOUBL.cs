@@ -834,7 +834,7 @@ namespace ZenmeTor.DebtorCreditor
                 {
                     string paymentInstructionId = null;
                     if (String.Compare(companyPepolGln, "BBANKidNo", true) == 0)
-                        paymentInstructionId = Torlatec.DataModel.Company.GenerateFIKInstruction((int)company._FIKDebtorIdPart, (PaymentCodeOption)company._PaymentCodeOption, invoice._DCAccount, invoice._InvoiceNumber, countryCode).ToStringAndRelease();
+                        paymentInstructionId = Torlatec.DataModel.Company.GenerateFIKInstruction((int)company._FIKDebtorIdPart, company._PaymentCodeOption, invoice._DCAccount, invoice._InvoiceNumber, countryCode).ToStringAndRelease();
 
                     // The Peppol payment methods read bank details from the layout group. They run
                     // only when that group defined the method, so debtorLayout is not null here.
@@ -853,7 +853,7 @@ namespace ZenmeTor.DebtorCreditor
                     if (fik != null)
                     {
                         var oioInstruction = company.GenerateFIKInstruction(invoice._DCAccount, invoice._InvoiceNumber);
-                        invoiceDocument.AddPaymentMeansFIK(oioInstruction.ToStringAndRelease(), fik, (PaymentCodeOption)company._PaymentCodeOption);
+                        invoiceDocument.AddPaymentMeansFIK(oioInstruction.ToStringAndRelease(), fik, company._PaymentCodeOption);
                     }
                     if (nationalBank != null)
                     {

@@ -532,7 +532,7 @@ namespace ZenmeTor.GeneralLedger
         /// Each row id is followed by two zero bytes, which fill the file extension and url slots
         /// of the document overload. A final zero ends the list.
         /// </summary>
-        public Task<ErrorCodes> UploadDocumentsForScan(System.Collections.Generic.IEnumerable<int> voucherRowIdList)
+        public Task<ErrorCodes> UploadDocumentsForScan(global::System.Collections.Generic.IEnumerable<int> voucherRowIdList)
         {
             var req = InitCall(new Guid(0x602D7516, 0x8C24, 0x4630, 0x99, 0xD2, 0xFC, 0x6B, 0x91, 0xFF, 0x30, 0x3B));
 

@@ -10,7 +10,7 @@ namespace ZenmeTor.GeneralLedger
     /// <summary>
     /// Summerized GL Transactions grouped by Account and calculated with VAT
     /// </summary>
-    public class FinancialBalance : TorlatecStreamableEntity, IdKey, Common.IRowId
+    public class FinancialBalance : TorlatecStreamableEntity, IdKey, Torlatec.Common.IRowId
     {
         public int AccountRowId;
         public int VatRowId;

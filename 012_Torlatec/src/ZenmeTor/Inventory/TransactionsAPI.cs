@@ -265,7 +265,7 @@ namespace ZenmeTor.Inventory
                 if (e.IsFaulted)
                 {
                     // A failed call sets _LastError as well as faulting the returned task.
-                    _LastError = Common.ErrorCodes.Exception;
+                    _LastError = Torlatec.Common.ErrorCodes.Exception;
                     tcs.TrySetException(e.Exception);
                     return;
                 }

@@ -138,6 +138,8 @@ namespace ZenmeTor.Service
             OnCall = api.OnCall;
         }
 
+        protected internal BaseAPI(Session session) : this(session, null, false) { }
+
         protected internal BaseAPI(Session session, Company CompanyEntity) : this(session, CompanyEntity, true)
         {
         }

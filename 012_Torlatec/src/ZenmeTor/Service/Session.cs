@@ -171,8 +171,8 @@ namespace ZenmeTor.Service
             if (userSessions != null)
                 return;
 
-            ClientTools.Localization.SetLocalizationStrings(null);
-            new ClientTools.Decompress();
+            Torlatec.ClientTools.Localization.SetLocalizationStrings(null);
+            new Torlatec.ClientTools.Decompress();
             userSessions = new Dictionary<string, Session>();
         }
 
@@ -196,7 +196,7 @@ namespace ZenmeTor.Service
         public bool TwoFactorLoginUsed;
         ErrorCodes __LastError;
         protected internal bool _checkWarning;
-        ClientTools.DataModel.UserPreference _Preference;
+        Torlatec.ClientTools.DataModel.UserPreference _Preference;
         bool _useCompression;
         internal bool _LoggendIn;
         public readonly DateTime BuildTime;
@@ -308,7 +308,7 @@ namespace ZenmeTor.Service
                 NotificationRaised(Notification);
         }
 
-        public ClientTools.DataModel.UserPreference Preference { get { return _Preference; } }
+        public Torlatec.ClientTools.DataModel.UserPreference Preference { get { return _Preference; } }
 
         public bool UseCompression
         {
@@ -330,6 +330,8 @@ namespace ZenmeTor.Service
         public Torlatec.DataModel.User User { get { return user; } }
         public bool Takecare { get { return takecare != 0; } }
 
+        internal StreamingManagerReuse InitCall(Guid MethodId) { return InitCall(MethodId, 0, DefaultVersion); }
+
         internal StreamingManagerReuse InitCall(Guid MethodId, int CompanyId, byte ApiMethodVersion)
         {
             if (takecare != 0)
@@ -343,7 +345,7 @@ namespace ZenmeTor.Service
                 now = NextCall;
 
                 while (now > (uint)Environment.TickCount)
-                    System.Threading.Thread.Sleep(100);
+                    global::System.Threading.Thread.Sleep(100);
             }
 
             var buf = StreamingManagerReuse.Create(CompanyId);
@@ -354,7 +356,7 @@ namespace ZenmeTor.Service
             if (cookie != null)
             {
                 buf.write(cookie, 0, 16);
-                var _messageNumber = System.Threading.Interlocked.Increment(ref MessageNumber);
+                var _messageNumber = global::System.Threading.Interlocked.Increment(ref MessageNumber);
                 buf.writeNum(_messageNumber);
                 buf.MessageNumber = _messageNumber;
             }
@@ -524,7 +526,7 @@ namespace ZenmeTor.Service
                             errorCode = ErrorCodes.InvalidObject;
 
                         var flags = reuse.readNum();
-                        _Preference = new ClientTools.DataModel.UserPreference()
+                        _Preference = new Torlatec.ClientTools.DataModel.UserPreference()
                         {
                             Flags = flags
                         };
@@ -785,7 +787,7 @@ namespace ZenmeTor.Service
                     List<TableHeader> userTableNames = null;
                     while (reuse.readByte() != 0)
                     {
-                        var uTable = new ClientTools.DataModel.TableHeaderClient();
+                        var uTable = new Torlatec.ClientTools.DataModel.TableHeaderClient();
                         reuse.ToObject(uTable);
                         if (userTableNames == null)
                             userTableNames = new List<TableHeader>();

@@ -280,7 +280,7 @@ namespace ZenmeTor.System
         Task<ErrorCodes> recordNotSelected(TorlatecBaseEntity loaded)
         {
             if (loaded.CompanyId == 0)
-                return recordNotSelected(null);
+                return recordNotSelected((StreamingManagerReuse)null);
 
             CheckCompany(loaded);
             return null;
@@ -1146,10 +1146,10 @@ namespace ZenmeTor.System
             }
             else if (Updates != null)
             {
-                List<TorlatecBaseEntity> t = new List<TorlatecBaseEntity>(t1 + NumberOfRecords[1]);
-                t.AddRange(Insert);
-                t.AddRange(Modify);
-                callFormat = t;
+                List<TorlatecBaseEntity> all = new List<TorlatecBaseEntity>(t1 + NumberOfRecords[1]);
+                all.AddRange(Insert);
+                all.AddRange(Modify);
+                callFormat = all;
             }
             else
                 callFormat = Insert;
@@ -1343,11 +1343,11 @@ namespace ZenmeTor.System
 
             var masters = new List<TorlatecBaseEntity>(len);
             foreach (var record in Inserts)
-                masters.Add(record.Master);
+                masters.Add((TorlatecBaseEntity)record.Master);
 
             StreamList(cs, masters, 2);
             foreach (var record in Inserts)
-                StreamList(cs, record.Details, 2);
+                StreamList(cs, record.Details.Cast<TorlatecBaseEntity>().ToList(), 2);
 
             bool hasTrigger = false;
             foreach (var record in masters)
@@ -1498,10 +1498,10 @@ namespace ZenmeTor.System
                     callFormat = new TorlatecBaseEntity[0];
             } else if (Updates != null)
             {
-                List<TorlatecBaseEntity> t = new List<TorlatecBaseEntity>(t1 + NumberOfRecords[1]);
-                t.AddRange(Insert);
-                t.AddRange(Updates);
-                callFormat = t;
+                List<TorlatecBaseEntity> all = new List<TorlatecBaseEntity>(t1 + NumberOfRecords[1]);
+                all.AddRange(Insert);
+                all.AddRange(Updates);
+                callFormat = all;
             } else
                 callFormat = Insert;
 

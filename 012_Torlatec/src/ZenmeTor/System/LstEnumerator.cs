@@ -7,10 +7,10 @@ namespace ZenmeTor.System
     /// Walks several query results as one sequence and acts as its own enumerator. Two loops at
     /// once over the same instance share and reset one position.
     /// </summary>
-    public class LstEnumerator : IEnumerable<Common.TorlatecStreamableEntity>, IEnumerator<Common.TorlatecStreamableEntity>
+    public class LstEnumerator : IEnumerable<Torlatec.Common.TorlatecStreamableEntity>, IEnumerator<Torlatec.Common.TorlatecStreamableEntity>
     {
-        private readonly IList<IEnumerable<Common.TorlatecStreamableEntity>> queries;
-        IEnumerator<Common.TorlatecStreamableEntity> curEnumerator;
+        private readonly IList<IEnumerable<Torlatec.Common.TorlatecStreamableEntity>> queries;
+        IEnumerator<Torlatec.Common.TorlatecStreamableEntity> curEnumerator;
         int qNo;
 
         public int CollectionNo { get { return qNo; } }
@@ -35,7 +35,7 @@ namespace ZenmeTor.System
             }
         }
 
-        public LstEnumerator(IList<IEnumerable<Common.TorlatecStreamableEntity>> queries)
+        public LstEnumerator(IList<IEnumerable<Torlatec.Common.TorlatecStreamableEntity>> queries)
         {
             this.queries = queries;
         }
@@ -43,7 +43,7 @@ namespace ZenmeTor.System
         /// <summary>
         /// Each call restarts from the first query and returns the same instance.
         /// </summary>
-        public IEnumerator<Common.TorlatecStreamableEntity> GetEnumerator()
+        public IEnumerator<Torlatec.Common.TorlatecStreamableEntity> GetEnumerator()
         {
             Reset();
             return this;
@@ -54,7 +54,7 @@ namespace ZenmeTor.System
             return this;
         }
 
-        Common.TorlatecStreamableEntity IEnumerator<Common.TorlatecStreamableEntity>.Current
+        Torlatec.Common.TorlatecStreamableEntity IEnumerator<Torlatec.Common.TorlatecStreamableEntity>.Current
         {
             get { return curEnumerator.Current; }
         }

@@ -155,7 +155,7 @@ namespace ZenmeTor.System
             w.write(TableType.Name);
         }
 
-        internal static void StreamTypeAndRecord(CustomWriter w, Common.TorlatecBaseEntity record)
+        internal static void StreamTypeAndRecord(CustomWriter w, Torlatec.Common.TorlatecBaseEntity record)
         {
             StreamType(w, record.BaseEntityType());
             w.ToStream(record);
@@ -512,7 +512,7 @@ namespace ZenmeTor.System
             return sorter != null && sorter.HasSorting ? sorter : null;
         }
 
-        public Task<T[]> Query<T>(T SelectType, IEnumerable<TorlatecBaseEntity> Masters, IEnumerable<PropValuePair> PropWhere) where T : class, Common.TorlatecBaseEntity
+        public Task<T[]> Query<T>(T SelectType, IEnumerable<TorlatecBaseEntity> Masters, IEnumerable<PropValuePair> PropWhere) where T : class, Torlatec.Common.TorlatecBaseEntity
         {
             if (!session._LoggendIn)
             {
@@ -696,7 +696,7 @@ namespace ZenmeTor.System
             return tcs.Task;
         }
 
-        public Task<IEnumerable<T>> QueryReader<T>(T SelectType, IEnumerable<TorlatecBaseEntity> Masters, IEnumerable<PropValuePair> PropWhere) where T : class, Common.TorlatecBaseEntity
+        public Task<IEnumerable<T>> QueryReader<T>(T SelectType, IEnumerable<TorlatecBaseEntity> Masters, IEnumerable<PropValuePair> PropWhere) where T : class, Torlatec.Common.TorlatecBaseEntity
         {
             var cs = InitCall(QueryGuid);
             PackWhere(cs, SelectType, Masters, PropWhere, false, ForcePrimarySQL, UpdatedTableId);
@@ -852,7 +852,7 @@ namespace ZenmeTor.System
         /// Update the Pr company cach an cache for References in the companylayout
         /// </summary>
         /// <returns></returns>
-        public Task<ErrorCodes> UpdateCache(IEnumerable<Common.IdKey> Lst)
+        public Task<ErrorCodes> UpdateCache(IEnumerable<Torlatec.Common.IdKey> Lst)
         {
             // When no user is logged in, this returns null instead of a task, so callers must
             // check for null before awaiting.
@@ -929,7 +929,7 @@ namespace ZenmeTor.System
                 cs.writeNum(51);
                 StreamingManager.writeSmallDateTime(sqlCache.Loaded, cs);
             }
-            if ((sqlCache = CompanyEntity.GetCache(typeof(Project))) != null)
+            if ((sqlCache = CompanyEntity.GetCache(typeof(Torlatec.DataModel.Project))) != null)
             {
                 cs.writeNum(91);
                 StreamingManager.writeSmallDateTime(sqlCache.Loaded, cs);
@@ -1028,7 +1028,7 @@ namespace ZenmeTor.System
                 cs.writeNum(51);
                 StreamingManager.writeSmallDateTime(sqlCache.Loaded, cs);
             }
-            if ((sqlCache = CompanyEntity.GetCache(typeof(Project))) != null)
+            if ((sqlCache = CompanyEntity.GetCache(typeof(Torlatec.DataModel.Project))) != null)
             {
                 cs.writeNum(91);
                 StreamingManager.writeSmallDateTime(sqlCache.Loaded, cs);
@@ -1082,7 +1082,7 @@ namespace ZenmeTor.System
                             }
                             else
                             {
-                                cacheType = ClientTools.DataModel.Global.ClassId2BaseType(objectType);
+                                cacheType = Torlatec.ClientTools.DataModel.Global.ClassId2BaseType(objectType);
                                 if (cacheType != null)
                                     lst = CompanyEntity.GetCache(cacheType);
                             }

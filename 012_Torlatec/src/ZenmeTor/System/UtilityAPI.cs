@@ -23,13 +23,13 @@ namespace ZenmeTor.System
         /// <param name="CVR">The indentification number</param>
         /// <param name="Country">The country are we looking in (MUST be one of DK, NO, SE, FI or UK). DK is Denmark, NO is Norway, SE is Sweden, FI is Finland and UK is United Kingdom.</param>
         /// <returns>If succesful, the task will return a CompanyInfo object, else null.</returns>
-        public Task<ClientTools.CompanyInfo> LookupCVR(string CVR, CountryCode Country)
+        public Task<Torlatec.ClientTools.CompanyInfo> LookupCVR(string CVR, CountryCode Country)
         {
             var rq = InitCall(LookupCVRId);
             // The country code is sent as one byte, so CountryCode values must fit in 0 to 255.
             rq.write((byte)Country);
             Torlatec.DataModel.Streaming.writeString(CVR, rq);
-            var tcs = new TaskCompletionSource<ClientTools.CompanyInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var tcs = new TaskCompletionSource<Torlatec.ClientTools.CompanyInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(rq).ContinueWith((e) =>
             {
                 if (e.IsFaulted)
@@ -42,13 +42,13 @@ namespace ZenmeTor.System
                 else
                 {
                     var arr = unpack(e.Result);
-                    ClientTools.CompanyInfo result;
+                    Torlatec.ClientTools.CompanyInfo result;
                     if (arr != null)
                     {
                         var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
                         // A new CompanyInfo is filled from the stream, and its fields come from
                         // the server.
-                        result = new ClientTools.CompanyInfo();
+                        result = new Torlatec.ClientTools.CompanyInfo();
                         strm.ToObject(result);
                         strm.Release();
                     }
