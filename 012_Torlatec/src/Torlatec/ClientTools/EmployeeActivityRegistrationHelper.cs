@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torlatec.ClientTools.DataModel;
-using Torlatec.ClientTools.Page;
 using Torlatec.Common;
 using Torlatec.DataModel;
 using Torlatec.Common.Utility;

@@ -1,4 +1,4 @@
-using Torlatec.Common;
+using Torlatec.DataModel;
 
 namespace ZenmeTor.DebtorCreditor
 {

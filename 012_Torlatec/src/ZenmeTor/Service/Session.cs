@@ -416,7 +416,7 @@ namespace ZenmeTor.Service
             return LoginAsync(cmn, OSUser);
         }
 
-        public Task<ErrorCodes> LoginAsync(string LoginId, string Password, Torlatec.Common.User.LoginType loginProfile, Guid AccessIdent, Language DefaultLanguage = Language.Default, string OSUser = null)
+        public Task<ErrorCodes> LoginAsync(string LoginId, string Password, Torlatec.Common.User.LoginType loginProfile, Guid AccessIdent, Language language = Language.Default, string clientInfo = null)
         {
             if (_LoggendIn && _LastError == ErrorCodes.Succes && LoggedInCookie != null)
             {
@@ -430,12 +430,12 @@ namespace ZenmeTor.Service
                 LoginId = LoginId,
                 password = Password,
                 loginProfile = loginProfile,
-                DefaultLanguage = DefaultLanguage,
+                DefaultLanguage = language,
                 compression = _useCompression,
                 AccessIdent = AccessIdent,
                 CoreClient = true
             };
-            return LoginAsync(cmn, OSUser);
+            return LoginAsync(cmn, clientInfo);
         }
 
         private Task<ErrorCodes> LoginAsync(Torlatec.Common.User.LoginCommon loginCmn, string OSUser)
