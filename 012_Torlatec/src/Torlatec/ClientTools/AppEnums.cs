@@ -141,6 +141,9 @@ namespace Torlatec.ClientTools
                 "+04"
             }};
 
+        public static AppEnums EDeliveryTypeVersion = new AppEnums { Labels = typeof(eDeliveryDocumentVersion).GetEnumNames() };
+        public static AppEnums EDeliveryDocumentType = new AppEnums { Labels = typeof(eDeliveryDocumentType).GetEnumNames() };
+
         public static AppEnums ProductionRegister = new AppEnums { Labels = new string[]
             {
                 "Nothing",
@@ -1622,7 +1625,7 @@ namespace Torlatec.ClientTools
             var labels = new string[45];
             labels[0] = Localization.lookup("None");
             labels[1] = Localization.lookup("NoAgreementExistsOBJ");
-            labels[2] = Util.ConcatParenthesis(Localization.lookup("NotActive"), "AutoBanking");
+            labels[2] = Torlatec.Common.Utility.Util.ConcatParenthesis(Localization.lookup("NotActive"), "AutoBanking");
             labels[3] = string.Concat(Localization.lookup("Missing"), " {0}");
             labels[4] = string.Concat("Refresh Token ", Localization.lookup("NotActive").ToLower(), " ", Localization.lookup("ExpireDate").ToLower(), " = {0}");
             labels[5] = string.Concat("Access Token ", Localization.lookup("Updated").ToLower());
@@ -1652,7 +1655,7 @@ namespace Torlatec.ClientTools
             labels[29] = Localization.lookup("WebService") + " " + Localization.lookup("Info").ToLower();
             labels[30] = string.Concat(Localization.lookup("BankAccountMoreThanOne"), " ({0}) {1}");
             labels[31] = string.Concat(Localization.lookup("Loaded"), " ", Localization.lookup("BankTransactions").ToLower(), " ", Localization.lookup("ConnectedCompany").ToLower(), ": {0}");
-            labels[32] = Util.ConcatParenthesis(Localization.lookup("NotActive"), "Aiia");
+            labels[32] = Torlatec.Common.Utility.Util.ConcatParenthesis(Localization.lookup("NotActive"), "Aiia");
             labels[33] = string.Concat("{0} ", Localization.lookup("Connection").ToLower(), " ", Localization.lookup("Updated").ToLower());
             labels[34] = Localization.lookup("Updated") + " " + Localization.lookup("TransactionDetails").ToLower();
             labels[35] = string.Concat(Localization.lookup("ManualSynchronization"), " {0}");
@@ -1681,8 +1684,8 @@ namespace Torlatec.ClientTools
             text[6] = string.Format("{0}_A + {0}_B", column);
             text[7] = string.Concat(Localization.lookup("Summation"), ": ", string.Format(Localization.lookup("FromTo"), "A", "B"));
             text[8] = Localization.lookup("JournalEntry");
-            text[9] = Util.ConcatParenthesis(Localization.lookup("Transactions"), Localization.lookup("Qty"));
-            text[10] = Util.ConcatParenthesis(Localization.lookup("Budget"), Localization.lookup("Qty"));
+            text[9] = Torlatec.Common.Utility.Util.ConcatParenthesis(Localization.lookup("Transactions"), Localization.lookup("Qty"));
+            text[10] = Torlatec.Common.Utility.Util.ConcatParenthesis(Localization.lookup("Budget"), Localization.lookup("Qty"));
             BalanceMethod = new AppEnums() { Text = text, Labels = text };
         }
 

@@ -58,7 +58,7 @@ namespace Torlatec.ClientTools
                 string glnNumber = Regex.Replace(gln, "[^0-9]", "");
                 // A GLN must be exactly 13 digits and pass the EAN check-digit test before it is
                 // checked against the register.
-                if (glnNumber.Length != 13 || !Util.IsValidEAN(glnNumber))
+                if (glnNumber.Length != 13 || !Torlatec.Common.Utility.Util.IsValidEAN(glnNumber))
                     return Localization.lookup("GLNinvalid");
 
                 var isLive = api.session.Connection.Target == ZenmeTor.Service.APITarget.Live;
@@ -107,7 +107,7 @@ namespace Torlatec.ClientTools
             // if valid, otherwise the CVR.
             if (participantLst == null)
             {
-                if (glnNumber != null && Util.IsValidEAN(glnNumber))
+                if (glnNumber != null && Torlatec.Common.Utility.Util.IsValidEAN(glnNumber))
                     EndPointLst.Add(new eDelivery() { KeyType = NHREndPointType.GLN, Key = glnNumber, NotRegistered = true, Comment = "Der er ingen registreringer for GLN-nummer:" + cvrNumber });
                 else
                     EndPointLst.Add(new eDelivery() { KeyType = NHREndPointType.CVR, Key = cvrNumber, NotRegistered = true, Comment = "Der er ingen registreringer for CVR-nummer:" + cvrNumber });
@@ -155,7 +155,7 @@ namespace Torlatec.ClientTools
             bool receiveInvoice;
             bool receiveStatement;
 
-            if (glnNumber != null && Util.IsValidEAN(glnNumber))
+            if (glnNumber != null && Torlatec.Common.Utility.Util.IsValidEAN(glnNumber))
             {
                 GLNfound = true;
                 var participantGLNLst = participantLst.Where(s => s.KeyType == NHREndPointType.GLN && s.Key == glnNumber);
@@ -766,7 +766,7 @@ namespace Torlatec.ClientTools
             {
                 // A GLN that fails the EAN check is reported as matching (true), so this method
                 // never flags a mismatch on a malformed number.
-                if (!Util.IsValidEAN(glnNumber))
+                if (!Torlatec.Common.Utility.Util.IsValidEAN(glnNumber))
                     return true;
                 // Prefixes the Peppol GLN scheme identifier, forming a receiver id such as
                 // "0088:5790000000000".

@@ -52,7 +52,7 @@ namespace ZenmeTor.DebtorCreditor
             {
                 if (r.Result == ErrorCodes.Succes)
                 {
-                    CompanyEntity.GetCache(ToBeDeleted.BaseEntityType())?.Delete(ToBeDeleted as IdKey);
+                    CompanyEntity.GetCache(((TorlatecBaseEntity)ToBeDeleted).BaseEntityType())?.Delete(ToBeDeleted as IdKey);
                 }
             });
             // The event receives the pending task, not a finished result.

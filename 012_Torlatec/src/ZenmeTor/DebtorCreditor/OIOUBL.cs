@@ -29,7 +29,7 @@ namespace ZenmeTor.DebtorCreditor
         }
         static string TorlatecCurrencyISO(Company company, DebtorInvoiceClient invoice)
         {
-            return CurrencyUtil.GetStringFromId((invoice._Currency == CurrencyId.None) ? company._CurrencyId : invoice._Currency);
+            return CurrencyUtil.GetStringFromId((invoice._Currency == Currencies.XXX) ? company._CurrencyId : invoice._Currency);
         }
         /// <summary>
         /// Normalizes a legal ID to digits and adds the country prefix or suffix. It returns false
@@ -1116,7 +1116,7 @@ namespace ZenmeTor.DebtorCreditor
 
                 string uNUnitCode = TorlatecItemUnitToUNCode((item != null && (byte)(item._Unit) != 0) ? item._Unit : ItemUnit.Pcs);
 
-                int roundPrice = item != null ? Math.Max(2, item.Decimals ?? 0) : 2;
+                int roundPrice = item != null ? Math.Max(2, item.Decimals) : 2;
                 var unspsc = item != null ? item.UNSPSC : 0;
 
                 // The quantity is negated and then negated again only for credit notes, so an

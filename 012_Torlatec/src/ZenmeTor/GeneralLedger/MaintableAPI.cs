@@ -5,7 +5,6 @@ namespace ZenmeTor.GeneralLedger
     using global::System.Threading.Tasks;
     using ZenmeTor.Service;
     using Torlatec.Common;
-    using Torlatec.Common.Utilities;
     using Torlatec.DataModel;
 
 

@@ -69,7 +69,7 @@ namespace ZenmeTor.System
         /// </summary>
         /// <param name="SearchValue">Email address or the user name</param>
         /// <param name="DefaultRights">Default rights on all tables</param>
-        public Task<ErrorCodes> GiveNewUserAccess(string SearchValue, User.CompanyPermissions DefaultRights)
+        public Task<ErrorCodes> GiveNewUserAccess(string SearchValue, Torlatec.Common.User.CompanyPermissions DefaultRights)
         {
             // DateTime.MinValue means the access never expires.
             return GiveNewUserAccess(SearchValue, DefaultRights, DateTime.MinValue);
@@ -83,7 +83,7 @@ namespace ZenmeTor.System
         /// <param name="SearchValue">Email address or the user name</param>
         /// <param name="DefaultRights">Default rights on all tables</param>
         /// <param name="Expire">When the access expire. Set to DateTime.MinValue if no access expire</param>
-        public Task<ErrorCodes> GiveNewUserAccess(string SearchValue, User.CompanyPermissions DefaultRights, DateTime Expire)
+        public Task<ErrorCodes> GiveNewUserAccess(string SearchValue, Torlatec.Common.User.CompanyPermissions DefaultRights, DateTime Expire)
         {
             var rq = InitCall(GiveNewUserAccessId);
             rq.write(SearchValue);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Linq.Dynamic.Core;
 using System.Collections;
 using System.Collections.Generic;
 using Torlatec.DataModel;
