@@ -617,7 +617,7 @@ namespace Torlatec.ClientTools.Controls
                     continue;
 
                 String strFilter = "";
-                bool isDate = (prop.type == Torlatec.DataModel.CustomTypeCode.Date);
+                bool isDate = (prop.type == (byte)Torlatec.DataModel.CustomTypeCode.Date);
                 foreach (var orOpr in prop.OrList)
                 {
                     string filterStr = orOpr.Value;
