@@ -633,6 +633,16 @@ namespace ZenmeTor.System
             return Query(new T(), null, null);
         }
 
+        public Task<T[]> Query<T>(T SelectType, IEnumerable<TorlatecBaseEntity> Masters) where T : class, TorlatecBaseEntity
+        {
+            return Query(SelectType, Masters, null);
+        }
+
+        public Task<TorlatecBaseEntity[]> Query(TorlatecBaseEntity SelectType)
+        {
+            return Query(SelectType, null, null);
+        }
+
         public class MasterDetailParm
         {
             public Type ChildType, MasterType;
