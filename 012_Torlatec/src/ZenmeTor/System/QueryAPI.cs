@@ -638,7 +638,7 @@ namespace ZenmeTor.System
             return Query(SelectType, Masters, null);
         }
 
-        public Task<TorlatecBaseEntity[]> Query(TorlatecBaseEntity SelectType)
+        public Task<T[]> Query<T>(T SelectType) where T : class, TorlatecBaseEntity
         {
             return Query(SelectType, null, null);
         }
