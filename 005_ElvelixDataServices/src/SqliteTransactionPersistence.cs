@@ -52,7 +52,7 @@ public class SqliteTransactionPersistence : ITransactionPersistence, IDisposable
             CorrelationId: p.CorrelationId,
             Amount: p.Amount,
             TransactionType: "UNKNOWN",
-            When: p.CreatedAt
+            StartedAt: p.CreatedAt
         )).ToList();
     }
 

@@ -39,8 +39,8 @@ public sealed class SdkActor : IAsyncDisposable
             Name = "PSDK Thread"
         };
 
-        // optional STA to match .NET Framework expectations (doesn't hurt .NET)
-        if (sta) _thread.SetApartmentState(ApartmentState.STA);
+        // optional STA to match .NET Framework expectations (Windows only: elsewhere it throws)
+        if (sta && OperatingSystem.IsWindows()) _thread.SetApartmentState(ApartmentState.STA);
         // Apartment state must be set before Start; SetApartmentState throws on a thread that has
         // already started.
         _thread.Start();

@@ -191,7 +191,7 @@ namespace Ixdara.Psdk.Core
                     PaymentSdk.configureLogFileWithRotation(logPath, logSizeKb, logRotate);
                 else
                     PaymentSdk.ConfigureLogFile(logPath, logSizeKb);
-            }, startImmediately: true);
+            });
         }
 
         /// <summary>
@@ -1437,7 +1437,7 @@ namespace Ixdara.Psdk.Core
                     PaymentSdk.configureLogFileWithRotation(logPath, logSizeKb, logRotate);
                 else
                     PaymentSdk.ConfigureLogFile(logPath, logSizeKb);
-            }, startImmediately: true);
+            });
             
             // _actor is replaced only once the new actor exists. Until then, calls go to the
             // disposed actor.

@@ -32,6 +32,14 @@ public enum PaymentStatus
     /// Reverted from user to cancel upon receiving receipt
     /// </summary>
     Voided,
+    /// <summary>
+    /// Approved by the terminal
+    /// </summary>
+    Completed,
+    /// <summary>
+    /// Not approved by the terminal
+    /// </summary>
+    Error,
 }
 public interface IElvelixPayment
 {

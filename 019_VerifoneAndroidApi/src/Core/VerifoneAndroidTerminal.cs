@@ -261,7 +261,7 @@ public class VerifoneAndroidTerminal : IDisposable
             operationAwaiter.CompletionAction = e =>
             {
                 if (e is StatusDTO status)
-                    if (status.StatusCodeEnum == StatusCode.SUCCESS)
+                    if (status.StatusCodeEnum == StatusCodes.SUCCESS)
                         tcs.SetResult(status.StatusCode);
                     else
                         tcs.SetException(new Exception(status.Message));
@@ -512,7 +512,7 @@ public class VerifoneAndroidTerminal : IDisposable
                     return;
                 }
 
-                if (e is StatusDTO status && status.StatusCodeEnum == StatusCode.SUCCESS)
+                if (e is StatusDTO status && status.StatusCodeEnum == StatusCodes.SUCCESS)
                 {
                     lock (_sessionLock)
                     {

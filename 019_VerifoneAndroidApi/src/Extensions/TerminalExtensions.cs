@@ -22,6 +22,6 @@ public static class TerminalExtensions
     /// Depth limit is passed to ConfigureForLogging so deep payment graphs stay bounded in log
     /// output.
     /// </summary>
-    public static string Serialize(this global::FenleZo.Payment payment, int maxDepth)
+    public static string Serialize(this global::FenleZo.Payment payment, int maxDepth = 3)
         => JsonSerializer.Serialize(payment, CreateBaseLogOpts.ConfigureForLogging(maxDepth));
 }

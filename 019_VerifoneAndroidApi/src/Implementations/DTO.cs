@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Xpress.Interfaces.Payment;
+using Elvelix.Interfaces.Payment;
 
 namespace VerifoneAndroidApi.Implementations;
 
@@ -7,7 +7,7 @@ namespace VerifoneAndroidApi.Implementations;
 /// Payment result handed back to the point-of-sale side; RawPaymentResult keeps the terminal's own
 /// result object alongside the mapped fields.
 /// </summary>
-public class VerifoneAndroidPayment : IXpressPayment
+public class VerifoneAndroidPayment : IElvelixPayment
 {
     public double AmountDouble { get; set; }
     public long Amount { get; set; }

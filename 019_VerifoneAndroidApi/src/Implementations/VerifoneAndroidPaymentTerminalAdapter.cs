@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using VerifoneAndroidApi.Core;
 using VerifoneAndroidApi.Extensions;
 using FenleZo;
-using Xpress.Interfaces.Payment;
+using Elvelix.Interfaces.Payment;
 using Microsoft.Extensions.Logging;
 
 namespace VerifoneAndroidApi.Implementations
@@ -237,7 +237,7 @@ namespace VerifoneAndroidApi.Implementations
                     .SetMinimumLevel(LogLevel.Information);
             })
             .CreateLogger("VerifoneAndroidTerminal");
-            _terminal = VerifoneAndroidTerminal.CreateInstance(verifoneParams, logger, timeoutMinutes: 3);
+            _terminal = VerifoneAndroidTerminal.CreateInstance(verifoneParams, logger);
             // Subscribed before initialisation so events raised during init and login are
             // forwarded to the till.
             _terminal.TerminalEvent += OnTerminalEvent;
@@ -283,7 +283,7 @@ namespace VerifoneAndroidApi.Implementations
         }
 
 
-        public async Task<IXpressPayment> PerformPayment(IPaymentInput paymentInput)
+        public async Task<IElvelixPayment> PerformPayment(IPaymentInput paymentInput)
         {
             await EnsureTerminalActive();
             // Amount arrives in minor units scaled by AmountDenominator, e.g. 1250 with
@@ -303,15 +303,15 @@ namespace VerifoneAndroidApi.Implementations
         }       
 
 
-        public Task<IXpressPayment> ConfirmPayment(IXpressPayment xpressPayment)
+        public Task<IElvelixPayment> ConfirmPayment(IElvelixPayment xpressPayment)
         {
             // Returns the payment unchanged; nothing is sent to the terminal.
             return Task.FromResult(xpressPayment);
         }
 
-        public Task<IXpressPayment> CancelPayment(IXpressPayment xpressPayment)
+        public Task<IElvelixPayment> CancelPayment(IElvelixPayment xpressPayment)
         {
-            return Task.FromResult<IXpressPayment>(null);
+            return Task.FromResult<IElvelixPayment>(null);
         }
 
 
@@ -336,7 +336,7 @@ namespace VerifoneAndroidApi.Implementations
         {
             return new VerifoneAndroidParameters
             (
-                parameters.GetValueOrDefault("TerminalIp"),
+                parameters.GetValueOrDefault("VAIP"),
                 parameters.GetValueOrDefault("VAUserId"),
                 parameters.GetValueOrDefault("VAPassword"),
                 parameters.GetValueOrDefault("VAShiftNumber"),
@@ -345,7 +345,7 @@ namespace VerifoneAndroidApi.Implementations
             );
         }
 
-        private IXpressPayment MapToXpressPayment(PaymentCompletedEvent paymentEvent,
+        private IElvelixPayment MapToXpressPayment(PaymentCompletedEvent paymentEvent,
             IPaymentInput paymentInput)
         {
             // Confirmed is true for approved and both pending results, but Status is Completed

@@ -1,5 +1,5 @@
 using Microsoft.Extensions.Logging;
-using Xpress.Interfaces.Payment;
+using Elvelix.Interfaces.Payment;
 
 namespace VerifoneAndroidApi.Implementations;
 

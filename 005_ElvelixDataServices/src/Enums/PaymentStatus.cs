@@ -1,0 +1,7 @@
+namespace Elvelix.Data.Enums;
+
+public enum PaymentStatus
+{
+    Pending,
+    Confirmed
+}

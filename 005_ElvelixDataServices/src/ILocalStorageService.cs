@@ -1,0 +1,5 @@
+namespace Elvelix.Data.Services;
+
+public interface ILocalStorageService
+{
+}

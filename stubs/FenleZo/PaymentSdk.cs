@@ -1,0 +1,217 @@
+// Stand-in for the terminal SDK's entry points (PaymentSdk, TransactionManager, ReportManager) and
+// for the payment terminal behind them: 004_FenleZo wraps the vendor's native SDK, which can't be
+// had here. TransactionManager acts as the terminal. It answers each call with the listener
+// events the callers wait for, made from the request, and keeps a journal of the payments it
+// completed per terminal address, so a later SDK instance can query them.
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Net;
+
+namespace FenleZo;
+
+public interface IPaymentSdk
+{
+    OptionalPsdkDeviceInformation DeviceInformation { get; }
+    TransactionManager TransactionManager { get; }
+    void UseDevice(PsdkDeviceInformation device, bool persist);
+    void InitializeFromValues(CommerceListener2 listener, Dictionary<string, string> values);
+    void TearDown();
+}
+
+public class PaymentSdk : IPaymentSdk
+{
+    public static PsdkLogLevel LogLevel { get; private set; }
+    public static string LogFile { get; private set; }
+    public static void ConfigureLogLevel(PsdkLogLevel level) => LogLevel = level;
+    public static void ConfigureLogFile(string path, int sizeKb) => LogFile = path;
+    public static void configureLogFileWithRotation(string path, int sizeKb, int count) => LogFile = path;
+
+    private PsdkDeviceInformation? _device;
+    public OptionalPsdkDeviceInformation DeviceInformation => _device is { } d ? new(d) : null;
+    public TransactionManager TransactionManager { get; } = new();
+    public void UseDevice(PsdkDeviceInformation device, bool persist) => _device = device;
+
+    /// <summary>Connects to the terminal at DEVICE_ADDRESS_KEY; without an address no device is found.</summary>
+    public void InitializeFromValues(CommerceListener2 listener, Dictionary<string, string> values)
+    {
+        var tm = TransactionManager;
+        tm.Listener = listener;
+        var found = values.TryGetValue("DEVICE_ADDRESS_KEY", out var address) && !string.IsNullOrEmpty(address);
+        if (found)
+        {
+            tm.Journal = TransactionManager.Journals.GetOrAdd(address, _ => new());
+            _device = new PsdkDeviceInformation { State = PaymentDeviceState.CONNECTED };
+            tm.State = TransactionManagerState.LOGGED_OUT;
+        }
+        foreach (var type in new[] { StatusType.STATUS_COMMUNICATION, StatusType.STATUS_TYPE_REFRESH_UI })
+            tm.Raise(new Status
+            {
+                Type = type.ToString(), StatusCode = found ? 0 : -2, Message = found ? "Device connected" : "Device not found",
+                StatusInformation = new StatusInformation { Type = type, Result_code = found ? 305 : 303 }
+            });
+    }
+
+    public void TearDown()
+    {
+        if (_device is { } d) _device = d with { State = PaymentDeviceState.NOT_CONNECTED };
+        TransactionManager.State = TransactionManagerState.UNKNOWN;
+        TransactionManager.Raise(new Status { Type = "STATUS_TEARDOWN", Message = "Torn down" });
+    }
+}
+
+public class TransactionManager
+{
+    private const int InvalidState = 101, AuthenticationError = 401;
+    internal static readonly ConcurrentDictionary<string, List<Payment>> Journals = new();
+    internal CommerceListener2 Listener;
+    internal List<Payment> Journal;
+    private Task _events = Task.CompletedTask;
+    private static readonly Status Ok = new() { StatusCode = StatusCode.SUCCESS };
+
+    public TransactionManager() => ReportManager = new ReportManager(this);
+    public TransactionManagerState State { get; internal set; }
+    public ReportManager ReportManager { get; }
+    public Transaction Transaction { get; private set; }
+    private bool LoggedIn => State is TransactionManagerState.WaitForTransactionRequest or TransactionManagerState.WaitForConfigurationRequest;
+    private bool SessionOpen => State == TransactionManagerState.WaitForConfigurationRequest;
+
+    public Status LoginWithCredentials(LoginCredentials credentials)
+    {
+        var code = State == TransactionManagerState.UNKNOWN ? InvalidState : string.IsNullOrEmpty(credentials.UserId) ? AuthenticationError : 0;
+        if (code == 0) State = TransactionManagerState.WaitForTransactionRequest;
+        Raise(new TransactionEvent { Type = TransactionEvent.LOGIN_COMPLETED, Status = code });
+        return Ok;
+    }
+
+    public Status Logout()
+    {
+        var code = LoggedIn ? 0 : InvalidState;
+        if (code == 0) State = TransactionManagerState.LOGGED_OUT;
+        Raise(new TransactionEvent { Type = TransactionEvent.LOGOUT_COMPLETED, Status = code });
+        return Ok;
+    }
+
+    public void StartSession(Transaction transaction)
+    {
+        var code = LoggedIn ? 0 : InvalidState;
+        if (code == 0) (Transaction, State) = (transaction, TransactionManagerState.WaitForConfigurationRequest);
+        Raise(new TransactionEvent { Type = TransactionEvent.SESSION_STARTED, Status = code });
+    }
+
+    /// <summary>Ending a session that is not open is no error.</summary>
+    public void EndSession()
+    {
+        if (SessionOpen) State = TransactionManagerState.WaitForTransactionRequest;
+        Raise(new TransactionEvent { Type = TransactionEvent.SESSION_ENDED });
+    }
+
+    public void StartPayment(Payment payment)
+    {
+        if (InSession()) Complete(payment, payment.TransactionType ?? TransactionType.SALE, payment.RequestedAmounts?.Total?.Value ?? 0, null);
+    }
+
+    public void ProcessRefund(Payment payment)
+    {
+        if (InSession()) Complete(payment, TransactionType.REFUND, payment.RequestedAmounts?.Total?.Value ?? 0, null);
+    }
+
+    /// <summary>Voids the journal's payment that carries the request's AppSpecificData, once.</summary>
+    public void ProcessVoid(Payment payment)
+    {
+        if (!InSession()) return;
+        Payment original;
+        lock (Journal)
+            original = Journal.LastOrDefault(p => p.AppSpecificData == payment.AppSpecificData && p.TransactionType != TransactionType.VOID
+                                                  && !Journal.Any(v => v.ReferencePaymentId == p.PaymentId));
+        Complete(payment, TransactionType.VOID, original?.PaymentAmount.Value ?? 0, original);
+    }
+
+    // Every answer is complete when sent, so nothing is left running to abort.
+    public Status Abort() => Ok;
+    public Status Abort2(DisplayOutput output) => Abort();
+    public void PerformDeviceManagementCommand(DeviceManagementCommand command) => PerformDeviceManagement(command.Action);
+    public void PerformDeviceManagement(DeviceManagementAction action) =>
+        Raise(new DeviceManagementEvent { ActionType = action, Status = Journal == null ? InvalidState : 0 });
+
+    /// <summary>Uploads the offline (store-and-forward) payments.</summary>
+    public Status PerformSafUpload()
+    {
+        if (Journal != null) lock (Journal) Journal.ForEach(p => p.IsOnline = true);
+        return Ok;
+    }
+
+    public Status SendInputResponse(UserInputEventResponse response) => Ok;
+    public void SendEventResponse(EventResponse response) { }
+    public void PresentUserOptions(string header, List<string> options) { }
+    public Status PresentCustomerContent2(string message, ContentType type, int minimumDisplayTime, DisplayType display) => Ok;
+    public Status RequestUserInput2(RequestParameters parameters) => Ok;
+
+    private bool InSession()
+    {
+        if (!SessionOpen) Raise(new PaymentCompletedEvent { Type = PaymentCompletedEvent.EVENT_NAME, Status = InvalidState, Message = "No open session" });
+        return SessionOpen;
+    }
+
+    /// <summary>A void without an original is declined; everything else is approved for its amount.</summary>
+    private void Complete(Payment request, TransactionType type, long amount, Payment original)
+    {
+        var approved = type != TransactionType.VOID || original != null;
+        var r = new Payment
+        {
+            PaymentId = Guid.NewGuid().ToString("N"), LocalPaymentId = request.LocalPaymentId,
+            ReferenceLocalPaymentId = request.ReferenceLocalPaymentId, ReferencePaymentId = original?.PaymentId,
+            TransactionType = type, PaymentType = request.PaymentType, RequestedAmounts = request.RequestedAmounts,
+            PaymentAmount = new Decimal(amount), IsOnline = !request.IsForceOffline, Timestamp = DateTime.Now,
+            AuthResult = !approved ? AuthorizationResult.Declined : request.IsForceOffline ? AuthorizationResult.AUTHORIZED_OFFLINE : AuthorizationResult.AUTHORIZED,
+            AuthCode = approved ? Random.Shared.Next(1000000).ToString("D6") : null
+        };
+        r.AppSpecificData = request.AppSpecificData ?? r.PaymentId;
+        r.OperationsHistory = [new PaymentOperation { Type = type, Timestamp = r.Timestamp, Authorized = new Optionalbool(approved), Amount = r.PaymentAmount }];
+        r.Receipts = new() { [ReceiptType.MERCHANT] = Print(r, "MERCHANT COPY"), [ReceiptType.CUSTOMER] = Print(r, "CARDHOLDER COPY") };
+        lock (Journal) Journal.Add(r);
+        Raise(new PaymentCompletedEvent { Type = PaymentCompletedEvent.EVENT_NAME, Payment = r });
+    }
+
+    private static Receipt Print(Payment r, string copy)
+    {
+        var amount = r.PaymentAmount.Value.ToString("0.00", CultureInfo.InvariantCulture);
+        var text = $"{copy}\n{r.TransactionType} {amount}\n{r.AuthResult} {r.AuthCode}\nREF {r.PaymentId}";
+        return new Receipt
+        {
+            AsPlainText = text, AsHtml = $"<pre>{WebUtility.HtmlEncode(text)}</pre>",
+            Data = new ReceiptData { TransactionType = $"{r.TransactionType}", TotalAmount = amount, AuthCode = r.AuthCode, RefNumber = r.PaymentId }
+        };
+    }
+
+    /// <summary>Events reach the listener in order, on a thread of their own, as from the terminal.</summary>
+    internal void Raise(object e)
+    {
+        lock (this) _events = _events.ContinueWith(_ => Deliver(e), TaskScheduler.Default);
+    }
+
+    private void Deliver(object e)
+    {
+        switch (e)
+        {
+            case Status s: Listener?.HandleStatus(s); break;
+            case TransactionEvent t: Listener?.HandleTransactionEvent(t); break;
+            case PaymentCompletedEvent p: Listener?.HandlePaymentCompletedEvent(p); break;
+            case TransactionQueryEvent q: Listener?.HandleTransactionQueryEvent(q); break;
+            case DeviceManagementEvent d: Listener?.HandleDeviceManagementEvent(d); break;
+        }
+    }
+}
+
+public class ReportManager(TransactionManager tm)
+{
+    public void QueryTransactions(TransactionQuery query)
+    {
+        var found = new List<Payment>();
+        if (tm.Journal != null)
+            lock (tm.Journal)
+                found = (query.IsQueryingLastTransaction ? tm.Journal.TakeLast(1) : tm.Journal)
+                    .Where(p => (query.PaymentIds.Count == 0 || query.PaymentIds.Contains(p.PaymentId)) && (!query.IsOffline || !p.IsOnline))
+                    .ToList();
+        tm.Raise(new TransactionQueryEvent { Status = tm.Journal == null ? 101 : 0, Payments = found });
+    }
+}

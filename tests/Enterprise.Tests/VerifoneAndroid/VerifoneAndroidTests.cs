@@ -1,0 +1,111 @@
+using Elvelix.Data.Services;
+using Elvelix.Interfaces.Payment;
+using Ixdara.Psdk.Core;
+using Microsoft.Extensions.Logging.Abstractions;
+using VerifoneAndroidApi.Implementations;
+
+namespace Enterprise.Tests.VerifoneAndroid;
+
+// Runs against stubs/FenleZo, the terminal SDK stand-in; each test has its own terminal address.
+public class VerifoneAndroidTests : IDisposable
+{
+    private readonly string _dir = Directory.CreateTempSubdirectory("psdk").FullName;
+
+    static VerifoneAndroidTests() => VerifoneTerminalService.DefaultOperationTimeout = TimeSpan.FromSeconds(20);
+
+    private sealed record Config(string TerminalAddress, string LogFilePath, ITransactionPersistence? Persistence) : IVerifonePsdkConfig
+    {
+        public string UserId => "1";
+        public string Password => "1234";
+        public string ShiftNumber => "1";
+        public string MerchantId => null;
+        public int LogFileSizeKb => 2048;
+        public int LogRotateCount => 3;
+    }
+
+    private VerifoneTerminalService Service(string address = null, ITransactionPersistence? store = null) =>
+        new(new Config(address ?? $"terminal-{Guid.NewGuid()}", Path.Combine(_dir, "PSDK.log"), store));
+
+    [Fact]
+    public async Task SaleIsApprovedForTheAmountAndPrintsBothCopies()
+    {
+        await using var terminal = Service();
+        var printed = new List<PrintReceiptRequest>();
+        terminal.PrintReceiptRequested += (_, r) => printed.Add(r);
+        var sale = await terminal.ProcessPayment(Guid.NewGuid(), 2500, "ISK");
+        Assert.True(sale.Success, sale.Message);
+        Assert.Contains("2500", sale.MerchantReceipt);
+        Assert.Equal([true, false], printed.Select(p => p.IsMerchant));
+        Assert.Equal(2500m, (await terminal.QueryLastTransaction()).Transactions.Single().PaymentAmount);
+    }
+
+    [Fact]
+    public async Task RefundIsApproved()
+    {
+        await using var terminal = Service();
+        Assert.True((await terminal.ProcessRefund(Guid.NewGuid(), 1200, "ISK")).Success);
+        var last = (await terminal.QueryLastTransaction()).Transactions.Single();
+        Assert.Equal(("REFUND", 1200m), (last.TransactionType, last.PaymentAmount));
+    }
+
+    [Fact]
+    public async Task SaleIsVoidedOnce()
+    {
+        await using var terminal = Service();
+        var order = Guid.NewGuid();
+        var sale = await terminal.ProcessPayment(order, 900, "ISK");
+        Assert.True((await terminal.ProcessVoid(order, sale.AppSpecificData)).Success);
+        Assert.False((await terminal.ProcessVoid(order, sale.AppSpecificData)).Success);
+    }
+
+    [Fact]
+    public async Task PendingSaleIsRecoveredFromTheTerminal()
+    {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dir); // %LOCALAPPDATA% on Linux
+        using var store = new SqliteTransactionPersistence();
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        var address = $"terminal-{Guid.NewGuid()}";
+        var pending = Guid.NewGuid();
+        // The till saved the sale and stopped; the terminal completed it.
+        await store.SavePendingAsync(Guid.NewGuid(), pending, 3100, "SALE");
+        await using (var before = Service(address))
+            Assert.True((await before.ProcessPayment(Guid.NewGuid(), 3100)).Success);
+
+        await using var after = Service(address, store);
+        Assert.True((await after.EnsureConnected()).Success);
+        var recovered = Assert.Single(await after.RecoverPendingTransactions());
+        Assert.Equal(pending, recovered.Pending.CorrelationId);
+        Assert.Equal(3100m, recovered.Match?.PaymentAmount);
+        Assert.Empty(await store.GetPendingAsync());
+    }
+
+    [Fact]
+    public async Task OlderAdapterPaysThroughTheTerminal()
+    {
+        var adapter = new VerifoneAndroidPaymentTerminalAdapter();
+        var settings = new Dictionary<string, string> { ["VAIP"] = "terminal-adapter", ["VAUserId"] = "1", ["VAPassword"] = "1234" };
+        Assert.True(await adapter.InstantiateTerminal(settings, NullLogger.Instance));
+        foreach (var amount in new[] { 150000L, 2500L })
+        {
+            var payment = await adapter.PerformPayment(new VerifoneAndroidPaymentInput { Amount = amount, AmountDenominator = 2 });
+            Assert.Equal((PaymentStatus.Completed, amount / 100.0), (payment.Status, payment.AmountDouble));
+            Assert.Contains($"{amount / 100}.00", (string)payment.RawPaymentResult);
+            Assert.True(await adapter.DeactivateTerminal()); // the till does this when the cart empties
+        }
+    }
+
+    [Fact]
+    public void StatusCodesAreClassified()
+    {
+        Assert.True(SdkResultHelpers.IsTransientFailure(SdkResultHelpers.SC_DEVICE_CONNECTION_LOST));
+        Assert.False(SdkResultHelpers.IsTransientFailure(SdkResultHelpers.CALL_FOR_AUTH));
+        Assert.True(SdkResultHelpers.IsConnectionLoss(SdkResultHelpers.DEVICE_CONNECTION_LOST_EVENT, null));
+        Assert.True(SdkResultHelpers.IsConnectionLoss(0, SdkResultHelpers.GetStatusMessage(SdkResultHelpers.SC_DEVICE_CONNECTION_LOST)));
+        Assert.False(SdkResultHelpers.IsConnectionLoss(SdkResultHelpers.DEVICE_CONNECTION_RECOVERED, "Connection to device recovered"));
+        Assert.Equal("Unknown status code: 999", SdkResultHelpers.GetStatusMessage(999));
+        Assert.Null(SdkResultHelpers.ParseAuthResult(""));
+        Assert.True(SdkResultHelpers.IsDeclined(SdkResultHelpers.ParseAuthResult("Declined")!.Value));
+    }
+
+    public void Dispose() => Directory.Delete(_dir, true);
+}
