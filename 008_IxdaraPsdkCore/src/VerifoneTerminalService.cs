@@ -1946,21 +1946,24 @@ namespace Ixdara.Psdk.Core
                 {
                     if (_currentOpPredicate(evt))
                     {
-                        try 
-                        {
-                            var res = _currentOpResultSelector != null ? _currentOpResultSelector(evt) : evt;
-                            _currentOpTcs.TrySetResult(res);
-                        }
-                        catch (Exception ex)
-                        {
-                            _currentOpTcs.TrySetException(ex);
-                        }
-                        
-                        // Cleared only after a match. A later event of the same kind then cannot
-                        // complete a newer operation that reused the slot.
+                        var opTcs = _currentOpTcs;
+                        var opResultSelector = _currentOpResultSelector;
+                        // Cleared only after a match, so a later event of the same kind cannot
+                        // complete a newer operation that reuses the slot; and before completing,
+                        // because the continuation may start that newer operation at once.
                         _currentOpTcs = null;
                         _currentOpPredicate = null;
                         _currentOpResultSelector = null;
+
+                        try 
+                        {
+                            var res = opResultSelector != null ? opResultSelector(evt) : evt;
+                            opTcs.TrySetResult(res);
+                        }
+                        catch (Exception ex)
+                        {
+                            opTcs.TrySetException(ex);
+                        }
                     }
                 }
                 
