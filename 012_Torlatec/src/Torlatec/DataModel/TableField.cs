@@ -10,10 +10,8 @@ using ZenmeTor.DebtorCreditor;
 using ZenmeTor.Crm;
 using ZenmeTor.GeneralLedger;
 using ZenmeTor.Inventory;
-using ZenmeTor.Generic;
 using ZenmeTor.Service;
 using ZenmeTor.Project;
-using ZenmeTor.Fixed;
 using ZenmeTor.DebtorCreditor;
 using ZenmeTor.DebtorCreditor;
 using ZenmeTor.Inventory;
@@ -465,6 +463,14 @@ internal string GetInstance(string keystr)
     if (arr != null && (uint)index < (uint)arr.Length)
         return arr[index];
     return keystr;
+}
+/// <summary>
+/// Reads the entry's text from the stream and resolves it as GetInstance(string) does.
+/// </summary>
+internal string GetInstance(Torlatec.Common.Unistream st)
+{
+    var keystr = st.readString();
+    return keystr == null ? null : GetInstance(keystr);
 }
 internal string GetInstance(int Index)
 {
