@@ -95,11 +95,6 @@ namespace Torlatec.Common.Utility
             return n == 0 ? null : ToString(n);
         }
 
-        public static string ToString(long n)
-        {
-            return n.ToString(System.Globalization.CultureInfo.InvariantCulture);
-        }
-
         public static string ToString(int n)
         {
             return ToString((long)n);
