@@ -22,7 +22,6 @@ namespace Torlatec.DataModel
         int _RowId;
         int _Flags;
         public DateTime _UpdatedAt;
-        public DateTime _Created;
         public string _DCAccount;
         public int _OrderNumber;
         public string _InvoiceNumber;
@@ -52,8 +51,6 @@ namespace Torlatec.DataModel
         public double _InvoiceAmount;
         public double _EnteredVatAmount;
         public double _CachDiscount;
-        public double _EndDiscountPct;
-        public double _ExchangeRate;
         public Currencies _Currency;
         public CountryCode _DeliveryCountry;
         public StorageRegister _Storage;
@@ -61,8 +58,6 @@ namespace Torlatec.DataModel
         public RecurringMethod _InvoiceInterval;
         public string _YourRef;
         public string _OurRef;
-        public string _Remark;
-        public string _Requisition;
         public string _Employee;
         public string _Project;
         public string _PrCategory;
@@ -75,21 +70,8 @@ namespace Torlatec.DataModel
         public string _LayoutGroup;
         public string _PriceList;
         public string _InvoiceAccount;
-        public string _DeliveryAccount;
         public string _PostingAccount;
-        public string _Shipment;
-        public string _DeliveryTerm;
-        public string _Installation;
         public string _ContactName;
-        public string _DeliveryName;
-        public string _DeliveryAddress1;
-        public string _DeliveryAddress2;
-        public string _DeliveryAddress3;
-        public string _DeliveryZipCode;
-        public string _DeliveryCity;
-        public string _DeliveryPhone;
-        public string _DeliveryContactEmail;
-        public string _DeliveryContactPerson;
         public string _Dim1;
         public string _Dim2;
         public string _Dim3;
@@ -112,10 +94,6 @@ namespace Torlatec.DataModel
         public bool _PricesInclVat { get { return (_Flags & 1) != 0; } set { _Flags = (_Flags & ~1) | (value ? 1 : 0); } }
         public bool _NoItemUpdate { get { return (_Flags & 2) != 0; } set { _Flags = (_Flags & ~2) | (value ? 2 : 0); } }
         public bool _Consumer { get { return (_Flags & 4) != 0; } set { _Flags = (_Flags & ~4) | (value ? 4 : 0); } }
-        /// <summary>
-        /// Round monetary values to nearest 100; set from the currency in SetMaster
-        /// </summary>
-        public bool _RoundTo100 { get { return (_Flags & 8) != 0; } }
         /// <summary>
         /// Delete the order with its lines once it is invoiced
         /// </summary>
@@ -172,10 +150,6 @@ namespace Torlatec.DataModel
                 _ContactRef = contact.RowId;
                 _ContactName = contact._Name;
             }
-            // Bit 8 (round to 100) follows the currency, or the company's currency when the
-            // order has none.
-            var round = _Currency != 0 ? !CurrencyUtil.HasDecimals((byte)_Currency) : (Company.Get(_CompanyId)?.RoundTo100 ?? false);
-            _Flags = (_Flags & ~8) | (round ? 8 : 0);
         }
         public bool MasterIsSet() { return _DCAccount != null || _ProdItem != null || _Project != null; }
 
@@ -199,10 +173,6 @@ namespace Torlatec.DataModel
         }
         public int ClassId() { return OrderClassId(__DCType()); }
         public int Version(int ClientAPIVersion) { return 1; }
-
-        public double _NetAmount { get { return _PricesInclVat ? SalesExVat(_OrderTotal) : _OrderTotal; } }
-        public double _NetAmountCur { get { return Math.Round(_NetAmount * (_ExchangeRate != 0 ? _ExchangeRate : 1d), 2); } }
-        public double _Margin { get { return _NetAmountCur - _CostValue; } }
 
         /// <summary>
         /// Takes the VAT out of an amount with the rate of the account's VAT code; an account
@@ -252,8 +222,6 @@ namespace Torlatec.DataModel
             if (_InvoiceNumber != null) bits |= 1L;
             if (_YourRef != null) bits |= 1L << 1;
             if (_OurRef != null) bits |= 1L << 2;
-            if (_Remark != null) bits |= 1L << 3;
-            if (_Requisition != null) bits |= 1L << 4;
             if (_Employee != null) bits |= 1L << 5;
             if (_Project != null) bits |= 1L << 6;
             if (_PrCategory != null) bits |= 1L << 7;
@@ -266,14 +234,9 @@ namespace Torlatec.DataModel
             if (_LayoutGroup != null) bits |= 1L << 14;
             if (_PriceList != null) bits |= 1L << 15;
             if (_InvoiceAccount != null) bits |= 1L << 16;
-            if (_DeliveryAccount != null) bits |= 1L << 17;
             if (_PostingAccount != null) bits |= 1L << 18;
-            if (_Shipment != null) bits |= 1L << 19;
-            if (_DeliveryTerm != null) bits |= 1L << 20;
-            if (_Installation != null) bits |= 1L << 21;
             if (_ContactRef != 0 || _ContactName != null) bits |= 1L << 22;
-            if (_DeliveryName != null || _DeliveryAddress1 != null || _DeliveryAddress2 != null || _DeliveryAddress3 != null || _DeliveryZipCode != null || _DeliveryCity != null || _DeliveryCountry != 0) bits |= 1L << 23;
-            if (_DeliveryPhone != null || _DeliveryContactEmail != null || _DeliveryContactPerson != null) bits |= 1L << 24;
+            if (_DeliveryCountry != 0) bits |= 1L << 23;
             if (_Dim1 != null || _Dim2 != null || _Dim3 != null || _Dim4 != null || _Dim5 != null) bits |= 1L << 25;
             if (_ProdItem != null || _BatchNumber != null || _ProdQty != 0d || _ProducedQty != 0d) bits |= 1L << 26;
             if (_Warehouse != null || _Location != null) bits |= 1L << 27;
@@ -287,7 +250,6 @@ namespace Torlatec.DataModel
             if (_ProjectTotal != 0d || _ProjectCost != 0d) bits |= 1L << 35;
             if (_InvoiceAmount != 0d || _EnteredVatAmount != 0d) bits |= 1L << 36;
             if (_CachDiscount != 0d || Util.HasValue(_CashDiscountDate)) bits |= 1L << 37;
-            if (_EndDiscountPct != 0d) bits |= 1L << 38;
             if (Util.HasValue(_ConfirmPrinted) || Util.HasValue(_PicklistPrinted)) bits |= 1L << 39;
             if (Util.HasValue(_NextInvoice) || Util.HasValue(_SubscriptionEnded) || Util.HasValue(_LastInvoice) || _InvoiceInterval != 0) bits |= 1L << 40;
             if (Util.HasValue(_ApprovedDate)) bits |= 1L << 41;
@@ -297,11 +259,9 @@ namespace Torlatec.DataModel
             w.writeNum(_OrderNumber);
             w.writeNum(_Flags);
             w.write(_DCAccount);
-            Streaming.writeSmallDate(_Created, w);
             Streaming.writeSmallDate(_DeliveryDate, w);
             Streaming.writeSmallDate(_DueDate, w);
             w.writeByte((byte)_Currency);
-            if ((byte)_Currency > 0) w.write((float)_ExchangeRate);
             w.writeByte((byte)_Storage);
             w.writeByte((byte)_PaymentMethod);
             Streaming.writeMoney(_OrderTotal, w);
@@ -310,8 +270,6 @@ namespace Torlatec.DataModel
             if ((bits & 1L) != 0) w.write(_InvoiceNumber);
             if ((bits & 1L << 1) != 0) w.write(_YourRef);
             if ((bits & 1L << 2) != 0) w.write(_OurRef);
-            if ((bits & 1L << 3) != 0) w.write(_Remark);
-            if ((bits & 1L << 4) != 0) w.write(_Requisition);
             if ((bits & 1L << 5) != 0) w.write(_Employee);
             if ((bits & 1L << 6) != 0) w.write(_Project);
             if ((bits & 1L << 7) != 0) w.write(_PrCategory);
@@ -324,14 +282,9 @@ namespace Torlatec.DataModel
             if ((bits & 1L << 14) != 0) w.write(_LayoutGroup);
             if ((bits & 1L << 15) != 0) w.write(_PriceList);
             if ((bits & 1L << 16) != 0) w.write(_InvoiceAccount);
-            if ((bits & 1L << 17) != 0) w.write(_DeliveryAccount);
             if ((bits & 1L << 18) != 0) w.write(_PostingAccount);
-            if ((bits & 1L << 19) != 0) w.write(_Shipment);
-            if ((bits & 1L << 20) != 0) w.write(_DeliveryTerm);
-            if ((bits & 1L << 21) != 0) w.write(_Installation);
             if ((bits & 1L << 22) != 0) { w.writeNum(_ContactRef); w.write(_ContactName); }
-            if ((bits & 1L << 23) != 0) { w.write(_DeliveryName); w.write(_DeliveryAddress1); w.write(_DeliveryAddress2); w.write(_DeliveryAddress3); w.write(_DeliveryZipCode); w.write(_DeliveryCity); w.writeByte((byte)_DeliveryCountry); }
-            if ((bits & 1L << 24) != 0) { w.write(_DeliveryPhone); w.write(_DeliveryContactEmail); w.write(_DeliveryContactPerson); }
+            if ((bits & 1L << 23) != 0) w.writeByte((byte)_DeliveryCountry);
             if ((bits & 1L << 25) != 0) { w.write(_Dim1); w.write(_Dim2); w.write(_Dim3); w.write(_Dim4); w.write(_Dim5); }
             if ((bits & 1L << 26) != 0) { w.write(_ProdItem); w.write(_BatchNumber); Streaming.writeMoney(_ProdQty, w); Streaming.writeMoney(_ProducedQty, w); }
             if ((bits & 1L << 27) != 0) { w.write(_Warehouse); w.write(_Location); }
@@ -345,7 +298,6 @@ namespace Torlatec.DataModel
             if ((bits & 1L << 35) != 0) { Streaming.writeMoney(_ProjectTotal, w); Streaming.writeMoney(_ProjectCost, w); }
             if ((bits & 1L << 36) != 0) { Streaming.writeMoney(_InvoiceAmount, w); Streaming.writeMoney(_EnteredVatAmount, w); }
             if ((bits & 1L << 37) != 0) { Streaming.writeMoney(_CachDiscount, w); Streaming.writeSmallDate(_CashDiscountDate, w); }
-            if ((bits & 1L << 38) != 0) Streaming.writeMoney(_EndDiscountPct, w);
             if ((bits & 1L << 39) != 0) { Streaming.writeSmallDateTime(_ConfirmPrinted, w); Streaming.writeSmallDateTime(_PicklistPrinted, w); }
             if ((bits & 1L << 40) != 0) { Streaming.writeSmallDate(_NextInvoice, w); Streaming.writeSmallDate(_SubscriptionEnded, w); Streaming.writeSmallDate(_LastInvoice, w); w.writeByte((byte)_InvoiceInterval); }
             if ((bits & 1L << 41) != 0) Streaming.writeSmallDateTime(_ApprovedDate, w);
@@ -376,11 +328,9 @@ namespace Torlatec.DataModel
             var dcType = __DCType();
             var acType = (dcType == 2 || dcType == 7) ? typeof(Creditor) : typeof(Debtor);
             _DCAccount = Streaming.ReadKeyStr(r, acType);
-            _Created = Streaming.readSmallDate(r);
             _DeliveryDate = Streaming.readSmallDate(r);
             _DueDate = Streaming.readSmallDate(r);
             _Currency = (Currencies)r.readByte();
-            _ExchangeRate = (byte)_Currency > 0 ? NumberConvert.ToDouble(r.readSingle()) : 0d;
             _Storage = (StorageRegister)r.readByte();
             _PaymentMethod = (PaymentTypes)r.readByte();
             _OrderTotal = Streaming.readMoney(r);
@@ -389,8 +339,6 @@ namespace Torlatec.DataModel
             _InvoiceNumber = (bits & 1L) != 0 ? r.readString() : null;
             _YourRef = (bits & 1L << 1) != 0 ? r.readString() : null;
             _OurRef = (bits & 1L << 2) != 0 ? r.readString() : null;
-            _Remark = (bits & 1L << 3) != 0 ? r.readString() : null;
-            _Requisition = (bits & 1L << 4) != 0 ? r.readString() : null;
             _Employee = (bits & 1L << 5) != 0 ? Streaming.ReadKeyStr(r, typeof(Employee)) : null;
             _Project = (bits & 1L << 6) != 0 ? Streaming.ReadKeyStr(r, typeof(Project)) : null;
             _PrCategory = (bits & 1L << 7) != 0 ? Streaming.ReadKeyStr(r, typeof(PrCategory)) : null;
@@ -403,16 +351,9 @@ namespace Torlatec.DataModel
             _LayoutGroup = (bits & 1L << 14) != 0 ? r.readString() : null;
             _PriceList = (bits & 1L << 15) != 0 ? r.readString() : null;
             _InvoiceAccount = (bits & 1L << 16) != 0 ? Streaming.ReadKeyStr(r, acType) : null;
-            _DeliveryAccount = (bits & 1L << 17) != 0 ? Streaming.ReadKeyStr(r, acType) : null;
             _PostingAccount = (bits & 1L << 18) != 0 ? Streaming.ReadKeyStr(r, typeof(GLAccount)) : null;
-            _Shipment = (bits & 1L << 19) != 0 ? Streaming.ReadKeyStr(r, typeof(ShipmentType)) : null;
-            _DeliveryTerm = (bits & 1L << 20) != 0 ? Streaming.ReadKeyStr(r, typeof(DeliveryTerm)) : null;
-            _Installation = (bits & 1L << 21) != 0 ? Streaming.ReadKeyStr(r, typeof(WorkInstallation)) : null;
             if ((bits & 1L << 22) != 0) { _ContactRef = (int)r.readNum(); _ContactName = r.readString(); } else { _ContactRef = 0; _ContactName = null; }
-            if ((bits & 1L << 23) != 0) { _DeliveryName = r.readString(); _DeliveryAddress1 = r.readString(); _DeliveryAddress2 = r.readString(); _DeliveryAddress3 = r.readString(); _DeliveryZipCode = r.readString(); _DeliveryCity = r.readString(); _DeliveryCountry = (CountryCode)r.readByte(); }
-            else { _DeliveryName = _DeliveryAddress1 = _DeliveryAddress2 = _DeliveryAddress3 = _DeliveryZipCode = _DeliveryCity = null; _DeliveryCountry = 0; }
-            if ((bits & 1L << 24) != 0) { _DeliveryPhone = r.readString(); _DeliveryContactEmail = r.readString(); _DeliveryContactPerson = r.readString(); }
-            else _DeliveryPhone = _DeliveryContactEmail = _DeliveryContactPerson = null;
+            _DeliveryCountry = (bits & 1L << 23) != 0 ? (CountryCode)r.readByte() : 0;
             if ((bits & 1L << 25) != 0)
             {
                 _Dim1 = Streaming.ReadKeyStr(r, typeof(GLDimType1)); _Dim2 = Streaming.ReadKeyStr(r, typeof(GLDimType2)); _Dim3 = Streaming.ReadKeyStr(r, typeof(GLDimType3));
@@ -433,7 +374,6 @@ namespace Torlatec.DataModel
             if ((bits & 1L << 35) != 0) { _ProjectTotal = Streaming.readMoney(r); _ProjectCost = Streaming.readMoney(r); } else _ProjectTotal = _ProjectCost = 0d;
             if ((bits & 1L << 36) != 0) { _InvoiceAmount = Streaming.readMoney(r); _EnteredVatAmount = Streaming.readMoney(r); } else _InvoiceAmount = _EnteredVatAmount = 0d;
             if ((bits & 1L << 37) != 0) { _CachDiscount = Streaming.readMoney(r); _CashDiscountDate = Streaming.readSmallDate(r); } else { _CachDiscount = 0d; _CashDiscountDate = DateTime.MinValue; }
-            _EndDiscountPct = (bits & 1L << 38) != 0 ? Streaming.readMoney(r) : 0d;
             if ((bits & 1L << 39) != 0) { _ConfirmPrinted = Streaming.readSmallDateTime(r); _PicklistPrinted = Streaming.readSmallDateTime(r); } else _ConfirmPrinted = _PicklistPrinted = DateTime.MinValue;
             if ((bits & 1L << 40) != 0) { _NextInvoice = Streaming.readSmallDate(r); _SubscriptionEnded = Streaming.readSmallDate(r); _LastInvoice = Streaming.readSmallDate(r); _InvoiceInterval = (RecurringMethod)r.readByte(); }
             else { _NextInvoice = _SubscriptionEnded = _LastInvoice = DateTime.MinValue; _InvoiceInterval = 0; }
