@@ -155,7 +155,7 @@ namespace Torlatec.DataModel
                 w.writeNum((long)_Qty);
             else if ((Mask & 0x200) != 0)
                 w.write(_Qty);
-            if ((Mask & 0x04) != 0) w.write(_Flags);
+            if ((Mask & 0x04) != 0) w.write((byte)_Flags);
             if ((Mask & 0x20000) != 0) Streaming.writeSmallDate(Streaming.GetValueOrDefault(_DateOnOrder), w);
             if ((Mask & 0x40000) != 0) w.write(_Week);
             if (SaveVersion >= 3)

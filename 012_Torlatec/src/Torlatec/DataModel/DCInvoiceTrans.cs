@@ -102,9 +102,13 @@ namespace Torlatec.DataModel
             return typeof(DCInvoiceTrans);
         }
 
+        /// <summary>
+        /// saveFields always writes the newest layout (tagged quantity, variant count, batch list),
+        /// which loadFields reads from version 12 on.
+        /// </summary>
         public int Version(int ClientAPIVersion)
         {
-            return 1;
+            return 12;
         }
 
         public int ClassId()
@@ -417,9 +421,7 @@ namespace Torlatec.DataModel
         /// </summary>
         public void loadFields(CustomReader r, int SavedWithVersion)
         {
-            // Only stream version 1 is accepted here. The SavedWithVersion checks further down
-            // test the same parameter.
-            if (SavedWithVersion != 1)
+            if (SavedWithVersion < 1 || SavedWithVersion > 12)
                 VersionException.Exit(this, SavedWithVersion);
             _CompanyId = r.CompanyId;
             var cli = r.clientParm as DCInvoiceTrans;

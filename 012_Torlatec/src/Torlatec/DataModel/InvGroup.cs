@@ -274,7 +274,7 @@ namespace Torlatec.DataModel
                             _VATExemptVat = Streaming.ReadKeyStr(r, typeof(GLVat));
                             // Version 9 adds the VAT-exempt account, VAT code and amount; older
                             // streams leave these fields unchanged.
-                            _VATExemptAmount = Streaming.readNum32Null(r);
+                            _VATExemptAmount = Streaming.readMoney32Null(r);
                         }
                     }
                 }
