@@ -25,6 +25,10 @@ namespace Torlatec.DataModel
         public static void writeString(string s, CustomWriter w) { StreamingManager.writeString(s, w); }
         public static void writeNum(long v, CustomWriter w) { StreamingManager.writeNum(v, w); }
         public static void writeNum(double v, CustomWriter w) { StreamingManager.writeDouble(v, w); }
+        /// <summary>
+        /// A byte goes as one byte, as readByteNull reads it back.
+        /// </summary>
+        public static void writeNum(byte v, CustomWriter w) { w.writeByte(v); }
         public static void writeMoney(double v, CustomWriter w) { StreamingManager.writeMoney(v, w); }
         public static void writeMoney(double? v, CustomWriter w) { StreamingManager.writeMoney(v.GetValueOrDefault(), w); }
         public static void writeSmallDate(DateTime d, CustomWriter w) { StreamingManager.writeSmallDateNull(d, w); }
