@@ -79,7 +79,7 @@ namespace Torlatec.Common
         {
             write(ok);
             int end = position;
-            SetPosition(start);
+            SetPosition((int)start);
             write((uint)count);
             SetPosition(end);
         }
