@@ -122,6 +122,8 @@ namespace Torlatec.DataModel
     /// <summary>AppEnums.UseAlternative: never, always, or only when the item has no stock.</summary>
     public enum UseAlternativeItem : byte { NO, YES, ZeroOnStock }
     public enum WarehouseType : byte { Normal }
+    /// <summary>AppEnums.SerieBatch; InvItem._SerialOrBatch.</summary>
+    public enum ItemBatchSerialNo : byte { None, SerialNumber, BatchNumber }
     /// <summary>AppEnums.InvPackagingConsumer.</summary>
     public enum PackagingConsumer : byte { None, BusinessConsumer, Household }
     /// <summary>Set from the packaging category: below 40 packing, then batteries, electronics, single use.</summary>
