@@ -197,4 +197,36 @@ namespace Torlatec.DataModel
             _IsEditable = r.readByte() != 0;
         }
     }
+
+    /// <summary>An employee allowed on a project, with a comment.</summary>
+    public class ProjectEmployee : CompanyEntity, TorlatecChildEntity
+    {
+        public const int CLASSID = 526;
+        public string _Project, _Employee, _Comment;
+        public bool MasterIsSet() { return _Project != null; }
+        public Type GetMaster() { return typeof(Project); }
+        public void SetMaster(TorlatecBaseEntity MasterEntity)
+        {
+            _CompanyId = MasterEntity.CompanyId;
+            if (MasterEntity is Project p) _Project = p._Number;
+            else if (MasterEntity is Employee e) _Employee = e._Number;
+        }
+        public override bool Equals(object obj) { return obj is ProjectEmployee o ? o._Project == _Project && o._Employee == _Employee : false; }
+        public override int GetHashCode() { return Torlatec.Common.Utility.Util.GetHashCode(_Project) * Torlatec.Common.Utility.Util.GetHashCode(_Employee); }
+        public override int ClassId() { return CLASSID; }
+        public override Type BaseEntityType() { return typeof(ProjectEmployee); }
+        public override void saveFields(CustomWriter w, int SaveVersion)
+        {
+            StreamingManager.writeString(_Project, w);
+            StreamingManager.writeString(_Employee, w);
+            StreamingManager.writeString(_Comment, w);
+        }
+        public override void loadFields(CustomReader r, int SavedWithVersion)
+        {
+            checkVersion(r, SavedWithVersion);
+            _Project = Streaming.ReadKeyStr(r, typeof(Project));
+            _Employee = Streaming.ReadKeyStr(r, typeof(Employee));
+            _Comment = StreamingManager.readString(r);
+        }
+    }
 }

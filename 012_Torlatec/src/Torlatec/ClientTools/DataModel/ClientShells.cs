@@ -65,6 +65,12 @@ namespace Torlatec.ClientTools.DataModel
         public event PropertyChangedEventHandler PropertyChanged;
         public void NotifyPropertyChanged(string propertyName) { PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
     }
+    public class DebtorEmailSetupClient : DebtorEmailSetup, INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+        public void NotifyPropertyChanged(string propertyName) { PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
+    }
+
     public class EmployeeCommissionClient : EmployeeCommission, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
