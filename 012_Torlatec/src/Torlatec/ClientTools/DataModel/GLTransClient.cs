@@ -203,7 +203,7 @@ namespace Torlatec.ClientTools.DataModel
                 }
                 // Fallback when no text could be built: the posting origin, except for
                 // adjustments, which show the account name instead.
-                return hdrText ?? ((LedgerPostingTypes)_Origin != LedgerPostingTypes.Adjustment ? Origin : Name);
+                return hdrText ?? (_Origin != LedgerPostingType.Adjustment ? Origin : Name);
             }
         }
 
@@ -638,7 +638,7 @@ namespace Torlatec.ClientTools.DataModel
                                 return null;
 
                             comp.GLPosted = new IRowIdCache<GLDailyJournalPostedClient>();
-                            comp.GLPosted.Load(new API.System.QueryAPI(API.Service.Session.GlobalSession, comp));
+                            comp.GLPosted.Load(new ZenmeTor.System.QueryAPI(ZenmeTor.Service.Session.GlobalSession, comp));
                         }
                         return comp.GLPosted.Get(_JournalPostedId);
                     }
