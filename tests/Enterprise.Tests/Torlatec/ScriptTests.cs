@@ -1,3 +1,4 @@
+using Torlatec.ClientTools.DataModel;
 using Torlatec.Script;
 using ZenmeTor.Plugin;
 using ScriptType = Torlatec.Script.ValueType;
@@ -32,6 +33,17 @@ public class ScriptTests
         Assert.Equal(16L, e.IntValue());
         Assert.Equal(16L, e.IntValue());
         Assert.Equal(3628800L, Compile("function int fact(int n) { if (n <= 1) return 1; int r = fact(n - 1); return n * r; } return fact(10);", ScriptType.Int).IntValue());
+    }
+
+    [Fact]
+    public void Evaluate_ChangesTheRecordItIsGiven()
+    {
+        var script = new TorlatecScript(false) { RecordType = typeof(DebtorOrderLineClient) };
+        var compiled = script.parse("if (rec.Qty > 2) rec.Text = \"Bulk \" + rec.Qty; rec.Price = rec.Price * 0.9", ScriptType.Double);
+        var line = new DebtorOrderLineClient { Qty = 3, Price = 250 };
+        compiled.Evaluate(line, null);
+        Assert.Equal(("Bulk 3", 225d), (line.Text, line.Price));
+        Assert.Null(script.parse("rec.NoSuchField = 1", ScriptType.Double));
     }
 
     class Accounts : UserMethod
