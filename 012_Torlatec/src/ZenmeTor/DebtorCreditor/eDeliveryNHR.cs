@@ -48,7 +48,7 @@ namespace ZenmeTor.DebtorCreditor
         public bool ChangeCompanyNoAccess { get; set; }
 
         public int Version(int ClientAPIVersion) { return 1; }
-        public int ClassId() { return 118; }
+        public int ClassId() { return 120; }
 
         public void saveFields(CustomWriter w, int SaveVersion)
         {
