@@ -16,6 +16,7 @@ namespace Torlatec.ClientTools.DataModel
         public static string CurrencyAdjustment => Localization.lookup("CurrencyAdjustment");
         public static string DiscountAccount => Localization.lookup("DiscountAccount");
         public static string DiscountAccountOffset => Localization.lookup("DiscountAccountOffset");
+        public static string DebGroup => Localization.lookup("DebGroup");
         public static string Displacement => Localization.lookup("Displacement");
         public static string EndDiscountAccount => Localization.lookup("EndDiscountAccount");
         public static string ExemptDuty => Localization.lookup("ExemptDuty");
