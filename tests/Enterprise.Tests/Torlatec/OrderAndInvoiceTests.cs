@@ -6,6 +6,9 @@ namespace Enterprise.Tests.Torlatec;
 
 public class OrderAndInvoiceTests
 {
+    // What the program's connection (TorlatecConnection) sets up first.
+    public OrderAndInvoiceTests() { Startup.OnLoad(); }
+
     // The sale as the till's InitPage/SetOrderLineValues/PostInvoice fill it, then cloned
     // through saveFields/loadFields the way the till copies its initial order.
     [Fact]

@@ -29,6 +29,7 @@ namespace Torlatec.Common
             Utility.StringBuilderReuse.Init();
             UnistreamReuse.Init();
             StreamingManagerReuse.Init();
+            Torlatec.DataModel.Company.Init(false);
         }
 
         public static void OnRun()
