@@ -19,6 +19,9 @@ namespace Helpers
     {
         public static CrudAPI Api;
 
+        /// <summary>The status value a card terminal gives as the last of a finished transaction.</summary>
+        public enum TerminalStatus { done = 1 }
+
         /// <summary>
         /// Returns true only when the name is listed and the current company id equals the id
         /// paired with it. Unknown names return false.

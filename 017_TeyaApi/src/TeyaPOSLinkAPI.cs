@@ -7,7 +7,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Net.Http;
-using ElvelixErrorLogger;
+using XpressErrorLogger;
 using VerifoneApi;
 
 namespace TeyaApi
