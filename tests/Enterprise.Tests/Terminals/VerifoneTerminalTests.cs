@@ -1,0 +1,44 @@
+using Helpers;
+using VerifoneApi;
+using VerifonePointTerminal;
+using XpressErrorLogger;
+
+namespace Enterprise.Tests.Terminals;
+
+/// <summary>
+/// Through VerifoneTerminal as 020's VerifoneCardPrompt uses it (pay, then MonitorPaymentAsync),
+/// against the Point terminal stand-in on its fixed port.
+/// </summary>
+public class VerifoneTerminalTests
+{
+    public VerifoneTerminalTests() => Globals.log4j ??= new Lvl(null, "tests");
+
+    private static VerifoneTerminal Till() => new("127.0.0.1", "U01", "3", false, null, false);
+
+    [Fact]
+    public async Task SaleIsApprovedAndBothSlipsComeBack()
+    {
+        using var terminal = new PointTerminal("127.0.0.1", TimeSpan.FromMilliseconds(300));
+        var api = Till();
+        var paym = await api.MonitorPaymentAsync(await api.pay(1500, "Kassi 1")).WaitAsync(TimeSpan.FromSeconds(60));
+        Assert.Equal((0, "HEIMILD"), (paym.statusesDeserialized[0].statusValue, paym.statusesDeserialized[0].statusDescription));
+        Assert.Equal((150000, "ISK"), (paym.amountTrans, paym.transCurrencyCode));
+        Assert.Contains("ISK 1500", string.Join("\n", api.MerchantSlip.Text.Select(o => o.Text)));
+        Assert.Contains("Eintak söluaðila", api.MerchantSlip.Text.Select(o => o.Text));
+        Assert.Contains("Eintak korthafa", api.CardholderSlip.Text.Select(o => o.Text));
+        Assert.Equal(new[] { "transactionRequest", "transactionConfirmation" }, terminal.Received);
+    }
+
+    [Fact]
+    public async Task ClosingThePromptAbortsTheSale()
+    {
+        using var terminal = new PointTerminal("127.0.0.1", TimeSpan.FromMinutes(5));
+        var api = Till();
+        var monitor = api.MonitorPaymentAsync(await api.pay(700, "Kassi 1"));
+        SpinWait.SpinUntil(() => terminal.Received.Contains("transactionRequest"), 10000);
+        await api.AbortTransaction();
+        var paym = await monitor.WaitAsync(TimeSpan.FromSeconds(60));
+        Assert.Equal(1, paym.statusesDeserialized[0].statusValue);
+        Assert.Null(api.MerchantSlip);
+    }
+}
