@@ -29,7 +29,7 @@ namespace ZenmeTor.DebtorCreditor
         }
         static string TorlatecCurrencyISO(Company company, DebtorInvoiceClient invoice)
         {
-            return CurrencyUtil.GetStringFromId((invoice._Currency == CurrencyId.None) ? company._CurrencyId : invoice._Currency);
+            return CurrencyUtil.GetStringFromId((invoice._Currency == Currencies.XXX) ? company._CurrencyId : invoice._Currency);
         }
         /// <summary>
         /// Normalizes a legal ID to digits and adds the country prefix or suffix. It returns false
@@ -834,7 +834,7 @@ namespace ZenmeTor.DebtorCreditor
                 {
                     string paymentInstructionId = null;
                     if (String.Compare(companyPepolGln, "BBANKidNo", true) == 0)
-                        paymentInstructionId = Torlatec.DataModel.Company.GenerateFIKInstruction((int)company._FIKDebtorIdPart, (PaymentCodeOption)company._PaymentCodeOption, invoice._DCAccount, invoice._InvoiceNumber, countryCode).ToStringAndRelease();
+                        paymentInstructionId = Torlatec.DataModel.Company.GenerateFIKInstruction((int)company._FIKDebtorIdPart, company._PaymentCodeOption, invoice._DCAccount, invoice._InvoiceNumber, countryCode).ToStringAndRelease();
 
                     // The Peppol payment methods read bank details from the layout group. They run
                     // only when that group defined the method, so debtorLayout is not null here.
@@ -853,7 +853,7 @@ namespace ZenmeTor.DebtorCreditor
                     if (fik != null)
                     {
                         var oioInstruction = company.GenerateFIKInstruction(invoice._DCAccount, invoice._InvoiceNumber);
-                        invoiceDocument.AddPaymentMeansFIK(oioInstruction.ToStringAndRelease(), fik, (PaymentCodeOption)company._PaymentCodeOption);
+                        invoiceDocument.AddPaymentMeansFIK(oioInstruction.ToStringAndRelease(), fik, company._PaymentCodeOption);
                     }
                     if (nationalBank != null)
                     {
@@ -1116,7 +1116,7 @@ namespace ZenmeTor.DebtorCreditor
 
                 string uNUnitCode = TorlatecItemUnitToUNCode((item != null && (byte)(item._Unit) != 0) ? item._Unit : ItemUnit.Pcs);
 
-                int roundPrice = item != null ? Math.Max(2, item.Decimals ?? 0) : 2;
+                int roundPrice = item != null ? Math.Max(2, item.Decimals) : 2;
                 var unspsc = item != null ? item.UNSPSC : 0;
 
                 // The quantity is negated and then negated again only for credit notes, so an

@@ -33,6 +33,10 @@ namespace Torlatec.ClientTools.DataModel
 
     public class ReportingAttribute : Attribute
     {
+        public ReportingAttribute() { }
+        /// <summary>Marks the kind of reporting field (a HelperClasses.REPORTINGTYPE value).</summary>
+        public ReportingAttribute(object reportingType) { ReportingType = reportingType; }
+        public object ReportingType { get; }
     }
 
     public class PriceAttribute : System.Attribute
@@ -227,12 +231,12 @@ namespace Torlatec.ClientTools.DataModel
                         rec = Activator.CreateInstance(TableType) as IdKey;
                         if (rec == null)
                             return null;
-                        rec.CompanyId = CompanyId;
+                        ((TorlatecBaseEntity)rec).CompanyId = CompanyId;
                         // Unlike GetEmptyRow, this Add is not under lock, so a concurrent add of
                         // the same type can throw on the duplicate key.
                         c.EmptyRows.Add(TableType, rec);
                     }
-                    return c.GetCache(rec);
+                    return c.GetCache((TorlatecBaseEntity)rec);
                 }
             }
             return null;
@@ -278,10 +282,10 @@ namespace Torlatec.ClientTools.DataModel
 
                 // Reached only when the cache delegate returns no cache; falls back to loading
                 // through the global session, which must exist and be logged in.
-                if (API.Service.Session.GlobalSession != null && API.Service.Session.GlobalSession._LoggendIn)
+                if (ZenmeTor.Service.Session.GlobalSession != null && ZenmeTor.Service.Session.GlobalSession._LoggendIn)
                 {
                     var c = Torlatec.DataModel.Company.Get(CompanyId);
-                    cache = c?.GetCache(TableType, new QueryAPI(API.Service.Session.GlobalSession, c));
+                    cache = c?.GetCache(TableType, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c));
                     if (cache != null)
                     {
                         val = cache.Get(Key);
@@ -304,10 +308,10 @@ namespace Torlatec.ClientTools.DataModel
                 var cache = dlgGetCache(CompanyId, TableType);
                 if (cache != null)
                     return cache.Get(Key);
-                if (API.Service.Session.GlobalSession != null && API.Service.Session.GlobalSession._LoggendIn)
+                if (ZenmeTor.Service.Session.GlobalSession != null && ZenmeTor.Service.Session.GlobalSession._LoggendIn)
                 {
                     var c = Torlatec.DataModel.Company.Get(CompanyId);
-                    return c?.GetCache(TableType, new QueryAPI(API.Service.Session.GlobalSession, c))?.Get(Key);
+                    return c?.GetCache(TableType, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c))?.Get(Key);
                 }
             }
             return null;
@@ -325,11 +329,11 @@ namespace Torlatec.ClientTools.DataModel
                     var cache = c.GetUserTableCache(TableId);
                     if (cache == null)
                     {
-                        if (API.Service.Session.GlobalSession == null)
+                        if (ZenmeTor.Service.Session.GlobalSession == null)
                             return null;
                         // Blocks on the async load; returns null when there is no session or the
                         // load yields no cache.
-                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(API.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
+                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
                         if (cache == null)
                             return null;
                     }
@@ -353,9 +357,9 @@ namespace Torlatec.ClientTools.DataModel
                     var cache = c.GetUserTableCache(TableId);
                     if (cache == null)
                     {
-                        if (API.Service.Session.GlobalSession == null)
+                        if (ZenmeTor.Service.Session.GlobalSession == null)
                             return null;
-                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(API.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
+                        cache = c.LoadUserTableCache(null, TableId, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c)).GetAwaiter().GetResult();
                         if (cache == null)
                             return null;
                     }
@@ -425,7 +429,7 @@ namespace Torlatec.ClientTools.DataModel
                 return val as T;
 
             var rec = c.CreateUserType<T>();
-            rec.CompanyId = CompanyId;
+            ((TorlatecBaseEntity)rec).CompanyId = CompanyId;
             // Only the Add is locked; a thread that missed TryGetValue can still reach Add after
             // another has added the same type and throw on the duplicate key.
             lock (rows)
@@ -449,7 +453,7 @@ namespace Torlatec.ClientTools.DataModel
             if (bType != null)
             {
                 val = (IdKey)Activator.CreateInstance(bType);
-                val.CompanyId = CompanyId;
+                ((TorlatecBaseEntity)val).CompanyId = CompanyId;
                 lock (rows)
                     rows.Add(TableType, val);
                 return val;
@@ -477,7 +481,7 @@ namespace Torlatec.ClientTools.DataModel
             // Copy fallback when the cached record is not of type T: a new T receives the copied
             // values.
             rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
@@ -496,7 +500,7 @@ namespace Torlatec.ClientTools.DataModel
                 return rec;
 
             rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
@@ -529,7 +533,7 @@ namespace Torlatec.ClientTools.DataModel
             if (dlgGetType != null)
                 return (T)dlgGetType(CompanyId, val, typeof(T));
             T rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
@@ -554,7 +558,7 @@ namespace Torlatec.ClientTools.DataModel
             if (dlgGetType != null)
                 return (T)dlgGetType(CompanyId, val, typeof(T));
             T rec = Activator.CreateInstance<T>();
-            StreamingManager.Copy(val, rec);
+            StreamingManager.Copy((TorlatecBaseEntity)val, rec);
             return rec;
         }
 
@@ -575,7 +579,7 @@ namespace Torlatec.ClientTools.DataModel
                     if (dlgGetType != null)
                         return (T)dlgGetType(MasterKey.CompanyId, rec, typeof(T));
                     T val = Activator.CreateInstance<T>();
-                    StreamingManager.Copy(rec, val);
+                    StreamingManager.Copy((TorlatecBaseEntity)rec, val);
                     return val;
                 }
             }
@@ -592,11 +596,11 @@ namespace Torlatec.ClientTools.DataModel
                 {
                     // Without a logged-in global session nothing can be loaded, so a missing cache
                     // yields null.
-                    if (API.Service.Session.GlobalSession == null || !API.Service.Session.GlobalSession._LoggendIn)
+                    if (ZenmeTor.Service.Session.GlobalSession == null || !ZenmeTor.Service.Session.GlobalSession._LoggendIn)
                         return null;
                     // Disabling UpdateCacheOnQuery keeps this load from being written back as the
                     // shared cache.
-                    cache = c.GetCache(TableType, new QueryAPI(API.Service.Session.GlobalSession, c) 
+                    cache = c.GetCache(TableType, new QueryAPI(ZenmeTor.Service.Session.GlobalSession, c) 
                     { UpdateCacheOnQuery = false }); // dont update cache on return as this cache might be unsafe to use in another thread
                 }
                 return cache;
