@@ -27,6 +27,8 @@ public class VerifoneTerminalTests
         Assert.Contains("Eintak söluaðila", api.MerchantSlip.Text.Select(o => o.Text));
         Assert.Contains("Eintak korthafa", api.CardholderSlip.Text.Select(o => o.Text));
         Assert.Equal(new[] { "transactionRequest", "transactionConfirmation" }, terminal.Received);
+        var line = Assert.IsType<PosiTrans>(Globals.posiLine);
+        Assert.Equal((1500d, paym.stan, true), (line.Amount, line.TransactionNo.ToString("D7"), line.Success));
     }
 
     [Fact]
