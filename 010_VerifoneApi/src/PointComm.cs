@@ -191,7 +191,8 @@ namespace VerifoneApi
             Helpers.Globals.log4j.Log("1: GetMessageFromPoint =============================================================================================", 3333, true);
             if (dibuggIgangi == false)
             { 
-                if (!Stream.DataAvailable)
+                // Characters the reader already buffered count as waiting too.
+                if (!Stream.DataAvailable && Reader.Peek() < 0)
                     return null;
                 char[] prefixBuffer = new char[8];
                 Reader.Read(prefixBuffer, 0, 8);
@@ -200,10 +201,8 @@ namespace VerifoneApi
                     throw new InvalidDataException("Invalid message length prefix: " + new string(prefixBuffer));
                 Helpers.Globals.log4j.Log("messageLength=" + messageLength.ToString(), 303, true);
                 char[] messageBuffer = new char[messageLength];
-                // The i + 1 condition stops one character early, so the last character may stay
-                // '\0' if the reads arrive in pieces. A zero-length read means the peer closed the
-                // connection.
-                for (int i = 0; i + 1 < messageLength;)
+                // A zero-length read means the peer closed the connection.
+                for (int i = 0; i < messageLength;)
                 {
                     Helpers.Globals.log4j.Log("new string(messageBuffer)", 3333, true);
                     int read = Reader.Read(messageBuffer, i, messageLength - i);

@@ -5,6 +5,7 @@ using XpressErrorLogger;
 namespace Enterprise.Tests.Terminals;
 
 /// <summary>The rules in Globals that payments and receipts rest on.</summary>
+[Collection("Shared statics")]
 public class GlobalsTests
 {
     public GlobalsTests() => Globals.log4j ??= new Lvl(null, "tests");

@@ -4,6 +4,7 @@ using XpressErrorLogger;
 namespace Enterprise.Tests.Terminals;
 
 /// <summary>Through ValitorTerminal as 020's ValitorCardPrompt uses it, against the Valitor stand-in.</summary>
+[Collection("Shared statics")]
 public class ValitorTerminalTests
 {
     public ValitorTerminalTests() => Globals.log4j ??= new Lvl(null, "tests");

@@ -9,6 +9,7 @@ namespace Enterprise.Tests.Terminals;
 /// Through VerifoneTerminal as 020's VerifoneCardPrompt uses it (pay, then MonitorPaymentAsync),
 /// against the Point terminal stand-in on its fixed port.
 /// </summary>
+[Collection("Shared statics")]
 public class VerifoneTerminalTests
 {
     public VerifoneTerminalTests() => Globals.log4j ??= new Lvl(null, "tests");

@@ -6,6 +6,7 @@ using ZenmeTor.DebtorCreditor;
 
 namespace Enterprise.Tests.Torlatec;
 
+[Collection("Shared statics")]
 public class OioublTests
 {
     static OioublTests() { Startup.OnLoad(); global::Torlatec.ClientTools.Localization.SetLocalizationStrings(null); }

@@ -4,6 +4,7 @@ using Torlatec.DataModel;
 
 namespace Enterprise.Tests.Torlatec;
 
+[Collection("Shared statics")]
 public class OrderAndInvoiceTests
 {
     // What the program's connection (TorlatecConnection) sets up first.

@@ -3,6 +3,7 @@ using Torlatec.Common;
 
 namespace Enterprise.Tests.Torlatec;
 
+[Collection("Shared statics")]
 public class SerieBatchTests
 {
     public SerieBatchTests() { Startup.OnLoad(); }

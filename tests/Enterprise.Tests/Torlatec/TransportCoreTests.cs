@@ -6,6 +6,7 @@ using Torlatec.DataModel;
 
 namespace Enterprise.Tests.TorlatecCore;
 
+[Collection("Shared statics")]
 public class TransportCoreTests
 {
     static TransportCoreTests() { Startup.OnLoad(); }
