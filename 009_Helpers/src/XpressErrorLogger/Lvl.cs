@@ -43,7 +43,7 @@ namespace XpressErrorLogger
         }
 
         public void Log(string message, FilterLvl level) => Log(message, (int)level);
-        public void Log(string message, LogLevel level) => Log(message, (int)level);
+        public void Log(string message, LogLevel level, bool stamp = true) => Log(message, (int)level, stamp);
         public void Log(string message, LOG_LEVEL level, bool stamp) => Log(message, (int)level, stamp);
 
         /// <summary>Sends the kept lines through the webhook logger and clears them.</summary>

@@ -270,6 +270,7 @@ namespace Torlatec.Common.User
         API = 12,
         WPFClient = 13,
         COREClient = 14,
+        Connect = 15,
     }
 
     public enum UserNotificationType { Info = 0, Warning = 1, Error = 2, Exception = 3, NotLoggedIn = 4 }
