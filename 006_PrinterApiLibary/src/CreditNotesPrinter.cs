@@ -18,7 +18,7 @@ namespace PrinterApiLibary
         private dynamic _storeInfo;
         private bool OPOS_prentun = false;
 
-        string coolPrinter = new PrinterSettings().PrinterName;
+        string coolPrinter = DefaultPrinter.Name;
 
         public CreditNotesPrinter(ESC_POS_USB_NET.Printer.Printer printer, string employee, dynamic note, CompanyClient company, dynamic storeInfo = null)
         {

@@ -26,7 +26,7 @@ public class EpsonIcelandTaxFreeSlipPrinter : EpsonInvoicePrinter
     private readonly int _storeNo;
     private readonly int _counter;
     private dynamic _storeInfo;
-    private IEnumerable<XpressTransaction> _paymentRecords;
+    private IEnumerable<ElvelixTransaction> _paymentRecords;
     public Exception lastException;
     private bool OPOS_prentun;
     #endregion
@@ -147,10 +147,10 @@ public class EpsonIcelandTaxFreeSlipPrinter : EpsonInvoicePrinter
     /// Read once at construction from the system's default printer. This name decides both the
     /// print route and the font set in PrintTaxfreeAll.
     /// </summary>
-    private string coolPrinter = new PrinterSettings().PrinterName;
+    private string coolPrinter = DefaultPrinter.Name;
 
     public EpsonIcelandTaxFreeSlipPrinter(int counter, int storeNo, int posNo, DebtorInvoiceClient invoice,
-        IEnumerable<DebtorInvoiceLines> lines, IEnumerable<XpressTransaction> paymentRecords, Printer printer,
+        IEnumerable<DebtorInvoiceLines> lines, IEnumerable<ElvelixTransaction> paymentRecords, Printer printer,
         dynamic? storeInfo)
         : base(invoice, lines, paymentRecords, printer, "", null)
     {

@@ -12,7 +12,7 @@ using System.Text;
 using System.Collections;
 using System.Drawing.Printing;
 using System.Drawing;
-using ElvelixErrorLogger;
+using XpressErrorLogger;
 
 
 
@@ -26,12 +26,14 @@ namespace PrinterApiLibary
         private string _kt;
         private dynamic _storeInfo;
         private bool OPOS_prentun;
+        protected DebtorInvoiceClient _invoice => invoice;
+        protected IEnumerable<DebtorInvoiceLines> _lines => lines;
         /// <summary>
-        /// Read once, when the object is built, from a fresh PrinterSettings, so it holds the
+        /// Read once, when the object is built, from DefaultPrinter, so it holds the
         /// default printer's name at that moment. Every branch below chooses its layout by
         /// comparing against this exact string.
         /// </summary>
-        private string coolPrinter = new PrinterSettings().PrinterName;
+        private string coolPrinter = DefaultPrinter.Name;
 
         public EpsonInvoicePrinter(DebtorInvoiceClient invoice, IEnumerable<DebtorInvoiceLines> lines, IEnumerable<ElvelixTransaction> paymentRecords,
             Printer printer, string kt = "", dynamic storeInfo = null) : base(invoice, lines)

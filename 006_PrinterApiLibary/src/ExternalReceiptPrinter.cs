@@ -26,7 +26,7 @@ namespace PrinterApiLibary
         /// settings. Both the OPOS choice and the font set follow that name, not the printer passed
         /// in.
         /// </summary>
-        string coolPrinter = new System.Drawing.Printing.PrinterSettings().PrinterName;
+        string coolPrinter = DefaultPrinter.Name;
 
 
         public ExternalReceiptPrinter(ESC_POS_USB_NET.Printer.Printer printer, dynamic PaymentResult,

@@ -28,7 +28,7 @@ namespace PrinterApiLibary
         dynamic _storeInfo;
 
       
-        string coolPrinter = new System.Drawing.Printing.PrinterSettings().PrinterName;
+        string coolPrinter = DefaultPrinter.Name;
         public GiftCardPrinter(Printer printer, string employee, dynamic note, CompanyClient company, dynamic storeInfo = null)
         {
             _printer = printer;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Helpers;
 using Torlatec.ClientTools.DataModel;
-using TorlatecClient.Pages.Customer.Print;
 
 namespace PrinterApiLibary
 {

@@ -1,4 +1,3 @@
-using ESC_POS_USB_NET.Barcode;
 using ESC_POS_USB_NET.Enums;
 using ESC_POS_USB_NET.Printer;
 using Helpers;

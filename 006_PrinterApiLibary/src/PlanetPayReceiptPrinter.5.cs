@@ -36,17 +36,15 @@ namespace PrinterApiLibary
             _printer.BoldMode(PrinterModeState.Off);
             _printer.Append("HEIMILD");
 
-            // The flag is compared through its string form, so only a value whose ToString() is
-            // exactly "True" prints PIN; anything else prints PIN BYPASS.
-            _printer.Append(_paymentResult.cvmPinVerified.ToString() == "True" ? "PIN" : "PIN BYPASS");
+            // Only the exact string "Y" prints PIN; anything else prints PIN BYPASS.
+            _printer.Append(_paymentResult.EmvPinVerified.ToString() == "Y" ? "PIN" : "PIN BYPASS");
 
 
             _printer.NewLines(2);
-            _printer.Append(_paymentResult.transType.ToString());
+            _printer.Append(_paymentResult.EftSettlementType.ToString());
 
-            // amountTrans is divided by 100 to turn minor units into whole units; if it is an
-            // integer type the remainder is dropped, so 12345 prints as 123.
-            _printer.Append((_paymentResult.amountTrans/100).ToString() + " " + _paymentResult.transCurrencyCode.ToString());
+            // The amount comes in whole units.
+            _printer.Append(_paymentResult.Amount.ToString() + " " + _paymentResult.Currency.ToString());
             
 
             _printer.NewLines(3);
@@ -61,8 +59,8 @@ namespace PrinterApiLibary
             _printer.CondensedMode(PrinterModeState.Off);
 
             table1.AddLine("Færsluhirðir", Globals.FaersluHirdir);
-            table1.AddLine(_paymentResult.cardScheme.ToString(), _paymentResult.cardPan.ToString());
-            table1.AddLine("Heimild", _paymentResult.authorisationCode.ToString());
+            table1.AddLine(_paymentResult.CardSchemeName.ToString(), _paymentResult.CardNumber.ToString());
+            table1.AddLine("Heimild", _paymentResult.BankAuthCode.ToString());
             table1.AppendToPrinter(_printer);
             _printer.AlignLeft();
             _printer.Append("----------------------------------------------------");
@@ -71,7 +69,7 @@ namespace PrinterApiLibary
             _printer.CondensedMode(PrinterModeState.Off);
             _printer.Append("Terminal transaction ID:");
             _printer.AlignCenter();
-            _printer.Append(_paymentResult.uti.ToString());
+            _printer.Append(_paymentResult.RequesterTransRefNum.ToString());
             _printer.AlignLeft();
             _printer.NewLine();
 
@@ -98,10 +96,10 @@ namespace PrinterApiLibary
             table2.AddColumn(new PrinterColumn("", 35, ' ', 7, 0, true, ' ', false, false, ' '), true);
 
 
-            table2.AddLine("AID", _paymentResult.emvAid.ToString());
-            table2.AddLine("ARC", _paymentResult.responseCode.ToString());
-            table2.AddLine("TSI", _paymentResult.emvTsi.ToString());
-            table2.AddLine("TVR", _paymentResult.emvTvr.ToString());
+            table2.AddLine("AID", _paymentResult.EmvApplicationId.ToString());
+            table2.AddLine("ARC", _paymentResult.EmvAuthorizationResponseCode.ToString());
+            table2.AddLine("TSI", _paymentResult.EmvTransactionStatusInformation.ToString());
+            table2.AddLine("TVR", _paymentResult.EmvTerminalVerifResult.ToString());
             table2.AppendToPrinter(_printer);
         }
     }

@@ -11,7 +11,7 @@ namespace PrinterApiLibary;
 /// <summary>
 /// Prints receipts and the code 52 terminal notice through the ESC-POS-USB-NET printer.
 /// </summary>
-internal class PlanetPayReceiptPrinter : DocumentPrinter
+internal partial class PlanetPayReceiptPrinter : DocumentPrinter
 {
     private static Tuple<int, int> AmountLen => new(19, 35);
 
@@ -72,6 +72,8 @@ This is an alien operation like TYPE = 22 is prohibited. Terminal must not be co
 }
 
 
+public enum HorizontalAlignment { None, Left, Right }
+
 /// <summary>
 /// One table column. Entry 0 of lines is the header, and data rows follow from AddLine.
 /// </summary>
@@ -90,9 +92,10 @@ public class PrinterColumn
     private readonly char _trailingPadding;
 
     public PrinterColumn(string header, int columnWidth, char margin = ' ', int counterSpacing = 0,
-        int stringWidth = 0, bool rightAdjust = false, char padding = ' ', bool bottomAdjust = false,
+        int stringWidth = 0, bool padLeft = false, char padding = ' ', bool bottomAdjust = false,
         bool addSeparator = false, char trailingPadding = ' ')
     {
+        bool rightAdjust = padLeft;
         lines = new List<string> { header };
         this.header = header;
         this.columnWidth = columnWidth;
@@ -119,6 +122,13 @@ public class PrinterColumn
         this.bottomAdjust = bottomAdjust;
         _addSeparator = addSeparator;
         _trailingPadding = trailingPadding;
+    }
+
+    /// <summary>Right alignment pads the text on the left, as padLeft does.</summary>
+    public PrinterColumn(string header, int columnWidth, char margin, HorizontalAlignment alignment,
+        int stringWidth = 0, bool padLeft = false)
+        : this(header, columnWidth, margin, 0, stringWidth, padLeft || alignment == HorizontalAlignment.Right)
+    {
     }
 
     /// <summary>

@@ -6,12 +6,12 @@ namespace PrinterApiLibary
 	internal partial class PlanetPayReceiptPrinter : DocumentPrinter
 	{
 		protected readonly Printer _printer;
-		private object _paymentResult;
+		private dynamic _paymentResult;
 		private Torlatec.ClientTools.DataModel.CompanyClient _company;
 		bool _cardHolder;
-		private object _storeInfo;
+		private dynamic _storeInfo;
 		private bool OPOS_prentun;
-		private string coolPrinter = new PrinterSettings().PrinterName;
+		private string coolPrinter = DefaultPrinter.Name;
 
 		public PlanetPayReceiptPrinter(Printer printer, object PaymentResult, Torlatec.ClientTools.DataModel.CompanyClient company, bool cardHolder, object storeInfo)
 		{

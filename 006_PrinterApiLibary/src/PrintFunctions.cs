@@ -6,8 +6,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.Common.User;
-using Torlatec.CsvHelper;
-using ElvelixErrorLogger;
+using XpressErrorLogger;
 
 namespace PrinterApiLibary;
 
@@ -25,11 +24,11 @@ public class PrintFunctions
 
     private List<object> _transDetails;
     /// <summary>
-    /// The printer name is read from a fresh PrinterSettings when this object is created, so a
+    /// The printer name is read from DefaultPrinter when this object is created, so a
     /// later change of default printer applies only to new instances.
     /// </summary>
     private Printer _defaultPrinter =
-        new Printer(new System.Drawing.Printing.PrinterSettings().PrinterName, "ISO-8859-15");
+        new Printer(DefaultPrinter.Name, "ISO-8859-15");
     private dynamic _storeInfo;
 
     public PrintFunctions(DebtorInvoiceClient invoice = null, DebtorInvoiceLines[] lines = null,

@@ -28,7 +28,7 @@ namespace PrinterApiLibary
             if (args.Length > 0 && args[0] == "--test-tcp")
             {
                 // The test path returns before any sign-in, so it needs no accounting credentials.
-                TestTcpPrinter();
+                TestTcpPrinter(args.Length > 1 ? int.Parse(args[1]) : 9100);
                 return;
             }
             TorlatecConnection api = new(APITarget.Live);
@@ -64,17 +64,17 @@ namespace PrinterApiLibary
 
         /// <summary>
         /// Test TCP/IP printer connection (emulator mode)
-        /// Usage: dotnet run --test-tcp
+        /// Usage: dotnet run --test-tcp [port]
         /// </summary>
-        static void TestTcpPrinter()
+        static void TestTcpPrinter(int port)
         {
             Console.WriteLine("Testing TCP ESC/POS printer (emulator)...");
-            Console.WriteLine("Make sure the emulator is running on localhost:9100");
+            Console.WriteLine($"Make sure the emulator is running on localhost:{port}");
             Console.WriteLine();
 
             // 384 is the print width in pixels and 42 the characters per line; disposal at the end
             // of the method closes the connection.
-            using var printer = new TcpEscPosPrinter("127.0.0.1", 9100, 384, 42);
+            using var printer = new TcpEscPosPrinter("127.0.0.1", port, 384, 42);
 
             Console.WriteLine($"Config: maxWidth={384}px, charsPerLine={printer.CharsPerLine}");
 

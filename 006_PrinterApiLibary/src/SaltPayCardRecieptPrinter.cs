@@ -19,11 +19,11 @@ namespace PrinterApiLibary
         private dynamic _storeInfo;
 
         /// <summary>
-        /// Captured once per instance from a fresh PrinterSettings, so it holds the default printer
+        /// Captured once per instance from DefaultPrinter, so it holds the default printer
         /// name at construction time; Print never assigns a PrinterName either, so the page goes to
         /// that default printer.
         /// </summary>
-        private String coolPrinter = new PrinterSettings().PrinterName;
+        private String coolPrinter = DefaultPrinter.Name;
 
         public SaltPayCardRecieptPrinter(Printer printer, dynamic PaymentResult, CompanyClient company, bool cardHolder, dynamic storeInfo)
         {
@@ -348,9 +348,9 @@ namespace PrinterApiLibary
 
             // 64 is the table width in characters; the two columns take 27 and 23 of it. The
             // second column is right-aligned and passed true as the last column.
-            ESC_POS_USB_NET.Printer.PrinterTable dataTable = new ESC_POS_USB_NET.Printer.PrinterTable(64);
-            dataTable.AddColumn(new ESC_POS_USB_NET.Printer.PrinterColumn("", 27, ' ', 7, 0, false, ' ', false, false, ' '), false);
-            dataTable.AddColumn(new ESC_POS_USB_NET.Printer.PrinterColumn("", 23, ' ', 7, 0, true, ' ', false, false, ' '), true);
+            PrinterTable dataTable = new PrinterTable(64);
+            dataTable.AddColumn(new PrinterColumn("", 27, ' ', 7, 0, false, ' ', false, false, ' '), false);
+            dataTable.AddColumn(new PrinterColumn("", 23, ' ', 7, 0, true, ' ', false, false, ' '), true);
 
             _printer.CondensedMode(PrinterModeState.Off);
             dataTable.AddLine("Færsluhirðir", "SaltPay");
@@ -391,11 +391,11 @@ namespace PrinterApiLibary
 
             _printer.BoldMode(PrinterModeState.On);
             _printer.CondensedMode(PrinterModeState.Off);
-            ESC_POS_USB_NET.Printer.PrinterTable dataTable2 = new ESC_POS_USB_NET.Printer.PrinterTable(64);
+            PrinterTable dataTable2 = new PrinterTable(64);
             // Narrower label column (15) and wider value column (35) than the card table, because
             // the EMV values such as IAD can be long.
-            dataTable2.AddColumn(new ESC_POS_USB_NET.Printer.PrinterColumn("", 15, ' ', 7, 0, false, ' ', false, false, ' '), false);
-            dataTable2.AddColumn(new ESC_POS_USB_NET.Printer.PrinterColumn("", 35, ' ', 7, 0, true, ' ', false, false, ' '), true);
+            dataTable2.AddColumn(new PrinterColumn("", 15, ' ', 7, 0, false, ' ', false, false, ' '), false);
+            dataTable2.AddColumn(new PrinterColumn("", 35, ' ', 7, 0, true, ' ', false, false, ' '), true);
             dataTable2.AddLine("AID", _paymentResult["emvData"]["aid"].ToString());
             dataTable2.AddLine("ARC", _paymentResult["emvData"]["arc"].ToString());
             dataTable2.AddLine("IAD", _paymentResult["emvData"]["iad"].ToString());

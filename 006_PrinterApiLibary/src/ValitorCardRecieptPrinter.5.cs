@@ -1,7 +1,6 @@
 using ESC_POS_USB_NET.Enums;
 using ESC_POS_USB_NET.Printer;
 using Helpers;
-using PrinterApiLibary.Features;
 
 namespace PrinterApiLibary;
 

@@ -13,15 +13,15 @@ namespace PrinterApiLibary
     partial class ValitorCardRecieptPrinter : DocumentPrinter
     {
         protected readonly ESC_POS_USB_NET.Printer.Printer _printer;
-        private object _paymentResult;
+        private dynamic _paymentResult;
         private Torlatec.ClientTools.DataModel.CompanyClient _company = null;
         private bool _cardHolder = false;
-        private object _storeInfo = null;
+        private dynamic _storeInfo = null;
         /// <summary>
-        /// Read once per instance from a new PrinterSettings, so this is the system default printer
+        /// Read once per instance from DefaultPrinter, so this is the system default printer
         /// at construction time.
         /// </summary>
-        string coolPrinter = new PrinterSettings().PrinterName;
+        string coolPrinter = DefaultPrinter.Name;
         private bool OPOS_prentun = false;
         public ValitorCardRecieptPrinter(ESC_POS_USB_NET.Printer.Printer printer, object PaymentResult, Torlatec.ClientTools.DataModel.CompanyClient company, bool cardHolder, object storeInfo)
         {

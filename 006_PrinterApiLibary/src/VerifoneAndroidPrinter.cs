@@ -24,7 +24,7 @@ namespace PrinterApiLibary
         /// This holds the system default printer name, read once when the object is created. Later
         /// changes to the default printer are not seen.
         /// </summary>
-        string printerName = new PrinterSettings().PrinterName;
+        string printerName = DefaultPrinter.Name;
 
         private bool OPOS_prentun = false;
 

@@ -1,6 +1,5 @@
 using ESCPOS_NET;
 using ESCPOS_NET.Emitters;
-using ESCPOS_NET.Utilities;
 using SixLabors.ImageSharp;
 using SixLabors.ImageSharp.Processing;
 using System;
