@@ -11,14 +11,14 @@ using System.Threading.Tasks;
 
 namespace ReceiptPrinter;
 
-public sealed class ReceiptPrinter : IDisposable
+public sealed class PrinterListener : IDisposable
 {
     private readonly TcpListener _listener;
     public int Port { get; }
     public BlockingCollection<byte[]> Jobs { get; } = new();
 
     /// <summary>Port 0 takes a free port.</summary>
-    public ReceiptPrinter(int port = 9100)
+    public PrinterListener(int port = 9100)
     {
         _listener = new TcpListener(IPAddress.Loopback, port);
         _listener.Start();
@@ -89,7 +89,7 @@ public sealed class ReceiptPrinter : IDisposable
 
     public static void Main(string[] args)
     {
-        using var printer = new ReceiptPrinter(args.Length > 0 ? int.Parse(args[0]) : 9100);
+        using var printer = new PrinterListener(args.Length > 0 ? int.Parse(args[0]) : 9100);
         Console.WriteLine($"Receipt printer on 127.0.0.1:{printer.Port}");
         foreach (var job in printer.Jobs.GetConsumingEnumerable())
             Console.WriteLine(Show(job) + "\n[end of job]");
