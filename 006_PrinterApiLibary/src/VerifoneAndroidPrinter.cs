@@ -462,4 +462,7 @@ namespace PrinterApiLibary
         #endregion
 
     }
+
+    /// <summary>A label and its value: one row of the receipt's two-column table.</summary>
+    public record Pair<TLabel, TValue>(TLabel Label, TValue Value);
 }
