@@ -12,7 +12,7 @@ using System.Text;
 using System.Collections;
 using System.Drawing.Printing;
 using System.Drawing;
-using ElvelixErrorLogger;
+using XpressErrorLogger;
 
 
 

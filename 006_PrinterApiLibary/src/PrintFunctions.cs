@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.Common.User;
-using ElvelixErrorLogger;
+using XpressErrorLogger;
 
 namespace PrinterApiLibary;
 

@@ -6,7 +6,7 @@ using ESC_POS_USB_NET.Printer;
 using Helpers;
 using Newtonsoft.Json;
 using ESC_POS_USB_NET.Enums;
-using static Torlatec.Common.User;
+using Torlatec.Common.User;
 
 namespace PrinterApiLibary
 {

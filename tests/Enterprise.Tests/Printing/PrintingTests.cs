@@ -1,8 +1,10 @@
 using System.Dynamic;
+using System.Reflection;
 using Helpers;
 using PrinterApiLibary;
 using ReceiptPrinter;
 using Torlatec.ClientTools.DataModel;
+using Torlatec.DataModel;
 
 namespace Enterprise.Tests.Printing;
 
@@ -24,7 +26,7 @@ public class PrintingTests : IDisposable
 
     public void Dispose() => _printer.Dispose();
 
-    private static dynamic Store()
+    private static ExpandoObject Store()
     {
         dynamic store = new ExpandoObject();
         store.StoreName = "Búðin";
@@ -32,7 +34,7 @@ public class PrintingTests : IDisposable
         return store;
     }
 
-    private static dynamic Note(string id, double amount)
+    private static ExpandoObject Note(string id, double amount)
     {
         dynamic note = new ExpandoObject();
         note.ID = id;
@@ -41,7 +43,15 @@ public class PrintingTests : IDisposable
         return note;
     }
 
-    private static CompanyClient Company() => new() { Id = "5501012345", VatNumber = "12345" };
+    private static CompanyClient Company() => new() { Id = "5501012345", VatNumber = "12345", RowId = 4242 };
+
+    /// <summary>An invoice at 24% VAT of the company, which the session would have registered on sign-in.</summary>
+    private static DebtorInvoiceClient Invoice(double net)
+    {
+        Torlatec.DataModel.Company.Init(false);
+        typeof(Torlatec.DataModel.Company).GetMethod("AddCompany", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { Company() });
+        return new DebtorInvoiceClient { CompanyId = 4242, InvoiceNumber = 22, Date = new DateTime(2026, 12, 1), _VatPct = 24, _VatBase = net, _LineTotal = net };
+    }
 
     [Fact]
     public void TestTcpModePrintsTheDemoReceipt()
@@ -79,5 +89,25 @@ public class PrintingTests : IDisposable
         Assert.Contains("Gjafabréf\n[GS ! 0]", job);
         Assert.Contains("Upphæð: 10000\n\n\n\nNúmer gjafabréfs\n\n[GS k 73 {BGC2002]\nGC2002\n", job);
         Assert.EndsWith("[ESC m]", job);
+    }
+
+    [Fact]
+    public void TaxFreeSlipFollowsTheInvoiceWithTheRefundFromTheTables()
+    {
+        new PrintFunctions(Invoice(10000), [], [], storeInfo: Store()).printTaxFreeSlip(42, 7, 3);
+        Assert.Contains("Reikningur 22\n", _printer.NextJob());
+        var slip = _printer.NextJob();
+        // 12,400 with VAT: the upper table's 12,000 band refunds 1,680, the absent 11% rate nothing; POS 3
+        Assert.Contains("TAX FREE FORM\n\n[GS k 73 {B00042261201007]", slip);
+        Assert.Contains("[GS k 73 {B00000000168003]\n00000000168003\n", slip);
+        Assert.Contains("one-six-eight-zero/00\n", slip);
+    }
+
+    [Fact]
+    public void TaxFreeIsRefusedUnder6000Isk()
+    {
+        var slip = new EpsonIcelandTaxFreeSlipPrinter(42, 7, 3, Invoice(4000), [], [], new ESC_POS_USB_NET.Printer.Printer(Name), Store());
+        Assert.False(slip.Print());
+        Assert.Contains("less than 6000 ISK", slip.lastException.Message);
     }
 }
