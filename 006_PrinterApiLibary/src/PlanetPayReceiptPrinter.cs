@@ -59,7 +59,7 @@ namespace PrinterApiLibary
 			{
 				try
 				{
-					Helpers.Globals.log4j.Log("Valitor coolPrinter=" + coolPrinter, XpressErrorLogger.XpressErrorLogger.LogLevel.debug, true);
+					Helpers.Globals.log4j.Log("Valitor coolPrinter=" + coolPrinter, XpressErrorLogger.LogLevel.debug, true);
 					PrintCardReciept();
 				}
 				catch

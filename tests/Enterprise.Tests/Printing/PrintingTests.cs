@@ -4,7 +4,7 @@ using Helpers;
 using PrinterApiLibary;
 using ReceiptPrinter;
 using Torlatec.ClientTools.DataModel;
-using Torlatec.DataModel;
+using Registry = Torlatec.DataModel.Company;
 
 namespace Enterprise.Tests.Printing;
 
@@ -48,8 +48,8 @@ public class PrintingTests : IDisposable
     /// <summary>An invoice at 24% VAT of the company, which the session would have registered on sign-in.</summary>
     private static DebtorInvoiceClient Invoice(double net)
     {
-        Torlatec.DataModel.Company.Init(false);
-        typeof(Torlatec.DataModel.Company).GetMethod("AddCompany", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { Company() });
+        Registry.Init(false);
+        typeof(Registry).GetMethod("AddCompany", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, new object[] { Company() });
         return new DebtorInvoiceClient { CompanyId = 4242, InvoiceNumber = 22, Date = new DateTime(2026, 12, 1), _VatPct = 24, _VatBase = net, _LineTotal = net };
     }
 
