@@ -12,6 +12,7 @@ namespace Enterprise.Tests.Printing;
 /// 006's print jobs as 020 calls them, on the ESC/POS path: the default printer (PRINTER) is named
 /// "-OPOS-", and its jobs go to the printer stand-in (ESC_POS_PRINTER), shown as text.
 /// </summary>
+[Collection("Shared statics")]
 public class PrintingTests : IDisposable
 {
     private const string Name = "TM-T20-OPOS-1";
