@@ -2,6 +2,7 @@ using OposLineDisplay_CCO;
 using OPOSCONSTANTSLib;
 using System;
 using System.Runtime.CompilerServices;
+using XpressErrorLogger;
 public class LineDisplay : IDisposable
 {
     private static LineDisplay singleton;
