@@ -3,7 +3,7 @@ using System.Windows;
 using PosExecutable.Controls.Base;
 using ZenmeTor.Service;
 using Xpress.Properties;
-using Xpress.Helpers;
+using Helpers;
 using ZenmeTor.System;
 using Torlatec.ClientTools.DataModel;
 using System.Threading.Tasks;

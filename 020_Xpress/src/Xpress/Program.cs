@@ -19,7 +19,7 @@ namespace Xpress
             var mgr = new Xpress472.XpressUpdateManager(new UpdateOptions { ExplicitChannel = null, AllowVersionDowngrade = true });
             if (mgr.IsInstalled)
             {
-                CurrentVersion = Velopack.Locators.VelopackLocator.Current.CurrentlyInstalledVersion;
+                CurrentVersion = NuGet.Versioning.SemanticVersion.Parse(Velopack.Locators.VelopackLocator.Current.CurrentlyInstalledVersion.ToString());
                 // The update check blocks startup. When an update is found, it is downloaded and
                 // the app restarts into it before any UI is shown.
                 var newVersion = mgr.CheckForUpdatesAsync().GetAwaiter().GetResult();

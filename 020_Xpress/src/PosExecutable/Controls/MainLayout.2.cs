@@ -1,17 +1,8 @@
-using MaterialDesignColors;
 using MaterialDesignThemes.Wpf;
 using PdfiumViewer;
 using PosExecutable.Controls.Base;
-using PosExecutable.Controls.Keyboard;
 using PosExecutable.Controls.Settings;
-using PosExecutable.Misc;
 using PosExecutable.Models;
-using PosExecutable.Models.Backoffice;
-using PosExecutable.Models.Pdf;
-using PosExecutable.Reports;
-using PosExecutable.Util;
-using PosExecutable.ViewModels;
-using PosExecutable.ViewModels.Pdf;
 using PrinterApiLibary;
 using ZenmeTor.DebtorCreditor;
 using ZenmeTor.Service;
@@ -33,11 +24,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Xpress.Controls.Base;
-using Xpress.Data;
 using Xpress.Models;
-using Xpress.Models.UserMessangeManager;
 using Xpress.Util;
-using LogLevel = Xpress.Models.LogLevel;
 using Path = System.IO.Path;
 using Velopack;
 using Velopack.Sources;
@@ -46,8 +34,6 @@ using Exception = System.Exception;
 using Newtonsoft.Json.Linq;
 using System.Runtime.Caching;
 using System.Runtime.Caching.Configuration;
-using Xpress.Services;
-using Xpress.Services.Api;
 
 
 namespace PosExecutable.Controls
@@ -57,12 +43,7 @@ namespace PosExecutable.Controls
     /// </summary>
     public partial class MainLayout : UserControl
     {
-        public PosConfig Config { get; set; }
-        public MainControlViewModel ViewModel { get; set; }
-        public SQLCache items;
-        FindPrices PriceLookup;
         internal static Xpress.Util.Sift4 sifter = new Xpress.Util.Sift4(new Xpress.Util.Sift4.Options());
-        static CrudAPI api;
 
         /// <summary>
         /// Ends the log session and waits for the log to be sent before the application shuts down.

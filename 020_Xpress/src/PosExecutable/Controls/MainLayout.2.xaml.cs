@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Helpers;
-using LineDisplay;
 using Newtonsoft.Json;
 using PosExecutable.Controls.Base;
 using PosExecutable.Controls.Payment;
@@ -20,13 +19,10 @@ using ZenmeTor.System;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.ClientTools.Util;
 using Torlatec.Common;
-using Torlatec.Common.MCP;
 using Torlatec.DataModel;
 using Xpress.Controls.Base;
 using Xpress.Models;
-using Xpress.Services.NatReg;
 using Xpress.Util;
-using Xpress.Models.ViewModels;
 
 namespace PosExecutable.Controls
 {
@@ -88,7 +84,7 @@ namespace PosExecutable.Controls
                 // The price finder is built against the current order only when the caller passed
                 // none. It is a local copy of the parameter, so the caller's variable is not
                 // changed.
-                PriceLookup ??= new FindPrices(ViewModel.Order, api);
+                PriceLookup ??= new FindPrices(ViewModel.Order, (CrudAPI)api);
                 await FindOnEANVariant(rec, api, PriceLookup);
             }
         }
@@ -254,7 +250,7 @@ namespace PosExecutable.Controls
 
             // LogoutTimer is in seconds; zero turns the session timer off.
             if (Config.LogoutTimer != 0)
-                Dispatcher.Invoke(() => App.InitSessionTimer(TimeSpan.FromSeconds(Config.LogoutTimer)));
+                Dispatcher.Invoke(() => InitSessionTimer(TimeSpan.FromSeconds(Config.LogoutTimer)));
 
             if (Comp.ItemVariants)
             {
@@ -270,7 +266,7 @@ namespace PosExecutable.Controls
                 installationCache = Comp.GetCache(typeof(WorkInstallation)) ?? await api.LoadCache(typeof(WorkInstallation)).ConfigureAwait(false);
 
             var currencyCalculator = await CurrencyCalculator.CreateCurrencyCalculatorAsync(api, Config.CurrencyCommissionPercent,
-               currencies: Currencies.ISK, commissionFixed: Config.CurrencyCommissionFixed, oldVersion: true);
+               baseCurrency: Currencies.ISK, fixedCommission: Config.CurrencyCommissionFixed);
 
             // The calculator is created off the UI thread but assigned on the dispatcher, since
             // the view model is bound to the screen.
@@ -278,6 +274,8 @@ namespace PosExecutable.Controls
                 {
                     ViewModel.CurrencyCalculator = currencyCalculator;
                 }));
+
+            attachBindableData();
 
             await ViewModel.PopulatePaymentConfigs();
 
@@ -306,7 +304,7 @@ namespace PosExecutable.Controls
             Globals.log4j.Log("Ný sala", 1, true);
             if (Config.LineDisplayPresent)
             {
-                var display = LineDisplay.LineDisplay.GetDisplay("LineDisplay");
+                var display = LineDisplay.GetDisplay("LineDisplay");
                 display.PrintStrings(LineDisplay.TextAlign.Left, Config.LineDisplay_WelcomeText1, Config.LineDisplay_WelcomeText2);
 
             }
@@ -477,7 +475,7 @@ namespace PosExecutable.Controls
                         {
                             ViewModel.DebtorIsVerified = false;
                             {
-                                _natReg ??= new NatRegClient(api.CompanyEntity.GetUserFieldString("RegDetailKey"));
+                                _natReg ??= new NatReg(api.CompanyEntity.GetUserFieldString("RegDetailKey"));
 
                                 var result = await _natReg.SearchAsync(debtorKey);
 

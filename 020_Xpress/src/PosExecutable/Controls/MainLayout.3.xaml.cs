@@ -1,8 +1,6 @@
 #region
 
-using ZenmeTor.Context;
 using ZenmeTor.Service;
-using Torlatec.ClientTools.Pages;
 using System.Windows.Documents;
 
 #endregion
@@ -13,30 +11,23 @@ using global::PosExecutable.Controls.Base;
 using global::PosExecutable.Controls.Settings;
 using global::PosExecutable.Models;
 using global::Xpress.Models;
-using global::PosExecutable.Navigation;
 using global::Xpress.Controls.Base;
-using global::Xpress.Controls.Reports.TransactionXZ;
-using global::Xpress.Controls.Reports.Pos;
-using Xpress.Data.Context;
+using Elvelix.Data.Context;
 using HtmlAgilityPack;
 using PosExecutable.Controls.Payment;
+using Elvelix.Controls.Base;
 using System;
 using System.Collections.Generic;
-using Xpress.Services;
 using System.Security.Cryptography;
 using ColorPicker;
 using Torlatec.Common.User;
-using PosExecutable.Controls.Settings.Hotkeys;
-using Xpress.Interfaces;
 using System.Windows.Controls;
 using System.Windows;
 using System.Linq;
-using ZenmeTor.JournalPosting;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.Common;
 using Torlatec.DataModel;
 using System.ComponentModel;
-using PosExecutable.Controls.Payment.Base;
 using WPFLocalizeExtension.Engine;
 #endregion
 

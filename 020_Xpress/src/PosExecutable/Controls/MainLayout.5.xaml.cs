@@ -14,17 +14,14 @@ using System.Windows.Controls.Primitives;
 using Microsoft.Win32;
 using PosExecutable.Models;
 using Xpress.Models;
+using PaymentTypes = Xpress.Models.PaymentTypes;
 using Torlatec.ClientTools;
 using ZenmeTor.Service;
 using System.Collections.ObjectModel;
 using Xpress.Util;
-using PosExecutable.Services;
 using Helpers;
 using XpressErrorLogger;
 using System.Printing;
-using VerifonePOSTerminal;
-using Xpress.Services;
-using ErrorLogger;
 
 namespace PosExecutable.Controls
 {

@@ -34,16 +34,8 @@ namespace PosExecutable.Controls
         /// </summary>
         private void attachBindableData()
         {
-            var currencyCalculator = new CurrencyCalculator(Debtors, Companies, Context.CurrentCompany._CurrencyId);
+            var currencyCalculator = ViewModel.CurrencyCalculator;
             var debtorArray = debtors.GetRecords?.Cast<DebtorClient>();
-            // Partial order
-            if (partialOrder is not null)
-            {
-                // A partial order takes its own currency, falling back to its creditor's currency
-                // when the order has none set.
-                currencyCalculator
-                .SetCurrency(partialOrder.Currency ?? partialOrder.Creditor.Currency.ToString());
-            }
             Dispatcher.Invoke(() =>
             {
                 var item = paymentCard.dgDebtorOrderLineGrid.SelectedItem as XpressOrderLine;

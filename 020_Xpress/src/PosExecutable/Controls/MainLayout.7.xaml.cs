@@ -11,8 +11,8 @@ using Torlatec.ClientTools.Util;
 using Torlatec.Common;
 using Torlatec.DataModel;
 using Xpress.Controls.Payment;
-using Xpress.Data;
 using Xpress.Models;
+using PaymentTypes = Xpress.Models.PaymentTypes;
 using Xpress.Util;
 using System;
 using System.Dynamic;
@@ -21,11 +21,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Xpress.Controls.Base;
-using Xpress.Services;
 using Helpers;
 using Environment = System.Environment;
 using NuGet.Versioning;
-using PosExecutable.Interfaces;
 using WPFLocalizeExtension.Engine;
 
 namespace PosExecutable.Controls;
@@ -338,7 +336,7 @@ public partial class MainLayout
                 invoiceRes.result?.Err.ToString() ?? exception.Message,
             MessageType.Error, MessageButtons.Ok);
 
-            var logger = new ErrorLogger.Logger("Svar", "https://discord.com/api/webhooks/WEBHOOK_ID/WEBHOOK_TOKEN");
+            var logger = new XpressErrorLogger.Logger("Svar", "https://discord.com/api/webhooks/WEBHOOK_ID/WEBHOOK_TOKEN");
             await logger.LogMessageAsync(ViewModel.ApiUser + " - ERROR with PaymentCard_OnInvoiceRequested: " + invoiceRes.result?.Err + " " + exception.Message);
 
             exceptionWindow.ShowDialog();

@@ -19,6 +19,7 @@ using Torlatec.Common;
 using Torlatec.DataModel;
 using WPFLocalizeExtension.Engine;
 using Xpress.Models;
+using PaymentTypes = Xpress.Models.PaymentTypes;
 using Xpress.Util;
 
 namespace PosExecutable.Controls
@@ -44,7 +45,7 @@ namespace PosExecutable.Controls
             XpressPayment payment = new XpressPayment();
             var c = await api.Insert(payment);
             int retries = 0;
-            while (c == ErrorCodes.Succeeded && retries < 5)
+            while (c != ErrorCodes.Succeeded && retries < 5)
             {
                 retries++;
                 c = await api.Insert(payment);
@@ -150,7 +151,7 @@ namespace PosExecutable.Controls
             else
             {
 
-                var log = new ErrorLogger.Logger("Svar", "https://discord.com/api/webhooks/<webhook-id>/<webhook-token>");
+                var log = new XpressErrorLogger.Logger("Svar", "https://discord.com/api/webhooks/<webhook-id>/<webhook-token>");
                 log.LogMessageAsync(ViewModel.ApiUser + " - ERROR with posting invoice: " + result.Err.ToString());
                 // When posting fails, the payment header inserted earlier is removed so no payment
                 // is left without an invoice. The byte array in the returned tuple is null on
@@ -277,7 +278,7 @@ namespace PosExecutable.Controls
         public async void startPrinting(string invoiceNum, int rowID, ReceiptType type, string kt = "", InvoicePostingResult invoiceRes = null)
         {
             DebtorInvoiceLines[]? lines = null;
-            List<XpressTransaction>? paymentRecord = null;
+            List<ElvelixTransaction>? paymentRecord = null;
             DebtorInvoiceClient invoice;
 
             // After a fresh post, the header, lines and in-memory payments are printed directly.
@@ -289,7 +290,7 @@ namespace PosExecutable.Controls
 
                 if (ViewModel.PaymentRecords.Count != 0)
                 {
-                    paymentRecord = new List<XpressTransaction>();
+                    paymentRecord = new List<ElvelixTransaction>();
                     foreach (var p in ViewModel.PaymentRecords)
                     {
                         paymentRecord.Add(p.GetBaseClassFormat());
@@ -314,7 +315,7 @@ namespace PosExecutable.Controls
                         // The user field holds the payment header's row id as text. int.Parse
                         // throws if it is not a whole number.
                         row = int.Parse(payid);
-                        paymentRecord = (await api.QueryAllByProp<XpressTransaction>("MasterRow", row)).ToList();
+                        paymentRecord = (await api.QueryAllByProp<ElvelixTransaction>("MasterRow", row)).ToList();
                     }
                     else
                     {

@@ -21,13 +21,12 @@ using Torlatec.ClientTools.Util;
 using Torlatec.Common;
 using Torlatec.Common.Utility;
 using Torlatec.DataModel;
-using static ZenmeTor.Service.Service;
 using System.Linq.Expressions;
 
 using Torlatec.ClientTools.Controls;
 using PosExecutable.Models;
 using TorlatecClient.Pages;
-using Elvelix.Models;
+using Xpress.Models;
 using Elvelix.Controls.Base;
 using PosExecutable.Controls.Base;
 using ZenmeTor.Service;
@@ -67,7 +66,7 @@ namespace PosExecutable.Controls
 
         private DispatcherTimer _activityTimer;
         private DispatcherTimer _refreshCacheTimer;
-        private NatRegClient _natReg;
+        private NatReg _natReg;
 
         public PosExecutable.Models.MainControlViewModel ViewModel { get; set; }
 
@@ -104,7 +103,7 @@ namespace PosExecutable.Controls
         }
 
         //Order data, initialize orderpayment page and initialize order lines grid
-        internal async Task InitPage(TorlatecBaseEntity master, ElvelixOrderLine[] orderLines = null)
+        internal async Task InitPage(TorlatecBaseEntity master = null, XpressOrderLine[] orderLines = null)
         {
             var Comp = api.CompanyEntity;
 
@@ -146,7 +145,7 @@ namespace PosExecutable.Controls
 
             if (ViewModel.OrderLines == null)
             {
-                ViewModel.OrderLines = new ObservableCollection<ElvelixOrderLine>();
+                ViewModel.OrderLines = new ObservableCollection<XpressOrderLine>();
                 ViewModel.OrderLines.CollectionChanged += OrderLinesOnCollectionChanged;
             }
         }
@@ -196,6 +195,18 @@ namespace PosExecutable.Controls
             }
         }
 
+        /// <summary>
+        /// Starts the inactivity timer: any input restarts it (OnActivity), and when it runs out
+        /// OnInactivity returns an idle, empty sale to the employee login.
+        /// </summary>
+        private void InitSessionTimer(TimeSpan timeout)
+        {
+            _activityTimer = new DispatcherTimer { Interval = timeout };
+            _activityTimer.Tick += OnInactivity;
+            InputManager.Current.PreProcessInput += OnActivity;
+            _activityTimer.Start();
+        }
+
         private Key lastKeyDown = Key.None;
         public PosConfig Config {
             get;
@@ -203,8 +214,8 @@ namespace PosExecutable.Controls
         }
         public ComputerList computerList { get; set; }
 
-        List<ElvelixOrderLine> deletedLines = new List<ElvelixOrderLine>();
-        List<ElvelixOrderLine> addedLines = new List<ElvelixOrderLine>();
+        List<XpressOrderLine> deletedLines = new List<XpressOrderLine>();
+        List<XpressOrderLine> addedLines = new List<XpressOrderLine>();
 
         /// <summary>
         /// Records line changes since the last reset. Only lines with RowId of zero or less count
@@ -215,7 +226,7 @@ namespace PosExecutable.Controls
         {
             if (e.Action == NotifyCollectionChangedAction.Add && e.NewItems != null)
             {
-                foreach (ElvelixOrderLine item in e.NewItems)
+                foreach (XpressOrderLine item in e.NewItems)
                 {
                     if(item.RowId <= 0)
                     {
@@ -223,7 +234,7 @@ namespace PosExecutable.Controls
                         if (Config?.LineDisplayPresent ?? false)
                         {
                             LineDisplay.GetDisplay("LineDisplay")
-                                .PrintPcsWithPrice(item.Text, item.Qty, item.Unit, item.Price);
+                                .PrintPcsWithPrice(item.Text, item.Qty, item.Unit.ToString(), item.Price);
                         }
                     }
                 }
@@ -231,7 +242,7 @@ namespace PosExecutable.Controls
 
             if (e.Action == NotifyCollectionChangedAction.Remove && e.OldItems != null)
             {
-                foreach (ElvelixOrderLine item in e.OldItems)
+                foreach (XpressOrderLine item in e.OldItems)
                 {
                     deletedLines = deletedLines.Append(item).ToList();
                 }
@@ -239,8 +250,8 @@ namespace PosExecutable.Controls
 
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
-                deletedLines = new List<ElvelixOrderLine>();
-                addedLines = new List<ElvelixOrderLine>();
+                deletedLines = new List<XpressOrderLine>();
+                addedLines = new List<XpressOrderLine>();
             }
         }
 
@@ -250,7 +261,7 @@ namespace PosExecutable.Controls
         /// of 1240 gives 1240 − 1240/1.24 = 240. With prices excluding VAT, a total of 1000 gives
         /// 1000 × 0.24 = 240.
         /// </summary>
-        internal double GetVatForLine(ElvelixOrderLine orderLine)
+        internal double GetVatForLine(XpressOrderLine orderLine)
         {
             bool pricesInclVat = ViewModel.Order.PricesInclVat;
 
@@ -301,10 +312,10 @@ namespace PosExecutable.Controls
             if (e.RemovedItems.Count == 0 || e.AddedItems.Count == 0)
                 return;
 
-            ElvelixOrderLine removedLine = e.RemovedItems.OfType<ElvelixOrderLine>().FirstOrDefault();
+            XpressOrderLine removedLine = e.RemovedItems.OfType<XpressOrderLine>().FirstOrDefault();
             // Small hack to avoid nullpointer when removing all lines apart from one
             if (removedLine != null) removedLine.PropertyChanged -= DebtorOrderLineGrid_PropertyChanged;
-            ElvelixOrderLine currentLine = e.AddedItems.OfType<ElvelixOrderLine>().FirstOrDefault();
+            XpressOrderLine currentLine = e.AddedItems.OfType<XpressOrderLine>().FirstOrDefault();
             if (currentLine != null)
             {
                 currentLine.PropertyChanged += DebtorOrderLineGrid_PropertyChanged;
@@ -317,13 +328,13 @@ namespace PosExecutable.Controls
         private static async Task<PosConfig> GetPosConfig(CrudAPI api)
         {
             Helpers.Globals.log4j.Log("GetPosConfig", 1, true);
-            return new PosConfig(await api.Query<PosExecutable.Models.ElvelixSettings>());
+            return new PosConfig(await api.Query<XpressSettings>());
         }
 
         private static async Task<ComputerList> GetComputerList(CrudAPI api)
         {
             Helpers.Globals.log4j.Log("GetComputerList", 1, true);
-            ComputerList computerList = new ComputerList(await api.Query<ElvelixPOS>());
+            ComputerList computerList = new ComputerList(await api.Query<XpressPOS>());
             computerList.getComputerSettings();
             return computerList;
         }
@@ -661,7 +672,7 @@ namespace PosExecutable.Controls
         private async void InsertEanValue(string eanString)
         {
             Helpers.Globals.log4j.Log("eanString=" + eanString + ":", 1, true);
-            DCOrderLineClient OrderLine= new ElvelixOrderLine()
+            DCOrderLineClient OrderLine= new XpressOrderLine()
                 {
                     EAN = eanString.Trim(),
                     Qty = 1
@@ -672,7 +683,7 @@ namespace PosExecutable.Controls
             if (OrderLine.Item != null && !((items.Get(OrderLine.Item) as InvItemClient)?._Blocked ?? false))
             {
                 var item = items.Get(OrderLine.Item) as InvItemClient;
-                ElvelixOrderLine existing = ViewModel.OrderLines?.FirstOrDefault(o => o.Item == OrderLine.Item && o.EAN == OrderLine.EAN);
+                XpressOrderLine existing = ViewModel.OrderLines?.FirstOrDefault(o => o.Item == OrderLine.Item && o.EAN == OrderLine.EAN);
                 // Scanning the same item and EAN again raises the quantity of the existing line.
                 // Serial- or batch-tracked items never merge this way, because each unit needs its
                 // own line carrying its own serial number.
@@ -687,7 +698,7 @@ namespace PosExecutable.Controls
                 {
 
                     string itm = item.Item;
-                    SetOrderLineValues((ElvelixOrderLine)OrderLine, ViewModel.Debtor, ViewModel.Order, item);
+                    SetOrderLineValues((XpressOrderLine)OrderLine, ViewModel.Debtor, ViewModel.Order, item);
                     if (item.MandatorySerialBatch)
                     {
                         var filterSerie = new List<PropValuePair>();
@@ -721,8 +732,8 @@ namespace PosExecutable.Controls
                             }
                         }
                     }
-                    ViewModel.OrderLines.Add((ElvelixOrderLine)OrderLine);
-                    paymentCard.dgDebtorOrderLineGrid.SelectedItem = ((ElvelixOrderLine)OrderLine);
+                    ViewModel.OrderLines.Add((XpressOrderLine)OrderLine);
+                    paymentCard.dgDebtorOrderLineGrid.SelectedItem = ((XpressOrderLine)OrderLine);
                     paymentCard.Autoscroll();
                 }
             }

@@ -15,7 +15,7 @@ using System.Collections.Specialized;
 using Xpress.Util;
 using System.Windows.Data;
 using Torlatec.DataModel;
-using Xpress.Interfaces.Payment;
+using Elvelix.Interfaces.Payment;
 using MaterialDesignThemes.Wpf;
 using Xpress.Controls.Payment;
 using System.Threading;
@@ -1415,7 +1415,7 @@ namespace PosExecutable.Models
                     // line display when one is present.
                     if (this.Config.LineDisplayPresent)
                     {
-                        LineDisplay.LineDisplay lineDisplay = LineDisplay.LineDisplay.GetDisplay();
+                        LineDisplay lineDisplay = LineDisplay.GetDisplay();
                         string[] objArray = new string[2]
                     {
             this.Config.LineDisplay_WelcomeText1,
@@ -1496,6 +1496,7 @@ namespace PosExecutable.Models
         }
 
         public CurrencyCalculator CurrencyCalculator { get; set; }
+        public int SelectedItemTabIndex { get; set; }
 
         public string ActiveSettingsPanel
         {
@@ -1749,7 +1750,7 @@ namespace PosExecutable.Models
         /// 
         public async Task UpdateTeyaTokens(string token1, string token2)
         {
-            await PosExecutable.Controls.Hjalparhellur.UpdateTokens(token1, token2);
+            await Hjalparhellur.UpdateTokens(token1, token2);
         }
 
         /// <summary>

@@ -20,6 +20,7 @@ namespace Xpress.Models
         MillifaeraErlend = 10,
         Gift2Wallet = 11,
         Unknown = 12,
-        Kortalan = 13
+        Kortalan = 13,
+        Account = 14
     }
 }

@@ -1,5 +1,5 @@
 using Torlatec.DataModel;
-using Torlatec.Script.parser;
+using static Torlatec.Script.parser;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 

@@ -45,7 +45,7 @@ public class CurrencyCalculator
         // Only rates dated within the last ten days are loaded. A currency with no rate in that
         // window gets 0.
         var exchangeRates = await api.Query<ExchangeRateClient>(new[] { PropValuePair.GenereteWhereElements(
-            nameof(ExchangeRate.Date), DateTime.Now.AddDays(-10), CompareOperator.GreaterThan) });
+            nameof(ExchangeRateClient.Date), DateTime.Now.AddDays(-10), CompareOperator.GreaterThan) });
 
         return new CurrencyCalculator(exchangeRates, commissionPercent, baseCurrency, fixedCommission,
             alwaysRoundForeignUp);
@@ -74,7 +74,7 @@ public class CurrencyCalculator
     private double GetLatestExchangeRate(UCCurrency currency)
     {
         // currencies that are defined the other way around
-        if (currency is UCCurrency.EURO or UCCurrency.GBP or UCCurrency.SEKR or UCCurrency.NOK)
+        if (currency is UCCurrency.EUR or UCCurrency.GBP or UCCurrency.SEK or UCCurrency.NOK)
         {
             // For these four currencies the ISK-to-currency row is used as stored, not inverted.
             var items = ExchangeRates.Where(c => c.Cur1 == UCCurrency.ISK)

@@ -1,5 +1,4 @@
 using PosExecutable.Models;
-using PosExecutable.Models.Converter;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;

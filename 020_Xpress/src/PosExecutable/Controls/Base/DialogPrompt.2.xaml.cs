@@ -1,9 +1,7 @@
 using System.ComponentModel.Design.Serialization;
 using System.Reflection.Emit;
 using System.Runtime.Intrinsics.Arm;
-using MaterialDesignColors;
 using MaterialDesignThemes.Wpf;
-using PosExecutable.Class;
 using WPFLocalizeExtension.Engine;
 using Brushes = System.Windows.Media.Brushes;
 using Color = System.Drawing.Color;

@@ -19,7 +19,7 @@ public partial class DialogPrompt
     /// Message is the body text for most types, but becomes the title for Category and
     /// Authorization, where the input box starts empty.
     /// </summary>
-    public DialogPrompt(string Message, MessageType Type, MessageButtons Buttons, bool isInput = false, ValidationRule validation = null)
+    public DialogPrompt(string Message, MessageType Type, MessageButtons Buttons = MessageButtons.Ok, bool isInput = false, ValidationRule validation = null)
     {
         InitializeComponent();
         txtMessage.Text = Message;

@@ -27,7 +27,7 @@ public partial class VarItemListView : UserControl
         if (!(((FrameworkElement)e.OriginalSource).DataContext is InvVariantDetailClient)) return;
         var detail = ((FrameworkElement)e.OriginalSource).DataContext as InvVariantDetailClient;
         if(detail!=null)
-            MainLayout._singleton.BackPanel_OnInvItemSelected(detail);
+            MainLayout._singleton.BackPanel_OnInvItemSelected(detail, System.EventArgs.Empty);
     }
 
     public event RoutedEventHandler AddItem
