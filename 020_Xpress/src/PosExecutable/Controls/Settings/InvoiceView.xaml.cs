@@ -63,7 +63,7 @@ public partial class InvoiceView
         if (prompt.ShowDialog() == true)
         {
             var reply = prompt.resultText;
-            var r     = await new InvoiceAPI(api).SendInvoice(invoice, reply, true, throwOnEmpty: false);
+            var r     = await new InvoiceAPI(api).SendInvoice(invoice, reply, true);
         }
     }
 

@@ -10,6 +10,7 @@ using Torlatec.ClientTools.DataModel;
 using Torlatec.Common;
 using Xpress;
 using Xpress.Models;
+using XpressErrorLogger;
 
 namespace PosExecutable.Controls.Settings;
 

@@ -165,7 +165,7 @@ namespace Xpress.Controls.Base
 
 
             #region Fetch sales
-            var allTrans = await api.QueryAllByProp<XpressTransaction>("Date", dateNow);
+            var allTrans = await api.QueryAllByProp<ElvelixTransaction>("Date", dateNow);
             // Only transactions from the chosen day that were rung up on this machine count. The
             // machine is identified by the COMPUTERNAME environment variable, which is also
             // printed as the register.

@@ -1,7 +1,4 @@
-using Xpress.Data.Models;
-using Xpress.Mobile.Services;
 using Xpress.Models;
-using Xpress.Utilities;
 using System;
 using System.Net.Http;
 using System.Windows;
@@ -9,8 +6,6 @@ using CurioTimeApi;
 using Helpers;
 using PosExecutable.Controls.Base;
 using PosExecutable.Models;
-using Xpress.Data;
-using Xpress.Services;
 using WPFLocalizeExtension.Engine;
 
 namespace Xpress.Controls.Base;
