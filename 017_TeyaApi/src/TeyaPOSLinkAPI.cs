@@ -30,6 +30,19 @@ namespace TeyaApi
         string terminalid;
 
         /// <summary>
+        /// From the till's settings: the tokens where UpdateTeyaTokens stores them (access token in
+        /// TerminalId, refresh token in ValitorAddress), the paired terminal in ValitorAuth and the
+        /// store in StoreNo.
+        /// </summary>
+        public TeyaPOSLinkAPI(dynamic posinfo) : base(APIBaseURL, "", "", (string)posinfo.TerminalId)
+        {
+            status = new TeyaStatus { error = new TeyaError() };
+            RefreshToken = posinfo.ValitorAddress;
+            terminalid = posinfo.ValitorAuth;
+            storeid = posinfo.StoreNo.ToString();
+        }
+
+        /// <summary>
         /// The payload type decides which base overload is used. A form-field list or StringContent
         /// is forwarded, and anything else is sent without a body.
         /// </summary>
@@ -69,7 +82,7 @@ namespace TeyaApi
         /// token or keep a successful payment response. Errors from either step end up in
         /// status.error and leave the returned value at its default.
         /// </summary>
-        public override T? data<T>(string resultstring)
+        public override T? data<T>(string resultstring) where T : default
         {
             T? _r = default;
             Globals.log4j.Log(resultstring, 3333, true); ;

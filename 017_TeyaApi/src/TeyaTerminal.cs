@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static VerifoneApi.PointResources;
+using VerifoneApi.PointResources;
 using TransactionResponse = VerifoneApi.TransactionResponse;
 
 namespace TeyaApi
