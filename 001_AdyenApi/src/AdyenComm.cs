@@ -260,15 +260,15 @@ namespace AdyenApi
             // as the currency.
             if (transactionObject is TransactionRequest && (transactionObject as TransactionRequest)?.TransactionType == TransactionType.SalesPayment)
             {
-                adyenresponse = await adyenapi?.createPaymentReq((transactionObject as TransactionRequest)?.Amount, (await Helpers.Globals.GetLastInvoiceNumber()).ToString(), "ISK");
+                adyenresponse = await adyenapi?.createPaymentReq((transactionObject as TransactionRequest)?.Amount, (await Helpers.Globals.GetLastInvoiceNumber("Adyen")).ToString(), "ISK");
             }
             if (transactionObject is TransactionRequest && (transactionObject as TransactionRequest)?.TransactionType == TransactionType.Refund)
             {
-                adyenresponse = await adyenapi?.createRefundReq((transactionObject as TransactionRequest)?.Amount, (await Helpers.Globals.GetLastInvoiceNumber()).ToString(), "ISK");
+                adyenresponse = await adyenapi?.createRefundReq((transactionObject as TransactionRequest)?.Amount, (await Helpers.Globals.GetLastInvoiceNumber("Adyen")).ToString(), "ISK");
             }
             if (transactionObject is TransactionRequest && (transactionObject as TransactionRequest)?.TransactionType == TransactionType.MoTo)
             {
-                adyenresponse = await adyenapi?.createMOTOPaymentReq((transactionObject as TransactionRequest)?.Amount, (await Helpers.Globals.GetLastInvoiceNumber()).ToString(), "ISK");
+                adyenresponse = await adyenapi?.createMOTOPaymentReq((transactionObject as TransactionRequest)?.Amount, (await Helpers.Globals.GetLastInvoiceNumber("Adyen")).ToString(), "ISK");
             }
             // A cancel is sent only for an abort whose One equals 2 and only once the API exists.
             if (transactionObject is AbortTransaction && (transactionObject as AbortTransaction)?.One == 2 && adyenapi != null)

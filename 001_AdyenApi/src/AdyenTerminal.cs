@@ -1,4 +1,3 @@
-using Adyen;
 using Helpers;
 using System;
 using System.Collections.Generic;

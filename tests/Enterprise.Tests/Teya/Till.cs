@@ -1,0 +1,53 @@
+using Helpers;
+using Torlatec.ClientTools.DataModel;
+using XpressErrorLogger;
+
+namespace Enterprise.Tests.Teya;
+
+/// <summary>Tests that set Globals.VM and the terminal connectors' statics run one at a time.</summary>
+[CollectionDefinition("Till", DisableParallelization = true)]
+public class TillCollection { }
+
+/// <summary>What the Teya and Adyen flows read of 020's view model (Globals.VM).</summary>
+public class Till
+{
+    public class Pos
+    {
+        public string TerminalId { get; set; }
+        public string ValitorAddress { get; set; }
+        public string ValitorAuth { get; set; }
+        public long StoreNo { get; set; }
+        public string KeyName { get; set; } = "Kassi 1";
+    }
+    public class Branch
+    {
+        public string Name { get; set; } = "Dæmaverslun ehf.";
+        public string Address { get; set; } = "Laugavegi 1";
+        public string _Address2 { get; set; } = "101 Reykjavík";
+    }
+    public class Api
+    {
+        public Branch CompanyEntity { get; set; } = new();
+        public Task<CompanySettingsClient[]> Query<T>() => Task.FromResult(new[] { new CompanySettingsClient { _SalesInvoice = 77 } });
+    }
+
+    public Pos posinfo { get; set; }
+    public Branch BranchConfig { get; set; } = new();
+    public Api apinn { get; set; } = new();
+    public object CompanyEntity => new { apinn = "010101-0000" };
+
+    /// <summary>As 020's Hjalparhellur.UpdateTokens stores them.</summary>
+    public Task UpdateTeyaTokens(string access, string refresh)
+    {
+        (posinfo.TerminalId, posinfo.ValitorAddress) = (access, refresh);
+        return Task.CompletedTask;
+    }
+
+    public static Till Use(Pos pos)
+    {
+        Globals.log4j ??= new Lvl(null, "tests");
+        var vm = new Till { posinfo = pos };
+        Globals.VM = vm;
+        return vm;
+    }
+}
