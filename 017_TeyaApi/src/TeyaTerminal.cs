@@ -74,7 +74,7 @@ namespace TeyaApi
             else
             {
                 Globals.VM.LokaPromptGlugga("Teya");
-                Globals.VM.Bleh(Globals.VM.TalaTungum("CardPromptErrorConnection"), "");
+                Globals.VM.Bleh(Globals.VM.TalaTungum("CardPromptErrorConnection"));
                 // Clearing handler makes AbortTransaction do nothing until a new terminal is
                 // built.
                 handler = null;

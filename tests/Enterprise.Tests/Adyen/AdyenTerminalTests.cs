@@ -28,7 +28,7 @@ public class AdyenTerminalTests
         var paym = await api.MonitorPaymentAsync(await api.pay(250000, "Kassi 1 " + DateTime.Now)).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((0, 250000, "ISK", "V400m-2", "77"), (paym.statusesDeserialized[0].statusValue, paym.amountTrans, paym.transCurrencyCode, paym.terminalId, paym.merchantTokenId));
         Assert.Equal(2500d, ((PosiTrans)Globals.posiLine).Amount);
-        Assert.Contains(api.CardholderSlip.Text, t => t.Text.Trim() == "HEIMILD: " + paym.authorisationCode);
+        Assert.Contains(api.CardholderSlip.Text, t => t.Text?.Trim() == "HEIMILD: " + paym.authorisationCode);
     }
 
     [Fact]

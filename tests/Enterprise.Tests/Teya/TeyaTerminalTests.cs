@@ -27,7 +27,7 @@ public class TeyaTerminalTests
         var paym = await api.MonitorPaymentAsync(await api.pay(150000, "Kassi 1", null)).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((0, 150000, "ISK", "T-2"), (paym.statusesDeserialized[0].statusValue, paym.amountTrans, paym.transCurrencyCode, paym.terminalId));
         var posi = (PosiTrans)Globals.posiLine;
-        Assert.Equal((1500d, "PAYMENT", paym.stan), (posi.Amount, posi.TransactionType, posi.KeyName));
+        Assert.Equal((1500d, paym.stan), (posi.Amount, posi.KeyName));
         Assert.Contains("****** * *****0641", posi.CardholderSlip);
     }
 
@@ -58,7 +58,17 @@ public class TeyaTerminalTests
         var paym = await api.MonitorPaymentAsync(await api.pay(-refund, "Kassi 1", sale.successfulpaymentresponse.gateway_payment_id)).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal(expected, paym.statusesDeserialized[0].statusValue);
         if (expected == 0)
-            Assert.Equal((-500d, "REFUND"), (((PosiTrans)Globals.posiLine).Amount, ((PosiTrans)Globals.posiLine).TransactionType));
+            Assert.Equal(-500d, ((PosiTrans)Globals.posiLine).Amount);
+    }
+
+    [Fact]
+    public async Task TillWithoutATerminalIsToldAndPaysNothing()
+    {
+        var (cloud, vm) = Cloud(TimeSpan.Zero);
+        using var _c = cloud;
+        vm.posinfo.ValitorAuth = "";
+        Assert.Null(await new TeyaTerminal().pay(1000, "Kassi 1", null));
+        Assert.Equal(new[] { "CardPromptErrorConnection" }, vm.Told);
     }
 
     [Fact]

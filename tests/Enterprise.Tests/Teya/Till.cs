@@ -34,7 +34,17 @@ public class Till
     public Pos posinfo { get; set; }
     public Branch BranchConfig { get; set; } = new();
     public Api apinn { get; set; } = new();
-    public object CompanyEntity => new { apinn = "010101-0000" };
+    public Company CompanyEntity { get; set; } = new();
+    public class Company
+    {
+        public string apinn { get; set; } = "010101-0000";
+    }
+
+    /// <summary>What the till was told in error dialogs (the texts' keys).</summary>
+    public List<string> Told { get; } = new();
+    public void Bleh(string text) => Told.Add(text);
+    public string TalaTungum(string key) => key;
+    public void LokaPromptGlugga(string which) { }
 
     /// <summary>As 020's Hjalparhellur.UpdateTokens stores them.</summary>
     public Task UpdateTeyaTokens(string access, string refresh)
