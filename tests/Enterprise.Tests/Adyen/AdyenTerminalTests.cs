@@ -9,7 +9,7 @@ namespace Enterprise.Tests.Adyen;
 /// Through AdyenTerminal as 020's AdyenCardPrompt uses it, and AdyenAPI as AdyenPairingWindow
 /// does, against the Adyen cloud stand-in.
 /// </summary>
-[Collection("Till")]
+[Collection("Shared statics")]
 public class AdyenTerminalTests
 {
     private static AdyenCloud.AdyenCloud Cloud(TimeSpan cardWait)

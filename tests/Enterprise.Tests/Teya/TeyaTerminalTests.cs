@@ -8,7 +8,7 @@ namespace Enterprise.Tests.Teya;
 /// Through TeyaTerminal as 020's card prompts use it (new, pay, MonitorPaymentAsync; amounts in
 /// minor units), against the Teya cloud stand-in.
 /// </summary>
-[Collection("Till")]
+[Collection("Shared statics")]
 public class TeyaTerminalTests
 {
     private static (TeyaCloud.TeyaCloud, Till) Cloud(TimeSpan cardWait, string tillToken = "AT1")

@@ -4,10 +4,6 @@ using XpressErrorLogger;
 
 namespace Enterprise.Tests.Teya;
 
-/// <summary>Tests that set Globals.VM and the terminal connectors' statics run one at a time.</summary>
-[CollectionDefinition("Till", DisableParallelization = true)]
-public class TillCollection { }
-
 /// <summary>What the Teya and Adyen flows read of 020's view model (Globals.VM).</summary>
 public class Till
 {
