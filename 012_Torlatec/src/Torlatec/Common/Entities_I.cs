@@ -595,6 +595,7 @@ namespace Torlatec.DataModel
         Header = 8,
         Adjustment = 9,
         OnAccountInvoicing = 10,
+        IncomingPayments = 11,
     }
 
     public enum ChargeTypeNames

@@ -23,6 +23,8 @@ namespace ZenmeTor.DebtorCreditor
         public PostingResult ledgerRes = new PostingResult();
         public DCInvoice Header;
         public InvTrans[] Lines;
+        /// <summary>Set when posting deleted the order it invoiced.</summary>
+        public bool OrderDeleted;
 
         public ErrorCodes Err { get { return ledgerRes.Err; } }
 
@@ -37,6 +39,7 @@ namespace ZenmeTor.DebtorCreditor
             {
                 w.ToStream(Header);
                 w.ToStream(Lines);
+                w.write(OrderDeleted);
             }
         }
 
@@ -49,6 +52,7 @@ namespace ZenmeTor.DebtorCreditor
                 Header = (DCInvoice)Activator.CreateInstance(types?.DCInvoiceType ?? typeof(DebtorInvoice));
                 r.ToObject(Header);
                 Lines = (InvTrans[])r.ToArray(types?.InvTransType ?? typeof(InvTrans));
+                OrderDeleted = r.readBoolean();
             }
         }
     }
