@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static VerifoneApi.PointResources;
+using VerifoneApi.PointResources;
 using TransactionResponse = VerifoneApi.TransactionResponse;
 
 namespace TeyaApi
@@ -74,7 +74,7 @@ namespace TeyaApi
             else
             {
                 Globals.VM.LokaPromptGlugga("Teya");
-                Globals.VM.Bleh(Globals.VM.TalaTungum("CardPromptErrorConnection"), "");
+                Globals.VM.Bleh(Globals.VM.TalaTungum("CardPromptErrorConnection"));
                 // Clearing handler makes AbortTransaction do nothing until a new terminal is
                 // built.
                 handler = null;
