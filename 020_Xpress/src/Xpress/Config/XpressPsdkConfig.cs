@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Ixdara.Psdk.Core;
-using Xpress.Data.Services;
+using Elvelix.Data.Services;
 
 namespace Xpress.Config;
 

@@ -5,13 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using static PosExecutable.Controls.MainLayout;
 using Elvelix.Interfaces;
-using Elvelix.Services;
 using ZenmeTor.System;
-using Elvelix.Models;
 using ZenmeTor.DebtorCreditor;
 using Torlatec.DataModel;
 using static PosExecutable.Controls.Base.MessageType;
-using WPFLocalizeExtension.Extensions;
 using WPFLocalizeExtension.Engine;
 
 namespace Elvelix.Controls.Base

@@ -11,9 +11,8 @@ using Helpers;
 using PosExecutable.Controls;
 using Torlatec.Common;
 using Elvelix.Interfaces;
-using Elvelix.Models;
+using Xpress.Models;
 using ZenmeTor.DebtorCreditor;
-using Elvelix.Services;
 using System.Net.Http.Json;
 using ZenmeTor.System;
 
@@ -22,7 +21,7 @@ namespace Elvelix.Controls.Base;
 public partial class PairingWindow : Window
 {
     private string ip, sn, authCode;
-    private ElvelixPOS mySettings;
+    private XpressPOS mySettings;
     private CrudAPI capi;
     class PairResponse
     {

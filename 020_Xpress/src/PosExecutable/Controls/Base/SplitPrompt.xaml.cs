@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Xpress.Helpers;
+using Helpers;
 
 namespace PosExecutable.Controls.Base
 {

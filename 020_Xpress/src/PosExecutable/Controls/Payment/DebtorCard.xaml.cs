@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Xpress.Common.Utilities;
 using Xpress.Controls.Payment;
 using Xpress.Models;
-using Xpress.ViewModels;
 using PosExecutable;
 using PosExecutable.Controls.Base;
 using PosExecutable.Models;
@@ -68,7 +66,7 @@ namespace PosExecutable.Controls.Payment
                 }
                 else if (DebtorIsVerified(newDebtor) && DebtorIsBlocked(newDebtor))
                 {
-                    var dia = new DialogPrompt($"{WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("AccountIsClosed", null, LocalizeDictionary.Instance.Culture)}".SetjaLinubilIStrenginn(50), MessageType.Error, MessageButtons.Ok);
+                    var dia = new DialogPrompt(Globals.SetjaLinubilIStrenginn($"{WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("AccountIsClosed", null, LocalizeDictionary.Instance.Culture)}", 50), MessageType.Error, MessageButtons.Ok);
                     dia.ShowDialog();
                     vm.Debtor = vm.Debtors.SingleOrDefault(d => d.Account == vm.Config.DefaultAccount);
                     debtorTextBox.Text = vm.Debtor.Account;
@@ -113,7 +111,7 @@ namespace PosExecutable.Controls.Payment
                 {
                     // Blocked is checked against MainLayout's debtor cache rather than the combo
                     // item, so the cached record governs.
-                    if (MainLayout._singleton.debtors.Get((debtorNameTextBox.SelectedItem as Torlatec.ClientTools.DataModel.DebtorClient).Account).Blocked is not true)
+                    if (MainLayout._singleton.debtors.Get<Torlatec.ClientTools.DataModel.DebtorClient>((debtorNameTextBox.SelectedItem as Torlatec.ClientTools.DataModel.DebtorClient).Account).Blocked is not true)
                     {
                         vm.Debtor = debtorNameTextBox.SelectedItem as Torlatec.ClientTools.DataModel.DebtorClient;
                         vm.DebtorNameIsEditable = false;
@@ -121,7 +119,7 @@ namespace PosExecutable.Controls.Payment
                     }
                     else
                     {
-                        var dia = new DialogPrompt($"{WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("AccountIsClosed", null, LocalizeDictionary.Instance.Culture)}".SetjaLinubilIStrenginn(50), MessageType.Error, MessageButtons.Ok);
+                        var dia = new DialogPrompt(Globals.SetjaLinubilIStrenginn($"{WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("AccountIsClosed", null, LocalizeDictionary.Instance.Culture)}", 50), MessageType.Error, MessageButtons.Ok);
                         dia.ShowDialog();
                         vm.Debtor = vm.Debtors.SingleOrDefault(d => d.Account == vm.Config.DefaultAccount);
                         debtorTextBox.Text = vm.Debtor.Account;
@@ -185,7 +183,7 @@ namespace PosExecutable.Controls.Payment
         {
             if (debtorNameTextBox.SelectedItem is not null)
             {
-                if (MainLayout._singleton.debtors.Get((debtorNameTextBox.SelectedItem as Torlatec.ClientTools.DataModel.DebtorClient).Account).Blocked is not true)
+                if (MainLayout._singleton.debtors.Get<Torlatec.ClientTools.DataModel.DebtorClient>((debtorNameTextBox.SelectedItem as Torlatec.ClientTools.DataModel.DebtorClient).Account).Blocked is not true)
                 {
                     vm.Debtor = debtorNameTextBox.SelectedItem as Torlatec.ClientTools.DataModel.DebtorClient;
                     vm.DebtorNameIsEditable = false;
@@ -193,7 +191,7 @@ namespace PosExecutable.Controls.Payment
                 }
                 else
                 {
-                    var dia = new DialogPrompt($"{WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("AccountIsClosed", null, LocalizeDictionary.Instance.Culture)}".SetjaLinubilIStrenginn(50), MessageType.Error, MessageButtons.Ok);
+                    var dia = new DialogPrompt(Globals.SetjaLinubilIStrenginn($"{WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("AccountIsClosed", null, LocalizeDictionary.Instance.Culture)}", 50), MessageType.Error, MessageButtons.Ok);
                     dia.ShowDialog();
                     vm.Debtor = vm.Debtors.SingleOrDefault(d => d.Account == vm.Config.DefaultAccount);
                     debtorTextBox.Text = vm.Debtor.Account;

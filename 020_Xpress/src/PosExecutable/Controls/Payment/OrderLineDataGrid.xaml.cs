@@ -1,6 +1,5 @@
 using MaterialDesignThemes.Wpf;
 using Microsoft.Extensions.Logging;
-using Model;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -14,7 +14,6 @@ using Torlatec.Common;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.DataModel;
 using Xpress.Services;
-using Xpress.Data;
 using System.Text;
 
 namespace Xpress.Controls.Base

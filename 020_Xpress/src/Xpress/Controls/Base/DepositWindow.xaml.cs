@@ -20,8 +20,9 @@ namespace Xpress.Controls.Base
         private async void DepositOkButton_Click(object sender, RoutedEventArgs e)
         {
             // The whole flow runs inside one awaited task, so the button handler returns only
-            // after payment and recording have finished.
-            await Task.Run(async () =>
+            // after payment and recording have finished. It runs on the window's thread, since it
+            // reads the window's boxes and opens the terminal prompts.
+            await Dispatcher.Invoke(async () =>
             {
 
                 VerifoneApi.TransactionResponse verifonePayresult = null;

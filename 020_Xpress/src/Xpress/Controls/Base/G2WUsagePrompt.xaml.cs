@@ -6,7 +6,6 @@ using Helpers;
 using PosExecutable.Controls.Base;
 using PosExecutable.Models;
 using WPFLocalizeExtension.Engine;
-using Xpress.Data;
 using Xpress.Models;
 using Xpress.Services;
 

@@ -7,7 +7,6 @@ using System.Windows.Controls.Primitives;
 using Helpers;
 using PosExecutable.Controls.Base;
 using PosExecutable.Models;
-using Xpress.Data;
 using Xpress.Models;
 using Xpress.Services;
 

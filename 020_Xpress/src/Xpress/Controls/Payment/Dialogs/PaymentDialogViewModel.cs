@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Xpress.Interfaces.Payment;
+using Elvelix.Interfaces.Payment;
 using Xpress.Util;
 
 namespace Xpress.Controls.Payment.Dialogs
@@ -20,7 +20,7 @@ namespace Xpress.Controls.Payment.Dialogs
         private PosInputResponse _userInputResponse;
         private bool _isPaymentInProgress;
 
-        public IXpressPayment PaymentRes { get; private set; }
+        public IElvelixPayment PaymentRes { get; private set; }
 
         public PaymentDialogViewModel(IPaymentTerminalService terminalService, IPaymentInput paymentInput)
         {
@@ -82,7 +82,7 @@ namespace Xpress.Controls.Payment.Dialogs
         }
 
         public event CancelEventHandler Cancelled;
-        public event EventHandler<IXpressPayment> Completed;
+        public event EventHandler<IElvelixPayment> Completed;
 
         public PosUserInputRequest UserInputRequest
         {
