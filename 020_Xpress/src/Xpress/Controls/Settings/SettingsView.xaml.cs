@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using Elvelix.Controls.Base;
 using PosExecutable;
 using PosExecutable.Controls.Base;
 using PosExecutable.Models;
