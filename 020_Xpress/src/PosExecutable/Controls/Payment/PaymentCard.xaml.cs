@@ -93,6 +93,9 @@ namespace PosExecutable.Controls.Payment
             InvoiceRequested?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>A customer typed into the debtor card is created by MainLayout.</summary>
+        private void DebtorCard_OnDebtorCreated(object sender, EventArgs e) => InsertDebtorRequested?.Invoke(this, e);
+
         private void SaveOrder_OnClick(object sender, RoutedEventArgs e) => SaveOrderBtnClicked?.Invoke(this, EventArgs.Empty);
 
         private void FindOrder_OnClick(object sender, RoutedEventArgs e) => FindOrderBtnClicked?.Invoke(this, EventArgs.Empty);

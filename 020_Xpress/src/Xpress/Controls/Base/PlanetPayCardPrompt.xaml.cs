@@ -201,7 +201,7 @@ namespace Xpress.Controls.Base
 
             try
             {
-                api = new PlanetPayTerminal(comp.ValitorAddress, comp.PortNum);
+                api = new PlanetPayTerminal(comp.PlanetAddress, comp.PortNum);
             }
             catch (Exception ex)
             {

@@ -24,7 +24,8 @@ namespace Xpress.Controls.Payment
 {
     /// <summary>
     /// The payment choice of the checkout panel (PaymentCard): each choice passes its PaymentTypes, or
-    /// "Split" for a part payment of a chosen kind, and gets the prompt for it. What the prompt takes
+    /// "Curr" for cash in a foreign currency or "Split" for a part payment of a chosen kind, and gets
+    /// the prompt for it. What the prompt takes
     /// is recorded in the view model's PaymentRecords, from which MainLayout books and prints the
     /// sale; card payments keep the terminal's answer (CardData) for the receipt.
     /// </summary>
@@ -47,7 +48,7 @@ namespace Xpress.Controls.Payment
                 return false;
             return parameter switch
             {
-                PaymentTypes.Cash => vm.Config.CashEnable,
+                PaymentTypes.Cash or "Curr" => vm.Config.CashEnable,
                 PaymentTypes.GiftCard => vm.Config.GiftCardEnable || vm.Config.YAYGiftCardEnable,
                 PaymentTypes.Gift2Wallet => !string.IsNullOrEmpty(vm.Config.G2WCardBrand),
                 PaymentTypes.CreditNote => vm.Config.CreditNoteEnable,
@@ -67,7 +68,8 @@ namespace Xpress.Controls.Payment
                 switch (parameter)
                 {
                     case PaymentTypes.Cash: Cash(due); break;
-                    case PaymentTypes.CreditCard or PaymentTypes.DebitCard: Card((PaymentTypes)parameter, due); break;
+                    case "Curr": Currency(); break;
+                    case PaymentTypes.CreditCard: Card(); break;
                     case PaymentTypes.GiftCard: await GiftCard(due); break;
                     case PaymentTypes.Gift2Wallet: await Gift2Wallet(due); break;
                     case PaymentTypes.CreditNote: await CreditNote(due); break;
@@ -80,11 +82,7 @@ namespace Xpress.Controls.Payment
                         if (pei.ShowDialog() == true) Record(PaymentTypes.Pei, due, pei.ReferenceId);
                         break;
                     case PaymentTypes.Millifaera or PaymentTypes.MillifaeraErlend: Record((PaymentTypes)parameter, due); break;
-                    case PaymentTypes.Billing:
-                        // A sale on account needs its customer: the debtor card is shown to pick one first.
-                        if (vm.Debtor == null || vm.Debtor.Account == vm.Config.DefaultAccount) vm.DebShow = true;
-                        else Record(PaymentTypes.Billing, due);
-                        break;
+                    case PaymentTypes.Account: Account(due); break;
                     case "Split": Split(due); break;
                 }
             }
@@ -98,22 +96,31 @@ namespace Xpress.Controls.Payment
             }
         }
 
-        /// <summary>Cash, or with the prompt's currency button, foreign cash (CurrPrompt).</summary>
+        /// <summary>Cash, or with the prompt's currency button, foreign cash.</summary>
         private void Cash(int due)
         {
             var prompt = new CashPrompt(true) { DataContext = vm };
             if (prompt.ShowDialog() == true)
                 PayCash(vm.ToPay, Currencies.ISK, vm.ToPay, due);
             else if (prompt.currPrompt)
-            {
-                var curr = new CurrPrompt { DataContext = vm };
-                if (curr.ShowDialog() != true) return;
-                var (currency, tendered) = (vm.CurrentCurrency, (double)vm.ToPay);
-                // Back in ISK, the amount due now carries the currency commission.
-                vm.CurrentCurrency = Currencies.ISK;
-                vm.RequestRecalculate();
-                PayCash(tendered, currency, vm.CurrencyCalculator.GetIsk(currency, tendered), vm.GetToPay());
-            }
+                Currency();
+        }
+
+        /// <summary>Cash in the currency picked in CurrPrompt; the amount due then carries the currency commission.</summary>
+        private void Currency()
+        {
+            if (new CurrPrompt { DataContext = vm }.ShowDialog() != true) return;
+            var (currency, tendered) = (vm.CurrentCurrency, (double)vm.ToPay);
+            vm.CurrentCurrency = Currencies.ISK;
+            vm.RequestRecalculate();
+            PayCash(tendered, currency, vm.CurrencyCalculator.GetIsk(currency, tendered), vm.GetToPay());
+        }
+
+        /// <summary>On the customer's account: the debtor card is shown to pick the customer first.</summary>
+        private void Account(double amount)
+        {
+            if (vm.Debtor == null || vm.Debtor.Account == vm.Config.DefaultAccount) vm.DebShow = true;
+            else Record(PaymentTypes.Account, amount);
         }
 
         /// <summary>Cash tendered over what is due is given back in ISK, recorded as a negative Remainder.</summary>
@@ -124,12 +131,12 @@ namespace Xpress.Controls.Payment
                 Record(PaymentTypes.Remainder, due - Math.Round(tenderedIsk, MidpointRounding.AwayFromZero));
         }
 
-        private void Card(PaymentTypes type, int due)
+        private void Card()
         {
             if (new CardAmountPrompt(true) { DataContext = vm }.ShowDialog() != true) return;
             double amount = vm.ToPay;
             var card = ChargeCard(amount, false);
-            if (card != null) Record(type, amount, cardData: card);
+            if (card != null) Record(PaymentTypes.CreditCard, amount, cardData: card);
         }
 
         /// <summary>A part of the sale paid by card, phone order (card not present), cash or on account.</summary>
@@ -141,7 +148,7 @@ namespace Xpress.Controls.Payment
             switch (prompt.typeResult)
             {
                 case "Cash": PayCash(amount, Currencies.ISK, amount, due); break;
-                case "Account": Record(PaymentTypes.Account, amount); break;
+                case "Account": Account(amount); break;
                 case "Card" or "Phone":
                     var card = ChargeCard(amount, prompt.typeResult == "Phone");
                     if (card != null) Record(PaymentTypes.CreditCard, amount, cardData: card);
