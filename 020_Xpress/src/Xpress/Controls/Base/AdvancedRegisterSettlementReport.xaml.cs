@@ -243,6 +243,7 @@ namespace Xpress.Controls.Base
                         giftToWalletSale += transaction.Amount;
                         break;
                     case "Billing":
+                    case "Account":
                         billingSale += transaction.Amount;
                         break;
                 }
