@@ -12,8 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Ixdara.Psdk.Core;
 using VerifoneApi;
-using Xpress.Enums;
-using Xpress.Enums.Payment;
 using Xpress.Models;
 
 namespace Xpress.Controls.Base
@@ -90,7 +88,7 @@ namespace Xpress.Controls.Base
             if (payResult == null)
             {
                 txtMsg.Text = WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("CardPromptErrorConnection", null, WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture).ToString();
-                var logger = new ErrorLogger.Logger("Lanvator", "https://discord.com/api/webhooks/YOUR_WEBHOOK_ID/YOUR_WEBHOOK_TOKEN");
+                var logger = new XpressErrorLogger.Logger("Lanvator", "https://discord.com/api/webhooks/YOUR_WEBHOOK_ID/YOUR_WEBHOOK_TOKEN");
                 // The null-conditional chain keeps logging from throwing when no terminal event
                 // was ever raised.
                 await logger.LogMessageAsync(vm.ApiUser + " - ERROR in saltpayapi: message" + api?.LastEventArgs?.Message + "\nexception: " + api?.LastEventArgs?.Exception?.ToString());
@@ -104,7 +102,7 @@ namespace Xpress.Controls.Base
         /// </summary>
         private static void Api_MessageUpdated(object sender, SaltPayTerminal.SaltExceptionEventArgs e)
         {
-            var logger = new ErrorLogger.Logger("Lanvator", "https://discord.com/api/webhooks/YOUR_WEBHOOK_ID/YOUR_WEBHOOK_TOKEN");
+            var logger = new XpressErrorLogger.Logger("Lanvator", "https://discord.com/api/webhooks/YOUR_WEBHOOK_ID/YOUR_WEBHOOK_TOKEN");
             logger.LogMessageAsync(e?.Message + " " + e?.Exception?.ToString() + " " + e?.EventType.ToString());
             return;
         }
