@@ -255,8 +255,10 @@ namespace Xpress.Controls.Payment
             double amount = vm.Config.YAYChangeAmount && double.TryParse(prompt.amountPrice, out var typed) ? typed : due;
             amount = Math.Min(amount, yay.YayGiftcardAmountAvailable);
             if (amount <= 0) { Tell("GiftCardNotEnoughtCreditPrompt"); return; }
+            // The code is read from the status answer: after the charge, Yay's last answer is the charge's.
+            var code = yay.YayGiftcardCode;
             if (await yay.UseYayGiftCard(amount))
-                Record(PaymentTypes.GiftCard, amount, yay.YayGiftcardCode);
+                Record(PaymentTypes.GiftCard, amount, code);
         }
 
         /// <summary>A Gift2Wallet card by its number, paying what is due.</summary>
