@@ -157,12 +157,13 @@ namespace Xpress.Controls.Payment
         }
 
         /// <summary>
-        /// Charges the amount (a negative amount refunds) on the till's terminal (XpressPOS.TerminalType)
-        /// and prints the merchant's copy; the terminal's answer, or null when it was not approved.
+        /// Charges the amount (a negative amount refunds) on the till's terminal (XpressPOS.TerminalType,
+        /// or the external terminal while the settings panel's override is on) and prints the
+        /// merchant's copy; the terminal's answer, or null when it was not approved.
         /// </summary>
         private CardData ChargeCard(double amount, bool phoneOrder)
         {
-            var cd = new CardData { CardAcceptor = vm.ComputerList.getComputerSettings().TerminalType };
+            var cd = new CardData { CardAcceptor = Helpers.Globals.UseExternalTerminalOverride ? "External" : vm.ComputerList.getComputerSettings().TerminalType };
             switch (cd.CardAcceptor)
             {
                 case "Verifone":
