@@ -191,6 +191,11 @@ namespace Xpress.Controls.Payment
                     if (!planet.success || planet.result == null) return null;
                     cd.PlanetPaySerialized = JsonConvert.SerializeObject(planet.result);
                     break;
+                case "Salt":
+                    var salt = Show(new CreditCardPrompt(amount, vm));
+                    if (salt.result?.State != SaltPayApi.TransactionStateState.Approved) return null;
+                    cd.SaltPaySerialized = JsonConvert.SerializeObject(salt.result);
+                    break;
                 case "External":
                     var external = Show(new ExternalCardPrompt(amount, vm));
                     if (!external.success || external.result == null) return null;
