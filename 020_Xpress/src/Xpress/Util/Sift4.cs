@@ -9,11 +9,8 @@ namespace Xpress.Util
         {
         }
 
-        public Options options { get; }
-
         public Sift4(Options options)
         {
-            this.options = options ?? new Options();
         }
     }
 }

@@ -121,9 +121,7 @@ namespace Xpress.Controls.Payment.PaymentIntegrations.Common
     /// <summary>How a page's step ended.</summary>
     public class PageStepResult
     {
-        public bool IsSuccess { get; private init; }
-
-        public static PageStepResult Success() => new() { IsSuccess = true };
+        public static PageStepResult Success() => new();
     }
 
     /// <summary>The window a payment dialog's pages are shown in (TalvonoDialog's base).</summary>
