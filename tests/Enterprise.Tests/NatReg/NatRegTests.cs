@@ -3,6 +3,7 @@ using Tjodarsyn;
 
 namespace Enterprise.Tests.NatReg;
 
+[Collection("Shared statics")] // sets NatReg.ServiceAddress
 public class NatRegTests
 {
     [Fact]

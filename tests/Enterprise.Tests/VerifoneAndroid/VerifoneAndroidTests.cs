@@ -7,6 +7,8 @@ using VerifoneAndroidApi.Implementations;
 namespace Enterprise.Tests.VerifoneAndroid;
 
 // Runs against stubs/FenleZo, the terminal SDK stand-in; each test has its own terminal address.
+// Shared statics: it sets XDG_DATA_HOME and VerifoneTerminalService.DefaultOperationTimeout.
+[Collection("Shared statics")]
 public class VerifoneAndroidTests : IDisposable
 {
     private readonly string _dir = Directory.CreateTempSubdirectory("psdk").FullName;
