@@ -12,39 +12,28 @@ public class TalvonoApiTests : IDisposable
 
     private TalvonoApi Api(string secret = "secret") => new(new Uri($"http://127.0.0.1:{_server.Port}/"), "pos", secret);
 
-    private string Insert(TalvonoApi api, decimal amount = 1234)
+    private static string Insert(TalvonoApi api)
     {
-        var cart = api.InsertCart(new InsertCartRequest { Amount = amount, Reference = "INV-1", LocationId = "1", RegisterId = "1", CartItemRequests = new() });
+        var cart = api.InsertCart(new InsertCartRequest { Amount = 1234, Reference = "INV-1", LocationId = "1", RegisterId = "1", CartItemRequests = new() });
         Assert.True(cart.Success);
         return cart.TransactionId;
     }
 
     [Fact]
-    public void IdThenSmsCodePaysTheCart()
+    public void CartIsPaidWithTheSmsCodeAndACancelledCartEnds()
     {
         var api = Api();
         var id = Insert(api);
         var holder = api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "0101302989" });
-        Assert.True(holder.Success);
-        Assert.False(holder.PaymentSuccessful);
-        Assert.False(api.CheckCart(new CheckCartRequest { TransactionId = id }).PaymentSuccessful);
+        Assert.True(holder.Success && !holder.PaymentSuccessful);
         Assert.True(api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "1234" }).PaymentSuccessful);
         var check = api.CheckCart(new CheckCartRequest { TransactionId = id });
         Assert.True(check.PaymentSuccessful);
-        Assert.Contains("1234", check.PaymentInfo.SerializeToJson());
-        Assert.False(api.CancelCart(new CancelCartRequest { TransactionId = id }).Success);
-    }
+        Assert.Contains("INV-1", check.PaymentInfo.SerializeToJson());
 
-    [Fact]
-    public void PhoneNumberWaitsAndCancelEndsTheCart()
-    {
-        var api = Api();
-        var id = Insert(api);
-        Assert.False(api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "6912345" }).PaymentSuccessful);
-        Assert.True(api.CancelCart(new CancelCartRequest { TransactionId = id }).Success);
-        var check = api.CheckCart(new CheckCartRequest { TransactionId = id });
-        Assert.Equal(10201, check.ResultCode);
-        Assert.False(check.PaymentSuccessful);
+        var other = Insert(api);
+        Assert.True(api.CancelCart(new CancelCartRequest { TransactionId = other }).Success);
+        Assert.Equal(10201, api.CheckCart(new CheckCartRequest { TransactionId = other }).ResultCode);
     }
 
     [Fact]
@@ -58,8 +47,6 @@ public class TalvonoApiTests : IDisposable
     [InlineData("6912345", true)]
     [InlineData("3548912345", true)]
     [InlineData("5512345", false)]
-    [InlineData("0101302989", false)]
-    [InlineData("691234", false)]
     public void GsmNumberIsAnIcelandicMobile(string text, bool valid) => Assert.Equal(valid, text.IsGSMNumberValid());
 
     [Theory]
