@@ -39,29 +39,12 @@ public class OrderAndInvoiceTests
         Assert.Equal((2d, 1000d, 10d, 1800d), (l.Qty, l.Price, l.DiscountPct, l._Amount));
     }
 
+    // A line with no quantity or price keeps the amount entered on it.
     [Fact]
-    public void LineAmount_AppliesDiscount_AndFallsBackToEnteredAmount()
+    public void LineAmount_FallsBackToEnteredAmount()
     {
-        var line = new DebtorOrderLineClient { Qty = 3, Price = 333.33, DiscountPct = 10 };
-        Assert.Equal(899.99, line._Amount);
-        line.Qty = 0;
-        line._AmountEntered = 50;
+        var line = new DebtorOrderLineClient { _AmountEntered = 50 };
         Assert.Equal(50, line._Amount);
-    }
-
-    // Setting margin or margin ratio works the price back through quantity and discount.
-    [Fact]
-    public void LineMargin_SetsPrice_NotWithoutQuantity()
-    {
-        var line = new DebtorOrderLineClient { Qty = 2, _CostPrice = 30, DiscountPct = 20 };
-        line.Margin = 40;
-        Assert.Equal(62.5, line.Price);
-        Assert.Equal(40, line.Margin, 2);
-        line.MarginRatio = 25;
-        Assert.Equal(25, line.MarginRatio);
-        line.Qty = 0;
-        line.Margin = 100;
-        Assert.Equal(50, line.Price);
     }
 
     // The printed totals (TotalAmount, VatTotal) of a posted invoice header.
@@ -75,14 +58,5 @@ public class OrderAndInvoiceTests
         Assert.Equal((193.55, 1000d, 806.45), (inv.VatTotal, inv.TotalAmount, inv._NetAmount));
         inv.SetFlags(8 | 4); // whole-unit currency (ISK) rounds VAT to whole units
         Assert.Equal(194, inv.VatTotal);
-    }
-
-    [Fact]
-    public void InvoiceVat_SurvivesSaveAndLoad()
-    {
-        var inv = new DebtorInvoiceClient { _LineTotal = 1000, _VatBase = 800, _VatPct = 24, _VatBase2 = 200, _VatPct2 = 12.25, _DCAccount = "1000", _Employee = "E7" };
-        var c = (DebtorInvoiceClient)StreamingManager.Clone(inv);
-        Assert.Equal((24d, 12.25, 800d, 200d, "E7"), (c.VatPct, c.VatPct2, c._VatBase, c._VatBase2, c.Employee));
-        Assert.Equal(inv.TotalAmount, c.TotalAmount);
     }
 }

@@ -51,8 +51,6 @@ namespace Torlatec.ClientTools.DataModel
     {
         public string Item { get { return _Item; } set { _Item = value; NotifyPropertyChanged("Item"); } }
         public string Number { get { return _Number; } set { _Number = value; NotifyPropertyChanged("Number"); } }
-        public double Qty { get { return _Qty; } set { _Qty = value; NotifyPropertyChanged("Qty"); NotifyPropertyChanged("QtyOpen"); } }
-        public double QtySold { get { return _QtySold; } }
         public double QtyOpen { get { return _Qty - _QtySold; } }
         public event PropertyChangedEventHandler PropertyChanged;
         public void NotifyPropertyChanged(string propertyName) { PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)); }
