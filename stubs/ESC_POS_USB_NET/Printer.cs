@@ -1,8 +1,8 @@
 // Stands in for the ESC_POS_USB_NET library: the members 006 and 020 call build the ESC/POS bytes
-// in a buffer, and PrintDocument hands the job to the printer named. A Windows queue can't be had
-// here, so the name maps to a sink: the environment variable ESC_POS_PRINTER gives "host:port" (a
-// raw TCP printer, such as stubs/EscPosPrinter) or a file path the job is appended to; unset, it
-// is 127.0.0.1:9100.
+// in a buffer, and PrintDocument hands the job to the printer. A Windows queue can't be had here,
+// so every printer name maps to one sink: the environment variable ESC_POS_PRINTER gives
+// "host:port" (a raw TCP printer, such as stubs/ReceiptPrinter) or a file path the job is appended
+// to; unset, it is 127.0.0.1:9100.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,14 +23,12 @@ namespace ESC_POS_USB_NET.Printer
         private readonly List<byte> _buffer = new();
         private readonly Encoding _encoding;
 
-        public string PrinterName { get; }
         /// <summary>Characters on a line of the receipt roll in the normal font.</summary>
         private const int Columns = 48;
 
         public Printer(string printerName, string codepage = "IBM437")
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            PrinterName = printerName;
             _encoding = Encoding.GetEncoding(codepage);
         }
 
@@ -66,7 +64,7 @@ namespace ESC_POS_USB_NET.Printer
             Append(data);
         }
 
-        /// <summary>Hands the buffer to the printer named, as one job; the buffer stays until Clear.</summary>
+        /// <summary>Hands the buffer to the printer, as one job; the buffer stays until Clear.</summary>
         public void PrintDocument()
         {
             string target = Environment.GetEnvironmentVariable("ESC_POS_PRINTER") ?? "127.0.0.1:9100";
