@@ -20,11 +20,10 @@ public interface IPaymentSdk
 
 public class PaymentSdk : IPaymentSdk
 {
-    public static PsdkLogLevel LogLevel { get; private set; }
-    public static string LogFile { get; private set; }
-    public static void ConfigureLogLevel(PsdkLogLevel level) => LogLevel = level;
-    public static void ConfigureLogFile(string path, int sizeKb) => LogFile = path;
-    public static void configureLogFileWithRotation(string path, int sizeKb, int count) => LogFile = path;
+    // The SDK's own log: the stand-in writes none.
+    public static void ConfigureLogLevel(PsdkLogLevel level) { }
+    public static void ConfigureLogFile(string path, int sizeKb) { }
+    public static void configureLogFileWithRotation(string path, int sizeKb, int count) { }
 
     private PsdkDeviceInformation? _device;
     public OptionalPsdkDeviceInformation DeviceInformation => _device is { } d ? new(d) : null;

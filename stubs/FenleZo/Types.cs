@@ -171,10 +171,9 @@ public class TransactionQuery
     public List<string> PaymentIds { get; } = new();
     public void AddPaymentId(string id) => PaymentIds.Add(id);
 }
-public class DeviceManagementCommand(DeviceManagementAction action, object parameters)
+public class DeviceManagementCommand(DeviceManagementAction action, object _)
 {
     public DeviceManagementAction Action => action;
-    public object Parameters => parameters;
 }
 public class DisplayOutput
 {
