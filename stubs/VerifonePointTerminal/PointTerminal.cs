@@ -112,19 +112,12 @@ namespace VerifonePointTerminal
             await SendAsync(stream, gate, reply);
         }
 
-        /// <summary>
-        /// One write a message, then a pause so that the till has read it before the next one comes
-        /// (its reader takes one message a poll).
-        /// </summary>
+        /// <summary>One write a message; the gate keeps the sale's and the confirmation's writes apart.</summary>
         private static async Task SendAsync(NetworkStream stream, SemaphoreSlim gate, XElement msg)
         {
             string xml = Declaration + msg.ToString(SaveOptions.DisableFormatting);
             await gate.WaitAsync();
-            try
-            {
-                await stream.WriteAsync(Latin1.GetBytes(Latin1.GetByteCount(xml).ToString("D8") + xml));
-                await Task.Delay(300);
-            }
+            try { await stream.WriteAsync(Latin1.GetBytes(Latin1.GetByteCount(xml).ToString("D8") + xml)); }
             finally { gate.Release(); }
         }
     }
