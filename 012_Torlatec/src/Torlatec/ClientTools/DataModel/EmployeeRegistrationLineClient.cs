@@ -157,8 +157,8 @@ namespace Torlatec.ClientTools.DataModel
         public bool ApprovedAdm { get { return _ApprovedAdm; } set { _ApprovedAdm = value; NotifyPropertyChanged("ApprovedAdm"); } }
 
         /// <summary>
-        /// Computed on read and never stored. Pause lines subtract, Normal lines add, and every
-        /// other activity counts 0. For example, Pause with Qty 0.5 gives -0.5 and Normal with Qty
+        /// Computed on read and never stored. Pause lines subtract, Hours lines add, and every
+        /// other activity counts 0. For example, Pause with Qty 0.5 gives -0.5 and Hours with Qty
         /// 8 gives 8, so summing a day's lines yields 7.5.
         /// </summary>
         [Display(Name = "WorkingHours", ResourceType = typeof(EmployeeRegistrationLineClientText))]
