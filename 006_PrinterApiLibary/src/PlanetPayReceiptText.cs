@@ -53,20 +53,10 @@ public static class ReceiptTextExtensions
     public static string GetCountryAbbreviation(this CultureInfo culture) => new RegionInfo(culture.Name).TwoLetterISORegionName;
     public static string GetLanguageAbbreviation(this CultureInfo culture) => culture.TwoLetterISOLanguageName;
 
-    /// <summary>Cuts the text into lines of at most width characters, breaking at spaces where it can.</summary>
-    public static List<string> Wrapping(this string text, int width)
-    {
-        var lines = new List<string>();
-        foreach (var paragraph in text.Replace("\r\n", "\n").Split('\n'))
-        {
-            var rest = paragraph.Trim();
-            do
-            {
-                int cut = rest.Length <= width ? rest.Length : rest.LastIndexOf(' ', width) is > 0 and var s ? s : width;
-                lines.Add(rest[..cut]);
-                rest = rest[cut..].Trim();
-            } while (rest.Length > 0);
-        }
-        return lines;
-    }
+    /// <summary>
+    /// Cuts each line of the text into lines of at most width characters, breaking at spaces where
+    /// it can, as Globals.SetjaLinubilIStrenginn does.
+    /// </summary>
+    public static List<string> Wrapping(this string text, int width) =>
+        text.Replace("\r\n", "\n").Split('\n').SelectMany(p => Helpers.Globals.SetjaLinubilIStrenginn(p.Trim(), width).Split(Environment.NewLine)).ToList();
 }
