@@ -391,14 +391,14 @@ namespace VerifoneApi
 
                 if (reply.ResponseCode == "0")
                 {
-                    // The reply is confirmed and the 3 s delay is awaited before IsSuccessful is
-                    // set. SavePaymentAsync then runs after the loop may already have returned
-                    // monitor, so its fields can be filled late.
+                    // The reply is confirmed, the 3 s delay awaited and the payment saved before
+                    // IsSuccessful is set, so the monitoring loop returns monitor filled in (as
+                    // the Teya and Adyen terminals do).
                     await ConfirmReply(reply);
                     await Task.Delay(3000);
-                    this.IsSuccessful = true;
-
                     await SavePaymentAsync(authCode, reply);
+
+                    this.IsSuccessful = true;
                 }
                 else if (reply.ResponseCode == "1" && reply.AcquirerResponseCode == "1003")
                 {
