@@ -46,7 +46,7 @@ namespace AdyenApi
             storeterminals = PostAsync("/connectedTerminals", new { merchantAccount }).GetAwaiter().GetResult()?.ToObject<Connectedterminals>();
         }
 
-        /// <summary>Amounts come in minor units; the request carries whole units with decimals.</summary>
+        /// <summary>Amounts come in whole units, as the request carries them.</summary>
         public Task<Saletopoiresponse> createPaymentReq(long? amount, string reference, string currency) => Pay(amount, reference, currency, "Normal", null);
         public Task<Saletopoiresponse> createRefundReq(long? amount, string reference, string currency) => Pay(amount, reference, currency, "Refund", null);
         public Task<Saletopoiresponse> createMOTOPaymentReq(long? amount, string reference, string currency) => Pay(amount, reference, currency, "Normal", "shopperInteraction=Moto");
@@ -59,7 +59,7 @@ namespace AdyenApi
             var r = await Send("Payment", serviceId, "PaymentRequest", new
             {
                 SaleData = new { SaleTransactionID = new { TransactionID = reference, TimeStamp = DateTime.UtcNow }, SaleToAcquirerData = acquirerData },
-                PaymentTransaction = new { AmountsReq = new { Currency = currency, RequestedAmount = amount / 100m } },
+                PaymentTransaction = new { AmountsReq = new { Currency = currency, RequestedAmount = amount } },
                 PaymentData = new { PaymentType = paymentType }
             });
             var extra = r?.PaymentResponse?.Response?.AdditionalResponse;

@@ -56,8 +56,8 @@ namespace AdyenApi
                     p.transType = "SALE";
                 }
 
-                // The amount is cast to int, which drops any fraction, so callers pass minor
-                // units: 1250 is 12.50, and reply.Amount / 100d gives 12.50 back.
+                // The amount is cast to int, which drops any fraction, so callers pass whole
+                // units (krónur); the reply's amount comes back in minor units (reply.Amount / 100d).
                 p.amountTrans = (int)amount;
 
                 // pay only subscribes the handler; MonitorPaymentAsync must be called afterwards

@@ -35,7 +35,8 @@ namespace Xpress.Controls.Base
         {
             var computerSetting = vm.ComputerList.getComputerSettings();
             api = new TeyaTerminal();
-            var init = await api.pay(amount, computerSetting.KeyName + " " + DateTime.Now, pid);
+            // The terminal takes hundredths of a króna.
+            var init = await api.pay(amount * 100, computerSetting.KeyName + " " + DateTime.Now, pid);
             // Without a terminal the prompt is already closed and the cashier told.
             if (init == null)
                 return;
