@@ -244,8 +244,8 @@ namespace TeyaApi
             StringBuilder wholesale = new StringBuilder(korthafislip);
             wholesale.Replace("Sýnishorn ehf.</text>", Globals.VM.BranchConfig.Name + "</text>");
             wholesale.Replace("<text>Prufugötu 1 </text>", "<text>" + Globals.VM.BranchConfig.Address + " </text>");
-            wholesale.Replace("<text>999 Prufubær </text>", "<text>" + Globals.VM.BranchConfig._Address2 + " </text>");
-            wholesale.Replace("010101-0000 </text>", "<text>" + Globals.VM.CompanyEntity.apinn + " </text>");
+            wholesale.Replace("<text>999 Prufubær </text>", "<text>" + Globals.VM.apinn.CompanyEntity._Address2 + " </text>");
+            wholesale.Replace("010101-0000 </text>", "<text>" + Globals.VM.apinn.CompanyEntity._Id + " </text>");
             if (teyaclient.successfulpaymentresponse?.requested_amount != null)
             {
                 // "{0,18:#######}" right-aligns the amount in 18 characters, so 200 becomes 15
