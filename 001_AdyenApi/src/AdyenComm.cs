@@ -202,9 +202,9 @@ namespace AdyenApi
             // The slip is a fixed sample receipt; each Replace matches one exact sample line
             // including its spacing, so a line that differs by even a space is left unchanged with
             // its sample text.
-            sb.Replace("Torlatec Ísland ehf.</text>", Helpers.Globals.VM.BranchConfig.Name.PadRight(43, ' ') + "</text>");
-            sb.Replace("<text>Hlíðarsmára 2 </text>", "<text>" + Helpers.Globals.VM.BranchConfig.Address.PadRight(43, ' ') + " </text>");
-            sb.Replace("<text>201 Kópavogur </text>", "<text>" + Helpers.Globals.VM.apinn.CompanyEntity._Address2.PadRight(43, ' ') + " </text>");
+            sb.Replace("Sýnishorn ehf.</text>", Helpers.Globals.VM.BranchConfig.Name.PadRight(43, ' ') + "</text>");
+            sb.Replace("<text>Prufugötu 1 </text>", "<text>" + Helpers.Globals.VM.BranchConfig.Address.PadRight(43, ' ') + " </text>");
+            sb.Replace("<text>999 Prufubær </text>", "<text>" + Helpers.Globals.VM.apinn.CompanyEntity._Address2.PadRight(43, ' ') + " </text>");
             sb.Replace("<text></text>", "<text>" + "".PadRight(43, ' ') + " </text>");
             
 
