@@ -20,15 +20,19 @@ public class AdyenTerminalTests
         return cloud;
     }
 
+    /// <summary>The prompt passes krónur; the terminal answers in hundredths (amountTrans, as 006 prints it).</summary>
     [Fact]
     public async Task SaleIsPaidOnTheTerminal()
     {
         using var cloud = Cloud(TimeSpan.FromMilliseconds(300));
         var api = new AdyenTerminal(false);
-        var paym = await api.MonitorPaymentAsync(await api.pay(250000, "Kassi 1 " + DateTime.Now)).WaitAsync(TimeSpan.FromSeconds(30));
+        var paym = await api.MonitorPaymentAsync(await api.pay(2500, "Kassi 1 " + DateTime.Now)).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((0, 250000, "ISK", "V400m-2", "77"), (paym.statusesDeserialized[0].statusValue, paym.amountTrans, paym.transCurrencyCode, paym.terminalId, paym.merchantTokenId));
         Assert.Equal(2500d, ((PosiTrans)Globals.posiLine).Amount);
-        Assert.Contains(api.CardholderSlip.Text, t => t.Text?.Trim() == "HEIMILD: " + paym.authorisationCode);
+        var slip = api.CardholderSlip.Text.Select(t => t.Text?.Trim()).ToList();
+        Assert.Equal(new[] { "Dæmaverslun ehf.", "Laugavegi 1", "101 Reykjavík" }, slip.Take(3));
+        Assert.Contains("ISK" + "2500".PadLeft(18), slip);
+        Assert.Contains("HEIMILD: " + paym.authorisationCode, slip);
     }
 
     [Fact]

@@ -5,8 +5,8 @@ using VerifoneApi;
 namespace Enterprise.Tests.Teya;
 
 /// <summary>
-/// Through TeyaTerminal as 020's card prompts use it (new, pay, MonitorPaymentAsync; amounts in
-/// minor units), against the Teya cloud stand-in.
+/// Through TeyaTerminal as 020's TeyaCardPrompt uses it (new, pay, MonitorPaymentAsync; the prompt
+/// passes krónur times 100), against the Teya cloud stand-in.
 /// </summary>
 [Collection("Shared statics")]
 public class TeyaTerminalTests
@@ -24,11 +24,12 @@ public class TeyaTerminalTests
         var (cloud, _) = Cloud(TimeSpan.FromSeconds(1));
         using var _c = cloud;
         var api = new TeyaTerminal();
-        var paym = await api.MonitorPaymentAsync(await api.pay(150000, "Kassi 1", null)).WaitAsync(TimeSpan.FromSeconds(30));
+        var paym = await api.MonitorPaymentAsync(await api.pay(1500 * 100, "Kassi 1", null)).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((0, 150000, "ISK", "T-2"), (paym.statusesDeserialized[0].statusValue, paym.amountTrans, paym.transCurrencyCode, paym.terminalId));
         var posi = (PosiTrans)Globals.posiLine;
         Assert.Equal((1500d, paym.stan), (posi.Amount, posi.KeyName));
         Assert.Contains("****** * *****0641", posi.CardholderSlip);
+        Assert.Contains("101 Reykjavík", posi.CardholderSlip);
     }
 
     [Fact]

@@ -19,22 +19,16 @@ public class Till
     {
         public string Name { get; set; } = "Dæmaverslun ehf.";
         public string Address { get; set; } = "Laugavegi 1";
-        public string _Address2 { get; set; } = "101 Reykjavík";
     }
     public class Api
     {
-        public Branch CompanyEntity { get; set; } = new();
+        public global::Torlatec.DataModel.Company CompanyEntity { get; } = new() { _Address2 = "101 Reykjavík", _Id = "5501012340" };
         public Task<CompanySettingsClient[]> Query<T>() => Task.FromResult(new[] { new CompanySettingsClient { _SalesInvoice = 77 } });
     }
 
     public Pos posinfo { get; set; }
     public Branch BranchConfig { get; set; } = new();
     public Api apinn { get; set; } = new();
-    public Company CompanyEntity { get; set; } = new();
-    public class Company
-    {
-        public string apinn { get; set; } = "010101-0000";
-    }
 
     /// <summary>What the till was told in error dialogs (the texts' keys).</summary>
     public List<string> Told { get; } = new();
