@@ -2,10 +2,11 @@
 // for the payment terminal behind them: 004_FenleZo wraps the vendor's native SDK, which can't be
 // had here. TransactionManager acts as the terminal. It answers each call with the listener
 // events the callers wait for, made from the request, and keeps a journal of the payments it
-// completed per terminal address, so a later SDK instance can query them.
-using System.Collections.Concurrent;
+// completed in a file per terminal address, so a later SDK instance, in this process or the
+// next, can query them.
 using System.Globalization;
 using System.Net;
+using System.Text.Json;
 
 namespace FenleZo;
 
@@ -38,7 +39,7 @@ public class PaymentSdk : IPaymentSdk
         var found = values.TryGetValue("DEVICE_ADDRESS_KEY", out var address) && !string.IsNullOrEmpty(address);
         if (found)
         {
-            tm.Journal = TransactionManager.Journals.GetOrAdd(address, _ => new());
+            tm.Journal = new Journal(address);
             _device = new PsdkDeviceInformation { State = PaymentDeviceState.CONNECTED };
             tm.State = TransactionManagerState.LOGGED_OUT;
         }
@@ -61,9 +62,8 @@ public class PaymentSdk : IPaymentSdk
 public class TransactionManager
 {
     private const int InvalidState = 101, AuthenticationError = 401;
-    internal static readonly ConcurrentDictionary<string, List<Payment>> Journals = new();
     internal CommerceListener2 Listener;
-    internal List<Payment> Journal;
+    internal Journal Journal;
     private Task _events = Task.CompletedTask;
     private static readonly Status Ok = new() { StatusCode = StatusCode.SUCCESS };
 
@@ -118,11 +118,9 @@ public class TransactionManager
     public void ProcessVoid(Payment payment)
     {
         if (!InSession()) return;
-        Payment original;
-        lock (Journal)
-            original = Journal.LastOrDefault(p => p.AppSpecificData == payment.AppSpecificData && p.TransactionType != TransactionType.VOID
-                                                  && !Journal.Any(v => v.ReferencePaymentId == p.PaymentId));
-        Complete(payment, TransactionType.VOID, original?.PaymentAmount.Value ?? 0, original);
+        var original = Journal.Update(j => j.LastOrDefault(p => p.AppSpecificData == payment.AppSpecificData && p.Type != TransactionType.VOID
+                                                               && !j.Any(v => v.ReferencePaymentId == p.PaymentId)));
+        Complete(payment, TransactionType.VOID, original?.Amount ?? 0, original);
     }
 
     // Every answer is complete when sent, so nothing is left running to abort.
@@ -135,7 +133,7 @@ public class TransactionManager
     /// <summary>Uploads the offline (store-and-forward) payments.</summary>
     public Status PerformSafUpload()
     {
-        if (Journal != null) lock (Journal) Journal.ForEach(p => p.IsOnline = true);
+        Journal?.Update(j => { for (var i = 0; i < j.Count; i++) j[i] = j[i] with { IsOnline = true }; return j; });
         return Ok;
     }
 
@@ -152,34 +150,16 @@ public class TransactionManager
     }
 
     /// <summary>A void without an original is declined; everything else is approved for its amount.</summary>
-    private void Complete(Payment request, TransactionType type, long amount, Payment original)
+    private void Complete(Payment request, TransactionType type, long amount, Entry original)
     {
         var approved = type != TransactionType.VOID || original != null;
-        var r = new Payment
-        {
-            PaymentId = Guid.NewGuid().ToString("N"), LocalPaymentId = request.LocalPaymentId,
-            ReferenceLocalPaymentId = request.ReferenceLocalPaymentId, ReferencePaymentId = original?.PaymentId,
-            TransactionType = type, PaymentType = request.PaymentType, RequestedAmounts = request.RequestedAmounts,
-            PaymentAmount = new Decimal(amount), IsOnline = !request.IsForceOffline, Timestamp = DateTime.Now,
-            AuthResult = !approved ? AuthorizationResult.Declined : request.IsForceOffline ? AuthorizationResult.AUTHORIZED_OFFLINE : AuthorizationResult.AUTHORIZED,
-            AuthCode = approved ? Random.Shared.Next(1000000).ToString("D6") : null
-        };
-        r.AppSpecificData = request.AppSpecificData ?? r.PaymentId;
-        r.OperationsHistory = [new PaymentOperation { Type = type, Timestamp = r.Timestamp, Authorized = new Optionalbool(approved), Amount = r.PaymentAmount }];
-        r.Receipts = new() { [ReceiptType.MERCHANT] = Print(r, "MERCHANT COPY"), [ReceiptType.CUSTOMER] = Print(r, "CARDHOLDER COPY") };
-        lock (Journal) Journal.Add(r);
-        Raise(new PaymentCompletedEvent { Type = PaymentCompletedEvent.EVENT_NAME, Payment = r });
-    }
-
-    private static Receipt Print(Payment r, string copy)
-    {
-        var amount = r.PaymentAmount.Value.ToString("0.00", CultureInfo.InvariantCulture);
-        var text = $"{copy}\n{r.TransactionType} {amount}\n{r.AuthResult} {r.AuthCode}\nREF {r.PaymentId}";
-        return new Receipt
-        {
-            AsPlainText = text, AsHtml = $"<pre>{WebUtility.HtmlEncode(text)}</pre>",
-            Data = new ReceiptData { TransactionType = $"{r.TransactionType}", TotalAmount = amount, AuthCode = r.AuthCode, RefNumber = r.PaymentId }
-        };
+        var id = Guid.NewGuid().ToString("N");
+        var entry = new Entry(id, request.LocalPaymentId, request.ReferenceLocalPaymentId, original?.PaymentId, request.AppSpecificData ?? id,
+            type, request.PaymentType, request.RequestedAmounts?.Total?.Value, amount, !request.IsForceOffline, DateTime.Now,
+            !approved ? AuthorizationResult.Declined : request.IsForceOffline ? AuthorizationResult.AUTHORIZED_OFFLINE : AuthorizationResult.AUTHORIZED,
+            approved ? Random.Shared.Next(1000000).ToString("D6") : null);
+        Journal.Update(j => { j.Add(entry); return j; });
+        Raise(new PaymentCompletedEvent { Type = PaymentCompletedEvent.EVENT_NAME, Payment = entry.ToPayment() });
     }
 
     /// <summary>Events reach the listener in order, on a thread of their own, as from the terminal.</summary>
@@ -205,12 +185,68 @@ public class ReportManager(TransactionManager tm)
 {
     public void QueryTransactions(TransactionQuery query)
     {
-        var found = new List<Payment>();
-        if (tm.Journal != null)
-            lock (tm.Journal)
-                found = (query.IsQueryingLastTransaction ? tm.Journal.TakeLast(1) : tm.Journal)
-                    .Where(p => (query.PaymentIds.Count == 0 || query.PaymentIds.Contains(p.PaymentId)) && (!query.IsOffline || !p.IsOnline))
-                    .ToList();
+        var found = tm.Journal?.Update(j => (query.IsQueryingLastTransaction ? j.TakeLast(1) : j)
+            .Where(p => (query.PaymentIds.Count == 0 || query.PaymentIds.Contains(p.PaymentId)) && (!query.IsOffline || !p.IsOnline))
+            .Select(p => p.ToPayment()).ToList()) ?? new List<Payment>();
         tm.Raise(new TransactionQueryEvent { Status = tm.Journal == null ? 101 : 0, Payments = found });
+    }
+}
+
+/// <summary>
+/// The terminal's journal: the payments it completed, in a file per terminal address in the local
+/// application data folder (XDG_DATA_HOME on Linux), since the terminal outlives the till's process.
+/// </summary>
+internal sealed class Journal(string address)
+{
+    private static readonly object Gate = new();
+    private readonly string _path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+        "FenleZo", Uri.EscapeDataString(address) + ".json");
+
+    /// <summary>Runs the change on the journal's entries and keeps the entries it leaves.</summary>
+    public T Update<T>(Func<List<Entry>, T> change)
+    {
+        lock (Gate)
+        {
+            var entries = File.Exists(_path) ? JsonSerializer.Deserialize<List<Entry>>(File.ReadAllText(_path)) : new List<Entry>();
+            var result = change(entries);
+            Directory.CreateDirectory(Path.GetDirectoryName(_path)!);
+            File.WriteAllText(_path, JsonSerializer.Serialize(entries));
+            return result;
+        }
+    }
+}
+
+/// <summary>A completed payment as the journal keeps it; amounts in minor units.</summary>
+internal record Entry(string PaymentId, string LocalPaymentId, string ReferenceLocalPaymentId, string ReferencePaymentId,
+    string AppSpecificData, TransactionType Type, PaymentType? PaymentType, long? Requested, long Amount, bool IsOnline,
+    DateTime Timestamp, AuthorizationResult AuthResult, string AuthCode)
+{
+    public Payment ToPayment()
+    {
+        var r = new Payment
+        {
+            PaymentId = PaymentId, LocalPaymentId = LocalPaymentId, ReferenceLocalPaymentId = ReferenceLocalPaymentId,
+            ReferencePaymentId = ReferencePaymentId, AppSpecificData = AppSpecificData, TransactionType = Type, PaymentType = PaymentType,
+            PaymentAmount = new Decimal(Amount), IsOnline = IsOnline, Timestamp = Timestamp, AuthResult = AuthResult, AuthCode = AuthCode
+        };
+        if (Requested is { } total)
+            (r.RequestedAmounts = AmountTotals.Create(true)).SetWithAmounts(null, null, null, null, null, null, new Decimal(total));
+        r.OperationsHistory = [new PaymentOperation { Type = Type, Timestamp = Timestamp, Authorized = new Optionalbool(AuthCode != null), Amount = r.PaymentAmount }];
+        r.Receipts = new() { [ReceiptType.MERCHANT] = Print("MERCHANT COPY"), [ReceiptType.CUSTOMER] = Print("CARDHOLDER COPY") };
+        return r;
+    }
+
+    /// <summary>The slip: the copy's name centred over a table of label and value, the shape 006 prints from.</summary>
+    private Receipt Print(string copy)
+    {
+        var amount = Amount.ToString("0.00", CultureInfo.InvariantCulture);
+        (string Label, string Value)[] rows = [($"{Type}", amount), ($"{AuthResult}", AuthCode), ("REF", PaymentId)];
+        return new Receipt
+        {
+            AsPlainText = string.Join("\n", rows.Select(x => $"{x.Label} {x.Value}").Prepend(copy)),
+            AsHtml = $"<center>{copy}</center><table>" + string.Concat(rows.Select(x =>
+                $"<tr><td class=\"left\">{WebUtility.HtmlEncode(x.Label)}</td><td>{WebUtility.HtmlEncode(x.Value)}</td></tr>")) + "</table>",
+            Data = new ReceiptData { TransactionType = $"{Type}", TotalAmount = amount, AuthCode = AuthCode, RefNumber = PaymentId }
+        };
     }
 }

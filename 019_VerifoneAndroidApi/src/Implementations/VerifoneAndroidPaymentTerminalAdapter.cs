@@ -293,11 +293,11 @@ namespace VerifoneAndroidApi.Implementations
             var xpressPayment = MapToXpressPayment(result, paymentInput);
             
             // The session is ended only after approval or cancellation; after any other result it
-            // stays open.
+            // stays open. Ending it clears IsActive, so the next payment opens a new one.
             if (xpressPayment.Status == PaymentStatus.Completed ||
                 result.Payment.AuthResult == AuthorizationResult.PAYMENT_CANCELED)
             {
-                await _terminal.EndSessionAsync();
+                IsActive = await _terminal.EndSessionAsync() != StatusCode.SUCCESS;
             }
             return xpressPayment;
         }       

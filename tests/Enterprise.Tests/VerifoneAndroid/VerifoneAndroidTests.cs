@@ -1,19 +1,25 @@
 using Elvelix.Data.Services;
 using Elvelix.Interfaces.Payment;
+using FenleZo;
 using Ixdara.Psdk.Core;
 using Microsoft.Extensions.Logging.Abstractions;
+using PrinterApiLibary;
+using ReceiptPrinter;
 using VerifoneAndroidApi.Implementations;
 
 namespace Enterprise.Tests.VerifoneAndroid;
 
 // Runs against stubs/FenleZo, the terminal SDK stand-in; each test has its own terminal address.
-// Shared statics: it sets XDG_DATA_HOME and VerifoneTerminalService.DefaultOperationTimeout.
+// Shared statics: it sets XDG_DATA_HOME (the local application data folder on Linux, where the
+// stand-in keeps its journal and the till its store) and VerifoneTerminalService.DefaultOperationTimeout.
 [Collection("Shared statics")]
 public class VerifoneAndroidTests : IDisposable
 {
     private readonly string _dir = Directory.CreateTempSubdirectory("psdk").FullName;
 
     static VerifoneAndroidTests() => VerifoneTerminalService.DefaultOperationTimeout = TimeSpan.FromSeconds(20);
+
+    public VerifoneAndroidTests() => Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dir);
 
     private sealed record Config(string TerminalAddress, string LogFilePath, ITransactionPersistence? Persistence) : IVerifonePsdkConfig
     {
@@ -63,9 +69,7 @@ public class VerifoneAndroidTests : IDisposable
     [Fact]
     public async Task PendingSaleIsRecoveredFromTheTerminal()
     {
-        Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dir); // %LOCALAPPDATA% on Linux
         using var store = new SqliteTransactionPersistence();
-        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
         var address = $"terminal-{Guid.NewGuid()}";
         var pending = Guid.NewGuid();
         // The till saved the sale and stopped; the terminal completed it.
@@ -81,18 +85,24 @@ public class VerifoneAndroidTests : IDisposable
         Assert.Empty(await store.GetPendingAsync());
     }
 
+    /// <summary>A split sale: two card payments, each merchant copy printed as 020's PayCommand prints it.</summary>
     [Fact]
-    public async Task OlderAdapterPaysThroughTheTerminal()
+    public async Task OlderAdapterTakesTwoPaymentsInOneSaleAndPrintsEachSlip()
     {
+        using var printer = new PrinterListener(0);
+        Environment.SetEnvironmentVariable("PRINTER", "TM-T20-OPOS-1");
+        Environment.SetEnvironmentVariable("ESC_POS_PRINTER", "127.0.0.1:" + printer.Port);
         var adapter = new VerifoneAndroidPaymentTerminalAdapter();
         var settings = new Dictionary<string, string> { ["VAIP"] = "terminal-adapter", ["VAUserId"] = "1", ["VAPassword"] = "1234" };
         Assert.True(await adapter.InstantiateTerminal(settings, NullLogger.Instance));
-        foreach (var amount in new[] { 150000L, 2500L })
+        foreach (var amount in new[] { 1500L, 25L })
         {
-            var payment = await adapter.PerformPayment(new VerifoneAndroidPaymentInput { Amount = amount, AmountDenominator = 2 });
-            Assert.Equal((PaymentStatus.Completed, amount / 100.0), (payment.Status, payment.AmountDouble));
-            Assert.Contains($"{amount / 100}.00", (string)payment.RawPaymentResult);
-            Assert.True(await adapter.DeactivateTerminal()); // the till does this when the cart empties
+            var payment = await adapter.PerformPayment(new VerifoneAndroidPaymentInput { Amount = amount }).WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.Equal((PaymentStatus.Completed, (double)amount), (payment.Status, payment.AmountDouble));
+            var receipts = (Dictionary<ReceiptType, Receipt>)payment.ReceiptData;
+            var card = new CardData { CardAcceptor = "VerifoneAndroid", DataObject = new TransactionDto { MerchantReceipt = receipts[ReceiptType.MERCHANT].AsHtml } };
+            new PrintFunctions().PrintCardReciept(card, null);
+            Assert.Matches($"MERCHANT COPY\n.*SALE +{amount}\\.00\n", printer.NextJob());
         }
     }
 
@@ -109,5 +119,9 @@ public class VerifoneAndroidTests : IDisposable
         Assert.True(SdkResultHelpers.IsDeclined(SdkResultHelpers.ParseAuthResult("Declined")!.Value));
     }
 
-    public void Dispose() => Directory.Delete(_dir, true);
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        Directory.Delete(_dir, true);
+    }
 }

@@ -213,6 +213,9 @@ namespace Xpress.Controls.Payment
                     var p = android.Payment;
                     cd.CardAcceptor = "VerifoneAndroid";
                     cd.VerifoneAndroidSerialized = JsonConvert.SerializeObject(new { p.AmountDouble, p.CurrencyCode, p.AuthCode, p.Reference, p.Status });
+                    // 006 prints the merchant copy from DataObject.MerchantReceipt: the terminal's HTML, as 008 hands it on
+                    var receipts = (System.Collections.Generic.Dictionary<FenleZo.ReceiptType, FenleZo.Receipt>)p.ReceiptData;
+                    cd.DataObject = new Ixdara.Psdk.Core.TransactionDto { AuthCode = p.AuthCode, MerchantReceipt = receipts[FenleZo.ReceiptType.MERCHANT].AsHtml };
                     break;
                 default:
                     return null;
