@@ -55,11 +55,17 @@ namespace PrinterApiLibary
         }
 
         /// <summary>
-        /// Uses the Windows print path (PrintCardReceiptAllSalt), not the ESC/POS printer held in
-        /// _printer.
+        /// An ESC/POS printer (a default printer name containing "-OPOS-", as PlanetPay's receipt
+        /// checks) gets PrintCardReciept on _printer; any other the Windows print path
+        /// (PrintCardReceiptAllSalt).
         /// </summary>
         public override bool Print()
         {
+            if (coolPrinter.ToUpper().Contains("-OPOS-"))
+            {
+                PrintCardReciept();
+                return true;
+            }
             PrintDocument p = new PrintDocument();
             PrinterSettings printerSettings = new PrinterSettings();
             // PrintPage is raised once per page, and the handler always sets HasMorePages to

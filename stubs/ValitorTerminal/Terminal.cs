@@ -1,7 +1,8 @@
 // Stands in for a Valitor card terminal's web link: HTTPS on 127.0.0.1 with a self-signed
 // certificate made at start, a bearer key and a terminal id. POST transaction starts a sale for
 // the amount sent; each GET of it gives one more status until the last, "done". Whether the card
-// is approved is read from the amount, in the table below.
+// is approved is read from the amount, in the table below; the card read is one test card, and
+// an approved sale carries its authorisation code.
 using System.Collections.Concurrent;
 using System.Net;
 using System.Security.Cryptography;
@@ -22,7 +23,7 @@ namespace ValitorTerminal
         /// <summary>The status value the terminal gives last, when a transaction is over.</summary>
         public const int Done = 1;
 
-        /// <summary>Amounts (minor units) whose last two digits are listed here are not approved, for the reason given.</summary>
+        /// <summary>Amounts whose whole krónur end in two digits listed here are not approved, for the reason given.</summary>
         public static readonly Dictionary<long, string> Refusals = new() { [51] = "Transaction Declined", [43] = "Card Blocked" };
 
         private WebApplication app;
@@ -34,6 +35,7 @@ namespace ValitorTerminal
             public int Amount;
             public string[] Steps;
             public int Shown;
+            public string Auth;
         }
 
         /// <summary>"127.0.0.1:port", as the till's ValitorAddress setting takes it.</summary>
@@ -72,7 +74,8 @@ namespace ValitorTerminal
                 TransType = body.RootElement.GetProperty("transType").GetString(),
                 Amount = (int)Math.Round(body.RootElement.GetProperty("amountTrans").GetDouble())
             };
-            string outcome = Refusals.TryGetValue(sale.Amount % 100, out var refused) ? refused : "Transaction Approved";
+            string outcome = Refusals.TryGetValue(sale.Amount / 100 % 100, out var refused) ? refused : "Transaction Approved";
+            sale.Auth = Random.Shared.Next(1000000).ToString("D6");
             sale.Steps = new[] { "Transaction Started", "Waiting For Card", "Card Inserted", outcome, "Done" };
             string uti = Guid.NewGuid().ToString();
             sales[uti] = sale;
@@ -85,14 +88,22 @@ namespace ValitorTerminal
         private static IResult Reply(string uti, Sale sale, int shown = 1)
         {
             var statuses = sale.Steps.Take(shown).Select((d, i) => new { statusDescription = d, statusValue = i == sale.Steps.Length - 1 ? Done : 0 });
-            bool over = shown == sale.Steps.Length;
+            bool over = shown == sale.Steps.Length, approved = over && sale.Steps[^2] == "Transaction Approved";
             return Results.Json(new
             {
                 uti,
                 transType = sale.TransType,
                 amountTrans = sale.Amount,
-                transApproved = over && sale.Steps[^2] == "Transaction Approved",
+                transApproved = approved,
                 transCurrencyCode = "ISK",
+                cvmPinVerified = true,
+                authorisationCode = approved ? sale.Auth : "",
+                responseCode = approved ? "00" : "05",
+                cardScheme = "VISA",
+                cardPan = "444442******0641",
+                emvAid = "A0000000031010",
+                emvTsi = "E800",
+                emvTvr = "0000008000",
                 Statuses = JsonSerializer.Serialize(statuses)
             });
         }

@@ -72,6 +72,21 @@ public class PrintingTests : IDisposable
         Assert.Equal("[ESC @][ESC a 1]Kvittun\n[ESC a 0]Upphæð" + new string(' ', 28) + "1.234 kr\n\n[ESC m]\n\n\n[GS V 0]", _printer.NextJob());
     }
 
+    /// <summary>020's PayCommand with a SaltPay terminal: the charge as CreditCardPrompt takes it, then its slip.</summary>
+    [Fact]
+    public async Task SaltPaySlipShowsTheApprovedCharge()
+    {
+        var salt = new SaltPayApi.SaltPayTerminal(null, Guid.Empty);
+        await salt.Initialize(new SaltPayApi.Login("user", "password"), Guid.NewGuid());
+        salt.ActiveTerminal = salt.AllTerminals.Single();
+        var result = await salt.PayAsync(9900, "77", new SaltPayApi.PaymentProgress(), CancellationToken.None);
+        var card = new CardData { CardAcceptor = "Salt", SaltPaySerialized = Newtonsoft.Json.JsonConvert.SerializeObject(result) };
+        new PrintFunctions(storeInfo: Store()).PrintCardReciept(card, Company());
+        var job = _printer.NextJob();
+        Assert.Contains("9900 ISK", job);
+        Assert.Matches($"Heimild +{result.AuthCode} +\n", job);
+    }
+
     [Fact]
     public void CreditNotePrintsItsAmountAndBarcode()
     {
