@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Torlatec.Common
 {
@@ -37,10 +38,13 @@ namespace Torlatec.Common
         /// <summary>
         /// Writes a list and gives the number of records written; null entries are left out.
         /// MixedTypes writes the class id and version before every record, otherwise only before
-        /// the first.
+        /// the first. Records that all share one class are written as one class either way, so the
+        /// reader gives them back in an array of their class (StreamingManager.Clone).
         /// </summary>
         public int ToStream(IEnumerable<TorlatecStreamableEntity> lst, bool MixedTypes = false)
         {
+            if (MixedTypes && lst != null)
+                MixedTypes = lst.Where(rec => rec != null).Select(rec => rec.GetType()).Distinct().Skip(1).Any();
             int start = PrepareListStreaming();
             writeByte(MixedTypes ? (byte)1 : (byte)0);
             int count = 0;
