@@ -6,7 +6,7 @@ namespace Xpress.Models
     /// A shop's settings (user table BranchConfig), one row per server user: its name, address and
     /// dimension, the SaltPay merchant and the quick-item layouts as JSON.
     /// </summary>
-    public class BranchConfig : TableDataWithKey
+    public class BranchConfig : NamedUserTable
     {
         public string ServerUser { get => GetUserFieldString("ServerUser"); set { SetUserFieldString("ServerUser", value); NotifyPropertyChanged("ServerUser"); } }
         public string Name { get => GetUserFieldString("Name"); set { SetUserFieldString("Name", value); NotifyPropertyChanged("Name"); } }

@@ -3,20 +3,20 @@ using Torlatec.DataModel;
 
 namespace Xpress.Models
 {
-    /// <summary>A gift card sold on the till, a row of the user table GiftCard.</summary>
-    public class GiftCard : TableDataWithKey
+    /// <summary>A gift card sold on the till, a row of the user table GiftCard keyed by its number (ID).</summary>
+    public class GiftCard : NamedUserTable
     {
-        public string ID { get => GetUserFieldString("ID"); set { SetUserFieldString("ID", value); NotifyPropertyChanged("ID"); } }
+        public string ID { get => _KeyStr; set { _KeyStr = value; NotifyPropertyChanged("ID"); } }
         public long Amount { get => GetUserFieldInt64("Amount"); set { SetUserFieldInt64("Amount", value); NotifyPropertyChanged("Amount"); } }
         public DateTime IssuedDate { get => GetUserFieldDateTime("IssuedDate"); set { SetUserFieldDateTime("IssuedDate", value); NotifyPropertyChanged("IssuedDate"); } }
         public DateTime ExpireDate { get => GetUserFieldDateTime("ExpireDate"); set { SetUserFieldDateTime("ExpireDate", value); NotifyPropertyChanged("ExpireDate"); } }
         public DateTime LastUpdate { get => GetUserFieldDateTime("LastUpdate"); set { SetUserFieldDateTime("LastUpdate", value); NotifyPropertyChanged("LastUpdate"); } }
     }
 
-    /// <summary>A credit note issued to a customer (by kennitala), a row of the user table CreditNote.</summary>
-    public class CreditNote : TableDataWithKey
+    /// <summary>A credit note issued to a customer (by kennitala), a row of the user table CreditNote keyed by its number (ID).</summary>
+    public class CreditNote : NamedUserTable
     {
-        public string ID { get => GetUserFieldString("ID"); set { SetUserFieldString("ID", value); NotifyPropertyChanged("ID"); } }
+        public string ID { get => _KeyStr; set { _KeyStr = value; NotifyPropertyChanged("ID"); } }
         public long Amount { get => GetUserFieldInt64("Amount"); set { SetUserFieldInt64("Amount", value); NotifyPropertyChanged("Amount"); } }
         public string Ssn { get => GetUserFieldString("Ssn"); set { SetUserFieldString("Ssn", value); NotifyPropertyChanged("Ssn"); } }
         public DateTime LastUpdated { get => GetUserFieldDateTime("LastUpdated"); set { SetUserFieldDateTime("LastUpdated", value); NotifyPropertyChanged("LastUpdated"); } }
@@ -26,7 +26,7 @@ namespace Xpress.Models
     /// The header the sale's payment records hang under (user table XpressPayment); the invoice
     /// keeps its key in the user field XpressPayment.
     /// </summary>
-    public class XpressPayment : TableDataWithKey
+    public class XpressPayment : NamedUserTable
     {
     }
 

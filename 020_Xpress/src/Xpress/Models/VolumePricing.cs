@@ -7,7 +7,7 @@ namespace Xpress.Models
     /// A volume discount rule from the user table VolumePricing. The items it covers and their
     /// prices (items, prods) are worked out on the till when the rules are loaded.
     /// </summary>
-    public class VolumePricing : TableDataWithKey
+    public class VolumePricing : NamedUserTable
     {
         public bool xActive => GetUserFieldBoolean("xActive");
         public string xRuleType => GetUserFieldString("xRuleType");

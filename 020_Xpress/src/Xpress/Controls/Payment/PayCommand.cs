@@ -237,7 +237,7 @@ namespace Xpress.Controls.Payment
             if (prompt.ShowDialog() != true) return;
             if (prompt.withID || prompt.withoutID)
             {
-                var card = await vm.apinn.QuerySingleByProp<GiftCard>("ID", prompt.giftCardNumber);
+                var card = await vm.apinn.QuerySingleByProp<GiftCard>("_KeyStr", prompt.giftCardNumber);
                 if (card == null) { Tell("GiftCardDoesNotExistPrompt"); return; }
                 if (card.Amount <= 0) { Tell("GiftCardNotEnoughtCreditPrompt"); return; }
                 var amount = Math.Min(card.Amount, due);
@@ -291,14 +291,14 @@ namespace Xpress.Controls.Payment
                 if (create.ShowDialog() != true) return;
                 string id;
                 do id = RandomNumberGenerator.GetInt32(100000000, 999999999).ToString();
-                while (await vm.apinn.QuerySingleByProp<CreditNote>("ID", id) != null);
+                while (await vm.apinn.QuerySingleByProp<CreditNote>("_KeyStr", id) != null);
                 vm.IsCreditNote = new CreditNote { ID = id, Amount = -due, Ssn = create.resultText, LastUpdated = DateTime.Now };
                 Record(PaymentTypes.CreditNote, due);
                 return;
             }
             var use = new DialogPrompt("", MessageType.UseCreditNote, MessageButtons.OkCancel, true);
             if (use.ShowDialog() != true) return;
-            var note = await vm.apinn.QuerySingleByProp<CreditNote>("ID", use.resultText);
+            var note = await vm.apinn.QuerySingleByProp<CreditNote>("_KeyStr", use.resultText);
             if (note == null || note.Amount <= 0) { Tell("CreditNoteErrorPrompt"); return; }
             var amount = Math.Min(note.Amount, due);
             note.Amount -= amount;
