@@ -473,6 +473,7 @@ namespace PrinterApiLibary
                         row[1] = money;
                         table3.Rows.Add(row);
                         break;
+                    case "Account":
                     case "Billing":
                         row = table3.NewRow();
                         row[0] = "Í Reikning:";
@@ -840,6 +841,7 @@ namespace PrinterApiLibary
                                 });
                             }
                             break;
+                        case "Account":
                         case "Billing":
                             table3.AddLine(new string[]
                             {
@@ -1121,6 +1123,7 @@ namespace PrinterApiLibary
                                     });
                                 }
                                 break;
+                            case "Account":
                             case "Billing":
                                 table3.AddLine(new string[]
                                 {
@@ -1404,6 +1407,7 @@ namespace PrinterApiLibary
                             });
                         }
                         break;
+                    case "Account":
                     case "Billing":
                         table3.AddLine(new string[]
                         {

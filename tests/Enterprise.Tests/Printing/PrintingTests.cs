@@ -104,6 +104,14 @@ public class PrintingTests : IDisposable
         Assert.Contains("one-six-eight-zero/00\n", slip);
     }
 
+    // An on-account payment, as the payment choice records it (Account), prints its payment line.
+    [Fact]
+    public void OnAccountPaymentPrintsItsLine()
+    {
+        new PrintFunctions(Invoice(10000), [], [new ElvelixTransaction { PaymentType = "Account", Amount = 12400 }], storeInfo: Store()).PrintInvoice();
+        Assert.Contains("Í Reikning", _printer.NextJob());
+    }
+
     [Fact]
     public void TaxFreeIsRefusedUnder6000Isk()
     {
