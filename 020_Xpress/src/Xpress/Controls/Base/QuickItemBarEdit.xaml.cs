@@ -49,8 +49,9 @@ public partial class QuickItemBarEdit : UserControl
     }
 
     /// <summary>
-    /// Writes the button layout back to the branch settings only when something changed, then
-    /// always returns to the sale screen.
+    /// Writes the button layout, and the categories that the edit grid's other editor edits under
+    /// the same flag, back to the branch settings only when something changed; the sale bar shows
+    /// when a button has a product. It always returns to the sale screen.
     /// </summary>
     private async void SaveAndExit_OnClick(object sender, RoutedEventArgs e)
     {
@@ -62,6 +63,8 @@ public partial class QuickItemBarEdit : UserControl
             // saved together.
             var s = Newtonsoft.Json.JsonConvert.SerializeObject(vm.QuickItemBarItems);
             vm.BranchConfig!.QuickItems = s;
+            vm.BranchConfig.QuickJson = Newtonsoft.Json.JsonConvert.SerializeObject(vm.QuickCategories);
+            vm.ShowQuickItemBar = vm.QuickItemBarItems.Any(o => o.Product != null);
             await capi.Update(vm.BranchConfig);
             vm.QuickItemsIsEdited = false;
         }

@@ -34,8 +34,9 @@ public partial class QuickItemEditCategories : UserControl
     }
 
     /// <summary>
-    /// Saves the category list as JSON in the branch settings only when something changed, then
-    /// always returns to the sale screen.
+    /// Saves the category list, and the bar's buttons that the edit grid's other editor edits under
+    /// the same flag, as JSON in the branch settings only when something changed, then always
+    /// returns to the sale screen.
     /// </summary>
     private async void SaveAndExit_OnClick(object sender, RoutedEventArgs e)
     {
@@ -45,6 +46,7 @@ public partial class QuickItemEditCategories : UserControl
             var str = Newtonsoft.Json.JsonConvert.SerializeObject(vm.QuickCategories);
 
             vm.BranchConfig!.QuickJson = str;
+            vm.BranchConfig.QuickItems = Newtonsoft.Json.JsonConvert.SerializeObject(vm.QuickItemBarItems);
             await capi.Update(vm.BranchConfig);
             
             vm.QuickItemsIsEdited = false;
