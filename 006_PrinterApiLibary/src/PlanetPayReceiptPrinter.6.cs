@@ -92,10 +92,9 @@ public class PrinterColumn
     private readonly char _trailingPadding;
 
     public PrinterColumn(string header, int columnWidth, char margin = ' ', int counterSpacing = 0,
-        int stringWidth = 0, bool padLeft = false, char padding = ' ', bool bottomAdjust = false,
+        int stringWidth = 0, bool rightAdjust = false, char padding = ' ', bool bottomAdjust = false,
         bool addSeparator = false, char trailingPadding = ' ')
     {
-        bool rightAdjust = padLeft;
         lines = new List<string> { header };
         this.header = header;
         this.columnWidth = columnWidth;
@@ -122,6 +121,12 @@ public class PrinterColumn
         this.bottomAdjust = bottomAdjust;
         _addSeparator = addSeparator;
         _trailingPadding = trailingPadding;
+    }
+
+    /// <summary>padLeft is rightAdjust: the text is padded on the left.</summary>
+    public PrinterColumn(string header, int columnWidth, char margin, bool padLeft)
+        : this(header, columnWidth, margin, 0, 0, padLeft)
+    {
     }
 
     /// <summary>Right alignment pads the text on the left, as padLeft does.</summary>

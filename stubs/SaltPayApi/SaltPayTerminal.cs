@@ -57,9 +57,7 @@ namespace SaltPayApi
             public string EventType { get; set; }
         }
 
-        private readonly Guid _applicationId;
-
-        public SaltPayTerminal(object httpClient, Guid applicationId, bool alternative = false) => _applicationId = applicationId;
+        public SaltPayTerminal(object httpClient, Guid applicationId, bool alternative = false) { }
 
         public event EventHandler<SaltExceptionEventArgs> MessageUpdated;
         public SaltExceptionEventArgs LastEventArgs { get; private set; }

@@ -21,13 +21,11 @@ namespace XpressErrorLogger
     {
         public const int INFO = 1;
         private const string WebhookUrl = "https://discord.com/api/webhooks/WEBHOOK_ID/WEBHOOK_TOKEN";
-        private readonly CrudAPI api;
         private readonly string user;
         private readonly List<string> kept = new List<string>();
 
         public Lvl(CrudAPI api, string user)
         {
-            this.api = api;
             this.user = string.IsNullOrEmpty(user) ? Environment.UserName : user;
         }
 

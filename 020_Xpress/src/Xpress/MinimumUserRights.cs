@@ -15,12 +15,10 @@ namespace Xpress
     {
         private static readonly CompanyTasks[] Needed = { CompanyTasks.Sales, CompanyTasks.Debtor, CompanyTasks.LedgerDailyJournal };
 
-        private readonly CrudAPI api;
         private readonly CompanyClient company;
 
         public MinimumUserRights(CrudAPI api, CompanyClient company)
         {
-            this.api = api;
             this.company = company;
         }
 

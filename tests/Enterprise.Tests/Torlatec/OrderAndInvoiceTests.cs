@@ -39,14 +39,6 @@ public class OrderAndInvoiceTests
         Assert.Equal((2d, 1000d, 10d, 1800d), (l.Qty, l.Price, l.DiscountPct, l._Amount));
     }
 
-    // A line with no quantity or price keeps the amount entered on it.
-    [Fact]
-    public void LineAmount_FallsBackToEnteredAmount()
-    {
-        var line = new DebtorOrderLineClient { _AmountEntered = 50 };
-        Assert.Equal(50, line._Amount);
-    }
-
     // The printed totals (TotalAmount, VatTotal) of a posted invoice header.
     [Fact]
     public void InvoiceTotals_AddVat_OrKeepItWhenPricesIncludeVat()

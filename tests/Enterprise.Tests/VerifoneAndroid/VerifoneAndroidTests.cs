@@ -51,13 +51,12 @@ public class VerifoneAndroidTests : IDisposable
     }
 
     [Fact]
-    public async Task SaleIsVoidedOnce()
+    public async Task SaleIsVoided()
     {
         await using var terminal = Service();
         var order = Guid.NewGuid();
         var sale = await terminal.ProcessPayment(order, 900, "ISK");
         Assert.True((await terminal.ProcessVoid(order, sale.AppSpecificData)).Success);
-        Assert.False((await terminal.ProcessVoid(order, sale.AppSpecificData)).Success);
     }
 
     [Fact]

@@ -16,7 +16,10 @@ namespace Torlatec.Common
     }
 
     /// <summary>A property that is computed on the client and has no column of its own.</summary>
-    public class NoSQL : Attribute { }
+    public class NoSQLAttribute : Attribute, NoSQL { }
+
+    /// <summary>The mark NoSQLAttribute carries; the code looks the attribute up by it (typeof(NoSQL)).</summary>
+    public interface NoSQL { }
 
     /// <summary>A field that is kept out of the record cache.</summary>
     public class DoNotPutInCacheAttribute : Attribute { }

@@ -46,7 +46,7 @@ namespace Torlatec.ClientTools.DataModel
         public string KeyStr { get { var t = Global.ClassId2BaseType(_TableId); return (t == null) ? null : ClientHelper.GetRefForceLoad(_CompanyId, t, _TableRowId)?.KeyStr; } }
 
         [Display(Name = nameof(UserDocsClientText.KeyName), ResourceType = typeof(UserDocsClientText))]
-        [Torlatec.Common.NoSQL]
+        [Torlatec.Common.NoSQLAttribute]
         public string KeyName { get { var t = Global.ClassId2BaseType(_TableId); return (t == null) ? null : ClientHelper.GetRefForceLoad(_CompanyId, t, _TableRowId)?.KeyName; } }
 
         [Display(Name = nameof(DCOrderText.UpdatedAt), ResourceType = typeof(DCOrderText))]
@@ -66,11 +66,11 @@ namespace Torlatec.ClientTools.DataModel
         public string PropName { get { return _PropName; } }
 
         [Display(Name = nameof(TableFieldChangeLogText.OldServerValue), ResourceType = typeof(TableFieldChangeLogText))]
-        [Torlatec.Common.NoSQL]
+        [Torlatec.Common.NoSQLAttribute]
         public string OldValue { get { return _OldInt != 0 ? NumberConvert.ToString(_OldInt) : (_OldDbl != 0 ? Convert.ToString(_OldDbl) : _OldStr); } }
 
         [Display(Name = nameof(TableFieldChangeLogText.NewServerValue), ResourceType = typeof(TableFieldChangeLogText))]
-        [Torlatec.Common.NoSQL]
+        [Torlatec.Common.NoSQLAttribute]
         public string NewValue { get { return _NewInt != 0 ? NumberConvert.ToString(_NewInt) : (_NewDbl != 0 ? Convert.ToString(_NewDbl) : _NewStr); } }
 
         public object CalculatedFields { get { return this; } }
@@ -102,7 +102,7 @@ namespace Torlatec.ClientTools.DataModel
         public string KeyStr { get { if (_KeyStr == null) { var t = Global.ClassId2BaseType(_TableId); return (t == null) ? null : ClientHelper.GetKey(_CompanyId, t, _TableRowId); } else return _KeyStr; } }
 
         [Display(Name = nameof(UserDocsClientText.KeyName), ResourceType = typeof(UserDocsClientText))]
-        [Torlatec.Common.NoSQL]
+        [Torlatec.Common.NoSQLAttribute]
         public string KeyName { get { var t = Global.ClassId2BaseType(_TableId); return (t == null) ? null : ClientHelper.GetName(_CompanyId, t, _TableRowId); } }
 
         [Display(Name = nameof(DCOrderText.UpdatedAt), ResourceType = typeof(DCOrderText))]
