@@ -11,6 +11,8 @@ namespace LineSerialPort
         {
             // These settings (9600 baud, 8N1) must match the display's own serial settings.
             _serialPort = new SerialPort(portName, 9600, Parity.None, 8, StopBits.One);
+            // Code page 1252 needs the code-pages provider on .NET, as in 006's TcpEscPosPrinter.
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
         }
 
         public void OpenPort()
@@ -54,8 +56,6 @@ namespace LineSerialPort
                     if (msg1.Length > 20)
                     {
                         msg1formatted = msg1.Substring(0, 18);
-                        // On .NET 6, code page 1252 is only available after the code-pages
-                        // encoding provider has been registered; otherwise GetEncoding throws.
                         byte[] msg1FormattedBuffer = System.Text.Encoding.GetEncoding(1252).GetBytes(msg1formatted);
                         _serialPort.Write(msg1FormattedBuffer, 0, msg1FormattedBuffer.Length);
                         return;

@@ -12,7 +12,6 @@ public class SerialPortControllerTests : IDisposable
 
     public SerialPortControllerTests()
     {
-        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         _socat = Process.Start("socat", $"pty,raw,echo=0,link={_dir}/pos pty,raw,echo=0,link={_dir}/display");
         for (var i = 0; i < 100 && !(File.Exists($"{_dir}/pos") && File.Exists($"{_dir}/display")); i++)
             Thread.Sleep(50);
@@ -33,7 +32,7 @@ public class SerialPortControllerTests : IDisposable
             if (!read.Wait(TimeSpan.FromSeconds(5)) || read.Result == 0) break;
             received.AddRange(buffer.Take(read.Result));
         }
-        return Encoding.GetEncoding(1252).GetString(received.ToArray());
+        return Encoding.Latin1.GetString(received.ToArray());
     }
 
     [Fact]
