@@ -40,6 +40,8 @@ namespace PrinterApiLibary
             if (result != ErrorCodes.Succes) return;
             Company company = await session.GetCompany(42334);
             CrudAPI crudapi = new(session, company);
+            // The invoice printer logs as it prints, as in 020 once signed in.
+            Helpers.Globals.log4j ??= new XpressErrorLogger.Lvl(crudapi, null);
 
             // Load items cache
             await crudapi.LoadCache<InvItem>();
@@ -125,7 +127,11 @@ namespace PrinterApiLibary
 
         static void PrintInvoice(DebtorInvoiceClient invoice, DebtorInvoiceLines[] lines)
         {
-            Printer p = new Printer("EPSON TM-T20III Receipt", "ISO-8859-15");
+            // Printed as 020 prints an invoice, on the default printer; the company stands as the store.
+            dynamic store = new System.Dynamic.ExpandoObject();
+            store.StoreName = invoice.CompanyRef.Name;
+            store.Address = invoice.CompanyRef.Address1;
+            new PrintFunctions(invoice, lines, new ElvelixTransaction[0], storeInfo: store).PrintInvoice();
         }
 
     }

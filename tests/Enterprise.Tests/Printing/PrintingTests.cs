@@ -44,7 +44,7 @@ public class PrintingTests : IDisposable
         return note;
     }
 
-    private static CompanyClient Company() => new() { Id = "5501012345", VatNumber = "12345", RowId = 4242 };
+    private static CompanyClient Company() => new() { Id = "5501012345", VatNumber = "12345", RowId = 4242, _Name = "Búðin ehf.", Address1 = "Laugavegur 1" };
 
     /// <summary>An invoice at 24% VAT of the company, which the session would have registered on sign-in.</summary>
     private static DebtorInvoiceClient Invoice(double net)
@@ -102,6 +102,17 @@ public class PrintingTests : IDisposable
         Assert.Contains("TAX FREE FORM\n\n[GS k 73 {B00042261201007]", slip);
         Assert.Contains("[GS k 73 {B00000000168003]\n00000000168003\n", slip);
         Assert.Contains("one-six-eight-zero/00\n", slip);
+    }
+
+    [Fact]
+    public void ProgramPrintsTheInvoiceItFetched()
+    {
+        var print = typeof(PrintFunctions).Assembly.GetType("PrinterApiLibary.Program")!.GetMethod("PrintInvoice", BindingFlags.NonPublic | BindingFlags.Static)!;
+        print.Invoke(null, new object[] { Invoice(10000), Array.Empty<DebtorInvoiceLines>() });
+        var job = _printer.NextJob();
+        Assert.Contains("Búðin ehf.\n", job);
+        Assert.Contains("Reikningur 22\n", job);
+        Assert.Contains("Til greiðslu:", job);
     }
 
     [Fact]
