@@ -1,8 +1,10 @@
 // Stand-in for the Talvono checkout server that 007_ElterexPayPos posts to (Checkout/InsertCart,
 // ConfirmCart, CheckCart, CancelCart and Statistics/RegisterCall). It runs on 127.0.0.1, refuses
 // calls without the app id and secret it was started with (HTTP 401), and keeps each cart's state
-// from what it is sent: an ID or app code asks for an SMS code, a 4-digit code then pays the cart,
-// a phone number waits for the customer, and a cancelled cart answers with code 10201.
+// from what it is sent: an ID or app code asks for an SMS code, which it makes and prints, and only
+// that code then pays the cart; a phone number waits for the customer; a cancelled cart answers
+// with code 10201. It plays the customer too, at Customer/<TransactionId> (no credentials): GET
+// shows what the customer was sent (SmsCode for an SMS cart), POST confirms a phone cart.
 // Start: dotnet run --project stubs/TalvonoServer -- [port=5080] [appId=pos] [secret=secret]
 using System;
 using System.Collections.Concurrent;
@@ -20,7 +22,7 @@ namespace Talvono;
 
 public sealed class TalvonoServer : IDisposable
 {
-    private sealed class Cart { public decimal Amount; public string Reference, Identifier, State = "Created"; }
+    private sealed class Cart { public decimal Amount; public string Reference, Identifier, SmsCode, State = "Created"; }
 
     private readonly HttpListener _listener = new();
     private readonly ConcurrentDictionary<string, Cart> _carts = new();
@@ -65,7 +67,8 @@ public sealed class TalvonoServer : IDisposable
             var path = ctx.Request.Url!.AbsolutePath.Trim('/');
             Console.WriteLine($"{path}: {body}");
             object reply = null;
-            if (ctx.Request.Headers["Authorization"] != _authorization) ctx.Response.StatusCode = 401;
+            if (path.StartsWith("Customer/")) { if ((reply = Customer(path.Substring(9), ctx.Request.HttpMethod == "POST")) == null) ctx.Response.StatusCode = 404; }
+            else if (ctx.Request.Headers["Authorization"] != _authorization) ctx.Response.StatusCode = 401;
             else if (path == "Statistics/RegisterCall") { }
             else if ((reply = Answer(path, JsonNode.Parse(body))) == null) ctx.Response.StatusCode = 404;
             if (reply != null)
@@ -99,8 +102,11 @@ public sealed class TalvonoServer : IDisposable
                     {
                         cart.Identifier = identifier;
                         cart.State = Regex.IsMatch(identifier, @"^(354)?[678]\d{6}$") ? "WaitingForCustomer" : "WaitingForSms";
+                        if (cart.State == "WaitingForSms") cart.SmsCode = Random.Shared.Next(10000).ToString("D4");
+                        Console.WriteLine(cart.SmsCode != null ? $"SMS to {identifier}: {cart.SmsCode}"
+                            : $"{identifier} is asked to pay {cart.Amount}; the customer confirms: curl -X POST http://127.0.0.1:{Port}/Customer/{request["TransactionId"]}");
                     }
-                    else if (cart.State == "WaitingForSms" && Regex.IsMatch(identifier, @"^\d{4}$")) cart.State = "Paid";
+                    else if (cart.State == "WaitingForSms" && identifier == cart.SmsCode) cart.State = "Paid";
                     else return Refuse(cart.State == "WaitingForSms" ? "Rangur SMS kóði." : "Ekki er hægt að staðfesta körfuna.");
                     return Status(cart);
                 case "Checkout/CheckCart":
@@ -112,6 +118,17 @@ public sealed class TalvonoServer : IDisposable
             }
         }
         return null;
+    }
+
+    private object Customer(string id, bool confirm)
+    {
+        if (!_carts.TryGetValue(id, out var cart)) return null;
+        lock (cart)
+        {
+            if (confirm && cart.State != "WaitingForCustomer") return Refuse("Ekki er hægt að staðfesta körfuna.");
+            if (confirm) cart.State = "Paid";
+            return new { cart.Identifier, cart.Amount, cart.Reference, cart.SmsCode, cart.State };
+        }
     }
 
     private static object Refuse(string message) => new { Success = false, ResultCode = 400, Message = message };

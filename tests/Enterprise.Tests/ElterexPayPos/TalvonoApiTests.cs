@@ -1,4 +1,5 @@
 using System.Net;
+using System.Text.Json.Nodes;
 using Elterex.Pay.Pos.Helpers;
 using Elterex.Pay.Pos.Services;
 using Elterex.Pay.Pos.Services.Contracts;
@@ -26,7 +27,9 @@ public class TalvonoApiTests : IDisposable
         var id = Insert(api);
         var holder = api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "0101302989" });
         Assert.True(holder.Success && !holder.PaymentSuccessful);
-        Assert.True(api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = "1234" }).PaymentSuccessful);
+        // the code the stand-in sent the customer, read from its customer side
+        var code = (string)JsonNode.Parse(new HttpClient().GetStringAsync($"http://127.0.0.1:{_server.Port}/Customer/{id}").Result)!["SmsCode"];
+        Assert.True(api.ConfirmCart(new ConfirmCartRequest { TransactionId = id, Identifier = code }).PaymentSuccessful);
         var check = api.CheckCart(new CheckCartRequest { TransactionId = id });
         Assert.True(check.PaymentSuccessful);
         Assert.Contains("INV-1", check.PaymentInfo.SerializeToJson());

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Text.Json.Nodes;
 using Xpress.Services.Talvono;
 using static Xpress.Services.Talvono.TalvonoClient;
 
@@ -25,6 +26,9 @@ public class TalvonoPaymentTests : IDisposable
         CartItemRequests = new() { new InsertCartItemRequest { ProductNo = "100", Name = "Húfa" } }
     };
 
+    /// <summary>The customer's side of the stand-in: what the customer was sent, or (POST) their confirmation.</summary>
+    private string Customer(string id) => $"http://127.0.0.1:{_server.Port}/Customer/{id}";
+
     private PaymentResponse Next() => _reports.TryTake(out var r, TimeSpan.FromSeconds(10)) ? r : throw new TimeoutException();
 
     [Fact]
@@ -34,13 +38,25 @@ public class TalvonoPaymentTests : IDisposable
         var cart = await processor.StartPaymentAsync(Cart("0101302989"), CancellationToken.None, new Reports(_reports));
         Assert.True(Next().ResultCodeValue.ConfirmInSms);
 
-        Assert.False((await processor.ConfirmAsync(cart.TransactionId, "12", CancellationToken.None)).ResultCodeValue.IsPaymentCompleted);
-        Assert.True((await processor.ConfirmAsync(cart.TransactionId, "1234", CancellationToken.None)).ResultCodeValue.IsPaymentCompleted);
+        var code = (string)JsonNode.Parse(await new HttpClient().GetStringAsync(Customer(cart.TransactionId)))!["SmsCode"];
+        Assert.False((await processor.ConfirmAsync(cart.TransactionId, $"{(int.Parse(code) + 1) % 10000:D4}", CancellationToken.None)).ResultCodeValue.IsPaymentCompleted);
+        Assert.True((await processor.ConfirmAsync(cart.TransactionId, code, CancellationToken.None)).ResultCodeValue.IsPaymentCompleted);
 
         PaymentResponse last;
         while (!(last = Next()).ResultCodeValue.IsTerminal) { }
         Assert.True(last.ResultCodeValue.IsPaymentCompleted);
         Assert.Equal(4990, last.PaymentInfo.Amount);
+    }
+
+    [Fact]
+    public async Task PhoneCartIsPaidWhenTheCustomerConfirms()
+    {
+        var cart = await Processor().StartPaymentAsync(Cart("6912345"), CancellationToken.None, new Reports(_reports));
+        Assert.False(Next().ResultCodeValue.IsTerminal);
+        await new HttpClient().PostAsync(Customer(cart.TransactionId), null);
+        PaymentResponse last;
+        while (!(last = Next()).ResultCodeValue.IsTerminal) { }
+        Assert.True(last.ResultCodeValue.IsPaymentCompleted);
     }
 
     [Fact]
