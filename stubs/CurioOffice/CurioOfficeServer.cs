@@ -1,6 +1,7 @@
 // Stand-in for the Curio time-clock JSON-RPC server (api.curiooffice.com/coapi.json) that
 // 002_CurioTimeApi posts to. It runs on 127.0.0.1 and answers from what it is sent: user.auth
-// gives a token when the password matches the company's, ct.startTime/ct.stopTime answer by token.
+// gives a token when the password is one of the company's employee codes, and ct.startTime/
+// ct.stopTime run that employee's own timer, found by the token.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,15 +17,15 @@ namespace CurioOffice;
 public sealed class CurioOfficeServer : IDisposable
 {
     private readonly HttpListener _listener = new();
-    private readonly IReadOnlyDictionary<string, string> _passwords;
+    private readonly IReadOnlyDictionary<string, string[]> _codes;
     private readonly ConcurrentDictionary<string, string> _sessions = new();
     private readonly ConcurrentDictionary<string, bool> _running = new();
 
     public int Port { get; }
 
-    public CurioOfficeServer(IReadOnlyDictionary<string, string> passwordsByCompany)
+    public CurioOfficeServer(IReadOnlyDictionary<string, string[]> employeeCodesByCompany)
     {
-        _passwords = passwordsByCompany;
+        _codes = employeeCodesByCompany;
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         Port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -59,21 +60,22 @@ public sealed class CurioOfficeServer : IDisposable
         if (method == "user.auth")
         {
             var db = p.GetProperty("db").GetString();
-            if (_passwords.TryGetValue(db, out var pwd) && pwd == p.GetProperty("password").GetString())
+            var code = p.GetProperty("password").GetString();
+            if (_codes.TryGetValue(db, out var codes) && Array.IndexOf(codes, code) >= 0)
             {
                 var token = Guid.NewGuid().ToString("N");
-                _sessions[token] = db;
+                _sessions[token] = db + "/" + code;
                 result = new { status = 0, token };
             }
             else
                 result = new { status = 1, error = "Invalid login" };
         }
-        else if (!_sessions.TryGetValue(p.GetProperty("session").GetString(), out var company))
+        else if (!_sessions.TryGetValue(p.GetProperty("session").GetString(), out var employee))
             result = new { status = 1, error = "Invalid session" };
         else if (method == "ct.startTime")
-            result = _running.TryAdd(company, true) ? new { status = 0, message = "ok" } : new { status = 1, error = "Timer already running" };
+            result = _running.TryAdd(employee, true) ? new { status = 0, message = "ok" } : new { status = 1, error = "Timer already running" };
         else if (method == "ct.stopTime")
-            result = _running.TryRemove(company, out _) ? new { status = 0, @out = "null" } : (object)new { status = 1, error = "No timer running" };
+            result = _running.TryRemove(employee, out _) ? new { status = 0, @out = "null" } : (object)new { status = 1, error = "No timer running" };
         else
             result = new { status = 1, error = "Unknown method " + method };
         return new { jsonrpc = "2.0", result, id };

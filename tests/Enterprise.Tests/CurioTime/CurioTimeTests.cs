@@ -5,7 +5,7 @@ namespace Enterprise.Tests.CurioTime;
 
 public class CurioTimeTests : IDisposable
 {
-    private readonly CurioOfficeServer _server = new(new Dictionary<string, string> { ["shop"] = "secret" });
+    private readonly CurioOfficeServer _server = new(new Dictionary<string, string[]> { ["shop"] = ["1111", "2222"] });
 
     private sealed class ToStandIn(int port) : DelegatingHandler(new HttpClientHandler())
     {
@@ -21,11 +21,19 @@ public class CurioTimeTests : IDisposable
     [Fact]
     public async Task SignsInStartsAndStopsTheClock()
     {
-        var clock = Clock("secret");
+        var clock = Clock("1111");
         Assert.False(string.IsNullOrEmpty(await clock.LoginAsync()));
         Assert.Equal("ok", await clock.StartTime());
         Assert.Equal("ok", await clock.StopTime(true, "Project X"));
         Assert.Equal("Error stopping time: No timer running", await clock.StopTime());
+    }
+
+    [Fact]
+    public async Task EachEmployeeClocksInWithTheirOwnCode()
+    {
+        Assert.Equal("ok", await Clock("1111").StartTime());
+        Assert.Equal("ok", await Clock("2222").StartTime());
+        Assert.Equal("ok", await Clock("1111").StopTime());
     }
 
     [Fact]
