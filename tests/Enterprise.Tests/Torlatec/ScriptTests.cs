@@ -43,6 +43,8 @@ public class ScriptTests
         var line = new DebtorOrderLineClient { Qty = 3, Price = 250 };
         compiled.Evaluate(line, null);
         Assert.Equal(("Bulk 3", 225d), (line.Text, line.Price));
+        script.parse("rec.Price = 0", ScriptType.Double).Evaluate(line, null);
+        Assert.Equal(0d, line.Price);
         Assert.Null(script.parse("rec.NoSuchField = 1", ScriptType.Double));
     }
 

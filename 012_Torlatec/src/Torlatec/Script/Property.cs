@@ -18,8 +18,8 @@ namespace Torlatec.Script
         }
 
         /// <summary>
-        /// A zero, empty or DateTime.MinValue right side yields null. Assigning 0 or "" therefore
-        /// stores null in the property.
+        /// A zero, empty or DateTime.MinValue right side yields null; a plain assignment of it
+        /// writes the property type's default.
         /// </summary>
         private object getValue() {
             if (right != null) {
@@ -319,7 +319,7 @@ namespace Torlatec.Script
                     // reach the object that owns the target property.
                     if (DoSet && (i + 1) == len) {
                         if (index == null) {
-                            var value = Convert.ChangeType(newValue, pi.PropertyType);
+                            var value = newValue == null && pi.PropertyType.IsValueType ? Activator.CreateInstance(pi.PropertyType) : Convert.ChangeType(newValue, pi.PropertyType);
                             pi.SetValue(obj, value);
                         } else {
                             // A user field has its index set by Compile. The value goes through
