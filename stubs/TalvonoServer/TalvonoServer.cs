@@ -104,7 +104,7 @@ public sealed class TalvonoServer : IDisposable
                         cart.State = Regex.IsMatch(identifier, @"^(354)?[678]\d{6}$") ? "WaitingForCustomer" : "WaitingForSms";
                         if (cart.State == "WaitingForSms") cart.SmsCode = Random.Shared.Next(10000).ToString("D4");
                         Console.WriteLine(cart.SmsCode != null ? $"SMS to {identifier}: {cart.SmsCode}"
-                            : $"{identifier} is asked to pay {cart.Amount}; the customer confirms: curl -X POST http://127.0.0.1:{Port}/Customer/{request["TransactionId"]}");
+                            : $"{identifier} is asked to pay {cart.Amount}; the customer confirms: curl -d '' http://127.0.0.1:{Port}/Customer/{request["TransactionId"]}");
                     }
                     else if (cart.State == "WaitingForSms" && identifier == cart.SmsCode) cart.State = "Paid";
                     else return Refuse(cart.State == "WaitingForSms" ? "Rangur SMS kóði." : "Ekki er hægt að staðfesta körfuna.");
