@@ -118,7 +118,7 @@ public class TransactionManager
     public void ProcessVoid(Payment payment)
     {
         if (!InSession()) return;
-        var original = Journal.Update(j => j.LastOrDefault(p => p.AppSpecificData == payment.AppSpecificData && p.Type != TransactionType.VOID
+        var original = Journal.Read(j => j.LastOrDefault(p => p.AppSpecificData == payment.AppSpecificData && p.Type != TransactionType.VOID
                                                                && !j.Any(v => v.ReferencePaymentId == p.PaymentId)));
         Complete(payment, TransactionType.VOID, original?.Amount ?? 0, original);
     }
@@ -133,7 +133,7 @@ public class TransactionManager
     /// <summary>Uploads the offline (store-and-forward) payments.</summary>
     public Status PerformSafUpload()
     {
-        Journal?.Update(j => { for (var i = 0; i < j.Count; i++) j[i] = j[i] with { IsOnline = true }; return j; });
+        Journal?.Update(j => { for (var i = 0; i < j.Count; i++) j[i] = j[i] with { IsOnline = true }; });
         return Ok;
     }
 
@@ -158,7 +158,7 @@ public class TransactionManager
             type, request.PaymentType, request.RequestedAmounts?.Total?.Value, amount, !request.IsForceOffline, DateTime.Now,
             !approved ? AuthorizationResult.Declined : request.IsForceOffline ? AuthorizationResult.AUTHORIZED_OFFLINE : AuthorizationResult.AUTHORIZED,
             approved ? Random.Shared.Next(1000000).ToString("D6") : null);
-        Journal.Update(j => { j.Add(entry); return j; });
+        Journal.Update(j => j.Add(entry));
         Raise(new PaymentCompletedEvent { Type = PaymentCompletedEvent.EVENT_NAME, Payment = entry.ToPayment() });
     }
 
@@ -185,7 +185,7 @@ public class ReportManager(TransactionManager tm)
 {
     public void QueryTransactions(TransactionQuery query)
     {
-        var found = tm.Journal?.Update(j => (query.IsQueryingLastTransaction ? j.TakeLast(1) : j)
+        var found = tm.Journal?.Read(j => (query.IsQueryingLastTransaction ? j.TakeLast(1) : j)
             .Where(p => (query.PaymentIds.Count == 0 || query.PaymentIds.Contains(p.PaymentId)) && (!query.IsOffline || !p.IsOnline))
             .Select(p => p.ToPayment()).ToList()) ?? new List<Payment>();
         tm.Raise(new TransactionQueryEvent { Status = tm.Journal == null ? 101 : 0, Payments = found });
@@ -202,16 +202,23 @@ internal sealed class Journal(string address)
     private readonly string _path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
         "FenleZo", Uri.EscapeDataString(address) + ".json");
 
+    private List<Entry> Load() => File.Exists(_path) ? JsonSerializer.Deserialize<List<Entry>>(File.ReadAllText(_path)) : new List<Entry>();
+
+    /// <summary>Answers from the journal's entries.</summary>
+    public T Read<T>(Func<List<Entry>, T> read)
+    {
+        lock (Gate) return read(Load());
+    }
+
     /// <summary>Runs the change on the journal's entries and keeps the entries it leaves.</summary>
-    public T Update<T>(Func<List<Entry>, T> change)
+    public void Update(Action<List<Entry>> change)
     {
         lock (Gate)
         {
-            var entries = File.Exists(_path) ? JsonSerializer.Deserialize<List<Entry>>(File.ReadAllText(_path)) : new List<Entry>();
-            var result = change(entries);
+            var entries = Load();
+            change(entries);
             Directory.CreateDirectory(Path.GetDirectoryName(_path)!);
             File.WriteAllText(_path, JsonSerializer.Serialize(entries));
-            return result;
         }
     }
 }
