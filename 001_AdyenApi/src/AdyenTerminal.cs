@@ -62,6 +62,7 @@ namespace AdyenApi
 
                 // pay only subscribes the handler; MonitorPaymentAsync must be called afterwards
                 // to send the request and wait for the reply.
+                AdyenComm.MessageReceived -= OnMessageReceived;
                 AdyenComm.MessageReceived += OnMessageReceived;
             }
             else
@@ -126,6 +127,7 @@ namespace AdyenApi
 
             // The connector is disposed after every transaction, so the next sale needs a new
             // AdyenTerminal, whose constructor gets the connector again.
+            AdyenComm.MessageReceived -= OnMessageReceived;
             handler.Dispose();
 
             if (statuses != null) monitor.statusesDeserialized = statuses;
@@ -188,8 +190,8 @@ namespace AdyenApi
             monitor.transCurrencyCode = reply.CurrencyCode;
             monitor.responseCode = reply.ResponseCode;
             monitor.authorisationCode = reply.AuthorizationNumber;
-            monitor.cardPan = reply.CardProductName;
-            monitor.cardScheme = reply.CardNumberMasked;
+            monitor.cardPan = reply.CardNumberMasked;
+            monitor.cardScheme = reply.CardProductName;
             monitor.emvAid = reply.EmvAppId;
             monitor.emvTsi = reply.PrintBatchNumber;
             monitor.emvTvr = reply.PrintStan;
