@@ -84,6 +84,11 @@ public class BasketEventBase : IDisposable
         }
     }
 
+    ~BasketEventBase()
+    {
+        Dispose(false);
+    }
+
     public void Dispose()
     {
         Dispose(true);
