@@ -209,8 +209,9 @@ namespace FenleZo {
                             ReleaseNativeReference(handle);
                         }
                         // The holder is freed with the same 8-byte size it was allocated with.
-                        // adapter_ is not cleared here, so a second Dispose would free it again.
+                        // adapter_ is cleared here, so a second Dispose finds nothing to free.
                         delete((void*)adapter, (uint)8u);
+                        this.adapter_ = null;
                     }
                     GC.KeepAlive(this);
                 };
