@@ -68,11 +68,13 @@ namespace FenleZo {
             }
         }
         /// <summary>
-        /// Copying an empty holder throws when the null value_ is unboxed.
+        /// Copying an empty holder yields an empty holder.
         /// </summary>
         public  OptionalEncryptedData( OptionalEncryptedData orig) {
-            var item = orig.get_value();
-            value_ = (System.ValueType)item;
+            if( orig.has_value()) {
+                var item = orig.get_value();
+                value_ = (System.ValueType)item;
+            }
             has_value_ = orig.has_value();
         }
         public  OptionalEncryptedData() {
