@@ -63,6 +63,7 @@ namespace FenleZo
             }
             // Frees exactly the 8 bytes of the holder. The size must match the allocation.
             Module1.delete(target, 8);
+            target_ = null;
             }
             GC.KeepAlive(this);
         }
@@ -148,6 +149,7 @@ namespace FenleZo
             var target = target_;
             if (((target) != null))
             {
+            target_ = null;
             var inner = target;
             // Word 1 is read before delete frees the holder. A zero value skips Module1.dbt.
             var decref_delegate_target = ((uint)((((int*)(inner))[1])));
@@ -236,6 +238,7 @@ namespace FenleZo
             var target = target_;
             if (((target) != null))
             {
+            target_ = null;
             var inner = target;
             // Word 1 is read before delete. A zero value skips the Module1.dbt call.
             var decref_delegate_target = ((uint)((((int*)(inner))[1])));
@@ -488,6 +491,7 @@ namespace FenleZo
             var target = adapter_;
             if (((target) != null))
             {
+            adapter_ = null;
             var inner = target;
             // The int cast assumes 32-bit pointers: word 0 and word 1 sit at byte offsets 0 and 4
             // of the 8-byte holder.
