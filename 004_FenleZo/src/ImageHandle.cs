@@ -48,6 +48,7 @@ namespace FenleZo
         }
           // Frees the 8-byte native block itself after its inner buffer.
           Module1.delete(target_, 8);
+          target_ = null;
         }
       }
       GC.KeepAlive(this);
