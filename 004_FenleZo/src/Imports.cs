@@ -54,7 +54,7 @@ namespace FenleZo
     /// </summary>
     public OptionalEncryptionType(OptionalEncryptionType orig)
     {
-      this.value_ = (System.Enum)orig.get_value();
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
 
@@ -155,7 +155,7 @@ namespace FenleZo
 
     public OptionalPinType(OptionalPinType orig)
     {
-      this.value_ = (System.Enum)orig.get_value();
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
 
@@ -256,6 +256,7 @@ namespace FenleZo
           Module1.dbt(superB_counter);
         }
         Module1.delete((void*)c_target, 8u);
+        this.target_ = null;
       }
       System.GC.KeepAlive((object)this);
     }
@@ -458,8 +459,7 @@ namespace FenleZo
     /// </summary>
     public OptionalReaderParameters(OptionalReaderParameters orig)
     {
-      ReaderParameters value_tmp = orig.get_value();
-      this.value_ = (System.ValueType)value_tmp;
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
 
@@ -536,6 +536,7 @@ namespace FenleZo
           Module1.dbt(superB_counter);
         }
         Module1.delete((void*)c_target, 8u);
+        this.target_ = null;
       }
       System.GC.KeepAlive((object)this);
     }
@@ -619,7 +620,7 @@ namespace FenleZo
 
     public OptionalTransactionManagerState(OptionalTransactionManagerState orig)
     {
-      this.value_ = (System.Enum)orig.get_value();
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
 
@@ -713,6 +714,7 @@ namespace FenleZo
           Module1.dbt(superB_counter);
         }
         Module1.delete((void*)c_target, 8u);
+        this.target_ = null;
       }
       System.GC.KeepAlive((object)this);
     }
@@ -788,6 +790,7 @@ namespace FenleZo
           Module1.dbt(superB_counter);
         }
         Module1.delete((void*)c_target, 8u);
+        this.target_ = null;
       }
       System.GC.KeepAlive((object)this);
     }
@@ -898,7 +901,7 @@ namespace FenleZo
 
     public OptionalTransactionResult(OptionalTransactionResult orig)
     {
-      this.value_ = (System.Enum)orig.get_value();
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
 
@@ -1037,6 +1040,7 @@ namespace FenleZo
           Module1.dbt(superB_counter);
         }
         Module1.delete((void*)c_adapter_, 8u);
+        adapter_ = null;
       }
       System.GC.KeepAlive((object)this);
     }
