@@ -29,6 +29,7 @@ namespace FenleZo {
         }
         private unsafe void ReleaseTarget() {
             var target = target_;
+            target_ = null;
             if (target != null) {
                 // The word at offset 4 holds a native reference; zero means there is nothing to
                 // release through dbt.
