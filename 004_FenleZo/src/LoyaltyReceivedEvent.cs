@@ -36,6 +36,7 @@ namespace FenleZo {
                 // The outer 8-byte block is freed after its contents, because the inner reference
                 // is read from it.
                 FenleZo.Module1.delete(target, 8);
+                target_ = null;
             }
             GC.KeepAlive(this);
         }
