@@ -37,6 +37,7 @@ namespace FenleZo {
                 // The 8-byte outer block is deleted only after the inner reference has been
                 // released.
                 FenleZo.Module1.delete(target, 8);
+                target_ = null;
             }
             GC.KeepAlive(this);
         }
