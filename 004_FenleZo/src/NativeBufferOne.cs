@@ -46,6 +46,7 @@ public class NativeBufferOne : IDisposable
             break;
         }
         Module1.delete((void*) targetAddress, 8U);
+        this.target_ = null;
       }
       GC.KeepAlive((object) this);
     }
