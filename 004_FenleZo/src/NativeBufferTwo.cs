@@ -45,6 +45,7 @@ public class NativeBufferTwo : IDisposable
             break;
         }
         Module1.delete((void*) targetAddress, 8U);
+        this.target_ = null;
       }
       GC.KeepAlive((object) this);
     }
