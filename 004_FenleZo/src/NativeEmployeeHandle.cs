@@ -12,7 +12,7 @@ namespace FenleZo
 
 		/// <summary>
 		/// Releases the shared reference only when it is nonzero, then frees the holder. Calling
-		/// this twice frees the same memory twice because target_ keeps its value.
+		/// this twice is harmless because target_ is cleared after the holder is freed.
 		/// </summary>
 		private unsafe void ReleaseTarget()
 		{
@@ -25,6 +25,7 @@ namespace FenleZo
 					Module1.ReleaseSharedReference(reference);
 				}
 				Module1.delete(ptr, 8u);
+				target_ = null;
 			}
 			GC.KeepAlive(this);
 		}
