@@ -45,6 +45,7 @@ namespace FenleZo
             {
                 Module1.ReleaseHandle(t);
             }
+                target_ = null;
                 Module1.delete(target, 8);
             }
             GC.KeepAlive(this);
