@@ -38,6 +38,7 @@ namespace FenleZo
             var t = target_;
             if(null != t)
             {
+                target_ = null;
                 // The handle count at offset 4 is only released when nonzero; the 8-byte native
                 // block is always deleted.
                 var t_cnt = *(uint*)((byte*)t + 4);
