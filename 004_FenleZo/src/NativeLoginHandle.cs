@@ -9,8 +9,7 @@ namespace FenleZo
 
 		/// <summary>
 		/// Releases the shared reference stored at offset 4 when it is nonzero, then frees the
-		/// 8-byte holder. target_ is not cleared afterwards, so a second release would free the
-		/// same pointer again.
+		/// 8-byte holder. target_ is cleared afterwards, so a second release does nothing.
 		/// </summary>
 		private unsafe void ReleaseTarget()
 		{
@@ -23,6 +22,7 @@ namespace FenleZo
 					Module1.ReleaseSharedReference(reference);
 				}
 				Module1.delete(ptr, 8u);
+				target_ = null;
 			}
 			// Keeps this wrapper alive until the native release has finished, so a finalizer
 			// cannot run in the middle of it.
