@@ -46,6 +46,7 @@ namespace FenleZo
                 Module1.ReleaseHandle(t);
             }
                 Module1.delete(target, 8);
+                target_ = null;
             }
             GC.KeepAlive(this);
         }
