@@ -44,6 +44,7 @@ namespace FenleZo {
                         }
                         // The 8-byte size must match the size of the native block being freed.
                         delete((void*)target, (uint)8u);
+                        this.target_ = null;
                     }
                     GC.KeepAlive(this);
                 };
