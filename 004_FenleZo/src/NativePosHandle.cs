@@ -35,8 +35,8 @@ namespace FenleZo
 		}
 
 		/// <summary>
-		/// Skips the shared release when the id is 0, then deletes the holder; repeated calls reuse
-		/// the stale pointer.
+		/// Skips the shared release when the id is 0, then deletes the holder; repeated calls find
+		/// the pointer cleared and do nothing.
 		/// </summary>
 		private unsafe void ReleaseTarget()
 		{
@@ -49,6 +49,7 @@ namespace FenleZo
 					Module1.ReleaseSharedReference(reference);
 				}
 				Module1.delete(ptr, 8u);
+				target_ = null;
 			}
 			GC.KeepAlive(this);
 		}
