@@ -41,6 +41,7 @@ namespace FenleZo
 		private unsafe void ReleaseTarget()
 		{
 			NativeStd.NativeHandleUa* ptr = target_;
+			target_ = null;
 			if (ptr != null)
 			{
 				uint reference = (uint)(*(int*)((nint)ptr + 4));
