@@ -61,6 +61,7 @@ namespace FenleZo
 				{
 					Module1.dbt(autoUnref);
 				}
+				target_ = null;
 				Module1.delete(handle, 8u);
 			}
 			GC.KeepAlive(this);
