@@ -82,12 +82,14 @@ namespace FenleZo {
             }
         }
         /// <summary>
-        /// Unboxing fails if orig is empty, because value_ is then null; only copy holders that
-        /// have a value.
+        /// If orig is empty, value_ stays null and no unboxing is done; only holders that
+        /// have a value are unboxed.
         /// </summary>
         public  OptionalNavigatorSettings( OptionalNavigatorSettings orig) {
-            var item = orig.get_value();
-            value_ = (System.ValueType)item;
+            if (orig.has_value()) {
+                var item = orig.get_value();
+                value_ = (System.ValueType)item;
+            }
             has_value_ = orig.has_value();
         }
         public  OptionalNavigatorSettings() {
