@@ -35,6 +35,7 @@ namespace FenleZo {
                 }
                 // Frees the 8-byte outer block last, after reading and releasing what it contains.
                 FenleZo.Module1.delete(target, 8);
+                target_ = null;
             }
             GC.KeepAlive(this);
         }
