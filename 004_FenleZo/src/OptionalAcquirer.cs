@@ -41,9 +41,11 @@ namespace FenleZo {
             return default(Nullable<Acquirer>);
         }
         public OptionalAcquirer(OptionalAcquirer orig) {
-            // This unboxes before has_value is checked, so copying an empty optional throws.
-            var orig_value = orig.get_value();
-            value_ = orig_value;
+            // The value is unboxed only when present, so copying an empty optional leaves it null.
+            if (orig.has_value()) {
+                var orig_value = orig.get_value();
+                value_ = orig_value;
+            }
             has_value_ = orig.has_value();
         }
         public OptionalAcquirer() {
