@@ -42,11 +42,11 @@ namespace FenleZo {
             return default(Nullable<AllowedPendingSAFAmount>);
         }
         /// <summary>
-        /// get_value is called before has_value is copied; on an empty original the cast of a null
-        /// value_ to the struct fails, so only copy a filled optional.
+        /// get_value is only called when the original holds a value; an empty original gives an
+        /// empty copy.
         /// </summary>
         public OptionalAllowedPendingSAFAmount(OptionalAllowedPendingSAFAmount orig) {
-            var orig_value = orig.get_value();
+            var orig_value = orig.has_value() ? (ValueType)orig.get_value() : null;
             value_ = orig_value;
             has_value_ = orig.has_value();
         }
