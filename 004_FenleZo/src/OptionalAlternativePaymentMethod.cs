@@ -40,8 +40,8 @@ namespace FenleZo {
             return default(Nullable<AlternativePaymentMethod>);
         }
         public OptionalAlternativePaymentMethod(OptionalAlternativePaymentMethod orig) {
-            // The cast runs before has_value is read, so an empty original makes this copy throw.
-            var orig_value = orig.get_value();
+            // The stored value is copied without a cast, so an empty original copies as empty.
+            var orig_value = orig.value_;
             value_ = orig_value;
             has_value_ = orig.has_value();
         }
