@@ -55,14 +55,17 @@ public sealed partial class OptionalBatteryStatus : IOptionalBatteryStatus
     }
 
     /// <summary>
-    /// Unboxes orig's value first, so an empty source gives a null value_ to unbox.
+    /// Unboxes orig's value only when it holds one, so an empty source stays empty.
     /// </summary>
     unsafe public OptionalBatteryStatus(OptionalBatteryStatus orig)
     {
         BatteryStatus status;
-        status = orig.get_value();
-        value_ = (System.ValueType)status;
         has_value_ = orig.has_value();
+        if (has_value_)
+        {
+            status = orig.get_value();
+            value_ = (System.ValueType)status;
+        }
     }
 
     unsafe public OptionalBatteryStatus()
