@@ -57,9 +57,9 @@ namespace FenleZo
 		/// </summary>
 		public OptionalBluetoothSetupStatus(OptionalBluetoothSetupStatus orig)
 		{
-			// Copying an undefined source throws, because the null box is unboxed before the flag
-			// is read.
-			value_ = (Enum)orig.get_value();
+			// Copies the boxed value and the flag as they are; an undefined source stays
+			// undefined.
+			value_ = orig.value_;
 			has_value_ = orig.has_value();
 		}
 
