@@ -42,7 +42,7 @@ namespace FenleZo
         }
         public OptionalCmvAuthenticationMethod(OptionalCmvAuthenticationMethod orig)
         {
-            value_ = orig.get_value();
+            value_ = orig.value_;
             has_value_ = orig.has_value();
         }
         public OptionalCmvAuthenticationMethod()
