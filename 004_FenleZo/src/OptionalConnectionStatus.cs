@@ -43,9 +43,11 @@ namespace FenleZo {
             return default(Nullable<ConnectionStatus>);
         }
         public OptionalConnectionStatus(OptionalConnectionStatus orig) {
-            // Unboxing a null value_ throws, so the original must hold a value.
-            var orig_value = orig.get_value();
-            value_ = orig_value;
+            // Unboxing a null value_ throws, so the value is copied only when present.
+            if (orig.has_value()) {
+                var orig_value = orig.get_value();
+                value_ = orig_value;
+            }
             has_value_ = orig.has_value();
         }
         public OptionalConnectionStatus() {
