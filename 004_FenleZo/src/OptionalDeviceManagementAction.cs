@@ -56,11 +56,11 @@ public sealed partial class OptionalDeviceManagementAction : IOptionalDeviceMana
     }
 
     /// <summary>
-    /// Reads orig's value before its flag, so copying an empty optional unboxes a null value_.
+    /// Copies orig's boxed value and its flag as they are, so an empty optional stays empty.
     /// </summary>
     unsafe public OptionalDeviceManagementAction(OptionalDeviceManagementAction orig)
     {
-        value_ = (System.Enum)orig.get_value();
+        value_ = orig.value_;
         has_value_ = orig.has_value();
     }
 
