@@ -37,14 +37,13 @@ namespace FenleZo
             return tmp;
         }
         /// <summary>
-        /// Reads orig.get_value() before has_value(), so copying an empty optional throws when
-        /// value_ is null and the struct unboxes.
+        /// Reads orig.get_value() only when orig.has_value() is true, so copying an empty optional
+        /// leaves value_ at its default.
         /// </summary>
         public OptionalDeviceVitals(OptionalDeviceVitals orig)
         {
-            var o = orig.get_value();
-            value_ = o;
             has_value_ = orig.has_value();
+            value_ = has_value_ ? orig.get_value() : default(System.ValueType);
         }
         public OptionalDeviceVitals()
         {
