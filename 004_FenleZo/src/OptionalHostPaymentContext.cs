@@ -39,13 +39,13 @@ namespace FenleZo
             return tmp;
         }
         /// <summary>
-        /// get_value() is called before the presence check, so copying an empty optional throws
-        /// when it unboxes the null value_.
+        /// get_value() is called only after the presence check, so an empty optional
+        /// is copied as empty without unboxing the null value_.
         /// </summary>
         public OptionalHostPaymentContext(OptionalHostPaymentContext orig)
         {
-            var o = orig.get_value();
-            value_ = o;
+            if(orig.has_value())
+                value_ = orig.get_value();
             has_value_ = orig.has_value();
         }
         public OptionalHostPaymentContext()
