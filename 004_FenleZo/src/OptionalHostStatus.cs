@@ -55,14 +55,17 @@ public sealed partial class OptionalHostStatus : IOptionalHostStatus
     }
 
     /// <summary>
-    /// Unboxes orig's value before reading its flag, so an empty source unboxes a null value_.
+    /// Reads orig's flag before unboxing its value, so an empty source leaves value_ null.
     /// </summary>
     unsafe public OptionalHostStatus(OptionalHostStatus orig)
     {
         HostStatus status;
-        status = orig.get_value();
-        value_ = (System.ValueType)status;
         has_value_ = orig.has_value();
+        if (has_value_)
+        {
+            status = orig.get_value();
+            value_ = (System.ValueType)status;
+        }
     }
 
     unsafe public OptionalHostStatus()
