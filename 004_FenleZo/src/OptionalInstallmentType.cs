@@ -31,7 +31,7 @@ namespace FenleZo
       }
     }
     public OptionalInstallmentType(OptionalInstallmentType orig) {
-      this.value_ = (InstallmentType)orig.get_value();
+      this.value_ = orig.has_value() ? (System.Enum)(InstallmentType)orig.get_value() : null;
       this.has_value_ = orig.has_value();
     }
     public OptionalInstallmentType() {
