@@ -57,12 +57,12 @@ public sealed partial class OptionalItemType : IOptionalItemType
     }
 
     /// <summary>
-    /// The copy constructor reads get_value before has_value, so copying an empty optional unboxes
-    /// a null value_.
+    /// The copy constructor reads get_value only when orig has a value, so copying an empty optional
+    /// leaves value_ null.
     /// </summary>
     unsafe public OptionalItemType(OptionalItemType orig)
     {
-        value_ = (System.Enum)orig.get_value();
+        value_ = orig.has_value() ? (System.Enum)orig.get_value() : null;
         has_value_ = orig.has_value();
     }
 
