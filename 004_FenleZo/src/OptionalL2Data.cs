@@ -31,11 +31,16 @@ namespace FenleZo
       }
     }
     public OptionalL2Data(OptionalL2Data orig) {
-      // Reads orig's value before the presence flag, so copying an empty optional unboxes null and
-      // throws.
-      L2Data out_p = orig.get_value();
-      this.value_ = out_p;
+      // Reads orig's value only after checking the presence flag, so copying an empty optional
+      // yields an empty optional.
       this.has_value_ = orig.has_value();
+      if (this.has_value_) {
+        L2Data out_p = orig.get_value();
+        this.value_ = out_p;
+      }
+      else {
+        this.value_ = null;
+      }
     }
     public OptionalL2Data() {
       this.value_ = null;
