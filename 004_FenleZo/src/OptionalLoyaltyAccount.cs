@@ -55,15 +55,18 @@ public sealed partial class OptionalLoyaltyAccount : IOptionalLoyaltyAccount
     }
 
     /// <summary>
-    /// Unboxes orig's value before checking has_value, so an empty source gives a null value_ to
-    /// unbox.
+    /// Copies orig's value only when has_value is true, so an empty source gives an empty copy.
     /// </summary>
     unsafe public OptionalLoyaltyAccount(OptionalLoyaltyAccount orig)
     {
         LoyaltyAccount account;
-        account = orig.get_value();
-        value_ = (System.ValueType)account;
+        value_ = null;
         has_value_ = orig.has_value();
+        if (has_value_)
+        {
+            account = orig.get_value();
+            value_ = (System.ValueType)account;
+        }
     }
 
     unsafe public OptionalLoyaltyAccount()
