@@ -30,8 +30,8 @@ namespace FenleZo
       }
     }
     public OptionalLoyaltyType(OptionalLoyaltyType orig) {
-      // Casting orig's value throws when orig is empty, because null cannot become an enum.
-      this.value_ = (LoyaltyType)orig.get_value();
+      // An empty orig leaves the value null, because null cannot become an enum.
+      this.value_ = orig.has_value() ? (System.Enum)orig.get_value() : null;
       this.has_value_ = orig.has_value();
     }
     public OptionalLoyaltyType() {
