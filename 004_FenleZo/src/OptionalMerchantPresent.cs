@@ -41,7 +41,7 @@ namespace FenleZo
         }
         public OptionalMerchantPresent(OptionalMerchantPresent orig)
         {
-            value_ = orig.get_value();
+            value_ = orig.value_;
             has_value_ = orig.has_value();
         }
         public OptionalMerchantPresent()
