@@ -35,7 +35,7 @@ namespace FenleZo {
         /// from the default.
         /// </summary>
         public  OptionalNavigatorAccessibilityMode( OptionalNavigatorAccessibilityMode orig) {
-            value_ = orig.get_value();
+            value_ = orig.value_;
             has_value_ = orig.has_value();
         }
         public  OptionalNavigatorAccessibilityMode() {
