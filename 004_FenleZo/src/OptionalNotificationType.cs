@@ -34,7 +34,7 @@ namespace FenleZo {
         /// Copies the value even when orig is empty, so check has_value before using it.
         /// </summary>
         public  OptionalNotificationType( OptionalNotificationType orig) {
-            value_ = orig.get_value();
+            value_ = orig.value_;
             has_value_ = orig.has_value();
         }
         public  OptionalNotificationType() {
