@@ -30,8 +30,8 @@ namespace FenleZo
       }
     }
     public OptionalOrderType(OptionalOrderType orig) {
-      // Throws when orig is empty, since null cannot be cast to the enum.
-      this.value_ = (OrderType)orig.get_value();
+      // Copies the stored value directly, which stays null when orig is empty.
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
     public OptionalOrderType() {
