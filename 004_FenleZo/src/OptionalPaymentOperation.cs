@@ -30,8 +30,8 @@ namespace FenleZo
       }
     }
     public OptionalPaymentOperation(OptionalPaymentOperation orig) {
-      // Casting an empty orig throws, because value_ is null.
-      this.value_ = (PaymentOperation)orig.get_value();
+      // Copies the stored value directly, which stays null when orig is empty.
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
     public OptionalPaymentOperation() {
