@@ -48,7 +48,7 @@ namespace FenleZo
 
 public OptionalPaymentType(OptionalPaymentType orig)
 		{
-			value_ = (Enum)orig.get_value();
+			value_ = orig.value_;
 			has_value_ = orig.has_value();
 		}
 
