@@ -56,11 +56,11 @@ public sealed partial class OptionalPowerState : IOptionalPowerState
     }
 
     /// <summary>
-    /// An empty source makes get_value unbox null before has_value is copied.
+    /// Copies the boxed value and has_value of the source, empty or not.
     /// </summary>
     unsafe public OptionalPowerState(OptionalPowerState orig)
     {
-        value_ = (System.Enum)orig.get_value();
+        value_ = orig.value_;
         has_value_ = orig.has_value();
     }
 
