@@ -43,7 +43,7 @@ namespace FenleZo
         }
         public OptionalPrinterStatus(OptionalPrinterStatus orig)
         {
-            value_ = orig.get_value();
+            value_ = orig.value_;
             has_value_ = orig.has_value();
         }
         public OptionalPrinterStatus()
