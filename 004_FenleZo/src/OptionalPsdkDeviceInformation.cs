@@ -62,11 +62,10 @@ namespace FenleZo
 		/// </summary>
 		public OptionalPsdkDeviceInformation(OptionalPsdkDeviceInformation orig)
 		{
-			// get_value unboxes unconditionally, so copying an undefined optional throws on the
-			// null box before has_value is ever checked.
-			PsdkDeviceInformation psdkDeviceInformation = orig.get_value();
-			value_ = (ValueType)psdkDeviceInformation;
+			// get_value unboxes unconditionally, so it is only called when orig holds a
+			// value; an undefined optional copies as undefined.
 			has_value_ = orig.has_value();
+			value_ = has_value_ ? (ValueType)orig.get_value() : null;
 		}
 
 		/// <summary>
