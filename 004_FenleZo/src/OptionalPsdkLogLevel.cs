@@ -54,9 +54,8 @@ namespace FenleZo
 		/// </summary>
 		public OptionalPsdkLogLevel(OptionalPsdkLogLevel orig)
 		{
-			// Copying an undefined source unboxes null and throws; only defined optionals copy
-			// safely.
-			value_ = orig.get_value();
+			// Copies the boxed value directly, so undefined optionals copy as undefined.
+			value_ = orig.value_;
 			has_value_ = orig.has_value();
 		}
 
