@@ -54,8 +54,8 @@ namespace FenleZo
 		/// </summary>
 		public OptionalRoles(OptionalRoles orig)
 		{
-			// Unboxes unconditionally, so copying an undefined source throws.
-			value_ = (Enum)orig.get_value();
+			// Copies the boxed value as is, so an undefined source stays undefined.
+			value_ = orig.value_;
 			has_value_ = orig.has_value();
 		}
 
