@@ -43,7 +43,7 @@ namespace FenleZo {
 		/// Copies both the boxed value and the presence flag from orig.
 		/// </summary>
 		public OptionalTransactionType(OptionalTransactionType orig) {
-			value_ = (System.Enum)orig.get_value();
+			value_ = orig.value_;
 			has_value_ = orig.has_value();
 		}
 
