@@ -44,8 +44,10 @@ namespace FenleZo {
 		/// Copies the boxed struct and the presence flag from orig.
 		/// </summary>
 		public OptionalTypeValue(OptionalTypeValue orig) {
-			var tmpval = orig.get_value();
-			value_ = (System.ValueType)tmpval;
+			if (orig.has_value()) {
+				var tmpval = orig.get_value();
+				value_ = (System.ValueType)tmpval;
+			}
 			has_value_ = orig.has_value();
 		}
 
