@@ -35,6 +35,7 @@ namespace FenleZo {
                 }
                 // The outer 8-byte block is freed after its inner reference.
                 FenleZo.Module1.delete(target, 8);
+                target_ = null;
             }
             GC.KeepAlive(this);
         }
