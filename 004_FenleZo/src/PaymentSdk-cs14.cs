@@ -99,9 +99,14 @@ namespace FenleZo
       }
     }
     public OptionalPaymentOperationHistory(OptionalPaymentOperationHistory orig) {
-      // Copying an empty optional throws, because get_value unboxes null.
-      PaymentOperationHistory out_p = orig.get_value();
-      this.value_ = out_p;
+      // An empty optional is copied without reading its value, since get_value unboxes null.
+      if (orig.has_value()) {
+        PaymentOperationHistory out_p = orig.get_value();
+        this.value_ = out_p;
+      }
+      else {
+        this.value_ = null;
+      }
       this.has_value_ = orig.has_value();
     }
     public OptionalPaymentOperationHistory() {
