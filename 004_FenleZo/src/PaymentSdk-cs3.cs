@@ -48,6 +48,7 @@ namespace FenleZo
         }
           // The 8-byte outer block is deleted last.
           Module1.delete(target_, 8);
+          target_ = null;
         }
       }
       GC.KeepAlive(this);
