@@ -106,9 +106,8 @@ namespace FenleZo
       }
     }
     public OptionalPromotionInfo(OptionalPromotionInfo orig) {
-      // Copying an empty optional throws, because get_value unboxes null.
-      PromotionInfo out_p = orig.get_value();
-      this.value_ = out_p;
+      // The boxed value is copied as is, so an empty optional stays empty.
+      this.value_ = orig.value_;
       this.has_value_ = orig.has_value();
     }
     public OptionalPromotionInfo() {
