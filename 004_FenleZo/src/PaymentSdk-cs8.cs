@@ -47,6 +47,7 @@ namespace FenleZo
         }
           // The 8-byte outer block is deleted after its inner buffer.
           Module1.delete(target_, 8);
+          target_ = null;
         }
       }
       GC.KeepAlive(this);
