@@ -47,6 +47,7 @@ namespace FenleZo
         }
           // The 8-byte outer block is freed last.
           Module1.delete(target_, 8);
+          target_ = null;
         }
       }
       GC.KeepAlive(this);
