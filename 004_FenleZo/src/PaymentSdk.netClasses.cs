@@ -1043,6 +1043,7 @@ namespace FenleZo
                 }
                 // Frees the 8-byte block.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Keeps the wrapper alive until cleanup returns.
             GC.KeepAlive(this);
@@ -1152,6 +1153,7 @@ namespace FenleZo
                 }
                 // Frees the native block with size 8u.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Wrapper stays reachable through the native calls.
             GC.KeepAlive(this);
