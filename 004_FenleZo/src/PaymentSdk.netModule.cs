@@ -92,7 +92,7 @@ namespace FenleZo
         internal NativeStd.FlagBox23* Target
         {
             // Returns the raw pointer without checks; it is null when no native object is held,
-            // and it dangles after Dispose.
+            // and it is null after Dispose.
             get
             {
                 return this.target_;
@@ -122,6 +122,7 @@ namespace FenleZo
                 // The size 8u matches the layout read above: one int at offset 0 and the handle
                 // int at offset 4.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Keeps this wrapper reachable until the native calls above have returned, so a
             // finalizer cannot run while they are still in progress.
@@ -241,7 +242,7 @@ namespace FenleZo
         /// </summary>
         internal NativeStd.FlagBox22* Target
         {
-            // Returns the raw pointer unchecked; it dangles once Dispose has run.
+            // Returns the raw pointer unchecked; it is null once Dispose has run.
             get
             {
                 return this.target_;
@@ -267,6 +268,7 @@ namespace FenleZo
                 }
                 // Deletes the whole 8-byte block, including the handle slot that was already read.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Prevents collection of this wrapper before the native release completes.
             GC.KeepAlive(this);
@@ -408,6 +410,7 @@ namespace FenleZo
                 }
                 // The block size 8u covers the two ints read by this class.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Keeps this wrapper reachable until native cleanup returns.
             GC.KeepAlive(this);
@@ -600,6 +603,7 @@ namespace FenleZo
                 }
                 // Frees the 8-byte native block.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Guarantees the wrapper outlives the native cleanup calls.
             GC.KeepAlive(this);
@@ -726,6 +730,7 @@ namespace FenleZo
                 }
                 // Deletes the native block with size 8u.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Keeps the wrapper alive through native cleanup.
             GC.KeepAlive(this);
@@ -842,6 +847,7 @@ namespace FenleZo
                 }
                 // Frees the 8-byte native block.
                 NativeModule.Delete((void*)target, 8u);
+                this.target_ = null;
             }
             // Wrapper stays reachable until the native calls return.
             GC.KeepAlive(this);
