@@ -25,8 +25,8 @@ namespace FenleZo
 				{
 					cmp = (PaymentSdkBase)obj;
 					// Two SDK wrappers are equal when the first int of their native handles
-					// matches; both must still be undisposed.
-					bool equal = *(int*)target_ == *(int*)cmp.target_;
+					// matches; a disposed one equals none.
+					bool equal = target_ != null && cmp.target_ != null && *(int*)target_ == *(int*)cmp.target_;
 					GC.KeepAlive(this);
 					return equal;
 				}
@@ -90,7 +90,13 @@ namespace FenleZo
 			// keeps the classic look.
 			Application.EnableVisualStyles();
 			// Must run before the first window is created in the process, otherwise it throws.
-			Application.SetCompatibleTextRenderingDefault(false);
+			try
+			{
+				Application.SetCompatibleTextRenderingDefault(false);
+			}
+			catch (InvalidOperationException)
+			{
+			}
 			using (DevicePairingUI pairing_ui = new DevicePairingUI(this))
 			{
 				// Blocks the calling thread in a message loop until the pairing window closes; the
