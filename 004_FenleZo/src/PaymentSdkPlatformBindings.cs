@@ -63,10 +63,10 @@ namespace FenleZo
         }
 
         /// <summary>
-        /// Reads orig.get_value() before checking has_value, so copying an empty instance throws on
-        /// the null unbox.
+        /// Copies the stored value and flag directly, so copying an empty instance yields an empty
+        /// optional.
         /// </summary>
-        public OptionalStatusType(OptionalStatusType orig) { value_ = orig.get_value(); has_value_ = orig.has_value(); }
+        public OptionalStatusType(OptionalStatusType orig) { value_ = orig.value_; has_value_ = orig.has_value(); }
         public OptionalStatusType() { value_ = null; has_value_ = false; }
 
         /// <summary>
@@ -187,12 +187,11 @@ namespace FenleZo
         }
 
         /// <summary>
-        /// Unboxes before copying the flag, so copying an empty instance throws.
+        /// Copies the boxed value as is, so copying an empty instance yields an empty optional.
         /// </summary>
         public OptionalStatusInformation(OptionalStatusInformation orig)
         {
-            StatusInformation value = orig.get_value();
-            value_ = value;
+            value_ = orig.value_;
             has_value_ = orig.has_value();
         }
         public OptionalStatusInformation()
@@ -248,12 +247,13 @@ namespace FenleZo
                 if (handle != 0)
                     Module1.FreeHandle(handle);
                 Module1.delete(t, 8u);
+                target_ = null;
             }
         }
 
         /// <summary>
-        /// Both branches free the native record; target_ is not cleared afterwards, so a second
-        /// Dispose would free the same memory again.
+        /// Both branches free the native record; target_ is cleared afterwards, so a second
+        /// Dispose frees nothing.
         /// </summary>
         protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
@@ -320,7 +320,7 @@ namespace FenleZo
                 return new AccountType? ();
         }
 
-        public OptionalAccountType(OptionalAccountType orig) { value_ = orig.get_value(); has_value_ = orig.has_value(); }
+        public OptionalAccountType(OptionalAccountType orig) { value_ = orig.value_; has_value_ = orig.has_value(); }
         public OptionalAccountType() { value_ = null; has_value_ = false; }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -439,11 +439,12 @@ namespace FenleZo
                 if (handle != 0)
                     Module1.FreeHandle(handle);
                 Module1.delete(t, 8u);
+                target_ = null;
             }
         }
 
         /// <summary>
-        /// Both paths release the record and leave target_ set, so Dispose must run only once.
+        /// Both paths release the record and clear target_, so a later Dispose frees nothing.
         /// </summary>
         protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
         {
@@ -507,7 +508,7 @@ namespace FenleZo
                 return new AuthorizationMethod ? ();
         }
 
-        public OptionalAuthorizationMethod(OptionalAuthorizationMethod orig) { value_ = orig.get_value(); has_value_ = orig.has_value(); }
+        public OptionalAuthorizationMethod(OptionalAuthorizationMethod orig) { value_ = orig.value_; has_value_ = orig.has_value(); }
         public OptionalAuthorizationMethod() { value_ = null; has_value_ = false; }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -567,7 +568,7 @@ namespace FenleZo
                 return new AuthorizationResult ? ();
         }
 
-        public OptionalAuthorizationResult(OptionalAuthorizationResult orig) { value_ = orig.get_value(); has_value_ = orig.has_value(); }
+        public OptionalAuthorizationResult(OptionalAuthorizationResult orig) { value_ = orig.value_; has_value_ = orig.has_value(); }
         public OptionalAuthorizationResult() { value_ = null; has_value_ = false; }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -681,12 +682,11 @@ namespace FenleZo
         }
 
         /// <summary>
-        /// Copying an empty instance throws because the value is unboxed first.
+        /// Copies the boxed value as is, so copying an empty instance yields an empty optional.
         /// </summary>
         public OptionalCardAcquisitionReference(OptionalCardAcquisitionReference orig)
         {
-            CardAcquisitionReference value = orig.get_value();
-            value_ = value;
+            value_ = orig.value_;
             has_value_ = orig.has_value();
         }
         public OptionalCardAcquisitionReference()
@@ -734,7 +734,7 @@ namespace FenleZo
                 return new Cvv2Result ? ();
         }
 
-        public OptionalCvv2Result(OptionalCvv2Result orig) { value_ = orig.get_value(); has_value_ = orig.has_value(); }
+        public OptionalCvv2Result(OptionalCvv2Result orig) { value_ = orig.value_; has_value_ = orig.has_value(); }
         public OptionalCvv2Result() { value_ = null; has_value_ = false; }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -794,7 +794,7 @@ namespace FenleZo
                 return new PresentationMethod? ();
         }
 
-        public OptionalPresentationMethod(OptionalPresentationMethod orig) { value_ = orig.get_value(); has_value_ = orig.has_value(); }
+        public OptionalPresentationMethod(OptionalPresentationMethod orig) { value_ = orig.value_; has_value_ = orig.has_value(); }
         public OptionalPresentationMethod() { value_ = null; has_value_ = false; }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -855,7 +855,7 @@ namespace FenleZo
                 return new TokenType? ();
         }
 
-        public OptionalTokenType(OptionalTokenType orig) { value_ = orig.get_value(); has_value_ = orig.has_value(); }
+        public OptionalTokenType(OptionalTokenType orig) { value_ = orig.value_; has_value_ = orig.has_value(); }
         public OptionalTokenType() { value_ = null; has_value_ = false; }
 
         [return: MarshalAs(UnmanagedType.U1)]
