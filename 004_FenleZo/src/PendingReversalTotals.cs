@@ -60,7 +60,7 @@ namespace FenleZo {
                 var tmp = value.Value;
                 result.set_value( tmp);
             }
-            return new OptionalPendingReversalTotals(result);
+            return result;
         }
         /// <summary>
         /// An empty holder converts to null rather than to zero totals.
