@@ -48,6 +48,7 @@ namespace FenleZo
 				}
 				// The native record is 8 bytes and is freed after its handle is released.
 				Module1.delete((void*)target, 8u);
+				target_ = null;
 			}
 			System.GC.KeepAlive(this);
 		}
