@@ -44,6 +44,7 @@ namespace FenleZo
 				}
 				// The record is deleted only after its handle is freed.
 				Module1.delete((void*)target, 8u);
+				target_ = null;
 			}
 			System.GC.KeepAlive(this);
 		}
