@@ -322,10 +322,13 @@ namespace FenleZo
 
 public OptionalReceiptData(OptionalReceiptData orig)
 		{
-			// get_value is called before has_value is checked, so copying an empty instance
-			// attempts to unbox a null field.
-			ReceiptData value = orig.get_value();
-			value_ = value;
+			// get_value is called only after has_value is checked, so copying an empty instance
+			// leaves the field null.
+			if (orig.has_value())
+			{
+				ReceiptData value = orig.get_value();
+				value_ = value;
+			}
 			has_value_ = orig.has_value();
 		}
 
@@ -415,8 +418,11 @@ public OptionalReceiptData(OptionalReceiptData orig)
 
 public OptionalReceiptDataTyped(OptionalReceiptDataTyped orig)
 		{
-			ReceiptDataTyped value = orig.get_value();
-			value_ = value;
+			if (orig.has_value())
+			{
+				ReceiptDataTyped value = orig.get_value();
+				value_ = value;
+			}
 			has_value_ = orig.has_value();
 		}
 
@@ -479,9 +485,9 @@ public OptionalReceiptDataTyped(OptionalReceiptDataTyped orig)
 
 public OptionalReceiptSection(OptionalReceiptSection orig)
 		{
-			// The copy reads get_value unconditionally, which casts the stored field back to the
-			// enum before re-boxing it.
-			value_ = (Enum)orig.get_value();
+			// The copy reads get_value only when a value is present, which casts the stored field
+			// back to the enum before re-boxing it.
+			value_ = orig.has_value() ? (Enum)orig.get_value() : null;
 			has_value_ = orig.has_value();
 		}
 
@@ -565,7 +571,7 @@ public OptionalReceiptSection(OptionalReceiptSection orig)
 
 public OptionalReceiptType(OptionalReceiptType orig)
 		{
-			value_ = (Enum)orig.get_value();
+			value_ = orig.has_value() ? (Enum)orig.get_value() : null;
 			has_value_ = orig.has_value();
 		}
 
