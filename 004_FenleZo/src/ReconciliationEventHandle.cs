@@ -44,6 +44,7 @@ namespace FenleZo
 				}
 				// Frees the 8-byte native record.
 				Module1.delete((void*)target, 8u);
+				target_ = null;
 			}
 			System.GC.KeepAlive(this);
 		}
