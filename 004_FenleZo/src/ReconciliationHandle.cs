@@ -44,6 +44,7 @@ namespace FenleZo
 				}
 				// Deletes the 8-byte native record after freeing its handle.
 				Module1.delete((void*)target, 8u);
+				target_ = null;
 			}
 			System.GC.KeepAlive(this);
 		}
