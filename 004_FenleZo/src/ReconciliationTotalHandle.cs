@@ -36,6 +36,7 @@ namespace FenleZo
 			NativeStd.NativeHandleSm* target = target_;
 			if (target != null)
 			{
+				target_ = null;
 				// The GC handle id is at offset 4; zero means none is held.
 				uint handle = *(uint*)((byte*)target + 4);
 				if (handle != 0u)
