@@ -76,11 +76,13 @@ namespace FenleZo {
             }
         }
         /// <summary>
-        /// Unboxing an empty orig throws, because value_ is then null.
+        /// An empty orig is copied as empty; its value is not read.
         /// </summary>
         public  OptionalSafTotals( OptionalSafTotals orig) {
-            var item = orig.get_value();
-            value_ = (System.ValueType)item;
+            if (orig.has_value()) {
+                var item = orig.get_value();
+                value_ = (System.ValueType)item;
+            }
             has_value_ = orig.has_value();
         }
         public  OptionalSafTotals() {
@@ -128,10 +130,12 @@ namespace FenleZo {
             }
         }
         /// <summary>
-        /// Copies the value whether or not orig has one; has_value tells which.
+        /// Copies the value only when orig has one; has_value tells which.
         /// </summary>
         public  OptionalSafUploadState( OptionalSafUploadState orig) {
-            value_ = orig.get_value();
+            if (orig.has_value()) {
+                value_ = orig.get_value();
+            }
             has_value_ = orig.has_value();
         }
         public  OptionalSafUploadState() {
