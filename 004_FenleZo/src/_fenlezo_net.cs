@@ -975,6 +975,7 @@ namespace FenleZo
                 // The buffer is freed as an 8-byte block: the 4-byte field read by Equals plus the
                 // 4-byte handle slot.
                 Module1.delete((void*)target, 8U);
+                this.target_ = null;
             }
             // Prevents collection, and so finalization, of this object while its native buffer is
             // still being released.
