@@ -79,6 +79,11 @@ public class LocalStorageService : ILocalStorageService, IDisposable
             // Both messages are logged because the outer exception alone may not show the cause.
             var inner = ex.InnerException?.Message ?? "(no inner)";
             Console.WriteLine($"[LocalStorage] InsertPaymentAsync FAILED: {ex.Message} | Inner: {inner}");
+            foreach (var entry in _context.ChangeTracker.Entries<Model.LocalPayment>()
+                         .Where(e => e.State == EntityState.Added).ToList())
+            {
+                entry.State = EntityState.Detached;
+            }
             return false;
         }
     }
