@@ -51,9 +51,27 @@ public class SqliteTransactionPersistence : ITransactionPersistence, IDisposable
         return pending.Select(p => new PendingTransaction(
             CorrelationId: p.CorrelationId,
             Amount: p.Amount,
-            TransactionType: "UNKNOWN",
+            TransactionType: ReadTransactionType(p.PaymentData),
             StartedAt: p.CreatedAt
         )).ToList();
+    }
+
+    private static string ReadTransactionType(byte[]? data)
+    {
+        if (data == null || data.Length == 0) return "UNKNOWN";
+        try
+        {
+            using var doc = System.Text.Json.JsonDocument.Parse(data);
+            return doc.RootElement.ValueKind == System.Text.Json.JsonValueKind.Object
+                && doc.RootElement.TryGetProperty("type", out var t)
+                && t.ValueKind == System.Text.Json.JsonValueKind.String
+                ? t.GetString() ?? "UNKNOWN"
+                : "UNKNOWN";
+        }
+        catch (System.Text.Json.JsonException)
+        {
+            return "UNKNOWN";
+        }
     }
 
     public void Dispose()
