@@ -671,10 +671,10 @@ namespace PrinterApiLibary
                     if (line.DiscountPct != null)
                     {
                         disc = disc + line.DiscountPct.ToString() + "%";
-                        // This path adds price minus line total per line, without multiplying by
-                        // quantity. The absolute value is taken only on the sum later. Example:
-                        // price 1000, qty 2, total 1800 adds -800 and prints 800.
-                        totalDisc = totalDisc + (line.InvoicePrice - line.InvoiceTotal);
+                        // This path adds list price times absolute quantity minus the absolute
+                        // line total. The absolute value is also taken on the sum later. Example:
+                        // price 1000, qty 2, total 1800 adds 200 and prints 200.
+                        totalDisc = totalDisc + ((line.InvoicePrice * Math.Abs(line.Qty)) - Math.Abs(line.InvoiceTotal));
                     }
                     // The item name is passed uncut here, and quantity is printed exactly as
                     // formatted, unlike the spooler path.
@@ -957,9 +957,9 @@ namespace PrinterApiLibary
                         if (line.DiscountPct != null)
                         {
                             disc = disc + line.DiscountPct.ToString() + "%";
-                            // Same per-line price-minus-total sum as the EPSON branch, without the
+                            // Same per-line discount sum as the EPSON branch, with the
                             // quantity factor.
-                            totalDisc = totalDisc + (line.InvoicePrice - line.InvoiceTotal);
+                            totalDisc = totalDisc + ((line.InvoicePrice * Math.Abs(line.Qty)) - Math.Abs(line.InvoiceTotal));
                         }
                         table.AddLine(new string[]
                         {
@@ -1465,13 +1465,13 @@ namespace PrinterApiLibary
 
                 // Names are cut to 16 characters and then trimmed, so a cut that ends in a space
                 // does not leave trailing blanks.
-                if (line.ItemName.Length > 16)
+                if (line.ItemName?.Length > 16)
                 {
                     item = line.ItemName.Substring(0, 16).Trim();
                 }
                 else
                 {
-                    item = line.ItemName.Trim();
+                    item = (line.ItemName ?? "").Trim();
                 }
 
                 if (line.Variant != null)
