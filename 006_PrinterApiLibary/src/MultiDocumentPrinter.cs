@@ -25,7 +25,7 @@ namespace PrinterApiLibary
         public void Cut(PaperCutTypes paperCut)
         {
             // The cut goes only to the last document. Last() throws on an empty sequence.
-            documents.Last().Cut(PaperCutTypes.Full);
+            documents.Last().Cut(paperCut);
         }
 
         /// <summary>
