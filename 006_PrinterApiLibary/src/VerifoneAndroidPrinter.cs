@@ -432,6 +432,10 @@ namespace PrinterApiLibary
             // These columns are 15 and 35 characters wide.
             tableMini2.AddColumn(new PrinterColumn(string.Empty, 15, ' ', 7, 0, false, ' ', false, false, ' '), false);
             tableMini2.AddColumn(new PrinterColumn(string.Empty, 35, ' ', 7, 0, true, ' ', false, false, ' '), true);
+            tableMini2.AddLine(new[] { "AID", _receipt.Aid });
+            tableMini2.AddLine(new[] { "ARC", _receipt.Arc });
+            tableMini2.AddLine(new[] { "TSI", _receipt.Tsi });
+            tableMini2.AddLine(new[] { "TVR", _receipt.Tvr });
 
 
             tableMini2.AppendToPrinter(_printer);
