@@ -35,6 +35,7 @@ namespace Elterex.Pay.Pos.Controls
         {
             InitializeComponent();
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            DraggableControl = draggableControl;
         }
 
         private void DraggableControl_MouseUp(object sender, MouseEventArgs e)
