@@ -54,10 +54,10 @@ namespace Elterex.Pay.Pos.Helpers
             // null check only catches members that are not properties.
             var propInfo = (((((MemberExpression)(property.Body)).Member) as PropertyInfo));
 
-            // The property's reflected type must be a base type of this control's runtime type.
+            // The property's reflected type must be this control's runtime type or a base type of it.
             // The property must also resolve by name and type on that runtime type.
             if (propInfo == null
-                || !@this.GetType().IsSubclassOf(propInfo.ReflectedType)
+                || !propInfo.ReflectedType.IsAssignableFrom(@this.GetType())
                 || @this.GetType().GetProperty(propInfo.Name, propInfo.PropertyType) == null)
             {
                 throw new ArgumentException("The lambda expression 'property' must reference a valid property on this Control.");
