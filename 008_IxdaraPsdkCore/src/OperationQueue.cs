@@ -80,7 +80,7 @@ public class OperationQueue
 
             try
             {
-                var result = await operation();
+                var result = await operation().WaitAsync(linkedCts.Token);
                 queuedOp.Status = OperationStatus.Completed;
                 queuedOp.CompletedAt = DateTime.Now;
                 return result;
