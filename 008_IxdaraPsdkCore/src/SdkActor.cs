@@ -32,6 +32,13 @@ public sealed class SdkActor : IAsyncDisposable
             catch (Exception ex)
             {
                 Console.WriteLine($"SDK Thread crashed: {ex}");
+                // Refuse further writes and run what is already queued so its tasks complete.
+                _ch.Writer.TryComplete(ex);
+                while (_ch.Reader.TryRead(out var pending))
+                {
+                    try { pending().GetAwaiter().GetResult(); }
+                    catch (Exception inner) { Console.WriteLine($"Error executing SDK task: {inner}"); }
+                }
             }
         })
         {
@@ -49,11 +56,11 @@ public sealed class SdkActor : IAsyncDisposable
     private async Task Run()
     {
         var reader = _ch.Reader;
-        while (await reader.WaitToReadAsync().ConfigureAwait(false))
+        while (reader.WaitToReadAsync().AsTask().GetAwaiter().GetResult())
         {
             while (reader.TryRead(out var work))
             {
-                try { await work().ConfigureAwait(false); }
+                try { work().GetAwaiter().GetResult(); }
                 catch (Exception ex)
                 {
                     Console.WriteLine($"Error executing SDK task: {ex}");
