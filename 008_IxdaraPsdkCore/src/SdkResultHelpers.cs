@@ -80,7 +80,7 @@ public static class SdkResultHelpers
       AuthorizationResult.Authorized                     => true,  // approved
       AuthorizationResult.PreviouslyAuthorized           => true,  // already done
       AuthorizationResult.VoidApproved                   => true,
-      AuthorizationResult.VoidDeclined                   => true,
+      AuthorizationResult.VoidDeclined                   => false,
       AuthorizationResult.CashBackDeclined               => true,
       _ => false
    };
