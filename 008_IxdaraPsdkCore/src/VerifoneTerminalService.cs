@@ -69,6 +69,8 @@ namespace Ixdara.Psdk.Core
         
         // Correlation ID for tracking current payment through reconnect/reconciliation
         private Guid _currentCorrelationId;
+        // LocalPaymentId sent with the current sale, used to match it during reconciliation
+        private string? _currentLocalPaymentId;
         
         public ITransactionPersistence? Persistence { get; }
         
@@ -218,6 +220,7 @@ namespace Ixdara.Psdk.Core
             Log($"RecoverPendingTransactions: Found {pending.Count} pending transactions");
 
             var results = new List<(PendingTransaction, TransactionDto?)>();
+            var usedMatches = new HashSet<TransactionDto>();
 
             // First get the last transaction from terminal for matching
             var lastTx = await QueryLastTransaction();
@@ -228,17 +231,19 @@ namespace Ixdara.Psdk.Core
                 
                 // Try to find matching transaction in terminal report
                 TransactionDto? match = null;
-                // A pending record is matched to the first reported transaction whose paid or
-                // requested amount equals its amount. The double is converted to decimal for the
-                // comparison.
+                // A pending record is matched to the first reported transaction, not already
+                // matched to another record, whose paid or requested amount equals its amount. The
+                // double is converted to decimal for the comparison.
                 if (lastTx.HasTransactions)
                 {
                     // Match by amount
                     match = lastTx.Transactions.FirstOrDefault(t => 
+                        !usedMatches.Contains(t) &&
                         (t.PaymentAmount == (decimal)tx.Amount || t.RequestedAmount == (decimal)tx.Amount));
                     
                     if (match != null)
                     {
+                        usedMatches.Add(match);
                         Log($"  Found match on terminal: PaymentId={match.PaymentId}, AuthResult={match.AuthResult}");
                         
                         // Resolve this pending transaction
@@ -493,8 +498,10 @@ namespace Ixdara.Psdk.Core
             finally
             {
                 // Cleared on every exit, including cancellation and the stabilization return, so
-                // later callers do not wait on an attempt that has finished.
-                _isReconnecting = false;
+                // later callers do not wait on an attempt that has finished. An auto-reconnect
+                // loop keeps it set and clears it itself when the loop ends.
+                if (!isAutoReconnect)
+                    _isReconnecting = false;
             }
         }
 
@@ -775,6 +782,7 @@ namespace Ixdara.Psdk.Core
                         // LocalPaymentId = reference to our transaction
                         var localPaymentId = Guid.NewGuid().ToString();
                         pay.LocalPaymentId = localPaymentId;
+                        _currentLocalPaymentId = localPaymentId;
                         Log($"Set LocalPaymentId={localPaymentId}");
                         
                         // Create and set AmountTotals via factory method to ensure proper initialization
@@ -954,6 +962,7 @@ namespace Ixdara.Psdk.Core
             // Refund uses the same pending-record lifecycle as a sale. Unlike a sale, a failed
             // refund is always resolved, even on connection loss.
             _currentCorrelationId = Guid.NewGuid();
+            _currentLocalPaymentId = null;
             
             // Save pending transaction BEFORE executing - critical for crash recovery
             if (Persistence != null)
@@ -1079,6 +1088,7 @@ namespace Ixdara.Psdk.Core
         {
             Log($"Void(AppSpecificData length={appSpecificData?.Length}) for order {orderId}");
             _currentCorrelationId = Guid.NewGuid();
+            _currentLocalPaymentId = null;
             
             // Save pending transaction BEFORE executing - critical for crash recovery
             if (Persistence != null)
@@ -2058,11 +2068,12 @@ namespace Ixdara.Psdk.Core
                                         try
                                         {
                                             var queryResult = await QueryLastTransaction();
-                                            if (queryResult.HasTransactions)
+                                            if (queryResult.HasTransactions && _currentLocalPaymentId != null
+                                                && queryResult.Transactions[0].LocalPaymentId == _currentLocalPaymentId)
                                             {
                                                 // Only the first transaction in the last-transaction
-                                                // report is used for reconciliation, with no amount
-                                                // check.
+                                                // report is used for reconciliation, and only when its
+                                                // LocalPaymentId is the one this payment sent.
                                                 var tx = queryResult.Transactions[0];
                                                 var authResult = tx.AuthResult ?? "UNKNOWN";
                                                 Log($"Found previous transaction: PaymentId={tx.PaymentId}, AuthResult={authResult}");
