@@ -50,7 +50,7 @@ namespace Helpers
                 message.Headers.Authorization = new AuthenticationHeaderValue("Basic", base64EncodedAuthenticationString);
             // An API key is sent only when no access token is set.
             if (!String.IsNullOrEmpty(accesstoken))
-                message.Headers.Add("Authorization", "Bearer " + accesstoken);
+                message.Headers.Authorization = new AuthenticationHeaderValue("Bearer", accesstoken);
             else
             {
                 string apikey = this.apikey();
