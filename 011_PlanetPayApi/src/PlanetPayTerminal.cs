@@ -140,10 +140,24 @@ namespace PlanetPayApi
 
                 try
                 {
-                    // This wait has no timeout; it ends only when a response or channel event
-                    // completes the task.
-                    Dictionary<string, string> response = await taskCompletionSource.Task;
-                    callback(response);
+                    // This wait ends when a response or channel event completes the task, or after
+                    // the same 150 second limit that PayAsync uses.
+                    int timeoutMilliseconds = 150000;
+                    if (await Task.WhenAny(taskCompletionSource.Task, Task.Delay(timeoutMilliseconds, cts.Token)) == taskCompletionSource.Task)
+                    {
+                        Dictionary<string, string> response = await taskCompletionSource.Task;
+                        callback(response);
+                    }
+                    else
+                    {
+                        Dictionary<string, string> dictionary = new Dictionary<string, string>
+                        {
+                            { "Result", "TIMEOUT" },
+                            { "ResultReason", "TIMEOUT" },
+                            { "requestRef", requestRef }
+                        };
+                        callback(dictionary);
+                    }
                 }
                 catch (Exception) { return; }
                 finally
@@ -182,10 +196,24 @@ namespace PlanetPayApi
                 Console.WriteLine($"Error with integra sendReq: {err}");
                 if (err != ErrorType.None) { Console.WriteLine("shiiiiii"); }
 
-                // No timeout applies here either, and an exception from the wait skips the
-                // disconnect below.
-                Dictionary<string, string> response = await taskCompletionSource.Task;
-                callback(response);
+                // This wait ends when a response or channel event completes the task, or after
+                // the same 150 second limit that PayAsync uses.
+                int timeoutMilliseconds = 150000;
+                if (await Task.WhenAny(taskCompletionSource.Task, Task.Delay(timeoutMilliseconds, cts.Token)) == taskCompletionSource.Task)
+                {
+                    Dictionary<string, string> response = await taskCompletionSource.Task;
+                    callback(response);
+                }
+                else
+                {
+                    Dictionary<string, string> dictionary = new Dictionary<string, string>
+                    {
+                        { "Result", "TIMEOUT" },
+                        { "ResultReason", "TIMEOUT" },
+                        { "requestRef", requestRef }
+                    };
+                    callback(dictionary);
+                }
             }
 
             Disconnect();
