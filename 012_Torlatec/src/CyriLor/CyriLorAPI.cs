@@ -107,17 +107,24 @@ namespace CyriLor
             var tsk = new TaskCompletionSource<byte[]>();
             task.ContinueWith((e)=>
             {
-                if (e.IsFaulted || e.Result.StatusCode != HttpStatusCode.OK)
+                try
+                {
+                    if (e.IsFaulted || e.IsCanceled || e.Result.StatusCode != HttpStatusCode.OK)
+                    {
+                        tsk.TrySetResult(null);
+                        return;
+                    }
+                    var b = GetResult(e.Result.Content);
+                    var mesNum = b.GetMsgNum();
+                    if (mesNum != msgNum && mesNum != 0)
+                        tsk.TrySetResult(new byte[] { 207 });
+                    else
+                        tsk.TrySetResult(b.P1);
+                }
+                catch (Exception)
                 {
                     tsk.TrySetResult(null);
-                    return;
                 }
-                var b = GetResult(e.Result.Content);
-                var mesNum = b.GetMsgNum();
-                if (mesNum != msgNum && mesNum != 0)
-                    tsk.TrySetResult(new byte[] { 207 });
-                else
-                    tsk.TrySetResult(b.P1);
             }, TaskContinuationOptions.None);
             
             return tsk.Task;
@@ -130,17 +137,24 @@ namespace CyriLor
             var tsk = new TaskCompletionSource<long>();
             task.ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.Result.StatusCode != HttpStatusCode.OK)
+                try
+                {
+                    if (e.IsFaulted || e.IsCanceled || e.Result.StatusCode != HttpStatusCode.OK)
+                    {
+                        tsk.TrySetResult(0);
+                        return;
+                    }
+                    var b = GetResult(e.Result.Content);
+                    var mesNum = b.GetMsgNum();
+                    if (mesNum != msgNum && mesNum != 0)
+                        tsk.TrySetResult(207L);
+                    else
+                        tsk.TrySetResult(b.R);
+                }
+                catch (Exception)
                 {
                     tsk.TrySetResult(0);
-                    return;
                 }
-                var b = GetResult(e.Result.Content);
-                var mesNum = b.GetMsgNum();
-                if (mesNum != msgNum && mesNum != 0)
-                    tsk.TrySetResult(207L);
-                else
-                    tsk.TrySetResult(b.R);
             }, TaskContinuationOptions.None);
 
             return tsk.Task;
@@ -153,24 +167,31 @@ namespace CyriLor
             var tsk = new TaskCompletionSource<ErrorCodes>();
             task.ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                try
+                {
+                    if (e.IsFaulted || e.IsCanceled)
+                    {
+                        tsk.TrySetResult(ErrorCodes.Exception);
+                        return;
+                    }
+                    if (e.Result.StatusCode != HttpStatusCode.OK)
+                    {
+                        tsk.TrySetResult(ErrorCodes.NoSucces);
+                        return;
+                    }
+                    var b = GetResult(e.Result.Content);
+                    var mesNum = b.GetMsgNum();
+                    if (mesNum != msgNum && mesNum != 0)
+                        tsk.TrySetResult(ErrorCodes.PackageError);
+                    else
+                    {
+                        ses?.TestForNotLoggedin((ErrorCodes)b.R);
+                        tsk.TrySetResult((ErrorCodes)b.R);
+                    }
+                }
+                catch (Exception)
                 {
                     tsk.TrySetResult(ErrorCodes.Exception);
-                    return;
-                }
-                if (e.Result.StatusCode != HttpStatusCode.OK)
-                {
-                    tsk.TrySetResult(ErrorCodes.NoSucces);
-                    return;
-                }
-                var b = GetResult(e.Result.Content);
-                var mesNum = b.GetMsgNum();
-                if (mesNum != msgNum && mesNum != 0)
-                    tsk.TrySetResult(ErrorCodes.PackageError);
-                else
-                {
-                    ses?.TestForNotLoggedin((ErrorCodes)b.R);
-                    tsk.TrySetResult((ErrorCodes)b.R);
                 }
             }, TaskContinuationOptions.None);
 
