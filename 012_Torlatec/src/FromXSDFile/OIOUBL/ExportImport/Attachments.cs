@@ -85,7 +85,7 @@ namespace FromXSDFile.OIOUBL.ExportImport
                 {
                     PropValuePair.GenereteWhereElements(
                         "Name", typeof(string),
-                        isCreditNote ? layoutGroup._Creditnote : layoutGroup._InvoiceEmail),
+                        isCreditNote ? layoutGroup._CreditnoteEmail : layoutGroup._InvoiceEmail),
                 };
 
                 var emailSetups = await capi.Query<Torlatec.ClientTools.DataModel.DebtorEmailSetupClient>(filter);
