@@ -632,9 +632,8 @@ namespace FromXSDFile.OIOUBL.ExportImport
 
                 AppendPostalAddress(doc, party, POSTAL_ADDRESS, this.sellerSupplierParty.PostalAddress);
 
-                // The legal id is taken from the accounting supplier, so supplierParty must also
-                // be set whenever a seller supplier party is.
-                AppendLegalEntity(doc, party, this.sellerSupplierParty.Name, this.sellerSupplierParty.EndpointIdType.SchemeID, this.sellerSupplierParty.EndpointId, this.sellerSupplierParty.PostalAddress, supplierParty.CompanyLegalId);
+                // The legal id is taken from the seller supplier party itself.
+                AppendLegalEntity(doc, party, this.sellerSupplierParty.Name, this.sellerSupplierParty.EndpointIdType.SchemeID, this.sellerSupplierParty.EndpointId, this.sellerSupplierParty.PostalAddress, this.sellerSupplierParty.CompanyLegalId);
                 AppendContactPerson(doc, party, this.sellerSupplierParty);
             }
         }
