@@ -277,13 +277,13 @@ namespace Melleza.API.Admin
         }
 
         /// <summary>
-        /// The flag is sent inverted, so passing Marketing true writes false; the parameterless
+        /// The flag is sent as given, so passing Marketing true writes true; the parameterless
         /// overload writes no flag at all.
         /// </summary>
         public void AcceptTerms(bool Marketing)
         {
             var cs = InitCall(new Guid(725208817, 21492, 17348, 165, 24, 94, 105, 155, 147, 216, 93));
-            cs.write(!Marketing);
+            cs.write(Marketing);
             CallVoid(cs);
         }
 
