@@ -50,10 +50,10 @@ namespace Melleza.API.Admin
             _State = (JobState)r.readByte();
             var b = r.readByte();
             canrun = (b & 4) != 0;
-            if (b == 0)
+            if ((b & 1) != 0)
                 running = true;
             else
-                onHold = b == 2;
+                onHold = (b & 2) != 0;
         }
 
         
