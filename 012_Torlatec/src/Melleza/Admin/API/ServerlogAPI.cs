@@ -139,6 +139,11 @@ namespace Melleza.Admin.API
                 }
 
                 var retVal = unpack(e.Result);
+                if (retVal == null)
+                {
+                    tcs.TrySetResult(null);
+                    return;
+                }
                 st.write(retVal);
                 var len = retVal.Length;
                 // Ending a loop: a short chunk means the data is finished. When the size is an
