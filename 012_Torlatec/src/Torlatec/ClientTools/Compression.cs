@@ -36,7 +36,7 @@ namespace Torlatec.ClientTools
             var dc = new DeflateStream(zipStream, CompressionMode.Compress, true);
             // Copies From into the compressor; the second argument goes to CopyTo as its buffer
             // size.
-            From.CopyTo(dc, length);
+            From.CopyTo(dc, Math.Max(length, 1));
             dc.Flush();
             dc.Dispose();
         }
