@@ -214,7 +214,7 @@ namespace Torlatec.ClientTools.DataModel
         document = VoucherCache.GetGlobalVoucherCache(glTrans.CompanyId, DocumentRef);
       }
       else
-        document = VoucherCache.GetGlobalVoucherCache(Voucher as VouchersClient);
+        document = Voucher is VouchersClient ? VoucherCache.GetGlobalVoucherCache((VouchersClient)Voucher) : null;
 
       if (document != null)
       {
@@ -286,7 +286,7 @@ namespace Torlatec.ClientTools.DataModel
         document = VoucherCache.GetGlobalVoucherCache(glTrans.CompanyId, DocumentRef);
       }
       else
-        document = VoucherCache.GetGlobalVoucherCache(Voucher as VouchersClient);
+        document = Voucher is VouchersClient ? VoucherCache.GetGlobalVoucherCache((VouchersClient)Voucher) : null;
 
       if (document != null)
       {
