@@ -261,7 +261,7 @@ namespace Torlatec.ClientTools.DataModel
         public double? DiscountPct { get { return ClientHelper.DoubleTestNull(_DiscountPct); } }
 
         [Display(Name = "Discount", ResourceType = typeof(DCOrderText))]
-        public double? Discount { get { return ClientHelper.DoubleTestNull(_DiscountPct); } }
+        public double? Discount { get { return ClientHelper.DoubleTestNull(_Discount); } }
 
         [Price]
         [Display(Name = "QtyPrice", ResourceType = typeof(InvTransText))]
