@@ -36,13 +36,13 @@ namespace Torlatec.ClientTools.DataModel
                 // The row id is refreshed only when the offer resolves. An unknown number leaves
                 // the old _OrderRowId in place.
                 _OrderNumber = value;
-                // The event names the display label "OfferNumber", not the property name
-                // "OrderNumber".
-                NotifyPropertyChanged("OfferNumber");
-                NotifyPropertyChanged("Name");
                 var R = ClientHelper.GetRefForceLoad(CompanyId, typeof(DebtorOffer), NumberConvert.ToString(value));
                 if (R != null)
                     _OrderRowId = R.RowId;
+                // The event names the property "OrderNumber", not the display label
+                // "OfferNumber".
+                NotifyPropertyChanged("OrderNumber");
+                NotifyPropertyChanged("Name");
             }
         }
 
