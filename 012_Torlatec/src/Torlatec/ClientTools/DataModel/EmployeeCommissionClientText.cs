@@ -54,14 +54,15 @@ namespace Torlatec.ClientTools.DataModel
             if (cmp != 0)
                 return cmp;
 
-            if (_x._FromDate == DateTime.MinValue && _y._ToDate != DateTime.MinValue) return -1;
-            if (_x._FromDate != DateTime.MinValue && _y._ToDate == DateTime.MinValue) return 1;
+            if (_x._FromDate == DateTime.MinValue && _y._FromDate != DateTime.MinValue) return -1;
+            if (_x._FromDate != DateTime.MinValue && _y._FromDate == DateTime.MinValue) return 1;
 
             cmp = DateTime.Compare(_x._FromDate, _y._FromDate);
             if (cmp != 0)
                 return cmp;
 
             if (_x._FixedPrice < _y._FixedPrice) return -1;
+            if (_x._FixedPrice > _y._FixedPrice) return 1;
 
             return 0;
         }
