@@ -217,7 +217,7 @@ namespace Torlatec.ClientTools.DataModel
         [Display(Name = "Credit", ResourceType = typeof(GLDailyJournalText))]
         [Torlatec.Common.NoSQL]
         [JsonIgnore]
-        public double Credit { get { return (_Amount < 0) ? _Amount : 0d; } }
+        public double Credit { get { return (_Amount < 0) ? -_Amount : 0d; } }
 
 
         [Reporting]
