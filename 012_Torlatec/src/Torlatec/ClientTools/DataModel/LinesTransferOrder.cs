@@ -52,14 +52,14 @@ namespace Torlatec.ClientTools.DataModel
                 // Keys here use the client type InvTransferOrderClient, whereas Order resolves
                 // through InvTransferOrder.
                 _OrderNumber = (int)NumberConvert.ToInt(value);
-                NotifyPropertyChanged("OrderNumber");
-                NotifyPropertyChanged("Name");
 
                 // A failed lookup leaves the previous row id in place while the number has already
                 // changed.
                 var order = ClientHelper.GetRefForceLoad(CompanyId, typeof(InvTransferOrderClient), value);
                 if (order != null)
                     _OrderRowId = order.RowId;
+                NotifyPropertyChanged("OrderNumber");
+                NotifyPropertyChanged("Name");
             }
         }
         /// <summary>
@@ -122,11 +122,11 @@ namespace Torlatec.ClientTools.DataModel
         {
             get
             {
-                // The name is looked up in the creditor order table, not the transfer order table.
+                // The name is looked up in the transfer order table.
                 if (OrderRowId != 0)
-                    return ClientHelper.GetName(CompanyId, typeof(CreditorOrder), OrderRowId);
+                    return ClientHelper.GetName(CompanyId, typeof(InvTransferOrder), OrderRowId);
                 if (_OrderNumber != 0)
-                    return ClientHelper.GetName(CompanyId, typeof(CreditorOrder), NumberConvert.ToString(_OrderNumber));
+                    return ClientHelper.GetName(CompanyId, typeof(InvTransferOrder), NumberConvert.ToString(_OrderNumber));
                 return null;
             }
         }
@@ -189,13 +189,13 @@ namespace Torlatec.ClientTools.DataModel
                 // The number is set first; the row id follows only if a matching creditor order is
                 // found.
                 _OrderNumber = (int)NumberConvert.ToInt(value);
-                NotifyPropertyChanged("OrderNumber");
-                // Name is resolved from the order, so it is notified with the number.
-                NotifyPropertyChanged("Name");
 
                 var order = ClientHelper.GetRefForceLoad(CompanyId, typeof(CreditorOrder), value);
                 if (order != null)
                     _OrderRowId = order.RowId;
+                NotifyPropertyChanged("OrderNumber");
+                // Name is resolved from the order, so it is notified with the number.
+                NotifyPropertyChanged("Name");
             }
         }
         /// <summary>
