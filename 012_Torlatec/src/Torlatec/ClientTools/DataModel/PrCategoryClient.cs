@@ -161,6 +161,7 @@ public class PrCategoryClient : PrCategory, global::System.ComponentModel.INotif
         set
         {
             this._Item = value;
+            _itemRec = null;
             NotifyPropertyChanged(nameof(Item));
             // ItemName and Unit are announced too, so bound grids re-read those columns after the
             // item changes.
