@@ -49,15 +49,16 @@ namespace Torlatec.ClientTools.DataModel
                 // The number is stored before the lookup, so it is kept even when no production
                 // order matches; the row id is then left as it was.
                 _OrderNumber = (int)NumberConvert.ToInt(value);
-                NotifyPropertyChanged("OrderNumber");
-                // Name depends on the order, so listeners are told it may have changed too.
-                NotifyPropertyChanged("Name");
 
                 // Resolving the order here keeps the row id in step with the number, so Name,
                 // ProdItem and Production see the same order.
                 var prod = ClientHelper.GetRefForceLoad(CompanyId, typeof(ProductionOrder), value);
                 if (prod != null)
                     _OrderRowId = prod.RowId;
+
+                NotifyPropertyChanged("OrderNumber");
+                // Name depends on the order, so listeners are told it may have changed too.
+                NotifyPropertyChanged("Name");
             }
         }
         /// <summary>
