@@ -271,12 +271,14 @@ namespace Torlatec.ClientTools.DataModel
                 return itm != null ? AppEnums.ItemUnit.ToString((int)(byte)itm._Unit) : null;
             }
             set {
-                // A unit equal to the item's unit is not written to _Unit, so the getter keeps
-                // reading it from the item.
+                // A unit equal to the item's unit clears _Unit, so the getter reads it from the
+                // item.
                 var nmbr = (byte)AppEnums.ItemUnit.IndexOf(value);
                 var itm = this.itm;
                 if (itm == null || (byte)itm._Unit != nmbr)
                     _Unit = nmbr;
+                else
+                    _Unit = 0;
                 NotifyPropertyChanged("Unit");
             }
         }
