@@ -32,7 +32,7 @@ namespace Torlatec.ClientTools.DataModel
             set
             {
                 _Date = value;
-                NotifyPropertyChanged("Dates");
+                NotifyPropertyChanged("Date");
                 NotifyPropertyChanged("Week");
                 NotifyPropertyChanged("Month");
             }
