@@ -405,7 +405,7 @@ namespace Torlatec.ClientTools.DataModel
         [Reporting()]
         public ProductionOrderClient ProductionRef
         {
-            get { return _TableId == (int)CompanyLayoutType.ProductionOrder ? ClientHelper.GetRefClient<ProductionOrderClient>(_CompanyId, typeof(ProductionOrderClient), _TableRowId) : null; }
+            get { return _TableId == (int)CompanyLayoutType.ProductionOrder ? ClientHelper.GetRefClient<ProductionOrderClient>(_CompanyId, typeof(ProductionOrder), _TableRowId) : null; }
         }
 
     }
