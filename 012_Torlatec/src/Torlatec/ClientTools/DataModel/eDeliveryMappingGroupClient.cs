@@ -14,11 +14,11 @@ namespace Torlatec.ClientTools.DataModel
     public class eDeliveryMappingGroupClient : Torlatec.DataModel.eDeliveryMappingGroup, INotifyPropertyChanged
     {
         /// <summary>
-        /// This cache is static, so it is shared by every instance and company. The first
-        /// successful build fixes its content for all later calls, whatever their DocType or
-        /// company.
+        /// This cache is static, so it is shared by every instance. It is reused only for the
+        /// company it was built for and only for the document types it covers.
         /// </summary>
         private static Dictionary<int, TableProperties> _tableProperties;
+        private static int _tablePropertiesCompanyId;
 
         [DisplayAttribute(Name = "Name", ResourceType = typeof(DCGroupText))]
         public string Name { get { return _Name; } set { _Name = value; NotifyPropertyChanged("Name"); } }
@@ -51,7 +51,8 @@ namespace Torlatec.ClientTools.DataModel
         public List<TableProperties> GetTableAndProperties(Company company)
         {
             // An empty cache is rebuilt rather than returned.
-            if (_tableProperties != null && _tableProperties.Count > 0)
+            if (_tableProperties != null && _tableProperties.Count > 0 && _tablePropertiesCompanyId == company.CompanyId
+                && (_DocType is eDeliveryDocumentType.Invoice || _DocType is eDeliveryDocumentType.CreditNote))
                 return _tableProperties.Values.ToList();
 
             TorlatecBaseEntity entity = null;
@@ -76,6 +77,7 @@ namespace Torlatec.ClientTools.DataModel
               .Select(e => GetTableIdName(e, company))
               .GroupBy(k => k.Id, v => v)
               .ToDictionary(k => k.Key, v => v.FirstOrDefault());
+            _tablePropertiesCompanyId = company.CompanyId;
 
             // The invoice's own table is added when none of its property types already covered its
             // id.
