@@ -70,8 +70,8 @@ namespace Torlatec.ClientTools
         /// <summary>
         /// Works like BreakActivityLineForNew, but the first line is written into a copy of
         /// sourceActivityLine and returned in UpdateList, and any further lines go to InsertList.
-        /// Returns null when no line can be built, that is when the times are equal and there is
-        /// only one date.
+        /// Returns null when no line can be built, that is when there is only one date and the
+        /// start time is not before the end time.
         /// </summary>
         public static EmployeeActivityRegistrationHelper BreakActivityLineForModify(EmployeeRegistrationLineClient sourceActivityLine, DateTime startDate, DateTime endDate, TimeSpan startTime, TimeSpan endTime, string activity, string text, Employee master)
         {
@@ -117,7 +117,7 @@ namespace Torlatec.ClientTools
 
                 return new EmployeeActivityRegistrationHelper() { InsertList = insertList, UpdateList = updateList };
             }
-            else if (startTime > endTime || (dateList.Count > 1 && startTime == endTime))
+            else if (dateList.Count > 1 && startTime >= endTime)
             {
                 for (int counter = 0; counter < dateList.Count - 1; counter++)
                 {
