@@ -19,10 +19,10 @@ namespace Torlatec.ClientTools
             fromAddress = Regex.Replace(fromAddress, @"&", String.Empty);
             // Whitespace becomes "+", which the query string reads as a space, so "1 Main St"
             // becomes "1+Main+St".
-            fromAddress = Regex.Replace(fromAddress, @"\t|\n|\r| ", "+");
+            fromAddress = WebUtility.UrlEncode(Regex.Replace(fromAddress, @"\t|\n|\r| ", " "));
 
             toAddress = Regex.Replace(toAddress, @"&", String.Empty);
-            toAddress = Regex.Replace(toAddress, @"\t|\n|\r| ", "+");
+            toAddress = WebUtility.UrlEncode(Regex.Replace(toAddress, @"\t|\n|\r| ", " "));
 
             // This check runs after cleaning, so an address made only of "&" also returns 0. A
             // null address throws in Regex.Replace before reaching it.
