@@ -147,7 +147,7 @@ namespace Torlatec.ClientTools
                     if (res != Language.ro)
                         baseLoc = _getLocalization(Language.en);
                 }
-                else if ((int)res >= (int)Language.de)
+                else if ((int)res > (int)Language.de)
                     baseLoc = _getLocalization(Language.de);
                 loc = new Localization(res, baseLoc);
             }
