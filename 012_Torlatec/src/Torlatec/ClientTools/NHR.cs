@@ -250,7 +250,7 @@ namespace Torlatec.ClientTools
                         if (participantGLN != null)
                         {
                             var unregister = participantGLN.ExpirationDate == DateTime.MinValue ? false : true;
-                            var futureRegister = participantGLN.ActivationDate > DateTime.MinValue;
+                            var futureRegister = participantGLN.ActivationDate > DateTime.Now;
                             EndPointLst.Add(new eDelivery()
                             {
                                 UnitCVR = participantGLN.UnitCVR,
@@ -332,7 +332,7 @@ namespace Torlatec.ClientTools
                     }
 
                     var unregister = participantGLN.ExpirationDate == DateTime.MinValue ? false : true;
-                    var futureRegister = participantGLN.ActivationDate > DateTime.MinValue;
+                    var futureRegister = participantGLN.ActivationDate > DateTime.Now;
                     EndPointLst.Add(new eDelivery()
                     {
                         UnitCVR = participantGLN.UnitCVR,
@@ -369,7 +369,7 @@ namespace Torlatec.ClientTools
                     // one other-provider binding exists here.
                     participantGLN = participantCVRLst.Where(s => s.OwnerBusinessId != TORLATEC_OWNERBUSINESSID).FirstOrDefault();
                     var unregister = participantGLN.ExpirationDate == DateTime.MinValue ? false : true;
-                    var futureRegister = participantGLN.ActivationDate > DateTime.MinValue;
+                    var futureRegister = participantGLN.ActivationDate > DateTime.Now;
 
                     EndPointLst.Add(new eDelivery()
                     {
