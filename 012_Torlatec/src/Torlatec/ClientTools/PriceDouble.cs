@@ -69,15 +69,15 @@ namespace Torlatec.ClientTools
                 // The fraction is scaled to five decimals and rounded to a whole number, so only
                 // the first five decimals decide the format. Example: 1.25 gives 25000, which is
                 // divisible by 1000, so N2 stays and prints "1.25"; 1.2345 gives 23450, not
-                // divisible by 10000, so N4 prints "1.2345".
+                // divisible by 100, so N4 prints "1.2345".
                 Int64 decimals = NumberConvert.ToLong((val - Math.Floor(val)) * (double)100000);
                 if ((decimals % 1000) != 0)
                 {
                     format = "N3";
-                    if ((decimals % 10000) != 0)
+                    if ((decimals % 100) != 0)
                     {
                         format = "N4";
-                        if ((decimals % 100000) != 0)
+                        if ((decimals % 10) != 0)
                             format = "N5";
                     }
                 }
@@ -95,7 +95,7 @@ namespace Torlatec.ClientTools
             {
                 // Only a two-decimal format such as "N2" is widened to show more decimals; any
                 // other format string is used unchanged.
-                if (format.Length >= 2 && format[1] == '2')
+                if (format != null && format.Length >= 2 && format[1] == '2')
                 {
                     // Math.Truncate keeps the sign, so for a negative value the scaled fraction is
                     // negative; a zero remainder still keeps N2.
@@ -103,10 +103,10 @@ namespace Torlatec.ClientTools
                     if ((decimals % 1000) != 0)
                     {
                         format = "N3";
-                        if ((decimals % 10000) != 0)
+                        if ((decimals % 100) != 0)
                         {
                             format = "N4";
-                            if ((decimals % 100000) != 0)
+                            if ((decimals % 10) != 0)
                                 format = "N5";
                         }
                     }
