@@ -17,15 +17,15 @@ namespace Torlatec.ClientTools.Util
 
         public int CompareTo(object obj)
         {
-            // Throws if obj is null or not an EmptyDateTime; returns 1 only when this date is
-            // later, else 0 for both equal and earlier.
+            // Throws if obj is null or not an EmptyDateTime; returns a positive number when this
+            // date is later, 0 when equal and a negative number when earlier.
             var d = ((EmptyDateTime)obj).date;
-            return (date.Ticks > d.Ticks) ? 1 : 0;
+            return date.Ticks.CompareTo(d.Ticks);
         }
 
         public int CompareTo(EmptyDateTime other)
         {
-            return (date.Ticks > other.date.Ticks) ? 1 : 0;
+            return date.Ticks.CompareTo(other.date.Ticks);
         }
 
         public bool Equals(EmptyDateTime other)
