@@ -610,7 +610,7 @@ namespace Torlatec.ClientTools.Util
                     if (!string.IsNullOrEmpty(GetDimensionDisplayName(d, comp)))
                         lstDim.Add(d);
                 }
-                else if (c >= 5)
+                if (c >= 5)
                     c = 0;
             }
             return lstDim.Where(d => d != null).ToList();
@@ -900,7 +900,7 @@ namespace Torlatec.ClientTools.Util
                         }
                     }
                 }
-                else if (c >= 5)
+                if (c >= 5)
                     c = 0;
             }
 
@@ -1096,13 +1096,17 @@ namespace Torlatec.ClientTools.Util
                         if (isMatch)
                         {
                             propvalue = Record;
-                            // Each further segment is read as a property of the previous value; a
-                            // missing property or a null value makes every later step null rather
-                            // than throwing.
+                            // Each further segment is read as a property of the previous value,
+                            // except a third segment naming no property, which is the format read
+                            // by GetFormat. Otherwise a missing property or a null value makes
+                            // every later step null rather than throwing.
                             for (int ival = 1; ival < splitedVal.Length; ival++)
                             {
+                                var pInfo = propvalue?.GetType().GetProperty(splitedVal[ival].Trim());
+                                if (pInfo == null && ival == 2 && splitedVal.Length <= 4)
+                                    break;
                                 propname = splitedVal[ival].Trim();
-                                propvalue = propvalue?.GetType().GetProperty(propname)?.GetValue(propvalue, null);
+                                propvalue = pInfo?.GetValue(propvalue, null);
                             }
                             // Setting i to Rows.Count ends the outer loop, so the first record
                             // whose type or base type matches supplies the value and later rows
@@ -1168,8 +1172,11 @@ namespace Torlatec.ClientTools.Util
                     string propname = null;
                     for (int index = 1; index < splitedVal.Length; index++)
                     {
+                        var pInfo = propvalue?.GetType().GetProperty(splitedVal[index].Trim());
+                        if (pInfo == null && index == 2 && splitedVal.Length <= 4)
+                            break;
                         propname = splitedVal[index].Trim();
-                        propvalue = propvalue?.GetType().GetProperty(propname)?.GetValue(propvalue, null);
+                        propvalue = pInfo?.GetValue(propvalue, null);
                     }
                     var format = GetFormat(splitedVal, propname, emailBody);
                     var key = "{" + subString + "}";
