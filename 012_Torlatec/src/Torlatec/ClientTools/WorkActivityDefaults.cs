@@ -30,7 +30,7 @@ namespace Torlatec.ClientTools
             if (SavedWithVersion != 1)
                 VersionException.Exit(this, SavedWithVersion);
 
-            var count = (int)r.readNum();
+            int count = r.readByte();
             Users = new List<WorkWeek>(count);
             while (--count >= 0)
             {
@@ -72,8 +72,8 @@ namespace Torlatec.ClientTools
                 foreach (var u in Users)
                 {
                     w.writeNum(u.Uid);
-                    w.writeByte((byte)u.Days.Count);
-                    foreach (var d in u.Days)
+                    w.writeByte((byte)(u.Days?.Count ?? 0));
+                    foreach (var d in u.Days ?? new List<WorkDay>())
                     {
                         d.WorkInterval.Write(w);
                         // A null Pauses list is written as a zero count, and LoadData leaves
