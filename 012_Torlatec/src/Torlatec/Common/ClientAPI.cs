@@ -198,6 +198,7 @@ namespace Torlatec.Common
             }
 
             ArrayType = ObjectType;
+            IncreaseSize = 30;
             arrInt = arr;
             UsedInArray = ArrLen;
             // Sorting by RowId happens before MaxRowId is read, because MaxRowId takes the last
@@ -779,7 +780,7 @@ namespace Torlatec.Common
                 if (i > 0)
                     return Arr[i - 1];
                 else if (i < -1)
-                    return Arr[-i];
+                    return (Arr[-i] == null || compareStr.CompareStr(Id, Arr[-i].KeyStr) < 0) ? Arr[-i - 1] : Arr[-i];
             }
             return null;
         }
