@@ -217,6 +217,8 @@ namespace Torlatec.Common
 
         private static double findRate(DateRates[] rates, DateTime Time)
         {
+            if (rates.Length == 0)
+                return 0;
             if (Time == DateTime.MinValue)
                 return rates[rates.Length - 1].Rate;
             // binary search for rates
