@@ -151,12 +151,15 @@ namespace Torlatec.Common
         /// </summary>
         public void UpdateAllValues(T[] arr)
         {
-            Array.Sort<IRowId>(arr, compareInt);
-            UsedInArray = arr.Length;
-            this.arrInt = arr;
-            version++;
-            Loaded = DateTime.UtcNow;
-            _MaxRowIdEver = MaxRowId;
+            lock (this)
+            {
+                Array.Sort<IRowId>(arr, compareInt);
+                UsedInArray = arr.Length;
+                this.arrInt = arr;
+                version++;
+                Loaded = DateTime.UtcNow;
+                _MaxRowIdEver = MaxRowId;
+            }
         }
 
         /// <summary>
