@@ -997,7 +997,7 @@ namespace Torlatec.Common
         [IntegerAttribute(235)]
         VN,
 
-        [StringAttribute("VIrgin Islands, U.S.", "VG")]
+        [StringAttribute("Virgin Islands, British", "VG")]
         [IntegerAttribute(236)]
         VG,
 
@@ -1049,7 +1049,7 @@ namespace Torlatec.Common
         /// This is the last member, at 248, matching CountryCode.Guadeloupe = 0xF8. New countries
         /// continue at 249.
         /// </summary>
-        [StringAttribute("Guadeloupe", "GLP")]
+        [StringAttribute("Guadeloupe", "GP")]
         [IntegerAttribute(248)]
         GLP
     }
