@@ -82,9 +82,9 @@ namespace Torlatec.Common
 
         internal void Fill(byte[] buf, int offset, int length)
         {
-            // LengthOfBuffer is offset + length, while the bytes written start at position 0.
-            // setLength then uses that same sum.
-            LengthOfBuffer = offset + length;
+            // LengthOfBuffer is the copied length, and the bytes written start at position 0.
+            // setLength then uses that same length.
+            LengthOfBuffer = length;
             write(buf, offset, length);
             SwapFromWriteToRead();
             setLength((int)LengthOfBuffer);
