@@ -19,7 +19,7 @@ namespace Torlatec.Common
             {
                 if (_data == null || (uint)index >= (uint)_data.Length)
                 {
-                    if (value == null)
+                    if (value == null || index < 0)
                         return;
                     // Growing to index + 10 leaves spare slots so a run of ascending writes does
                     // not resize on every call; writing null past the end never grows the array.
