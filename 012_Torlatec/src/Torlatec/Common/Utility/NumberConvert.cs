@@ -405,7 +405,7 @@ namespace Torlatec.Common.Utility
             if (nLeadValue == 0)
                 return !negative ? nValue : -nValue;
 
-            decimals = decCount;
+            decCount = decimals;
             double retValue;
             // For small values the exact integer arithmetic is used; for large ones, lead *
             // divisor could overflow, so the fraction is added separately and rounded to decCount
@@ -413,7 +413,7 @@ namespace Torlatec.Common.Utility
             if (nDivisor <= 10000L || nValue <= 10000L)
                 retValue = (nValue * nDivisor + nLeadValue) / (double)nDivisor;
             else
-                retValue = Math.Round(nValue + (nLeadValue / (double)nDivisor), decCount);
+                retValue = Math.Round(nValue + (nLeadValue / (double)nDivisor), Math.Min(decCount, 15));
             return negative ? -retValue : retValue;
         }
 
@@ -512,7 +512,7 @@ namespace Torlatec.Common.Utility
             if (divisor <= 10000L || nValue <= 10000L)
                 retValue = (nValue * divisor + decimalValue) / (double)divisor;
             else
-                retValue = Math.Round(nValue + (decimalValue / (double)divisor), decLast);
+                retValue = Math.Round(nValue + (decimalValue / (double)divisor), Math.Min(decLast, 15));
             return negative ? -retValue : retValue;
         }
 
@@ -626,13 +626,15 @@ namespace Torlatec.Common.Utility
         {
             // Works in whole cents: e.g. 1.5 gives 150, formatted as "1.50"; 0.05 gives 5,
             // formatted as "0.05".
-            var val = ToString(ToLong(d * 100));
+            var cents = ToLong(d * 100);
+            var sign = cents < 0 ? "-" : "";
+            var val = ToString(Math.Abs(cents));
             if (val.Length > 2)
-                return val.Insert(val.Length - 2, ".");
+                return sign + val.Insert(val.Length - 2, ".");
             else if (val.Length > 1)
-                return "0." + val;
+                return sign + "0." + val;
             else
-                return "0.0" + val;
+                return sign + "0.0" + val;
         }
     }
 }
