@@ -346,6 +346,8 @@ namespace Torlatec.Common.Utility
             // Negative dates or counts take the DateTime path. Adding months to the next day and
             // stepping back one day keeps month ends on month ends.
             var date = Unpack(Date);
+            if (date.Day < DateTime.DaysInMonth(date.Year, date.Month))
+                return Pack(date.AddMonths(Count));
             var start = date.AddDays(1);
             var end = start.AddMonths(Count);
             var entOfMonth = end.AddDays(-1);
