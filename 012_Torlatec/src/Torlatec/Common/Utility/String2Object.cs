@@ -87,10 +87,10 @@ namespace Torlatec.Common.Utility
                     else if (textCompare.IsPrefix(text, "endmonth", CompareOptions.IgnoreCase))
                     {
                         var end = DateTime.Now.Date;
-                        // Steps back to the last day of the previous month, then adds months, so
-                        // endmonth0 is the end of the current month.
-                        end = end.AddDays(-end.Day);
-                        dt = end.AddMonths(1 + (int)NumberConvert.ToInt(text, 8));
+                        // Steps back to the first day of the current month, adds months, then steps
+                        // back one day, so endmonth0 is the end of the current month.
+                        end = end.AddDays(1 - end.Day);
+                        dt = end.AddMonths(1 + (int)NumberConvert.ToInt(text, 8)).AddDays(-1);
                     }
                     else if (textCompare.IsPrefix(text, "year", CompareOptions.IgnoreCase))
                     {
