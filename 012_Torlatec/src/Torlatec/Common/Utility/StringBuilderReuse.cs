@@ -550,7 +550,7 @@ public partial class StringBuilderReuse : IDisposable, IReuseClass<StringBuilder
         int p = pos;
         var NewValCount = NewVal.Length;
         if (size < NewValCount)
-            SecureSize(Math.Max((NewValCount - size) << 2, 5000));
+            SecureSize(Math.Max(CountOccurrences(OldVal) * (NewValCount - size), 5000));
 
         fixed (char* buf2 = buf)
         {
@@ -595,7 +595,7 @@ public partial class StringBuilderReuse : IDisposable, IReuseClass<StringBuilder
         int p = pos;
         var NewValCount = NewVal.Length;
         if (size < NewValCount)
-            SecureSize(Math.Max((NewValCount - size) << 2, 5000));
+            SecureSize(Math.Max(CountOccurrences(OldVal) * (NewValCount - size), 5000));
 
         fixed (char* buf2 = buf)
         {
@@ -625,6 +625,23 @@ public partial class StringBuilderReuse : IDisposable, IReuseClass<StringBuilder
         }
         pos = p;
         return this;
+    }
+
+    private int CountOccurrences(string Val)
+    {
+        int count = 0, size = Val.Length;
+        for (int i = 0, len = pos - size + 1; i < len; i++)
+        {
+            int j = 0;
+            while (j < size && buf[i + j] == Val[j])
+                j++;
+            if (j == size)
+            {
+                count++;
+                i += size - 1;
+            }
+        }
+        return count;
     }
 
     public StringBuilderReuse Join(string separator, IList<string> values)
