@@ -219,12 +219,12 @@ namespace Torlatec.DataModel
         }
 
         /// <summary>
-        /// Hash is the row id, so unsaved lines all hash to 0 and still satisfy the field-based
-        /// Equals.
+        /// Hash is constant, because a saved line may equal an unsaved line through the
+        /// field-based Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return (_RowId);
+            return (0);
         }
 
 
