@@ -353,6 +353,8 @@ namespace Torlatec.DataModel
 
             if ((bits & (int)LineBits.TransId) != 0)
                 _TransId = r.GetGuid();
+            else
+                _TransId = Guid.Empty;
 
             if ((bits & (int)LineBits.SumMarked) != 0)
                 _SumMarkedCent = r.readNum();
@@ -440,10 +442,11 @@ namespace Torlatec.DataModel
             else
                 _Employee = null;
 
-            // Reads matches until a journal-posted id of 0 is found. Each match is added to
-            // MultiMark, which is created on first use and is never cleared here.
+            // Reads matches until a journal-posted id of 0 is found. MultiMark is reset first, then
+            // each match is added to it, the list being created on first use.
             if (_MultiLine)
             {
+                MultiMark = null;
                 int i;
                 while ((i = (int)r.readNum()) != 0)
                 {
