@@ -1045,7 +1045,7 @@ namespace Torlatec.DataModel
             api.UpdateCacheOnQuery = old;
             query.ContinueWith(e =>
             {
-                var lst = e.Result;
+                var lst = e.Status == TaskStatus.RanToCompletion ? e.Result : null;
                 if (lst != null)
                 {
                     Type ListType;
@@ -1133,6 +1133,7 @@ namespace Torlatec.DataModel
             if (UserTableCache == null)
                 UserTableCache = new Dictionary<int, TableCache>();
             TaskCompletionSource<SQLCache> tcs;
+            lock (StandardTableCache)
             lock (UserTableCache)
             {
                 if (TableId == 0)
@@ -1192,9 +1193,8 @@ namespace Torlatec.DataModel
                     UserTableCache.Add(TableId, tableCache);
                     if (UserType != null)
                     {
-                        // The standard cache map has its own lock, and it is taken inside the user
-                        // table lock. Another path that takes them in the opposite order can
-                        // deadlock.
+                        // The standard cache map lock is already held here. It is taken before the
+                        // user table lock, the same order as in LoadCache.
                         lock (StandardTableCache)
                         {
                             if (!StandardTableCache.ContainsKey(UserType))
@@ -1248,7 +1248,7 @@ namespace Torlatec.DataModel
             api.UpdateCacheOnQuery = old;
             query.ContinueWith(e =>
             {
-                var lst = e.Result;
+                var lst = e.Status == TaskStatus.RanToCompletion ? e.Result : null;
                 if (lst != null)
                     tableCache.cache = new SQLCache(lst, typeof(TableDataWithKey), true);
                 var waitingTasks = Interlocked.Exchange(ref tableCache.tcs, null);
@@ -2885,7 +2885,7 @@ namespace Torlatec.DataModel
                         flags |= 1L << 46;
                     if (_CategoryGroup != null && SaveVersion >= 16)
                         flags |= 1L << 47;
-                    if (_LastOpen.HasValue())
+                    if (_LastOpen.HasValue() && SaveVersion >= 16)
                         flags |= 1L << 50;
                 }
             }
@@ -3142,7 +3142,8 @@ namespace Torlatec.DataModel
                     _LastBanking = Streaming.readSmallDate(r);
                     _NInbox = (int)r.readNum();
                     _Flags2 = r.readNum();
-                    _NJournal = (int)r.readNum();
+                    if (SavedWithVersion >= 15)
+                        _NJournal = (int)r.readNum();
                     if (SavedWithVersion >= 16)
                     {
                         _Flags3 = r.readNum();
