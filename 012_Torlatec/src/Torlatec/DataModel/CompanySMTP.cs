@@ -157,8 +157,8 @@ namespace Torlatec.DataModel
             w.write((byte)_Language);
             w.write(_Body);
             w.write(_SmtpPsw);
-            // This is written only from version 2, yet loadFields reads the byte for every
-            // version.
+            // This is written only from version 2, and loadFields reads the byte only from
+            // version 2.
             if (SaveVersion >= 2)
                 w.write(AttachmentFlags);
             if (SaveVersion >= 3)
@@ -205,7 +205,8 @@ namespace Torlatec.DataModel
             // Body and password have no length cap.
             _Body = r.readString(def._Body);
             _SmtpPsw = r.readString(def._SmtpPsw);
-            AttachmentFlags = r.readByte();
+            if (SavedWithVersion >= 2)
+                AttachmentFlags = r.readByte();
             // The marker byte decides whether a guid follows; when it is false, _TenantId keeps
             // whatever it held before.
             if (SavedWithVersion >= 3)
