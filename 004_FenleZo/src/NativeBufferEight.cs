@@ -43,6 +43,7 @@ public class NativeBufferEight : IDisposable
             break;
         }
         Module1.delete((void*) targetAddress, 8U);
+        this.target_ = null;
       }
       GC.KeepAlive((object) this);
     }
