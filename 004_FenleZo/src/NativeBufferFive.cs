@@ -44,6 +44,7 @@ public class NativeBufferFive : IDisposable
             break;
         }
         Module1.delete((void*) targetAddress, 8U);
+        this.target_ = null;
       }
       GC.KeepAlive((object) this);
     }
