@@ -42,6 +42,7 @@ public class NativeBufferNine : IDisposable
             break;
         }
         Module1.delete((void*) targetAddress, 8U);
+        this.target_ = null;
       }
       GC.KeepAlive((object) this);
     }
