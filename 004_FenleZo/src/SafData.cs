@@ -35,6 +35,7 @@ namespace FenleZo {
                 }
                 // Frees the 8-byte holder after its inner reference has been released.
                 FenleZo.Module1.delete(target, 8);
+                target_ = null;
             }
             GC.KeepAlive(this);
         }
