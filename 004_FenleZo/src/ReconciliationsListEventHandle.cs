@@ -44,6 +44,7 @@ namespace FenleZo
 				}
 				// Deletes the 8-byte record last.
 				Module1.delete((void*)target, 8u);
+				target_ = null;
 			}
 			System.GC.KeepAlive(this);
 		}
