@@ -388,7 +388,7 @@ namespace Torlatec.ClientTools.DataModel
         public new double? DiscountPct { get { return ClientHelper.DoubleTestNull(_DiscountPct); } }
 
         [Display(Name = "Discount", ResourceType = typeof(DCOrderText))]
-        public double? Discount { get { return ClientHelper.DoubleTestNull(_DiscountPct); } }
+        public double? Discount { get { return ClientHelper.DoubleTestNull(_Discount); } }
 
         [Display(Name = "QtyPrice", ResourceType = typeof(InvTransText))]
         [Price]
