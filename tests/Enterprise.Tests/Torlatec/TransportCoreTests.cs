@@ -34,6 +34,15 @@ public class TransportCoreTests
     }
 
     [Fact]
+    public void CompanyTravelsToAnOlderPeer()
+    {
+        var comp = new Company { _Name = "Verslun ehf", _Address1 = "Laugavegur 1" };
+        var bytes = StreamingManager.ToStream(new[] { comp, comp }, 89, 7).ToByteArrayAndExit(0); // API 89 streams Company version 14
+        var back = (Company[])StreamingManager.ToArray(typeof(Company), bytes, 89, 7);
+        Assert.Equal(new[] { "Laugavegur 1", "Laugavegur 1" }, back.Select(c => c._Address1));
+    }
+
+    [Fact]
     public void SmallDateAndSmallDateTimeRules()
     {
         Assert.Equal(0, SmallDate.Pack(DateTime.MinValue));
@@ -117,5 +126,6 @@ public class TransportCoreTests
         Assert.Equal("Order line (Column)", Localization.lookup("OrderLineCol"));
         Assert.Equal("NoSuchLabel", Localization.lookup("NoSuchLabel"));
         Assert.Equal("Order line", Localization.lookup("OrdersLine", Language.da)); // no Danish text file: English
+        Assert.Equal("Order line", Localization.lookup("OrdersLine", Language.de)); // German, base of later languages: English too
     }
 }
