@@ -126,8 +126,9 @@ namespace VerifoneApi
                 // same source when a reply ends the exchange.
                 this.clientHandler = await PointComm.GetRunningPointConnector(address, this.authCode, this.tid, Cts, IsDebugging);
                 HasStarted = true;
-                // The handler is attached to a static event, so it is attached again on each call
-                // and never detached here; repeated payments add more subscriptions.
+                // The handler is attached to a static event; a repeated call does not attach it
+                // twice, and MonitorPaymentAsync detaches it when the exchange ends.
+                PointComm.MessageReceived -= OnMessageReceived;
                 PointComm.MessageReceived += OnMessageReceived;
                 // The cast truncates toward zero, so 12.9 becomes 12; the amount is expected to be
                 // passed in already as whole minor units.
@@ -238,6 +239,7 @@ namespace VerifoneApi
 
             // This runs after the loop, which is also reached when a handler cancelled the
             // exchange.
+            PointComm.MessageReceived -= OnMessageReceived;
             clientHandler.Dispose();
 
             if (statuses != null)
@@ -473,8 +475,8 @@ namespace VerifoneApi
             monitor.transCurrencyCode = reply.CurrencyCode;               
             monitor.responseCode = reply.ResponseCode;                    
             monitor.authorisationCode = reply.AuthorizationNumber;
-            monitor.cardPan = reply.CardProductName;         
-            monitor.cardScheme = reply.CardNumberMasked;
+            monitor.cardPan = reply.CardNumberMasked;         
+            monitor.cardScheme = reply.CardProductName;
             monitor.emvAid = reply.PrintCardAcceptorID;                  
             monitor.emvTsi = reply.PrintBatchNumber;
             monitor.emvTvr = reply.PrintStan;
