@@ -67,8 +67,9 @@ namespace TeyaApi
                 init.amountTrans = (int)amount;
 
 
-                // A static event; each call adds one more subscription, and this class never
-                // removes them.
+                // A static event; a repeated call does not subscribe twice, and
+                // MonitorPaymentAsync removes the subscription when the payment ends.
+                TeyaComm.MessageReceived -= OnMessageReceived;
                 TeyaComm.MessageReceived += OnMessageReceived;
             }
             else
@@ -127,6 +128,7 @@ namespace TeyaApi
             Globals.log4j.Log("hvadd", 3333);
             // Disposes the shared static handler, so a new TeyaTerminal must be built before the
             // next payment.
+            TeyaComm.MessageReceived -= OnMessageReceived;
             handler.Dispose();
             if (statuses != null)
             {
@@ -197,8 +199,8 @@ namespace TeyaApi
             monitor.transCurrencyCode = reply.CurrencyCode;
             monitor.responseCode = reply.ResponseCode;
             monitor.authorisationCode = reply.AuthorizationNumber;
-            monitor.cardPan = reply.CardProductName;
-            monitor.cardScheme = reply.CardNumberMasked;
+            monitor.cardPan = reply.CardNumberMasked;
+            monitor.cardScheme = reply.CardProductName;
             monitor.softwareVersion = reply.SoftwareInfo;
             monitor.emvAid = reply.PrintCardAcceptorID;
             monitor.emvTsi = reply.PrintBatchNumber;
