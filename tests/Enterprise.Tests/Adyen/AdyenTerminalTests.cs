@@ -29,6 +29,7 @@ public class AdyenTerminalTests
         var paym = await api.MonitorPaymentAsync(await api.pay(2500, "Kassi 1 " + DateTime.Now)).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((0, 250000, "ISK", "V400m-2", "77"), (paym.statusesDeserialized[0].statusValue, paym.amountTrans, paym.transCurrencyCode, paym.terminalId, paym.merchantTokenId));
         Assert.Equal(2500d, ((PosiTrans)Globals.posiLine).Amount);
+        Assert.Equal(("444442******0641", "VISA DEBIT"), (paym.cardPan, paym.cardScheme));
         var slip = api.CardholderSlip.Text.Select(t => t.Text?.Trim()).ToList();
         Assert.Equal(new[] { "Dæmaverslun ehf.", "Laugavegi 1", "101 Reykjavík" }, slip.Take(3));
         Assert.Contains("ISK" + "2500".PadLeft(18), slip);

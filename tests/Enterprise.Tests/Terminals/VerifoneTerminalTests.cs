@@ -24,6 +24,7 @@ public class VerifoneTerminalTests
         var paym = await api.MonitorPaymentAsync(await api.pay(1500, "Kassi 1")).WaitAsync(TimeSpan.FromSeconds(60));
         Assert.Equal((0, "HEIMILD"), (paym.statusesDeserialized[0].statusValue, paym.statusesDeserialized[0].statusDescription));
         Assert.Equal((150000, "ISK"), (paym.amountTrans, paym.transCurrencyCode));
+        Assert.Equal(("444442******0641", "Visa Debit"), (paym.cardPan, paym.cardScheme));
         Assert.Contains("ISK 1500", string.Join("\n", api.MerchantSlip.Text.Select(o => o.Text)));
         Assert.Contains("Eintak söluaðila", api.MerchantSlip.Text.Select(o => o.Text));
         Assert.Contains("Eintak korthafa", api.CardholderSlip.Text.Select(o => o.Text));

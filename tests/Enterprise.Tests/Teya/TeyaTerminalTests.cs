@@ -26,6 +26,7 @@ public class TeyaTerminalTests
         var api = new TeyaTerminal();
         var paym = await api.MonitorPaymentAsync(await api.pay(1500 * 100, "Kassi 1", null)).WaitAsync(TimeSpan.FromSeconds(30));
         Assert.Equal((0, 150000, "ISK", "T-2"), (paym.statusesDeserialized[0].statusValue, paym.amountTrans, paym.transCurrencyCode, paym.terminalId));
+        Assert.Equal(("**** **** **** 0641", "Visa"), (paym.cardPan, paym.cardScheme));
         var posi = (PosiTrans)Globals.posiLine;
         Assert.Equal((1500d, paym.stan), (posi.Amount, posi.KeyName));
         Assert.Contains("****** * *****0641", posi.CardholderSlip);
