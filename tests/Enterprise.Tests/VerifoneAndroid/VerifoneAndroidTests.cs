@@ -84,6 +84,23 @@ public class VerifoneAndroidTests : IDisposable
         Assert.Empty(await store.GetPendingAsync());
     }
 
+    /// <summary>Two sales of one amount were pending; the terminal completed only one of them.</summary>
+    [Fact]
+    public async Task OneTerminalSaleRecoversOnlyOneOfTwoPendingSales()
+    {
+        using var store = new SqliteTransactionPersistence();
+        var address = $"terminal-{Guid.NewGuid()}";
+        await store.SavePendingAsync(Guid.NewGuid(), Guid.NewGuid(), 3100, "SALE");
+        await store.SavePendingAsync(Guid.NewGuid(), Guid.NewGuid(), 3100, "SALE");
+        await using (var before = Service(address))
+            Assert.True((await before.ProcessPayment(Guid.NewGuid(), 3100)).Success);
+
+        await using var after = Service(address, store);
+        Assert.True((await after.EnsureConnected()).Success);
+        Assert.Single(await after.RecoverPendingTransactions(), r => r.Match != null);
+        Assert.Single(await store.GetPendingAsync());
+    }
+
     /// <summary>A split sale: two card payments, each merchant copy printed as 020's PayCommand prints it.</summary>
     [Fact]
     public async Task OlderAdapterTakesTwoPaymentsInOneSaleAndPrintsEachSlip()
