@@ -138,6 +138,15 @@ public class PrintingTests : IDisposable
         Assert.Contains("Til greiðslu:", job);
     }
 
+    // A line whose item the session has not loaded has no name; it still prints, and the totals after it.
+    [Fact]
+    public void InvoiceLineWithoutItemNamePrintsWithTheTotals()
+    {
+        new PrintFunctions(Invoice(10000), [new DebtorInvoiceLines()], [], storeInfo: Store()).PrintInvoice();
+        var job = _printer.NextJob();
+        Assert.Contains("Til greiðslu:", job);
+    }
+
     [Fact]
     public void TaxFreeIsRefusedUnder6000Isk()
     {
