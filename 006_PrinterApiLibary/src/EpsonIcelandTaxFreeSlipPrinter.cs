@@ -308,7 +308,7 @@ public class EpsonIcelandTaxFreeSlipPrinter : EpsonInvoicePrinter
             string quantity = line.FormattedInvoiceQty.ToString().Split(',')[0];
             // Names are cut to 15 characters to fit before the Qty column. The variant goes on a
             // second line, but y still advances only 20, so a variant line can crowd the next row.
-            string itemName = line.ItemName.Length > 15 ? line.ItemName.Substring(0, 15) : line.ItemName;
+            string itemName = line.ItemName?.Length > 15 ? line.ItemName.Substring(0, 15) : line.ItemName;
             if(line.Variant != null)
             {
                 itemName = itemName + "\n(" + line.Variant + ")";
@@ -887,13 +887,13 @@ public class EpsonIcelandTaxFreeSlipPrinter : EpsonInvoicePrinter
         {
             // Names are cut to 16 characters to fit the Item column. Trim runs after the cut, so
             // trailing spaces inside the first 16 characters are removed too.
-            if(line.ItemName.Length > 16)
+            if(line.ItemName?.Length > 16)
             {
                 ss = line.ItemName.Substring(0, 16).Trim();
             }
             else
             {
-                ss = line.ItemName.Trim();
+                ss = (line.ItemName ?? "").Trim();
             }
             if(line.Variant != null)
             {
