@@ -84,26 +84,7 @@ namespace PlanetPayApi
 
             try
             {
-                // 150000 ms is a 150 second wait for the terminal's answer.
-                int timeoutMilliseconds = 150000;
-                if (await Task.WhenAny(taskCompletionSource.Task, Task.Delay(timeoutMilliseconds, cts.Token)) == taskCompletionSource.Task)
-                {
-                    // Task completed within the timeout
-                    Dictionary<string, string> response = await taskCompletionSource.Task;
-                    callback(response);
-                }
-                else
-                {
-                    // Timeout occurred, call the callback with "TIMEOUT"
-                    Dictionary<string, string> dictionary = new Dictionary<string, string>
-                    {
-                        { "Result", "TIMEOUT" },
-                        { "ResultReason", "TIMEOUT" },
-                        { "requestRef", requestRef }
-                    };
-                    // A timeout is reported through the callback, not as an exception.
-                    callback(dictionary);
-                }
+                await AwaitReplyOrTimeout(requestRef, callback);
             }
             catch (Exception ex)
             {
@@ -115,6 +96,32 @@ namespace PlanetPayApi
                 // instance serves one request.
                 Disconnect();
                 myChannel.Dispose();
+            }
+        }
+
+        // Hands the terminal's answer to the callback, or a TIMEOUT result when none comes within
+        // 150 seconds.
+        private async Task AwaitReplyOrTimeout(string requestRef, Action<Dictionary<string, string>> callback)
+        {
+            // 150000 ms is a 150 second wait for the terminal's answer.
+            int timeoutMilliseconds = 150000;
+            if (await Task.WhenAny(taskCompletionSource.Task, Task.Delay(timeoutMilliseconds, cts.Token)) == taskCompletionSource.Task)
+            {
+                // Task completed within the timeout
+                Dictionary<string, string> response = await taskCompletionSource.Task;
+                callback(response);
+            }
+            else
+            {
+                // Timeout occurred, call the callback with "TIMEOUT"
+                Dictionary<string, string> dictionary = new Dictionary<string, string>
+                {
+                    { "Result", "TIMEOUT" },
+                    { "ResultReason", "TIMEOUT" },
+                    { "requestRef", requestRef }
+                };
+                // A timeout is reported through the callback, not as an exception.
+                callback(dictionary);
             }
         }
 
@@ -142,22 +149,7 @@ namespace PlanetPayApi
                 {
                     // This wait ends when a response or channel event completes the task, or after
                     // the same 150 second limit that PayAsync uses.
-                    int timeoutMilliseconds = 150000;
-                    if (await Task.WhenAny(taskCompletionSource.Task, Task.Delay(timeoutMilliseconds, cts.Token)) == taskCompletionSource.Task)
-                    {
-                        Dictionary<string, string> response = await taskCompletionSource.Task;
-                        callback(response);
-                    }
-                    else
-                    {
-                        Dictionary<string, string> dictionary = new Dictionary<string, string>
-                        {
-                            { "Result", "TIMEOUT" },
-                            { "ResultReason", "TIMEOUT" },
-                            { "requestRef", requestRef }
-                        };
-                        callback(dictionary);
-                    }
+                    await AwaitReplyOrTimeout(requestRef, callback);
                 }
                 catch (Exception) { return; }
                 finally
@@ -198,22 +190,7 @@ namespace PlanetPayApi
 
                 // This wait ends when a response or channel event completes the task, or after
                 // the same 150 second limit that PayAsync uses.
-                int timeoutMilliseconds = 150000;
-                if (await Task.WhenAny(taskCompletionSource.Task, Task.Delay(timeoutMilliseconds, cts.Token)) == taskCompletionSource.Task)
-                {
-                    Dictionary<string, string> response = await taskCompletionSource.Task;
-                    callback(response);
-                }
-                else
-                {
-                    Dictionary<string, string> dictionary = new Dictionary<string, string>
-                    {
-                        { "Result", "TIMEOUT" },
-                        { "ResultReason", "TIMEOUT" },
-                        { "requestRef", requestRef }
-                    };
-                    callback(dictionary);
-                }
+                await AwaitReplyOrTimeout(requestRef, callback);
             }
 
             Disconnect();
