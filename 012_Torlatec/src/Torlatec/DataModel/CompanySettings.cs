@@ -127,18 +127,33 @@ namespace Torlatec.DataModel
                 Streaming.writeMoney(_MaxPennyDif, w);
             w.write(_DebtorVoucherSerie);
             w.write(_CreditorVoucherSerie);
-            w.write(_TMJournalVoucherSerie);
-            w.write(_ProjectOrderVoucherSerie);
-            w.write(_GDPRjoinDebtor);
-            w.write(_GDPRjoinCreditor);
-            w.writeByte(_GDPRYears);
-            w.writeByte(_GraceDays);
-            w.write(_OneTimeDebtor);
-            w.write(_OneTimeCreditor);
-            w.write(_PaymentForCollection);
-            w.write(_EDeliveryFee);
-            w.write(_ZeroInvoiceItem);
-            w.write(_ApproveSMTP);
+            if (SaveVersion >= 8)
+                w.write(_TMJournalVoucherSerie);
+            if (SaveVersion >= 12)
+            {
+                w.write(_ProjectOrderVoucherSerie);
+                w.write(_GDPRjoinDebtor);
+                w.write(_GDPRjoinCreditor);
+                w.writeByte(_GDPRYears);
+                if (SaveVersion >= 13)
+                {
+                    w.writeByte(_GraceDays);
+                    if (SaveVersion >= 14)
+                    {
+                        w.write(_OneTimeDebtor);
+                        w.write(_OneTimeCreditor);
+                        if (SaveVersion >= 15)
+                        {
+                            w.write(_PaymentForCollection);
+                            w.write(_EDeliveryFee);
+                        }
+                    }
+                }
+            }
+            if (SaveVersion >= 9)
+                w.write(_ZeroInvoiceItem);
+            if (SaveVersion >= 10)
+                w.write(_ApproveSMTP);
             Streaming.writeMaxVal(_SalesOrder, int.MaxValue, w);
             Streaming.writeMaxVal(_PurchaceOrder, int.MaxValue, w);
             Streaming.writeMaxVal(_SalesOffer, int.MaxValue, w);
@@ -179,8 +194,9 @@ namespace Torlatec.DataModel
             if (SavedWithVersion > 15)
                 VersionException.Exit(this, SavedWithVersion);
             _CompanyId = r.CompanyId;
-            // Read with no version check, unlike the guarded write in saveFields.
-            _MaxPennyDif = Streaming.readMoney(r);
+            // Read with the same version check as the guarded write in saveFields.
+            if (SavedWithVersion >= 6)
+                _MaxPennyDif = Streaming.readMoney(r);
             _DebtorVoucherSerie = Streaming.ReadKeyStr(r, typeof(NumberSerie));
             _CreditorVoucherSerie = Streaming.ReadKeyStr(r, typeof(NumberSerie));
             if (SavedWithVersion >= 8)
