@@ -20,7 +20,7 @@ namespace Torlatec.DataModel
 
         public Type GetMaster()
         {
-            return typeof(TableHeaderShare);
+            return typeof(TableHeader);
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Torlatec.DataModel
 
         public Type GetMaster()
         {
-            return typeof(PartnerDLLShare);
+            return typeof(PartnerDLL);
         }
 
         public void SetMaster(TorlatecBaseEntity MasterEntity)
