@@ -174,7 +174,8 @@ namespace Torlatec.DataModel
             // loadFields.
             if (_DCType != 0)
                 w.write(_DCAccount);
-            w.writeByte((byte)_ContactType);
+            if (SaveVersion >= 8)
+                w.writeByte((byte)_ContactType);
 
             // The writer's company replaces the stored company before the user field definitions
             // are looked up.
