@@ -112,7 +112,12 @@ namespace Torlatec.DataModel
            w.write(__SetupType());
            Streaming.writeString(_BankAccount, w);
            Streaming.writeString(_Journal, w);
-           Streaming.writeString(_CredDirectDebitId, w);
+           if (SaveVersion >= 4)
+           {
+             if (SaveVersion == 4)
+               Streaming.writeString("", w);
+             Streaming.writeString(_CredDirectDebitId, w);
+           }
            Streaming.writeBytes(_Data, w);
         }
     
