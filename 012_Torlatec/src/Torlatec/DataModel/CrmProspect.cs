@@ -321,7 +321,7 @@ public class CrmProspect : TorlatecBaseEntity, TorlatecStreamableEntity, ITableF
 		if ((__xfields & (1L << 44)) != 0) AttachmentFlags = r.readByte(); else AttachmentFlags = 0; // 17592186044416
 		if ((__xfields & (1L << 46)) != 0) _UpdatedAt = StreamingManager.readSmallDateTime(r); // 70368744177664
 		if ((__xfields & (1L << 47)) != 0) _Www = Streaming.readStringClientOrg(r, orgEntity._Www, 100); else _Www = null; // 140737488355328
-		if ((__xfields & (1L << 49)) != 0) _StateOfCompany = r.readByte(); // 562949953421312
+		if ((__xfields & (1L << 49)) != 0) _StateOfCompany = r.readByte(); else _StateOfCompany = 0; // 562949953421312
 
 		bool copyUserFields;
 		_CustomFields = Streaming.readBytes(orgEntity._CustomFields, r, out copyUserFields);
