@@ -648,10 +648,10 @@ namespace Torlatec.DataModel
             byte streaming = r.readByte();
             if ((streaming & 8) != 0)
                 _TableNo = (int)r.readNum();
-            // The record read just before this one, if any, supplies the table and the resolved
-            // master type and master table.
+            // When no table number was written, the record read just before this one, if any,
+            // supplies the table and the resolved master type and master table.
             var t = r.clientParm as TableData;
-            if (t != null)
+            if (t != null && (streaming & 8) == 0)
             {
                 _TableNo = t._TableNo;
                 _MasterType = t._MasterType;
