@@ -401,11 +401,12 @@ namespace Torlatec.DataModel
             if ((bitset & 131072) != 0) Streaming.writeMoney(_VatBase3, w);
             if ((bitset & 70368744177664) != 0) Streaming.writeMoney(_NoEndDiscountAmount, w);
             // VAT percentages are stored as integers scaled by 400, giving quarter-of-a-hundredth
-            // precision; for example 25% is stored as 10000 and 12.5% as 5000. Readers of older
-            // versions divide by 100 or 200 instead.
-            if ((bitset & 262144) != 0) w.writeNum(NumberConvert.ToLong(_VatPct * 400.0));
-            if ((bitset & 524288) != 0) w.writeNum(NumberConvert.ToLong(_VatPct2 * 400.0));
-            if ((bitset & 1048576) != 0) w.writeNum(NumberConvert.ToLong(_VatPct3 * 400.0));
+            // precision; for example 25% is stored as 10000 and 12.5% as 5000. Older versions
+            // are scaled by 200 (version 15) or 100 (before that) to match their readers.
+            double vatMult = SaveVersion >= 16 ? 400.0 : (SaveVersion >= 15 ? 200.0 : 100.0);
+            if ((bitset & 262144) != 0) w.writeNum(NumberConvert.ToLong(_VatPct * vatMult));
+            if ((bitset & 524288) != 0) w.writeNum(NumberConvert.ToLong(_VatPct2 * vatMult));
+            if ((bitset & 1048576) != 0) w.writeNum(NumberConvert.ToLong(_VatPct3 * vatMult));
             if ((bitset & 2097152) != 0) Streaming.writeMoney(_EndDiscountPct, w);
             if ((bitset & 4194304) != 0) Streaming.writeMoney(_CashDiscount, w);
             Streaming.writeSmallDate(_DueDate, w);
