@@ -125,7 +125,7 @@ namespace Torlatec.DataModel
 				// A null note is left out, but an empty string still sets bit 1 and is written.
 				if (_Note != null)
 					SaveFlag |= 1;
-				if (_CustomFields != null)
+				if (_CustomFields != null || userFields != null)
 					SaveFlag |= 2;
 				if (_DateOnOrder.HasValue())
 					SaveFlag |= 4;
