@@ -636,7 +636,10 @@ namespace Torlatec.DataModel
                     k = 1;
                 else
                     k = 0;
-                w.writeByte((byte)k);
+                if (SaveVersion >= 14)
+                    w.writeByte((byte)k);
+                else
+                    k = 2;
                 if (k >= 1)
                 {
                     w.write(_Variant1);
@@ -763,6 +766,7 @@ namespace Torlatec.DataModel
             _SerieBatch = null;
             _Note = null;
             _ReferenceNumber = null;
+            _PostingText = null;
             _OrderRefLine = 0;
             _CostRefTrans = 0;
             _DiscountPct = 0;
