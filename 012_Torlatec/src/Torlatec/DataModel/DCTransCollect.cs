@@ -131,7 +131,7 @@ namespace Torlatec.DataModel
             w.write(_Account);
             // The trailing byte tells the reader what follows: 2 for an open transaction, 1 for a
             // plain row, 0 for nothing. An open transaction takes priority.
-            if (OpenTran?.Trans != null && OpenTran.Trans._Account != null)
+            if (OpenTran?.Trans != null && OpenTran.Trans._Account != null && (_Open || OpenTran.Trans != Trans))
             {
                 w.writeByte(2);
                 OpenTran.saveFields(w, SaveVersion);
