@@ -216,7 +216,8 @@ namespace Torlatec.DataModel
 
             // A single marker byte stands in for all VAT data when every amount is zero. The VAT
             // codes are then left out even if they are set.
-            if (_VatOfCashDiscount == 0 && _VatAmount == 0 && _VatAmount2 == 0 && _VatAmount3 == 0)
+            if (SaveVersion < 11) { }
+            else if (_VatOfCashDiscount == 0 && _VatAmount == 0 && _VatAmount2 == 0 && _VatAmount3 == 0)
                 w.writeByte(0);
             else
             {
@@ -322,8 +323,8 @@ namespace Torlatec.DataModel
             if ((Mask & (1 << 1)) != 0) _PaymentFormat = Streaming.ReadKeyStr(r, __DCType() == 2 ? typeof(CreditorPaymentFormat) : typeof(DebtorPaymentFormat)); else _PaymentFormat = null;
             if ((Mask & (1 << 2)) != 0) _Payment = Streaming.ReadKeyStr(r, typeof(PaymentTerm)); else _Payment = null;
 
-            // A VAT block exists only from version 11 on, but saveFields always writes the marker
-            // byte. Older streams skip this step.
+            // A VAT block exists only from version 11 on, and saveFields writes the marker byte
+            // only from that version. Older streams skip this step.
             if (SavedWithVersion >= 11)
             {
                 if (r.readByte() != 0)
