@@ -447,7 +447,7 @@ namespace Torlatec.DataModel
 			_CompanyId = w.CompanyId;
 			// Materialized user fields take precedence over the raw custom-field bytes. When they
 			// are packed, the raw bytes are not written.
-			var packed = userFields?.PackFieldsInStreamingManager(UserFieldDef());
+			var packed = SaveVersion >= 11 ? userFields?.PackFieldsInStreamingManager(UserFieldDef()) : null;
 			if (packed != null)
 			{
 				w.writeBytes((Unistream)packed);
@@ -622,13 +622,13 @@ namespace Torlatec.DataModel
 			_Approved1Date = (mask & 0x80000000L) != 0 ? Streaming.readSmallDateTimeNull(r) : DateTime.MinValue;
 			_Approved2Date = (mask & 0x100000000L) != 0 ? Streaming.readSmallDateTimeNull(r) : DateTime.MinValue;
 
-			// Cached user fields are dropped when the reader is for internal use or the bytes did
-			// not change, so they are rebuilt from _CustomFields on next access.
+			// Cached user fields are dropped when the reader is for internal use or the bytes
+			// changed, so they are rebuilt from _CustomFields on next access.
 			if (SavedWithVersion >= 11)
 			{
-				bool changed;
-				_CustomFields = Streaming.readBytes(_CustomFields, r, out changed);
-				if (r.InternalUse || !changed)
+				bool same;
+				_CustomFields = Streaming.readBytes(_CustomFields, r, out same);
+				if (r.InternalUse || !same)
 					userFields = null;
 			}
 			// This record is kept as the delta base for the next record on this reader.
