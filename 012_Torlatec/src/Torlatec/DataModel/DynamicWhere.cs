@@ -95,7 +95,7 @@ namespace Torlatec.DataModel
 
         public DynamicWhere Clone()
         {
-            return new DynamicWhere(this, true);
+            return new DynamicWhere(this, WhereElements != null);
         }
 
         /// <summary>
@@ -418,6 +418,8 @@ namespace Torlatec.DataModel
                                 {
                                     for (int j = 0; j < lst.Count; j++)
                                     {
+                                        if (lst[j].Invalid || (lst[j].AlwaysFalse && opr == CompareOperator.Equal))
+                                            continue;
                                         // Short properties hold packed dates, so each value goes
                                         // through GetDate instead of a plain number conversion.
                                         if (intLst != null)
@@ -455,7 +457,7 @@ namespace Torlatec.DataModel
                     // GreaterThanOrEqual instead of Equal.
                     if (pv.Opr == CompareOperator.Equal)
                     { // special case for dates
-                        if (((BaseProp != null && BaseProp.PropertyType == typeof(DateTime)) || (fld != null && (BaseDataModel.UserFieldType)fld.FieldTypeInternal() == BaseDataModel.UserFieldType.Date)))
+                        if (((BaseProp != null && (BaseProp.PropertyType == typeof(DateTime) || (BaseProp.PropertyType == typeof(DateTime?) && pv.Value != "null"))) || (fld != null && (BaseDataModel.UserFieldType)fld.FieldTypeInternal() == BaseDataModel.UserFieldType.Date)))
                         {
                             pv.Opr = CompareOperator.GreaterThanOrEqual;
                             isDateNoTime = true;
