@@ -220,17 +220,17 @@ public class EmpPayrollCategory : ITableFieldData, TorlatecBaseEntity, TorlatecS
             _PrCategory = Streaming.ReadKeyStr(r, typeof(PrCategory));
             _InternalProject = Streaming.ReadKeyStr(r, typeof(Project));
             _InternalType = (InternalType)r.readByte();
-            // Factor is read at 16-bit money width while rate and price use 32-bit, so the reader
+            // Factor is read at the same 32-bit money width as rate and price, so the reader
             // must stay in step with writeMoney's encoding for each field.
-            _Factor = Streaming.readMoney16Null(r);
+            _Factor = Streaming.readMoney32Null(r);
 
             if (SavedWithVersion >= 6)
             {
-                // changed reports whether the bytes differ from the cached copy's; the decoded row
-                // from the cache is reused only then and only outside internal use. Otherwise it
-                // is cleared and rebuilt lazily from the new bytes.
-                _CustomFields = Streaming.readBytes(arg._CustomFields, r, out var changed);
-                if (changed && !r.InternalUse)
+                // same reports whether the bytes equal the cached copy's; the decoded row from the
+                // cache is reused only then and only outside internal use. Otherwise it is cleared
+                // and rebuilt lazily from the new bytes.
+                _CustomFields = Streaming.readBytes(arg._CustomFields, r, out var same);
+                if (same && !r.InternalUse)
                     userFields = arg.userFields;
                 else
                     userFields = null;
@@ -473,10 +473,19 @@ public class EmpPayrollCategory : ITableFieldData, TorlatecBaseEntity, TorlatecS
             else
             {
                 this.tcs = source;
-                // If the query faults, e.Result throws inside the continuation, so tcs is never
-                // cleared and later callers get the same unfinished task.
+                // If the query faults or is cancelled, tcs is cleared and the shared task ends
+                // with the same outcome, so later callers start a new load.
                 qapi.Query<EmpPayrollCategoryEmployeeClient>(this).ContinueWith(e =>
                 {
+                    if (e.IsFaulted || e.IsCanceled)
+                    {
+                        this.tcs = null;
+                        if (e.IsFaulted)
+                            source.TrySetException(e.Exception.InnerExceptions);
+                        else
+                            source.TrySetCanceled();
+                        return;
+                    }
                     var rates = e.Result;
                     Rates = rates;
                     // tcs is cleared before the result is set, so continuations that run
