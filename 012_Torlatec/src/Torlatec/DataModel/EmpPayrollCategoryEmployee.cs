@@ -111,10 +111,14 @@ namespace Torlatec.DataModel
             Streaming.writeString(_Dim3, w);
             Streaming.writeString(_Dim4, w);
             Streaming.writeString(_Dim5, w);
-            StreamingManager.writeNum(_RowId, w);
-            Streaming.writeString(_Project, w);
-            Streaming.writeString(_PrCategory, w);
-            Streaming.writeString(_DCAccount, w);
+            if (SaveVersion >= 3)
+            {
+                StreamingManager.writeNum(_RowId, w);
+                Streaming.writeString(_Project, w);
+                Streaming.writeString(_PrCategory, w);
+                if (SaveVersion >= 4)
+                    Streaming.writeString(_DCAccount, w);
+            }
             w.write(_Flags);
             Streaming.writeMoney(Streaming.GetValueOrDefault(_Rate), w);
             Streaming.writeMoney(Streaming.GetValueOrDefault(_SalesPrice), w);
@@ -144,9 +148,8 @@ namespace Torlatec.DataModel
             _Dim5 = Streaming.ReadKeyStr(r, typeof(GLDimType5));
             if (SavedWithVersion >= 3)
             {
-                // _RowId, project, category and debtor account are read from format 3 on, yet
-                // saveFields always writes them. Saves for format 2 peers therefore differ in
-                // layout from what this reader expects.
+                // _RowId, project, category and debtor account are read from format 3 on (debtor
+                // account from format 4), matching the version checks in saveFields.
                 _RowId = (int)r.readNum();
                 _Project = Streaming.ReadKeyStr(r, typeof(Project));
                 _PrCategory = Streaming.ReadKeyStr(r, typeof(PrCategory));
