@@ -179,7 +179,7 @@ namespace Torlatec.DataModel
                 if (_PersonalId != null)  Mask |= 64;
                 // A single bit covers Uid, user name and login id together. They are written and
                 // read as one group.
-                if (_UserLogidId != null || _UserName != null)  Mask |= 128;
+                if (_UserLogidId != null || _UserName != null || Streaming.GetValueOrDefault(_Uid) != 0)  Mask |= 128;
                 if (_PayrollCategory != null)  Mask |= 256;
                 if (_Approver != null)  Mask |= 512;
                 if (_Approver2 != null)  Mask |= 1024;
@@ -524,6 +524,15 @@ namespace Torlatec.DataModel
                 tcs = t;
                 qapi.Query<EmpPayrollCategoryEmployeeClient>(this).ContinueWith(r =>
                 {
+                    if (r.IsFaulted || r.IsCanceled)
+                    {
+                        tcs = null;
+                        if (r.IsFaulted)
+                            t.TrySetException(r.Exception.InnerExceptions);
+                        else
+                            t.TrySetCanceled();
+                        return;
+                    }
                     var r1 = r.Result;
                     _EmpPrices = r1;
                     // Clears the in-flight marker before completing, so IsLoading turns false once
