@@ -30,7 +30,7 @@ namespace Torlatec.DataModel
         public global::System.Type GetMaster() { return typeof(Torlatec.DataModel.Employee); }
 
         /// <summary>
-        /// Rebinding to an employee clears _RowId, so the line is treated as new and Equals falls
+        /// Rebinding to a different employee clears _RowId, so the line is treated as new and Equals falls
         /// back to reference identity.
         /// </summary>
         public void SetMaster(TorlatecBaseEntity MasterEntity) 
@@ -39,8 +39,9 @@ namespace Torlatec.DataModel
             var m = MasterEntity as Torlatec.DataModel.Employee;
             if (m != null)
             {
+                if (_Employee != m._Number)
+                    _RowId = 0;
                 _Employee = m._Number;
-                _RowId = 0;
             }
         }
         public Type BaseEntityType() { return typeof(EmployeeJournalLine); }
