@@ -334,7 +334,7 @@ namespace Torlatec.DataModel
             _CompanyId = w.CompanyId; //ensure that CompanyId is set
             // Parsed fields take precedence over the raw bytes. The packed buffer is released
             // after it has been copied into w.
-            var data = userFields?.PackFieldsInStreamingManager(UserFieldDef());
+            var data = SaveVersion >= 2 ? userFields?.PackFieldsInStreamingManager(UserFieldDef()) : null;
             if (data != null)
             {
                 w.writeBytes(data);
