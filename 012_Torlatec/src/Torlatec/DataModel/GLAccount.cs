@@ -259,7 +259,7 @@ namespace Torlatec.DataModel
 
             _CompanyId = w.CompanyId;
 
-            if (userFields != null)
+            if (SaveVersion >= 8 && userFields != null)
             {
                 var mgr = userFields.PackFieldsInStreamingManager(UserFieldDef());
                 if (mgr != null)
