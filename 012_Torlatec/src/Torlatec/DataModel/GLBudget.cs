@@ -93,9 +93,10 @@ namespace Torlatec.DataModel
             _FromDate = Streaming.readSmallDateNull(r);
             _ToDate = Streaming.readSmallDateNull(r);
             _BaseBudget = Streaming.ReadKeyStr(r, typeof(GLBudget));
-            // Read at every version, although saveFields writes this byte only for version 2 and
-            // later.
-            AttachmentFlags = r.readByte();
+            // Read only for version 2 and later, matching saveFields, which writes this byte only
+            // for those versions.
+            if (SavedWithVersion >= 2)
+                AttachmentFlags = r.readByte();
         }
         #endregion
     }
