@@ -115,8 +115,8 @@ namespace Torlatec.DataModel
                 if (_Dim3 != parmF._Dim3) bits |= 1024;
                 if (_Dim4 != parmF._Dim4) bits |= 2048;
                 if (_Dim5 != parmF._Dim5) bits |= 4096;
-                // The quantity bit is set even for version 1 streams when a previous line exists.
-                if (_Qty != parmF._Qty) bits |= 8192;
+                // The quantity bit is set only when the version allows it.
+                if (_Qty != parmF._Qty && SaveVersion >= 2) bits |= 8192;
             }
             else
             {
