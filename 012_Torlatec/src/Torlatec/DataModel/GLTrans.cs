@@ -478,7 +478,7 @@ namespace Torlatec.DataModel
             else
                 _JournalPostedId = parent._JournalPostedId;
 
-            if ((mask & COLMASK_FLAGS)  != 0) _Flags = StreamingManager.readShortId(r);
+            if ((mask & COLMASK_FLAGS)  != 0) _Flags = StreamingManager.readShortId(r); else _Flags = 0;
             // These fields are not inherited from the previous record. They are reset first, so an
             // absent bit means zero, MinValue or null rather than a value left over from the last
             // read into this object.
