@@ -57,9 +57,8 @@ namespace Torlatec.DataModel
         /// </summary>
         public void saveFields(Common.CustomWriter w, int SaveVersion)
         {
-            // Bits 0 and 1 are never set here, yet loadFields reads them as the counter-account
-            // type, so a written record reads back with type 0.
-            int presence = 0;
+            // Bits 0 and 1 carry the counter-account type, which loadFields reads back from them.
+            int presence = (int)_DCType & 3;
             if (_Origin != 0) presence |= 1 << 4;
             if (_DCAccount != null) presence |= 1 << 3;
             if (_Text != null) presence |= 1 << 5;
