@@ -135,17 +135,20 @@ namespace Torlatec.DataModel
             Streaming.writeString(_OffsetAccount, w);
             Streaming.writeString(_AccountRate2, w);
             Streaming.writeString(_OffsetAccountRate2, w);
-            // Rates are stored as fixed point times 10000. For example, 25% is written as 250000.
-            w.writeNum(NumberConvert.ToLong(_Rate * 10000d));
-            w.writeNum(NumberConvert.ToLong(_Rate2 * 10000d));
-            Streaming.writeMoney(_Exempt, w);
+            // Rates are stored as fixed point times 10000 from version 9, times 200 in version 8
+            // and times 100 before that. For example, 25% is written as 250000 in version 9.
+            double rateScale = SaveVersion >= 9 ? 10000d : (SaveVersion >= 8 ? 200d : 100d);
+            w.writeNum(NumberConvert.ToLong(_Rate * rateScale));
+            w.writeNum(NumberConvert.ToLong(_Rate2 * rateScale));
+            if (SaveVersion >= 9)
+                Streaming.writeMoney(_Exempt, w);
             // When there is no change date, a single zero byte is written and neither after-date
             // rate is stored. loadFields reads the after-date rates only when it finds a date.
             if (_Date != DateTime.MinValue)
             {
                 Streaming.writeSmallDate(_Date, w);
-                w.writeNum(NumberConvert.ToLong(_RateAfterDate * 10000d));
-                w.writeNum(NumberConvert.ToLong(_Rate2AfterDate * 10000d));
+                w.writeNum(NumberConvert.ToLong(_RateAfterDate * rateScale));
+                w.writeNum(NumberConvert.ToLong(_Rate2AfterDate * rateScale));
             }
             else
                 w.writeByte0();
@@ -160,21 +163,27 @@ namespace Torlatec.DataModel
                 w.writeByte0();
             Streaming.writeString(_Rate1Vat, w);
             Streaming.writeString(_Rate2Vat, w);
-            w.writeByte(_Box);
-            w.writeByte((byte)_VatCountry);
-            w.writeByte((byte)_BusinessCountry);
-            w.writeByte((byte)_ShipmentCountry);
-            w.writeByte(_MOSSType);
-            w.writeByte(_RateType);
-            w.write(_Id);
-            Streaming.writeString(_OffsetVatOperation, w);
-            Streaming.writeString(_UnrealizedAccount, w);
+            if (SaveVersion >= 8)
+            {
+                w.writeByte(_Box);
+                w.writeByte((byte)_VatCountry);
+                w.writeByte((byte)_BusinessCountry);
+                w.writeByte((byte)_ShipmentCountry);
+                w.writeByte(_MOSSType);
+                w.writeByte(_RateType);
+                w.write(_Id);
+            }
+            else
+                w.writeByte0(); // before version 8 one number stands here, which loadFields skips
+            if (SaveVersion >= 4)
+                Streaming.writeString(_OffsetVatOperation, w);
+            if (SaveVersion >= 5)
+                Streaming.writeString(_UnrealizedAccount, w);
             // The record takes the writer's company while saving.
             _CompanyId = w.CompanyId;
-            // Custom fields that have already been parsed are repacked with the current
-            // definitions. Otherwise the raw bytes are passed through, but only for version 6 and
-            // up.
-            if (userFields != null)
+            // Custom fields exist only for version 6 and up. Those already parsed are repacked
+            // with the current definitions; otherwise the raw bytes are passed through.
+            if (SaveVersion >= 6 && userFields != null)
             {
                 var sm = userFields.PackFieldsInStreamingManager(UserFieldDef());
                 if (sm != null)
