@@ -53,7 +53,7 @@ namespace Torlatec.DataModel
         public override bool Equals(object obj)
         {
             var other = obj as GLVatReported;
-            if (other != null && (Streaming.HasValue(other._ToDate) || !Streaming.HasValue(_ToDate)))
+            if (other != null && (Streaming.HasValue(other._ToDate) || Streaming.HasValue(_ToDate)))
                 return _ToDate == other._ToDate;
             return object.ReferenceEquals(this, other);
         }
