@@ -196,7 +196,10 @@ namespace Torlatec.DataModel
             if ((dataFlags & 8) != 0)
             {
                 int Variants = _Variant5 != null ? 5 : _Variant4 != null ? 4 : _Variant3 != null ? 3 : _Variant2 != null ? 2 : _Variant1 != null ? 1 : 0;
-                w.writeByte((byte)Variants);
+                if (SaveVersion >= 6)
+                    w.writeByte((byte)Variants);
+                else
+                    Variants = 2;
                 if (Variants >= 1)
                 {
                     Streaming.writeString(_Variant1, w);
