@@ -24,7 +24,7 @@ namespace Torlatec.DataModel
 
         public Type GetMaster()
         {
-            return typeof(InvDutyExempt);
+            return typeof(InvDutyGroup);
         }
 
         public void SetMaster(TorlatecBaseEntity MasterEntity)
