@@ -624,14 +624,24 @@ namespace Torlatec.DataModel
                 w.writeByte(_PurchaseCurrency.GetValueOrDefault());
             if ((fieldMask & InvItem.Fields._SalesQty) != 0)
                 Streaming.writeMoney(_SalesQty.GetValueOrDefault(), w);
-            // Net weight, weight and cartons are scaled by 1000, and volume by 100. The reader
-            // divides by the same factors.
+            // Net weight, weight and cartons are scaled by 1000, and volume by 100 from format 10
+            // on. The reader divides by the same factors.
             if ((classMask2 & 0x02) != 0)
                 StreamingManager.writeDouble(this._NetWeight * 1000, w);
             if ((fieldMask & InvItem.Fields._Weight) != 0)
-                StreamingManager.writeDouble(_Weight * 1000, w);
+            {
+                if (SaveVersion >= 10)
+                    StreamingManager.writeDouble(_Weight * 1000, w);
+                else
+                    w.writeNum(NumberConvert.ToLong(_Weight * 1000));
+            }
             if ((fieldMask & InvItem.Fields._Volume) != 0)
-                StreamingManager.writeDouble(_Volume * 100, w);
+            {
+                if (SaveVersion >= 10)
+                    StreamingManager.writeDouble(_Volume * 100, w);
+                else
+                    Streaming.writeMoney(_Volume, w);
+            }
             if ((fieldMask & InvItem.Fields._MinStockLevel) != 0)
                 Streaming.writeMoney(_MinStockLevel.GetValueOrDefault(), w);
             if ((fieldMask & InvItem.Fields._MaxStockLevel) != 0)
@@ -641,7 +651,12 @@ namespace Torlatec.DataModel
             if ((fieldMask & InvItem.Fields._PurchaseMin) != 0)
                 Streaming.writeMoney(_PurchaseMin.GetValueOrDefault(), w);
             if ((fieldMask & InvItem.Fields._Cartons) != 0)
-                StreamingManager.writeDouble(_Cartons * 1000, w);
+            {
+                if (SaveVersion >= 10)
+                    StreamingManager.writeDouble(_Cartons * 1000, w);
+                else
+                    w.writeNum(NumberConvert.ToLong(_Cartons * 1000));
+            }
             if ((fieldMask & InvItem.Fields._LastCounted) != 0)
                 Streaming.writeSmallDate(_LastCounted, w);
             // The delivery time is stored as a single byte through InvPurchaseAccount's
