@@ -59,7 +59,8 @@ namespace Torlatec.DataModel
             // notes (1) gives 0x45.
             w.writeByte((byte)(_Flags | (AttachmentFlags << 6)));
             w.writeByte((byte)_Language);
-            w.write(_Inherit);
+            if (SaveVersion >= 2)
+                w.write(_Inherit);
         }
 
         public void loadFields(CustomReader r, int SavedWithVersion)
