@@ -76,7 +76,7 @@ namespace Torlatec.DataModel
             // readers must see records in the same order.
             var prevrec = w.clientParm as InvItemStorage;
             w.clientParm = this;
-            if (prevrec == null || prevrec._Item != _Item)
+            if (SaveVersion < 5 || prevrec == null || prevrec._Item != _Item)
                 col = 0x100;
             else
                 col = 0;
@@ -127,7 +127,10 @@ namespace Torlatec.DataModel
                     v = 1;
                 else
                     v = 0;
-                w.writeByte((byte)v);
+                if (SaveVersion >= 4)
+                    w.writeByte((byte)v);
+                else
+                    v = 2;
 
                 if (v >= 1) Streaming.writeString(_Variant1, w);
                 if (v >= 2) Streaming.writeString(_Variant2, w);
