@@ -106,8 +106,11 @@ namespace Torlatec.DataModel
             else
                 l = 0;
             // Level count: e.g. with only _Variant1 and _Variant3 set, l is 3 and _Variant2 is
-            // written as null.
-            w.write((byte)l);
+            // written as null. Before version 5 there is no count and always two levels.
+            if (SaveVersion >= 5)
+                w.write((byte)l);
+            else
+                l = 2;
             if (l >= 1)
             {
                 Streaming.writeString(_Variant1, w);
@@ -133,7 +136,7 @@ namespace Torlatec.DataModel
             // Company id is taken from the writer before the field definitions are looked up,
             // since UserFieldDef depends on it.
             _CompanyId = w.CompanyId;
-            var usedb = userFields?.PackFieldsInStreamingManager(UserFieldDef());
+            var usedb = SaveVersion >= 6 ? userFields?.PackFieldsInStreamingManager(UserFieldDef()) : null;
             // Parsed user fields take precedence and are packed afresh; the packed buffer is
             // released once it has been written.
             if (usedb != null)
