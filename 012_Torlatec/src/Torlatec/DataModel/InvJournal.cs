@@ -87,8 +87,9 @@ namespace Torlatec.DataModel
             w.write(_Account);
             w.write(_OffsetAccount);
             w.write((byte)_FixedMovement);
-            // Old readers ignore this trailing field, so it must stay last.
-            w.writeNum(_NumberOfLines);
+            // Only version 3 readers read this trailing field, so it must stay last.
+            if (SaveVersion >= 3)
+                w.writeNum(_NumberOfLines);
         }
 
         public void loadFields(CustomReader r, int SavedWithVersion)
