@@ -360,7 +360,10 @@ namespace Torlatec.DataModel
                     NoOfVariants = 1;
                 else
                     NoOfVariants = 0;
-                w.writeByte((byte)NoOfVariants);
+                if (SaveVersion >= 7)
+                    w.writeByte((byte)NoOfVariants);
+                else
+                    NoOfVariants = 2;
 
                 if (NoOfVariants >= 1)
                 {
