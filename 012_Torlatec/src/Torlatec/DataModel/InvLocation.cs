@@ -108,7 +108,7 @@ namespace Torlatec.DataModel
 
             // Live extra fields take priority over the raw bytes. When they pack to nothing,
             // version 3 still falls through to write the raw bytes, which may be null.
-            var su = userFields?.PackFieldsInStreamingManager(UserFieldDef());
+            var su = SaveVersion >= 3 ? userFields?.PackFieldsInStreamingManager(UserFieldDef()) : null;
             if (su != null)
             {
                 w.writeBytes(su);
