@@ -108,9 +108,10 @@ public class InvPackagingTrans : TorlatecChildEntity, TorlatecStreamableEntity
         // Weight is stored as a fixed-point integer with four decimals, e.g. 1.25 is written as
         // 12500.
         w.writeNum(NumberConvert.ToLong(_Weight * 10000d));
-        // The item key is written at every save version, while loadFields reads it only from
+        // The item key is written only from version 2 on, as loadFields reads it only from
         // version 2 on.
-        w.write(_Item);
+        if (SaveVersion >= 2)
+            w.write(_Item);
         if ((properties & 1) != 0)
             Streaming.writeSmallDate(_Date, w);
         if ((properties & 2) != 0)
