@@ -135,7 +135,7 @@ public class InvPriceList : TorlatecBaseEntity, TorlatecStreamableEntity, IdKeyN
         w.write(_LinkToPricelist);
         // Exchange rate follows only for a foreign currency; loadFields reads it only from version
         // 5, so this write and that read must keep the same condition.
-        if (_Currency != 0)
+        if (_Currency != 0 && (SaveVersion >= 5))
             StreamingManager.writeDouble(_ExchangeRate, w);
     }
     public void loadFields(CustomReader r, int SavedWithVersion)
@@ -204,8 +204,17 @@ public class InvPriceList : TorlatecBaseEntity, TorlatecStreamableEntity, IdKeyN
             qapi.ForcePrimarySQL = PrimarySQL;
             loadTask.ContinueWith((task) =>
             {
-                // task.Result rethrows if the query failed; then tcs stays set and later calls
-                // keep getting a task that never completes.
+                // A failed or cancelled query clears tcs and passes the outcome on, so later calls
+                // start a new query.
+                if (task.IsFaulted || task.IsCanceled)
+                {
+                    this.tcs = null;
+                    if (task.IsFaulted)
+                        _tcs.TrySetException(task.Exception.InnerExceptions);
+                    else
+                        _tcs.TrySetCanceled();
+                    return;
+                }
                 var res = task.Result;
                 if (res != null)
                 {
