@@ -330,10 +330,15 @@ namespace Torlatec.DataModel
             if ((cnt & 0x1000) != 0)
                 w.write((byte)_Unit);
 
-            // Price is stored times 100, rounded to 3 decimals of that scaled value, so 12.345678
-            // is written as 1234.568 and loads back as 12.34568.
+            // From version 7 price is stored times 100, rounded to 3 decimals of that scaled value, so 12.345678
+            // is written as 1234.568 and loads back as 12.34568. Earlier versions store it as plain money.
             if ((cnt & 4) != 0)
-                StreamingManager.writeDouble(Math.Round(_Price * 100, 3), w);
+            {
+                if (SaveVersion >= 7)
+                    StreamingManager.writeDouble(Math.Round(_Price * 100, 3), w);
+                else
+                    Streaming.writeMoney(_Price, w);
+            }
             if ((cnt & 8) != 0)
                 Streaming.writeMoney(_Pct, w);
             if ((cnt & 16) != 0)
@@ -448,7 +453,7 @@ namespace Torlatec.DataModel
 
             if ((cnt & 0x1000) != 0)
                 this._Unit = (ItemUnit)r.readByte();
-            else
+            else if (SavedWithVersion >= 9)
                 this._Unit = o._Unit;
 
             if ((cnt & 4) != 0)
