@@ -66,6 +66,12 @@ namespace Torlatec.DataModel
                 tcs = t;
                 qapi.Query<InvStandardVariantCombiClient>(this).ContinueWith((e) =>
                 {
+                    if (e.IsFaulted || e.IsCanceled)
+                    {
+                        tcs = null;
+                        if (e.IsCanceled) t.TrySetCanceled(); else t.TrySetException(e.Exception.InnerExceptions);
+                        return;
+                    }
                     var arr = e.Result;
                     _Combinations = arr;
                     if (arr != null)
