@@ -310,7 +310,10 @@ namespace Torlatec.DataModel
                 else if (this._Variant1 != null) no = 1;
                 else
                     no = 0;
-                w.writeByte((byte)no);
+                if (SaveVersion >= 12)
+                    w.writeByte((byte)no);
+                else
+                    no = 2;
                 if (no >= 1)
                 {
                     w.write(this._Variant1);
@@ -372,7 +375,8 @@ namespace Torlatec.DataModel
                 w.writeNotNullStr(this._Note);
             if ((mask & (1L << 29)) != 0)
             {
-                w.ToStream(this.InvoiceSerieBatchLst, false);
+                if (SaveVersion >= 10)
+                    w.ToStream(this.InvoiceSerieBatchLst, false);
                 w.writeNum(this.InvoiceSerieBatchLst.Count());
                 foreach (var r in this.InvoiceSerieBatchLst)
                 {
