@@ -151,9 +151,12 @@ namespace Torlatec.DataModel
                 cnt = 1;
             else
                 cnt = 0;
-            // The count byte is always written, but loadFields reads it only from version 3 on.
+            // The count byte is written only from version 3 on, as loadFields reads it then.
             // Before version 3 the reader assumes exactly 2 variant strings.
-            w.write((byte)cnt);
+            if (SaveVersion >= 3)
+                w.write((byte)cnt);
+            else
+                cnt = 2;
             if (cnt >= 1)
             {
                 Streaming.writeString(this._Variant1, w);
