@@ -156,10 +156,10 @@ namespace Torlatec.DataModel
             if (SaveVersion >= 2)
                 w.writeNum(_Sorting);
             _CompanyId = w.CompanyId;
-            // An unpacked row is written at any version, and an empty pack becomes a single zero
+            // An unpacked row is written only from version 3, and an empty pack becomes a single zero
             // byte. Raw bytes are written only from version 3, which matches loadFields reading
             // custom fields only from version 3.
-            if (userFields != null)
+            if (SaveVersion >= 3 && userFields != null)
             {
                 var pack = userFields.PackFieldsInStreamingManager(UserFieldDef());
                 if (pack != null)
@@ -417,8 +417,17 @@ namespace Torlatec.DataModel
                 var location = qapi.CompanyEntity.CreateUserType<InvLocationClient>();
                 qapi.Query<InvLocationClient>(location, new[] { this }).ContinueWith((locations) =>
                 {
-                    // If the query faults, Result throws inside the continuation. In that case
-                    // this.tcs is never cleared, and waiters on the task are never completed.
+                    // If the query faults or is cancelled, the pending marker is cleared and
+                    // waiters on the task receive the same outcome.
+                    if (locations.IsFaulted || locations.IsCanceled)
+                    {
+                        this.tcs = null;
+                        if (locations.IsFaulted)
+                            tcs.TrySetException(locations.Exception.InnerExceptions);
+                        else
+                            tcs.TrySetCanceled();
+                        return;
+                    }
                     var arr = locations.Result;
                     if (arr != null)
                         Array.Sort(arr, SQLCache.KeyStrSorter);
