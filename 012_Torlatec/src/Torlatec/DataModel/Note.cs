@@ -285,12 +285,20 @@ namespace Torlatec.DataModel
                 _UserName = lastNote._UserName;
             if ((flags & 1) != 0)
                 _Group = Streaming.ReadKeyStr(r, typeof(NoteGroup));
+            else
+                _Group = null;
             if ((flags & 2) != 0)
                 _Subject = Streaming.readStringClientOrg(r, _Subject, 200);
+            else if (SavedWithVersion >= 3)
+                _Subject = null;
             if ((flags & 4) != 0)
                 _SendTo = Streaming.readStringClientOrg(r, _SendTo, 200);
+            else if (SavedWithVersion >= 3)
+                _SendTo = null;
             if ((flags & 8) != 0)
                 _Token = Streaming.readBytes(r);
+            else if (SavedWithVersion >= 3)
+                _Token = null;
             if ((flags & 32) != 0)
             {
                 bool unchanged;
