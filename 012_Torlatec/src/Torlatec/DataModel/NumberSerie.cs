@@ -99,7 +99,7 @@ namespace Torlatec.DataModel
             w.write(_Serie);
             w.write(_Name);
             w.write(_Prefix);
-            w.writeByte(_Flags);
+            w.writeByte(_IsInvoice ? (byte)(_Flags | 128) : _Flags);
             w.writeNum(_FirstValue);
             w.writeNum(_LastValue);
             w.writeByte(Streaming.GetValueOrDefault(_Length));
