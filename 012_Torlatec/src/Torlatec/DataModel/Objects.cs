@@ -609,7 +609,7 @@ namespace Torlatec.DataModel
             // A parsed field row takes precedence over the raw bytes. An empty pack writes a
             // single zero byte in its place. The raw bytes are written only when nothing was
             // parsed and the version has custom fields (2 and up).
-            if (userFields != null) {
+            if (SaveVersion >= 2 && userFields != null) {
                 var packed = userFields.PackFieldsInStreamingManager(UserFieldDef());
                 if (packed != null) {
                    w.writeBytes(packed);
