@@ -407,10 +407,15 @@ namespace Torlatec.DataModel
                 w.writeNotNullStr(_SerieBatch);
             if ((fields & 0x400000000) != 0)
                 w.writeNotNullStr(_EAN);
-            // Quantity is written as a double. Layouts before 3 are read back as money in
-            // loadFields.
+            // Quantity is written as money for layouts before 3 and as a double from layout 3 on,
+            // matching loadFields.
             if ((fields & 1024) != 0)
-                StreamingManager.writeDouble((double)_Qty, w);
+            {
+                if (SaveVersion < 3)
+                    Streaming.writeMoney(_Qty, w);
+                else
+                    StreamingManager.writeDouble((double)_Qty, w);
+            }
             if ((fields & 4096) != 0)
                 w.writeByte((byte)_Unit);
             if ((fields & 131072) != 0)
@@ -419,7 +424,8 @@ namespace Torlatec.DataModel
                 Streaming.writeMoney(_DiscountPct, w);
             if ((fields & 1) != 0)
                 w.writeNotNullStr(_Item);
-            // Only as many variants as needed are written, counted up to the highest nonnull one.
+            // From layout 3 on, only as many variants as needed are written, counted up to the
+            // highest nonnull one. Older layouts carry exactly two variants and no count byte.
             // With only _Variant3 set, the count is 3 and Variant1 and Variant2 are written as
             // null strings to keep positions.
             if ((fields & 2) != 0)
@@ -441,7 +447,10 @@ namespace Torlatec.DataModel
                     varLen = 1;
                 else
                     varLen = 0;
-                w.writeByte((byte)varLen);
+                if (SaveVersion < 3)
+                    varLen = 2;
+                else
+                    w.writeByte((byte)varLen);
                 if (varLen >= 1)
                 {
                     Streaming.writeString(_Variant1, w);
@@ -704,8 +713,8 @@ namespace Torlatec.DataModel
             if ((fields & 0x100000000) != 0)
             {
                 // Only raw bytes are kept. The unpacked row is dropped for internal readers or
-                // when the bytes are not user fields, so UserField rebuilds it from the bytes when
-                // asked.
+                // when the bytes differ from those held (IsUserFields is false), so UserField
+                // rebuilds it from the new bytes when asked.
                 _CustomFields = Streaming.readBytes(_CustomFields, r, out bool IsUserFields);
                 if (r.InternalUse || !IsUserFields)
                     userFields = null;
