@@ -130,7 +130,8 @@ namespace Torlatec.DataModel
                 Streaming.writeString(_DeletedBy, w);
             }
 
-            w.write((byte)_Reference);
+            if (SaveVersion >= 2)
+                w.write((byte)_Reference);
             Streaming.writeString(_ReferenceId, w);
             Streaming.writeString(_NumberSerie, w);
         }
