@@ -136,12 +136,16 @@ namespace Torlatec.DataModel
             else if (SaveVersion >= 2)
                 w.write(_Qty);
             else
-                Streaming.writeMoney((float)NumberConvert.ToLong(_Qty * 100d), w);
+                w.writeNum(NumberConvert.ToLong(_Qty * 100d));
             w.write(_Item);
             w.write(_Account);
-            w.write(_Project);
-            w.writeNum(_RelatedOrder);
-            w.write(_HasDoc);
+            if (SaveVersion >= 4)
+            {
+                w.write(_Project);
+                w.writeNum(_RelatedOrder);
+                if (SaveVersion >= 7)
+                    w.write(_HasDoc);
+            }
             // The company id comes from the writer so that UserFieldDef below resolves the field
             // definitions for that company.
             _CompanyId = w.CompanyId;
