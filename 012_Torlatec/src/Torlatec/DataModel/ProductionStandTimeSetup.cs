@@ -138,8 +138,17 @@ namespace Torlatec.DataModel
                 tcs = tsc;
                 qapi.Query<PrStandardCategoryClient>(this).ContinueWith(q =>
                 {
-                    // q.Result rethrows if the query faulted; in that case tcs stays set and the
-                    // returned task never completes.
+                    // If the query faulted or was cancelled, tcs is cleared and the returned task
+                    // completes with the same outcome.
+                    if (q.IsFaulted || q.IsCanceled)
+                    {
+                        tcs = null;
+                        if (q.IsFaulted)
+                            tsc.TrySetException(q.Exception.InnerExceptions);
+                        else
+                            tsc.TrySetCanceled();
+                        return;
+                    }
                     var arr = q.Result;
                     _Categories = arr;
                     tcs = null;
