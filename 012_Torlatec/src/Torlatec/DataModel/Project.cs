@@ -413,7 +413,7 @@ namespace Torlatec.DataModel
             if ((mask & 0x00000002) != 0) _YourRef = Streaming.readString(r, _Orig._YourRef, 60);
             else _YourRef = null;
 
-            if ((mask & 0x400000000) != 0) _OurRef = Streaming.readString(r, _Orig._OurRef, 30);
+            if ((mask & 0x400000000) != 0 && SavedWithVersion >= 6) _OurRef = Streaming.readString(r, _Orig._OurRef, 30);
             else _OurRef = null;
 
             if ((mask & 0x00000004) != 0) _Email = Streaming.readString(r, _Orig._Email, 200);
@@ -809,6 +809,15 @@ namespace Torlatec.DataModel
                 var query = qapi.Query<ProjectCategoryClient>(this);
                 query.ContinueWith((Task<ProjectCategoryClient[]> e) =>
                 {
+                    if (e.IsFaulted || e.IsCanceled)
+                    {
+                        this.tcs = null;
+                        if (e.IsFaulted)
+                            tcs.TrySetException(e.Exception.InnerExceptions);
+                        else
+                            tcs.TrySetCanceled();
+                        return;
+                    }
                     var result = e.Result;
                     _Categories = result;
                     this.tcs = null;
@@ -905,6 +914,15 @@ namespace Torlatec.DataModel
                 var defaultType = qapi.CompanyEntity.CreateUserType<ProjectTaskClient>();
                 qapi.Query<ProjectTaskClient>(defaultType, new[] { this }).ContinueWith((Task<ProjectTaskClient[]> e) =>
                 {
+                    if (e.IsFaulted || e.IsCanceled)
+                    {
+                        this.tts = null;
+                        if (e.IsFaulted)
+                            tts.TrySetException(e.Exception.InnerExceptions);
+                        else
+                            tts.TrySetCanceled();
+                        return;
+                    }
                     var result = e.Result;
                     if (result != null)
                         Array.Sort(result, SQLCache.KeyStrSorter);
