@@ -244,17 +244,18 @@ namespace Torlatec.DataModel
             if ((mask & 1) != 0) w.write(_Item);
             if ((mask & 2) != 0)
             {
-                // Counts the variants up to the highest non-null one, so trailing nulls are not
-                // written. For example, only _Variant2 set gives 2: a null Variant1, then
-                // Variant2.
+                // From format 7, counts the variants up to the highest non-null one, so trailing
+                // nulls are not written; older formats always write two without a count. For
+                // example, only _Variant2 set gives 2: a null Variant1, then Variant2.
                 int variants;
-                if (_Variant5 != null) variants = 5;
+                if (SaveVersion < 7) variants = 2;
+                else if (_Variant5 != null) variants = 5;
                 else if (_Variant4 != null) variants = 4;
                 else if (_Variant3 != null) variants = 3;
                 else if (_Variant2 != null) variants = 2;
                 else if (_Variant1 != null) variants = 1;
                 else variants = 0;
-                w.write((byte)variants);
+                if (SaveVersion >= 7) w.write((byte)variants);
                 if (variants >= 1)
                 {
                     w.write(_Variant1);
@@ -299,7 +300,10 @@ namespace Torlatec.DataModel
             // Padding bytes kept for the older layouts. loadFields skips them with readNum at the
             // same positions.
             if (SaveVersion < 6) w.writeByte0();
-            StreamingManager.writeDouble(Streaming.GetValueOrDefault(_Qty), w);
+            if (SaveVersion >= 7)
+                StreamingManager.writeDouble(Streaming.GetValueOrDefault(_Qty), w);
+            else
+                Streaming.writeMoney(Streaming.GetValueOrDefault(_Qty), w);
             if (SaveVersion < 6) w.writeByte0();
             Streaming.writeMoney(Streaming.GetValueOrDefault(_Completed), w);
             // The gap exists only in formats 3 and 4.
@@ -440,8 +444,8 @@ namespace Torlatec.DataModel
                 _Qty = Streaming.readMoneyNull(r);
             if (SavedWithVersion < 6) r.readNum();
 
-            // Written with writeMoney but read as money16. The two sides must stay matched.
-            _Completed = Streaming.readMoney16Null(r);
+            // Written with writeMoney and read as money. The two sides must stay matched.
+            _Completed = Streaming.readMoneyNull(r);
             if (SavedWithVersion >= 3 && SavedWithVersion < 5) r.readNum();
 
             if (SavedWithVersion >= 4)
