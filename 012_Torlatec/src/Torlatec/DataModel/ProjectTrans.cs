@@ -150,6 +150,7 @@ namespace Torlatec.DataModel
                     if (_JournalPostedId != 0) doHave |= 2097152;
                     if (_PrJournalPostedId != 0) doHave |= 536870912;
                     if (_Invoice != 0) doHave |= 1073741824;
+                    if (_WorkSpace != old._WorkSpace && SaveVersion >= 3) doHave |= 2199023255552;
                 }
             }
             else
@@ -290,7 +291,7 @@ namespace Torlatec.DataModel
             _CompanyId = w.CompanyId;
             // Unpacked user fields take precedence over the stored bytes and are packed again from
             // the current field definitions.
-            var cust = userFields?.PackFieldsInStreamingManager(this.UserFieldDef());
+            var cust = ((doHave & 1099511627776) != 0) ? userFields?.PackFieldsInStreamingManager(this.UserFieldDef()) : null;
             if (cust != null)
             {
                 // The packed buffer is released once it has been copied into the stream.
@@ -416,8 +417,10 @@ namespace Torlatec.DataModel
                 _Unit = old._Unit;
             if ((doHave & 131072) != 0)
                 _Task = r.readString();
-            else
+            else if (SavedWithVersion >= 7)
                 _Task = old._Task;
+            else
+                _Task = null;
             if ((doHave & 512) != 0)
                 _DiscountPct = (double)Streaming.readMoney16Null(r);
             else
