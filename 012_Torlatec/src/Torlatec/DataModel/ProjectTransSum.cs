@@ -80,14 +80,17 @@ namespace Torlatec.DataModel
         public int ClassId() { return CLASSID; }
 
         /// <summary>
-        /// Always writes a 511 field mask (bits 0-8 all set), so every key field is written in
-        /// full; the loader still honours a narrower mask.
+        /// Writes a full field mask (511 as a variable number from version 4, otherwise 255 as a
+        /// single byte), so every key field is written in full; the loader still honours a narrower mask.
         /// </summary>
         public void saveFields(CustomWriter w, int SaveVersion)
         {
             var p = w.clientParm as ProjectTransSum;
 
-            w.writeNum(511);
+            if (SaveVersion >= 4)
+                w.writeNum(511);
+            else
+                w.writeByte((byte)255);
             // The sum version is written only when no previous row is set on the writer, and the
             // reader skips it under the same condition, so both sides must agree on clientParm.
             if (p == null)
@@ -107,7 +110,8 @@ namespace Torlatec.DataModel
             // loader reads them with readString and ReadKeyStr; keep the two sides paired if this
             // changes.
             w.write(_Task);
-            w.write(_Workspace);
+            if (SaveVersion >= 4)
+                w.write(_Workspace);
             // From version 3 on, this row becomes the previous row for the next record, which
             // makes the next record skip the version number.
             if (SaveVersion >= 3)
