@@ -173,6 +173,8 @@ namespace Torlatec.DataModel
             _CompanyId = w.CompanyId;
             // An unpacked row wins over the raw bytes; the packed buffer is released once written,
             // and the raw bytes are written only when there is no row.
+            if (SaveVersion < 5)
+                return;
             var packed = userFields?.PackFieldsInStreamingManager(UserFieldDef());
             if (packed != null)
             {
@@ -227,7 +229,7 @@ namespace Torlatec.DataModel
             else {
                 _QtyMarked = Streaming.readMoney(r) / 100d;
                 if (SavedWithVersion >= 4)
-                    _QtyInitial = Streaming.readMoneyNull(r);
+                    _QtyInitial = Streaming.readMoneyNull(r) / 100d;
             }
         }
         #endregion
