@@ -317,7 +317,8 @@ namespace Torlatec.DataModel
                 _UpdatedAt = StreamingManager.readSmallDateTime(r);
             }
 
-            AttachmentFlags = r.readByte();
+            if (SavedWithVersion >= 8)
+                AttachmentFlags = r.readByte();
             if (SavedWithVersion >= 9 && r.readBoolean())
             {
                 _ADClientId = r.GetGuid();
@@ -418,7 +419,8 @@ namespace Torlatec.DataModel
             _Line = r.readByte();
             _CompanyId = r.CompanyId;
             _Amount = StreamingManager.readMoney(r);
-            _Product = (SubscriptionProduct)r.readByte();
+            if (SavedWithVersion >= 2)
+                _Product = (SubscriptionProduct)r.readByte();
             _Text = r.readString(100);
             _Flags = r.readByte();
         }
