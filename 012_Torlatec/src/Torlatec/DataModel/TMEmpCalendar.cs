@@ -141,8 +141,17 @@ namespace Torlatec.DataModel
                 tcs = tsc;
                 qapi.Query<TMEmpCalendarLineClient>(this).ContinueWith(q =>
                 {
-                    // A faulted query throws here, leaving tcs set and the shared task never
-                    // completed.
+                    // A faulted or cancelled query clears tcs and passes its outcome to the shared
+                    // task.
+                    if (q.IsFaulted || q.IsCanceled)
+                    {
+                        tcs = null;
+                        if (q.IsFaulted)
+                            tsc.TrySetException(q.Exception.InnerExceptions);
+                        else
+                            tsc.TrySetCanceled();
+                        return;
+                    }
                     var arr = q.Result;
                     _CalendarLines = arr;
                     tcs = null;
