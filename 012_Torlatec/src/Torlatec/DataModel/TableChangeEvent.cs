@@ -116,7 +116,7 @@ private int _CompanyId;
         if (_TableId == 0 && SavedWithVersion >= 3)
             _Job = r.readString(_Job);
         
-        _HasError = r.readBoolean();
+        _HasError = SavedWithVersion >= 2 && r.readBoolean();
         if (_HasError)
             _ErrorMessage = r.readString();
         if (SavedWithVersion >= 4)
