@@ -197,7 +197,7 @@ public int ClassIdForTableData()
 
 /// <summary>
 /// Clears the Delete flag on this instance before writing, so the delete bit is never streamed. The
-/// shared-company id is written for every format, but loadFields reads it only at version 6.
+/// shared-company id is written and read only from version 6.
 /// </summary>
 public void saveFields(CustomWriter w, int SaveVersion)
 {
@@ -205,7 +205,8 @@ public void saveFields(CustomWriter w, int SaveVersion)
     w.writeNum(_RowId);
     w.writeNum(_Flags);
     w.write(_AutoNumber);
-    w.writeNum(_SharedFromCompanyId);
+    if (SaveVersion >= 6)
+        w.writeNum(_SharedFromCompanyId);
     // Formats before 5 have no master table, so a zero placeholder keeps the field positions
     // aligned.
     if (SaveVersion >= 5)
