@@ -215,7 +215,8 @@ namespace Torlatec.DataModel
             Streaming.writeString(_Dim3, w);
             Streaming.writeString(_Dim4, w);
             Streaming.writeString(_Dim5, w);
-            w.writeByte(AttachmentFlags);
+            if (SaveVersion >= 2)
+                w.writeByte(AttachmentFlags);
         }
 
         public void loadFields(CustomReader r, int SavedWithVersion)
