@@ -394,9 +394,9 @@ namespace Torlatec.DataModel
             }
             else if (SavedWithVersion >= 10)
             {
-                // readInt16 sign-extends, so bit 0x8000 written at versions 10-11 comes back with
-                // all higher bits set.
-                this._Flags = r.readInt16();
+                // readInt16 sign-extends, so the value is masked to the 16 bits written at
+                // versions 10-11.
+                this._Flags = r.readInt16() & 0xFFFF;
                 this._ExitAsPartner = Streaming.readSmallDateNull(r);
             }
             else
