@@ -182,7 +182,12 @@ namespace Torlatec.DataModel
             // This restores the operation value above 255. It must run after _Operation has been
             // read from its byte.
             if ((b & 0x10) != 0)
-                _Operation |= 256;
+            {
+                if (SavedWithVersion < 3)
+                    r.readNum();
+                else
+                    _Operation |= 256;
+            }
             if ((b & 0x20) != 0)
                 _LogArg = Streaming.readNum32Null(r);
             else
