@@ -127,11 +127,15 @@ namespace Torlatec.DataModel
             w.write(_Comment);
             if (SaveVersion >= 5)
                 Streaming.writeSmallDateTime(_UpdatedAt, w);
-            // Role, module and country are written for every version, but loadFields reads the
-            // role only from version 6 and module and country only from version 7.
-            w.writeByte((byte)_UserRole);
-            w.writeByte(_Module);
-            w.writeByte(_Country);
+            // Role is written only from version 6 and module and country only from version 7,
+            // matching what loadFields reads.
+            if (SaveVersion >= 6)
+                w.writeByte((byte)_UserRole);
+            if (SaveVersion >= 7)
+            {
+                w.writeByte(_Module);
+                w.writeByte(_Country);
+            }
             w.writeNum(__ReportVersion());
             w.writeNum(_ForSubId);
             StreamingManager.writeBytes(_Layout, w);
