@@ -673,7 +673,8 @@ namespace Torlatec.DataModel
             w.write(_Dim4);
             w.write(_Dim5);
             w.writeMoney(_AllowedDifInMatch);
-            w.writeByte(_Status);
+            if (SaveVersion >= 7)
+                w.writeByte(_Status);
             w.writeByte(_Currency);
             w.write(_BankAccountPart1);
             w.write(_BankAccountPart2);
