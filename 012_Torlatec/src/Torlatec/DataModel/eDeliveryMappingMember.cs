@@ -18,7 +18,7 @@ namespace Torlatec.DataModel
         /// counts.
         /// </summary>
         public bool MasterIsSet() { return Streaming.HasValue(this._Account) && Streaming.HasValue(this._Group); }
-        public Type GetMaster() { return typeof(Torlatec.DataModel.eDeliveryMappingMember); }
+        public Type GetMaster() { return typeof(Torlatec.DataModel.eDeliveryMappingGroup); }
         public void SetMaster(TorlatecBaseEntity MasterEntity) { this._CompanyId = MasterEntity.CompanyId; Torlatec.DataModel.eDeliveryMappingGroup master1 = MasterEntity as Torlatec.DataModel.eDeliveryMappingGroup; if (master1 != null) { this._Group = master1._Name; return; } Torlatec.DataModel.Debtor master2 = MasterEntity as Torlatec.DataModel.Debtor; if (master2 != null) { this._Account = master2._Account; return; } }
 	public Type BaseEntityType() { return typeof(eDeliveryMappingMember); }
 
