@@ -533,10 +533,9 @@ namespace Torlatec.DataModel
                 _Area = r.readString(30);
             else
                 _Area = null;
-            // _NumberOfUsers is read back within the short range. _Group at the next such step is
-            // read the same way.
+            // _NumberOfUsers and _Group, read later, keep their full int range.
             if ((mask & 4096) != 0)
-                _NumberOfUsers = (short)r.readNum();
+                _NumberOfUsers = (int)r.readNum();
             else
                 _NumberOfUsers = 0;
             // When its bit is absent, AttachmentFlags is not reset. The same holds for the enum
@@ -568,7 +567,7 @@ namespace Torlatec.DataModel
             else
                 _MobilPhone = null;
             if ((mask & 2097152) != 0)
-                _Group = (short)r.readNum();
+                _Group = (int)r.readNum();
             else
                 _Group = 0;
             _Flags = r.readByte();
