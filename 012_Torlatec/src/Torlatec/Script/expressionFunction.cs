@@ -39,9 +39,8 @@ namespace Torlatec.Script
                 if (loc.IsArray) s.Append("[]");
                 s.Append(", ");
             }
-            // Cuts the trailing ", ", but with no parameters this removes the "(" and the last
-            // character of Name.
-            s.Length = s.Length - 2;
+            // Cuts the trailing ", " when there are parameters.
+            if (numberOfParameters > 0) s.Length = s.Length - 2;
             s.AppendLine(")");
             expressionFormat.AppendLine(s, "{", space);
             ex.ToString(s, space + 4);
