@@ -61,11 +61,12 @@ namespace ZenmeTor.DebtorCreditor
                     cvrId = "FO" + cvrId;
                     break;
                 case CountryCode.Sweden:
-                    // Setting Length to 10 truncates longer input and pads shorter input with
-                    // '\0'. The length check below therefore always passes, and the result ends in
+                    // Longer input is truncated to 10 digits; shorter input fails the length check
+                    // below. The result ends in
                     // "01": "5560000000" becomes "SE556000000001".
                     var sb = StringBuilderReuse.Create(cvrId);
-                    sb.Length = 10;
+                    if (sb.Length > 10)
+                        sb.Length = 10;
                     cvrId = sb.ToStringAndRelease();
                     if (cvrId.Length != 10) isValid = false;
                     else cvrId = ctryIso + cvrId + "01";
@@ -139,8 +140,12 @@ namespace ZenmeTor.DebtorCreditor
                 // tried. This only matters for 5-digit codes written like "123 45".
                 int index = adr.IndexOf(zip);
                 if (index == -1)
+                {
                     index = adr.IndexOf(zip.Insert(3, " "));
-                // The city offset does not include the inserted space. If neither form is found,
+                    if (index != -1)
+                        plusZip = 1;
+                }
+                // The city offset includes the inserted space when that form is found. If neither form is found,
                 // the index is -1 and the city starts defaultZipLen - 1 characters into the line.
                 var city = adr.Substring(index + defaultZipLen + plusZip).Trim();
                 city = Regex.Replace(city, @"[,;]", "");
@@ -1148,11 +1153,11 @@ namespace ZenmeTor.DebtorCreditor
                 double discountPercent = invoiceLine._DiscountPct != 0 ? invoiceLine._DiscountPct / 100 : 0.0;
                 // When both a fixed discount and a percentage are set, the percentage applies to
                 // the price after the fixed discount and is then cleared. Example: price 100,
-                // discount 10 and 5% gives (100 - 10) * 0.05 = 4.5. Only the computed amount is
+                // discount 10 and 5% gives 10 + (100 - 10) * 0.05 = 14.5. Only the combined amount is
                 // passed on.
                 if (discountPercent != 0 && discount != 0)
                 {
-                    discount = (invoiceLine._Price - invoiceLine._Discount) * discountPercent;
+                    discount = invoiceLine._Discount + (invoiceLine._Price - invoiceLine._Discount) * discountPercent;
                     discountPercent = 0;
                 }
                 else if (discountPercent != 0)
@@ -1163,8 +1168,9 @@ namespace ZenmeTor.DebtorCreditor
                 string itemEAN = null;
                 string itemDescrption = null;
 
-                // When item texts are supplied, the item number stays null, so the line is written
+                // When a matching item text is supplied, the item number stays null, so the line is written
                 // with the generic "Item" identifier and only the text-table description.
+                bool itemTextFound = false;
                 if (item != null && invItemText != null)
                 {
                     foreach (var tt in invItemText)
@@ -1176,11 +1182,12 @@ namespace ZenmeTor.DebtorCreditor
                                 itemEAN = tt._EAN;
                             if (tt._Text != null)
                                 itemDescrption = tt._Text;
+                            itemTextFound = true;
                             break;
                         }
                     }
                 }
-                else
+                if (!itemTextFound)
                 {
                     itemNumber = invoiceLine._Item;
                     supplierItemString = invoiceLine._UserItemNumber;
