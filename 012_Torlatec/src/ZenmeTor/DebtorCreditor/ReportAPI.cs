@@ -224,7 +224,8 @@ namespace ZenmeTor.DebtorCreditor
             strcwr.write((byte)2);
             int flags = (OnlyOpen ? 1 : 0) + (OnlyDue ? 2 : 0) + (skipBlank ? 4 : 0);
             strcwr.write((byte)flags);
-            // The group and background positions are sent as zeros.
+            // The group, background and filter positions are sent as zeros.
+            strcwr.writeByte0();    // not used
             strcwr.writeByte0();    // not used
             strcwr.writeByte0();    // not used
             strcwr.write(Journal);
