@@ -32,15 +32,11 @@ namespace ZenmeTor.DebtorCreditor
             CheckCompany(master);
             var mastertrans = master.Trans;
             CheckCompany(mastertrans);
-            // More than 500 settlements are not sent line by line. The call switches to the method
-            // id also used by CloseAll, sending only the type and account, so every open item on
-            // the account is closed and the individual pairs and partial amounts are ignored.
+            // More than 500 settlements are sent in consecutive calls of at most 500 pairs each,
+            // keeping the individual pairs and partial amounts.
             if (settles.Count() > 500)
             {
-                strcwr = InitCall(new Guid(530732170, 94, 17270, 185, 226, 184, 83, 51, 244, 133, 63));
-                strcwr.write(master.__DCType());
-                strcwr.write(mastertrans._Account);
-                return CallErrorCode(strcwr);
+                return SettleInBatches(master, settles.ToList());
             }
 
             strcwr = InitCall(new Guid(2093126472u, 44877, 18996, 147, 8, 8, 101, 12, 241, 43, 31));
@@ -73,6 +69,22 @@ namespace ZenmeTor.DebtorCreditor
             }
             strcwr.writeByte0();  // end of stream
             return CallErrorCode(strcwr);
+        }
+
+        private async Task<ErrorCodes> SettleInBatches(DCTransOpen master, List<DCTransOpen> settles)
+        {
+            var mastertrans = master.Trans;
+            foreach (var settle in settles)
+                if (mastertrans._Account != settle.Trans._Account)
+                    throw new TorlatecException("Error: Account numbers are different");
+            ErrorCodes err = 0;
+            for (int i = 0; i < settles.Count; i += 500)
+            {
+                err = await Settle(master, settles.GetRange(i, Math.Min(500, settles.Count - i)));
+                if (err != 0)
+                    return err;
+            }
+            return err;
         }
 
         public Task<ErrorCodes> ReOpen(DCTrans master, DCTrans settle)
