@@ -361,8 +361,12 @@ namespace ZenmeTor.GeneralLedger
         public Task<ErrorCodes> Settle(BankStatement Bank, GLTrans TransLine, IEnumerable<BankStatementLine> settle)
         {
             var strm = InitCall(new Guid("1FF267B1-5ABF-435C-9EDD-936EF06A920F"));
-            // The result is ignored, so a failed size check still goes on to send the end markers.
-            Settle(Bank, TransLine, null, settle, strm);
+            // A failed size check releases the stream and returns an error before anything is sent.
+            if (!Settle(Bank, TransLine, null, settle, strm))
+            {
+                strm.Release();
+                return RetErr(ErrorCodes.TooManyLinesSelected);
+            }
             strm.writeNum(0x40); // end of records
             strm.writeByte0();   // endof file
             return CallErrorCode(strm);
