@@ -76,7 +76,7 @@ namespace ZenmeTor.GeneralLedger
             // non-zero.
             if ((flags & 8) != 0)
             {
-                VatRowId = r.readByte();
+                VatRowId = (int)r.readNum();
                 if (VatRowId != 0)
                     VatOperation = r.readByte();
             }
