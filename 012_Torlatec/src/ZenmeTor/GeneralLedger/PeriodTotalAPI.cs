@@ -29,9 +29,21 @@ namespace ZenmeTor.GeneralLedger
                     tcs.TrySetResult(null);
                     return;
                 }
+                if (e.IsCanceled)
+                {
+                    tcs.TrySetCanceled();
+                    return;
+                }
                 // The reply is deserialized as an array of GLPeriodSum with a fixed class id of
                 // 94, using this API's company.
-                tcs.TrySetResult((GLPeriodSum[])StreamingManager.ToArray(typeof(GLPeriodSum), unpack(e.Result), 94, CompanyId));
+                try
+                {
+                    tcs.TrySetResult((GLPeriodSum[])StreamingManager.ToArray(typeof(GLPeriodSum), unpack(e.Result), 94, CompanyId));
+                }
+                catch (Exception ex)
+                {
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
