@@ -719,7 +719,7 @@ namespace ZenmeTor.GeneralLedger
         {
             CheckCompany(BankStatement);
             if (BankStatement.RowId == 0)
-                return null;
+                return RetErr(ErrorCodes.Exception);
             var cs = InitCall(new Guid(0xD2655E1D, 0xF137, 0x4752, 0xB1, 0xDB, 0x88, 0x61, 0x69, 0x4B, 0xF9, 0xB7));
             cs.ToStream(Format);
             cs.write(Append);
