@@ -552,11 +552,12 @@ namespace ZenmeTor.GeneralLedger
                                 usedDimensions.Add(dims);
                                 expEnv.SumFunction.SetDimension(dims);
                                 expEnv.AccountFunction.SetDimension(dims);
-                                var sum = NumberConvert.ToLong(calc.Value());
+                                var value = Convert.ToDouble(calc.Value());
                                 // Percentage accounts are scaled by 100, so a calculated 0.25
                                 // becomes 25 before the sign split.
                                 if (fa._Percentage)
-                                    sum *= 100;
+                                    value *= 100;
+                                var sum = NumberConvert.ToLong(value);
                                 long debit, credit;
                                 // The signed result is split into a debit or a credit so it fits
                                 // the debit/credit sums. For example, -40 becomes credit 40 and 5
