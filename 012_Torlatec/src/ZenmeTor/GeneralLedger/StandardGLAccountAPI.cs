@@ -25,7 +25,7 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<StandardGLAccount[]>();
             Call(b).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
@@ -33,8 +33,16 @@ namespace ZenmeTor.GeneralLedger
                 }
                 // The 94 passed here is the version handed to the array reader for the returned
                 // records.
-                var arr = (StandardGLAccount[])StreamingManager.ToArray(obj.GetType(), unpack(e.Result), 94, CompanyId);
-                tcs.TrySetResult(arr);
+                try
+                {
+                    var arr = (StandardGLAccount[])StreamingManager.ToArray(obj.GetType(), unpack(e.Result), 94, CompanyId);
+                    tcs.TrySetResult(arr);
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
