@@ -36,8 +36,21 @@ namespace ZenmeTor.Project
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                var res = (ProjectTotals[])UnpackCompression(record, e.Result, null, false);
-                tcs.TrySetResult(res);
+                if (e.IsCanceled)
+                {
+                    tcs.TrySetCanceled();
+                    return;
+                }
+                try
+                {
+                    var res = (ProjectTotals[])UnpackCompression(record, e.Result, null, false);
+                    tcs.TrySetResult(res);
+                }
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, global::System.Threading.Tasks.TaskContinuationOptions.None);
             return tcs.Task;
         }
