@@ -586,7 +586,7 @@ namespace ZenmeTor.Project
                     continue;
 
                 // we do not have project on employee,
-                if (line._DCAccount == debtAccount)
+                if (line._DCAccount == debtAccount && (debtAccount != null || !continueSearch))
                 {
                     // A later account match replaces an earlier line that had no account, but
                     // never an earlier account match.
