@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Threading;
 namespace ZenmeTor.Service
 {
     /// <summary>
@@ -19,13 +20,13 @@ namespace ZenmeTor.Service
         const int length = 101;
         public static char[] SemicolonArr;
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Init()
         {
-            // SemicolonArr is assigned first, so a second Init returns at once. Two threads racing
-            // here may both build the tables.
-            if (SemicolonArr != null)
+            // Init runs one thread at a time and SemicolonArr is assigned last, so a second Init
+            // returns at once and only after the tables are built.
+            if (Volatile.Read(ref SemicolonArr) != null)
                 return;
-            SemicolonArr = (new char[] { ';' });
             BoolFalse = false;
             BoolTrue = true;
             float0 = (float)0;
@@ -50,6 +51,7 @@ namespace ZenmeTor.Service
                     longIds[i] = (long)i;
                 }
             }
+            Volatile.Write(ref SemicolonArr, new char[] { ';' });
         }
 
         public static object get(byte? Id)
