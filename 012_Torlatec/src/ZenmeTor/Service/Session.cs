@@ -390,7 +390,7 @@ namespace ZenmeTor.Service
                     GlobalSession = null;
                 return ret;
             }
-            return null;
+            return Task.CompletedTask;
         }
 
         public Task<ErrorCodes> LoginWithWindows(string LiveId, string Token, Torlatec.Common.User.LoginType loginProfile, Guid AccessIdent, Language DefaultLanguage = Language.Default, string OSUser = null)
