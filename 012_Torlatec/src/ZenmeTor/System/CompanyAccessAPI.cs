@@ -213,8 +213,16 @@ namespace ZenmeTor.System
                 {
                     // The literal 94 is passed through to StreamingManager.ToArray unchanged, and
                     // the company id of this API is passed with it.
-                    var array = StreamingManager.ToArray(ObjectType.GetType(), unpack(e.Result), 94, this.CompanyId) as CompanyUserAccess[];
-                    tcs.TrySetResult(array);
+                    try
+                    {
+                        var array = StreamingManager.ToArray(ObjectType.GetType(), unpack(e.Result), 94, this.CompanyId) as CompanyUserAccess[];
+                        tcs.TrySetResult(array);
+                    }
+                    catch
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
 
