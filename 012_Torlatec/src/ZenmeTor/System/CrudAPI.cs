@@ -676,7 +676,7 @@ namespace ZenmeTor.System
                             }
                         }
                     }
-                    else if (record.CompanyId == 0)
+                    else
                     {
                         CheckCompany(record);
                         return 0;
@@ -1202,12 +1202,12 @@ namespace ZenmeTor.System
                 {
                     if (hasTrigger)
                     {
-                        var tableTrigger = pair.loaded as ITableTrigger;
+                        var tableTrigger = pair.modified as ITableTrigger;
                         if (tableTrigger != null)
                         {
                             var res = tableTrigger.Validate(this);
                             if (res == ErrorCodes.Succes)
-                                res = tableTrigger.UpdateBefore(this);
+                                res = tableTrigger.UpdateBefore(this, pair.loaded);
                             if (res != ErrorCodes.Succes)
                                 return Task.FromResult(res);
                             if (hasHook)
