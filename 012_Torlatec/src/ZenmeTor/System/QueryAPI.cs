@@ -489,7 +489,7 @@ namespace ZenmeTor.System
                             }
 
                             var eq = w.Arg.IndexOf('=');
-                            if (eq > 0 && w.Arg.IndexOf('=', eq + 2) < 0) // if second = not found on attempt on using string comparison
+                            if (eq > 0 && w.Arg.IndexOf('=', Math.Min(eq + 2, w.Arg.Length)) < 0) // if second = not found on attempt on using string comparison
                                 throw new TorlatecException("Use method 'PropValuePair.GenereteWhereElements()' instead of 'PropValuePair.GenereteWhere()'");
                         }
                     }
@@ -838,7 +838,7 @@ namespace ZenmeTor.System
 
         public IEnumerable<T> QueryReaderSync<T>(T SelectType, IEnumerable<PropValuePair> PropWhere) where T : class, TorlatecBaseEntity, new()
         {
-            return QueryReaderSync(new T(), null, PropWhere);
+            return QueryReaderSync(SelectType, null, PropWhere);
         }
 
         public IEnumerable<T> QueryReaderSync<T>(T SelectType, IEnumerable<TorlatecBaseEntity> Masters, IEnumerable<PropValuePair> PropWhere) where T : class, TorlatecBaseEntity
