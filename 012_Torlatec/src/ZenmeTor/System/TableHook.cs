@@ -31,7 +31,7 @@ namespace ZenmeTor.System
         {
             // A throwaway entity is created only to read its ClassId, so the hooked type needs a
             // public parameterless constructor.
-            if (Activator.CreateInstance(GetHookedEntityType(hook)) is TorlatecBaseEntity instance)
+            if (Activator.CreateInstance(typeof(T)) is TorlatecBaseEntity instance)
             {
                 if (_tableHooks == null)
                     _tableHooks = new Dictionary<int, object>();
@@ -52,7 +52,7 @@ namespace ZenmeTor.System
         public void UnsubscribeTableHook<T>(ITableHook<T> hook)
             where T : TorlatecBaseEntity
         {
-            if (Activator.CreateInstance(GetHookedEntityType(hook)) is TorlatecBaseEntity instance)
+            if (Activator.CreateInstance(typeof(T)) is TorlatecBaseEntity instance)
             {
                 var type = instance.ClassId();
                 if (_tableHooks != null && _tableHooks.TryGetValue(type, out object list))
