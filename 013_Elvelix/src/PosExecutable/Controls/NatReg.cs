@@ -33,7 +33,25 @@ namespace PosExecutable.Controls
 
         public void Dispose()
         {
-            serviceClient?.Close();
+            if (serviceClient == null)
+            {
+                return;
+            }
+            try
+            {
+                if (serviceClient.State == CommunicationState.Faulted)
+                {
+                    serviceClient.Abort();
+                }
+                else
+                {
+                    serviceClient.Close();
+                }
+            }
+            catch (Exception)
+            {
+                serviceClient.Abort();
+            }
         }
 
         /// <summary>
