@@ -16,7 +16,7 @@ namespace TeyaApi
     {
         public static bool dibuggIgangi = false;
         public static EventHandler<TeyaEventArgs> MessageReceived;
-        private bool transAwaiting = false;
+        private volatile bool transAwaiting = false;
         private object transactionObject = null;
         private static string teyastatus { get; set; }
         private string paymentId = "";
@@ -45,12 +45,12 @@ namespace TeyaApi
         public void Dispose()
         {
             Globals.log4j.Log("Teya dispose", 3333, true);
-            while (_pollingTask.IsCompleted == false && _pollingTask.IsCanceled == false && _pollingTask.IsFaulted == false) {
-                Task.Delay(10);
-            }
-            // The token is cancelled only after the wait above, and after that the polling task is
-            // disposed.
             TokenSource.Cancel();
+            while (_pollingTask.IsCompleted == false && _pollingTask.IsCanceled == false && _pollingTask.IsFaulted == false) {
+                Thread.Sleep(10);
+            }
+            // The token is cancelled before the wait above, and after that the polling task is
+            // disposed.
             _pollingTask?.Dispose();
             teyaclient = null!;
         }
@@ -118,9 +118,14 @@ namespace TeyaApi
             {
                 // This runs in every idle round too, even when no payment is open, so paymentId
                 // may be empty here.
-                teyastatus = await teyaclient.getPaymentReqInfo(paymentId);
+                string polledId = paymentId;
+                teyastatus = await teyaclient.getPaymentReqInfo(polledId);
                 Globals.log4j.Log("2: teyastatus=" + teyastatus, 3333, true);
                 result = teyastatus;
+                if (result == "SUCCESSFUL")
+                {
+                    Interlocked.CompareExchange(ref paymentId, "", polledId);
+                }
             }
 
             return result;
@@ -330,13 +335,12 @@ namespace TeyaApi
 
             transactionObject = messageObject;
 
-            transAwaiting = true;
-
             // Transaction type 0 starts a new payment. A refund and an abort instead set
             // teyastatus directly.
             if (transactionObject is TransactionRequest && (transactionObject as TransactionRequest)?.TransactionType == 0)
             {
                 paymentId = await teyaclient.createPaymentReq((transactionObject as TransactionRequest).EcrCardTransactionReferenceNumber, (transactionObject as TransactionRequest)?.Amount);
+                teyastatus = "";
 
             }
             if (transactionObject is TransactionRequest && (transactionObject as TransactionRequest)?.TransactionType == TransactionType.Refund)
@@ -356,6 +360,8 @@ namespace TeyaApi
                 teyastatus = await teyaclient.cancelPaymentReq(paymentId);
                 Globals.log4j.Log("SendMessageAsync: teyastatus=" + teyastatus, 3333, true);
             }
+
+            transAwaiting = true;
         }
         public async Task<Guid> SendTransactionRequest(TransactionType transactionType, Double? amount, String? gpid)
         {
