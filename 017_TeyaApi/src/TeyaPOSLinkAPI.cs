@@ -198,9 +198,9 @@ namespace TeyaApi
                 status?.Clear();
                 var _s = await api(HttpMethod.Get, "/poslink/v1/stores/" + storeId + "/terminals");
                 storeterminals = data<TeyaStoreTerminals>(_s);
-                // This stops once the terminal array is present, even if it is empty. It
-                // dereferences storeterminals, so a null deserialization result throws here.
-                if (storeterminals.terminals != null) break;
+                // This stops once the terminal array is present, even if it is empty. A null
+                // deserialization result does not stop the loop here.
+                if (storeterminals?.terminals != null) break;
                 if (status.IsError) break;
             }
         }
@@ -305,9 +305,9 @@ namespace TeyaApi
                 var _s = await api(HttpMethod.Post, "/poslink/v1/refunds", _strC);
 
                 res = data<TeyaRefundReqResponse>(_s);
-                // Only a SUCCESSFUL status or an error ends the loop early. Otherwise all five
+                // Any returned refund status or an error ends the loop early. Otherwise all five
                 // attempts are made.
-                if (res?.status == "SUCCESSFUL" || status.IsError) break;
+                if (res?.status != null || status.IsError) break;
             }
             // The caller receives either the refund status or the service error code, both as a
             // plain string.
@@ -333,10 +333,10 @@ namespace TeyaApi
                 res = data<TeyaUpdateResponse>(_s);
 
                 // This stops on the first response that is either fully OK or carries an error.
-                // res can still be null afterwards, and reading res.status then throws.
+                // res can still be null afterwards, and then the service code is returned.
                 if (status.Ok || status.IsError) break;
             }
-            return res.status;
+            return res?.status ?? status.code;
         }
 
         public async Task<string> getPaymentReqInfo(string paymentId)
