@@ -426,7 +426,7 @@ public class VerifoneAndroidTerminal : IDisposable
         {
             var tcs = new TaskCompletionSource<int>();
 
-            var op = new OperationAwaiter<object, int>(Login, cancellationToken)
+            var op = new OperationAwaiter<object, int>(Logout, cancellationToken)
             {
                 TaskCompletionSource = tcs,
                 Predicate = e =>
