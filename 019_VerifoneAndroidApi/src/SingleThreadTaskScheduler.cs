@@ -17,8 +17,8 @@ public class SingleThreadTaskScheduler : TaskScheduler, IDisposable
 
     public SingleThreadTaskScheduler(TimeSpan? timeout = null)
     {
-        // Tasks still waiting after this long, three minutes by default, are not run once
-        // dequeued.
+        // Tasks still waiting after this long, three minutes by default, are treated as expired
+        // once dequeued.
         taskTimeout = timeout ?? TimeSpan.FromMinutes(3);
         // Background thread, so it does not keep the process alive at shutdown.
         mainThread = new Thread(Execute) { IsBackground = true, Name = "FenleZo Thread" };
@@ -44,7 +44,9 @@ public class SingleThreadTaskScheduler : TaskScheduler, IDisposable
     {
         if(task.IsCanceled) return;
         
-        ((IAsyncResult)task).AsyncWaitHandle.Close();
+        // A scheduler cannot cancel a task itself; running it lets it complete, or end as
+        // canceled if its own token was cancelled, so awaiters are released.
+        TryExecuteTask(task);
     }
 
     /// <summary>
