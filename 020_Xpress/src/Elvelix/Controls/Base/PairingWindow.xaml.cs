@@ -97,6 +97,8 @@ public partial class PairingWindow : Window
         try
         {
             var response = await client.GetAsync($"{url}tid={SerialInput.Text}&pairingCode={PairingInput.Text}");
+            if (!response.IsSuccessStatusCode)
+                return null;
             PairResponse requestResponse = await response.Content.ReadFromJsonAsync<PairResponse>();
             return requestResponse;
         }
