@@ -22,15 +22,18 @@ namespace PosExecutable.Controls.Base
         }
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
+            int toPay = 0;
+            if (Topay.Text != "" && !int.TryParse(Topay.Text, out toPay))
+                return;
             DialogResult = true;
             if (Topay.Text == "")
             {
                 Close();
                 return;
             }
-            // Convert.ToInt32 throws on any non-digit text typed into the box, and on values past
-            // the int range, such as a long run of "00" presses.
-            vm.ToPay = Convert.ToInt32(Topay.Text);
+            // Non-digit text typed into the box, and values past the int range, such as a long run
+            // of "00" presses, fail the parse above and keep the dialog open.
+            vm.ToPay = toPay;
             Close();
         }
 
