@@ -27,6 +27,7 @@ namespace PosExecutable.Controls.Base
         }
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
+            if (Topay.Text != "" && !int.TryParse(Topay.Text, out _)) return;
             DialogResult = true;
             // OK on an empty box still returns true and leaves vm.ToPay as it was, so the caller
             // pays the amount already due.
