@@ -81,6 +81,7 @@ namespace PosExecutable.Controls.Base
 
                 vm.OrderLineTotal = OrderLineTotal;
                 vm.ToPay = Convert.ToInt32(OrderLineTotal);
+                vm.RemainingPayment = OrderLineTotal;
                 vm.CurrentCurrency = Currencies.ISK;
             }
             else
