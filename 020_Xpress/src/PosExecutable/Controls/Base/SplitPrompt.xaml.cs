@@ -87,6 +87,9 @@ namespace PosExecutable.Controls.Base
         {
             var x = (Button)sender;
             typeResult = x.Tag.ToString();
+            int toPay = 0;
+            if (Topay.Text != "" && !int.TryParse(Topay.Text, out toPay))
+                return;
             // DialogResult is set before the empty-text check, so an empty amount still reports
             // success with the chosen payment type and leaves vm.ToPay unchanged.
             DialogResult = true;
@@ -96,7 +99,7 @@ namespace PosExecutable.Controls.Base
                 this.Close();
                 return;
             }
-            vm.ToPay = Convert.ToInt32(Topay.Text);
+            vm.ToPay = toPay;
             this.Close();
         }
 
