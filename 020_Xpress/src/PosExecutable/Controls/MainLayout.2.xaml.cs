@@ -227,11 +227,12 @@ namespace PosExecutable.Controls
 
                     System.Windows.Application.Current.Shutdown();
                 });
+                return;
             }
 
             // Also covers the case where the reads succeed but return nothing. Shutdown is asked
-            // for through Dispatcher.Invoke, yet execution goes on to the next lines after the
-            // dialog closes.
+            // for through Dispatcher.Invoke, and the method returns after the dialog
+            // closes.
             if (branchConfig == null || Config == null || computerList == null)
             {
                 Dispatcher.Invoke(() =>
@@ -246,6 +247,7 @@ namespace PosExecutable.Controls
 
                     System.Windows.Application.Current.Shutdown();
                 });
+                return;
             }
 
             // LogoutTimer is in seconds; zero turns the session timer off.
@@ -281,7 +283,7 @@ namespace PosExecutable.Controls
 
             PosScreen();
 
-            Dispatcher.Invoke(() => ViewModel.SelectedItemTabIndex == 4);
+            Dispatcher.Invoke(() => ViewModel.SelectedItemTabIndex = 4);
         }
 
         /// <summary>
