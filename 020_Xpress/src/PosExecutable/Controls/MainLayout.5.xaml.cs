@@ -69,22 +69,25 @@ namespace PosExecutable.Controls
                 }
 
                 // Every journal line is built with only one of Credit or Debit set, so the
-                // difference is taken over the whole voucher. The amount is always booked as a
-                // credit, however the imbalance leans. Example: 7680 credited 10000 against debits
-                // 9950 gives 50 on 6310 credit, but debits of 10050 also give 50 credit, not
-                // debit.
+                // difference is taken over the whole voucher. The amount is booked on the side
+                // that brings the voucher to zero. Example: 7680 credited 10000 against debits
+                // 9950 gives 50 on 6310 debit, while debits of 10050 give 50 credit.
                 if ((totalCredit - totalDebit) != 0)
                 {
                     // Þurfum að jafna hvort við erum að kosta eða plúsa.
-                    journalPosting = journalPosting.Append(new GLDailyJournalLineClient
+                    var balancingLine = new GLDailyJournalLineClient
                     {
                         Account = "6310",
-                        Credit = Math.Abs(totalCredit - totalDebit),
                         Voucher = int.Parse(result.Header.InvoiceNum),
                         Invoice = result.Header.InvoiceNum,
                         Date = DateTime.Now,
                         Text = "Gengismunur"
-                    }).ToList();
+                    };
+                    if (totalCredit > totalDebit)
+                        balancingLine.Debit = Math.Abs(totalCredit - totalDebit);
+                    else
+                        balancingLine.Credit = Math.Abs(totalCredit - totalDebit);
+                    journalPosting = journalPosting.Append(balancingLine).ToList();
                 }
 
                 // Every line must belong to the "Xpress" journal before insert, because that whole
