@@ -309,7 +309,7 @@ namespace PosExecutable.Controls
         /// </summary>
         private void DataControl_CurrentItemChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (e.RemovedItems.Count == 0 || e.AddedItems.Count == 0)
+            if (e.RemovedItems.Count == 0 && e.AddedItems.Count == 0)
                 return;
 
             XpressOrderLine removedLine = e.RemovedItems.OfType<XpressOrderLine>().FirstOrDefault();
