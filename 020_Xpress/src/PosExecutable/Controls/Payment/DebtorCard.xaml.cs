@@ -82,9 +82,8 @@ namespace PosExecutable.Controls.Payment
 
             }
 
-            // Reads vm.Debtor.Name directly, so a null Debtor throws here even though the next
-            // line guards it.
-            if (vm != null && vm.Debtor.Name != "")
+            // Skips the name update when there is no current Debtor or its name is empty.
+            if (vm != null && vm.Debtor != null && vm.Debtor.Name != "")
             {
                 debtorNameTextBox.Text = vm.Debtor?.Name;
                 
