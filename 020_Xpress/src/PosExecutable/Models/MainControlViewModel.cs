@@ -186,9 +186,7 @@ namespace PosExecutable.Models
                 // cleared and refilled, and the view wraps that same list.
                 if (_debtor != null && _debtor.RowId > 0)
                 {
-                    kontaktar.Clear();
-                    KontaktarOgKumpanar();
-                    MainContacts = new CollectionViewSource() { Source = kontaktar }.View;
+                    LoadContacts(_debtor);
                 }
                 this.OnPropertyChanged(nameof(Debtor));
 
@@ -202,16 +200,34 @@ namespace PosExecutable.Models
         /// </summary>
         private async Task<IEnumerable<Contact>> KontaktarOgKumpanar()
         {
+            var debtor = _debtor;
             var Cache = apinn.GetCache((typeof(Contact)));
             if (Cache == null)
                 Cache = await apinn.LoadCache(typeof(Contact));
+            if (!ReferenceEquals(debtor, _debtor))
+                return null;
 
+            kontaktar.Clear();
             foreach (Contact ct in Cache.GetNotNullArray)
             {
-                if (ct._DCAccount == _debtor.Account)
+                if (ct._DCAccount == debtor.Account)
                     kontaktar.Add(ct);
             }
             return null;
+        }
+
+        private async void LoadContacts(DebtorClient debtor)
+        {
+            try
+            {
+                await KontaktarOgKumpanar();
+                if (ReferenceEquals(debtor, _debtor))
+                    MainContacts = new CollectionViewSource() { Source = kontaktar }.View;
+            }
+            catch (Exception err)
+            {
+                Helpers.Globals.log4j?.Log("KontaktarOgKumpanar: " + err.Message, 100, true);
+            }
         }
         public bool IsDebtorBalanceOK
         {
@@ -440,6 +456,11 @@ namespace PosExecutable.Models
             {
                 if (Equals(value, this._orderLines))
                     return;
+                if (this._orderLines != null)
+                {
+                    this._orderLines.CollectionChanged -= new NotifyCollectionChangedEventHandler(this.OnOrderLineCollectionChanged);
+                    this.RecalculateRequested -= new EventHandler(this.OnOrderLineCollectionChanged);
+                }
                 this._orderLines = value;
                 if (this._orderLines != null)
                 {
@@ -568,10 +589,11 @@ namespace PosExecutable.Models
         {
             double CurrencyCommissionFixed = this.Config.CurrencyCommissionFixed;
             double CurrencyCommissionPercent = (100 + this.Config.CurrencyCommissionPercent) / 100;
-            // This rebuilds the total from the undiscounted sum minus discounts, adding the
-            // commission when PaidWithCurr is set. Convert.ToInt32 rounds halves to even.
+            // This rebuilds the total from the undiscounted sum minus discounts. When PaidWithCurr
+            // is set the discount total already reflects the commission. Convert.ToInt32 rounds
+            // halves to even.
             if (PaidWithCurr)
-                return System.Convert.ToInt32((this.OrderLineTotalNoDisc - this.OrderDiscountTotal + CurrencyCommissionFixed) * CurrencyCommissionPercent);
+                return System.Convert.ToInt32(this.OrderLineTotalNoDisc - this.OrderDiscountTotal);
             return System.Convert.ToInt32(this.OrderLineTotalNoDisc - this.OrderDiscountTotal);
         }
 
@@ -1621,9 +1643,9 @@ namespace PosExecutable.Models
                 if (Equals(value, this._currCategory))
                     return;
                 this._currCategory = value;
-                // The new category must be non-null and its QuickItems must be a List<QuickItem>,
-                // otherwise the cast throws.
-                this.CurrentQuickItems = (List<QuickItem>)this.CurrentCategory.QuickItems;
+                // A null category gives an empty list. Otherwise its QuickItems must be a
+                // List<QuickItem>, or the cast throws.
+                this.CurrentQuickItems = (List<QuickItem>)this.CurrentCategory?.QuickItems ?? new List<QuickItem>();
                 this.OnPropertyChanged(nameof(CurrentCategory));
             }
         }
