@@ -69,9 +69,9 @@ namespace PosExecutable.Models
             {
                 var obj = settingsList.FirstOrDefault(o => o.RowId == setting.RowId);
 
-                if (obj != null)
+                if (obj != null && !IsDefaultRowId(setting.RowId))
                 {
-                    obj = setting;
+                    settingsList[settingsList.IndexOf(obj)] = setting;
                 }
                 else
                 {
@@ -81,6 +81,11 @@ namespace PosExecutable.Models
             catch { return false; }
 
             return true;
+        }
+
+        private static bool IsDefaultRowId<T>(T rowId)
+        {
+            return EqualityComparer<T>.Default.Equals(rowId, default(T));
         }
 
         /// <summary>
