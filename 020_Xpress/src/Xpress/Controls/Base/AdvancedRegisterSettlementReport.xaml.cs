@@ -312,7 +312,7 @@ namespace Xpress.Controls.Base
             // The summary text is attached to the voucher as UTF-8 bytes. The file extension is
             // set separately on the next line.
             Voucher._Data = Encoding.UTF8.GetBytes(data);
-            Voucher.Fileextension = FileextensionsTypes.PNG;
+            Voucher.Fileextension = FileextensionsTypes.TXT;
 
             #endregion
 
