@@ -37,6 +37,7 @@ public class AdyenPairingWindow : TeyaPairingWindow
             TeyaStore.Items.Add(comp.KeyName);
             // The store list holds only this computer's key name; the device list holds every
             // terminal id returned for the merchant.
+            if (adyenApi?.storeterminals?.uniqueTerminalIds != null)
             foreach (var storeTerminal in adyenApi?.storeterminals?.uniqueTerminalIds)
             {
                 TeyaDevice.Items.Add(storeTerminal);
@@ -84,6 +85,10 @@ public class AdyenPairingWindow : TeyaPairingWindow
                  response.Foreground = Brushes.Green;
 
                  Height = 400;
+             }
+             else
+             {
+                 Visibility = Visibility.Visible;
              }
             
         }
