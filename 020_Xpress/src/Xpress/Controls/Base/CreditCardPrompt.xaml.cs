@@ -34,7 +34,16 @@ namespace Xpress.Controls.Base
             this.amount = amount;
             this.Loaded += async (sender, args) =>
             {
-                setResult(await payment());
+                TransactionDetails details = null;
+                try
+                {
+                    details = await payment();
+                }
+                catch (Exception)
+                {
+                    txtMsg.Text = WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.GetLocalizedObject("CardPromptErrorConnection", null, WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture).ToString();
+                }
+                setResult(details);
             };
             this.vm = vm;
             config = vm.Config;
