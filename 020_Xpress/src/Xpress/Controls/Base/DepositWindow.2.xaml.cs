@@ -27,7 +27,7 @@ namespace Xpress.Controls.Base
         private async Task VinnslaInnborgunar()
         {
             VouchersClient skjal = null;
-            var greidsluskilmalar = Globals.VM.apinn.GetCache(typeof(PaymentTerm)) ?? await Globals.VM.apinn.LoadCache(typeof(PaymentTerm)).ConfigureAwait(false);
+            var greidsluskilmalar = Globals.VM.apinn.GetCache(typeof(PaymentTerm)) ?? await Globals.VM.apinn.LoadCache(typeof(PaymentTerm));
             var journal = Globals.VM.apinn.GetCache<Torlatec.DataModel.GLDailyJournal>() ?? await Globals.VM.apinn.LoadCache<Torlatec.DataModel.GLDailyJournal>();
             var dagbok = journal.Get("Xpress");
 
