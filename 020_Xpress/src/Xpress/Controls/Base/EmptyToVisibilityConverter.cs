@@ -5,15 +5,15 @@ using System.Windows.Data;
 namespace Xpress.Controls.Base
 {
     /// <summary>
-    /// Turns null into "Hidden" and any other value, an empty string included, into "Visible".
+    /// Turns null into Visibility.Hidden and any other value, an empty string included, into
+    /// Visibility.Visible.
     /// </summary>
     class EmptyToVisibilityConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Returns strings, not Visibility values, so a binding must convert the string to
-            // Visibility.
-            return value == null ? "Hidden" : "Visible";
+            // Returns Visibility values, so the result can be bound directly to a Visibility property.
+            return value == null ? Visibility.Hidden : Visibility.Visible;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
