@@ -42,8 +42,7 @@ public partial class ReceiptPrompt
         DebtorClient debtor = ((MainControlViewModel)DataContext).Debtor;
 
         // The cashier is asked for an address only when the debtor has no contact e-mail. If the
-        // dialog is cancelled, the view model's email is left as it was, while receiptType is
-        // already Pdf.
+        // dialog is cancelled, receiptType is reported as ReceiptType.None, as with the cancel button.
         if (debtor.ContactEmail == null)
         {
             DialogPrompt prompter = new DialogPrompt("", MessageType.Email, MessageButtons.OkCancel, true, null);
@@ -51,10 +50,14 @@ public partial class ReceiptPrompt
             {
                 ((MainControlViewModel)DataContext).email = prompter.resultText;
             }
+            else
+            {
+                ((MainControlViewModel)DataContext).receiptType = ReceiptType.None;
+            }
         }
         else
         {
-            ((MainControlViewModel)DataContext).email = debtor.InvoiceEmail;
+            ((MainControlViewModel)DataContext).email = debtor.InvoiceEmail ?? debtor.ContactEmail;
         }
         this.Close();
     }
