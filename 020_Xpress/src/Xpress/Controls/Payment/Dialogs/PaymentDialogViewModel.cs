@@ -64,7 +64,8 @@ namespace Xpress.Controls.Payment.Dialogs
             }
             catch (Exception ex)
             {
-
+                StatusText = ex.Message;
+                Completed?.Invoke(this, null);
             }
         }
 
