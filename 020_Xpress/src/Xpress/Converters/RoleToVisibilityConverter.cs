@@ -48,8 +48,8 @@ namespace Xpress.Converters
             var employee = values[1] as EmployeeClient;
             if (string.IsNullOrEmpty(employee?.GetUserField("xpressRole")?.ToString()))
             {
-                // An employee with no role field yields null rather than a Visibility value.
-                return null;
+                // An employee with no role field is treated like any other non-admin role.
+                return FalseValue;
             }
             var role = employee.GetUserField("xpressRole").ToString();
             
