@@ -143,36 +143,44 @@ namespace Xpress
             var loginIDText = loginID.Text;
             var passwordText = password.Password.ToString();
 
-            var connection = new TorlatecConnection(APITarget.Live);
-
-            this.session = new Session(connection);
-            var errorCodes = await session.LoginAsync(loginIDText, passwordText, Torlatec.Common.User.LoginType.API, Guid.Parse("00000000-0000-0000-0000-000000000000"), language: Torlatec.Common.Language.Default, clientInfo: Environment.MachineName);
-            if (errorCodes == Torlatec.Common.ErrorCodes.Succeeded)
+            try
             {
-                // Settings are saved only after a successful login, so a mistyped password is
-                // never remembered.
-                if (Xpress.Properties.Settings.Default.keepMeLoggedIn)
+                var connection = new TorlatecConnection(APITarget.Live);
+
+                this.session = new Session(connection);
+                var errorCodes = await session.LoginAsync(loginIDText, passwordText, Torlatec.Common.User.LoginType.API, Guid.Parse("00000000-0000-0000-0000-000000000000"), language: Torlatec.Common.Language.Default, clientInfo: Environment.MachineName);
+                if (errorCodes == Torlatec.Common.ErrorCodes.Succeeded)
                 {
-                    Xpress.Properties.Settings.Default.key = ProtectSetting(loginIDText);
-                    Xpress.Properties.Settings.Default.val = ProtectSetting(passwordText);
-                    Xpress.Properties.Settings.Default.Save();
+                    // Settings are saved only after a successful login, so a mistyped password is
+                    // never remembered.
+                    if (Xpress.Properties.Settings.Default.keepMeLoggedIn)
+                    {
+                        Xpress.Properties.Settings.Default.key = ProtectSetting(loginIDText);
+                        Xpress.Properties.Settings.Default.val = ProtectSetting(passwordText);
+                        Xpress.Properties.Settings.Default.Save();
+                    }
+
+                    // companySelect is async void and is not awaited. The fields are cleared below
+                    // while the company list may still be loading.
+                    companySelect();
+
+                    Globals.EncryptedUsername = Globals.EncryptString(loginIDText);
+                    Globals.EncryptedPassword = Globals.EncryptString(passwordText);
                 }
-
-                // companySelect is async void and is not awaited. The fields are cleared below
-                // while the company list may still be loading.
-                companySelect();
-
-                Globals.EncryptedUsername = Globals.EncryptString(loginIDText);
-                Globals.EncryptedPassword = Globals.EncryptString(passwordText);
+                else if (errorCodes == Torlatec.Common.ErrorCodes.ReadingFile) // Not Datasystem user
+                {
+                    DialogPrompt x = new DialogPrompt("Þessi notandi er ekki gagnaþjónsnotandi", MessageType.Info, MessageButtons.Ok);
+                    x.ShowDialog();
+                }
+                else
+                {
+                    DialogPrompt x = new DialogPrompt("Notendanafn eða lykilorð er rangt", MessageType.Info, MessageButtons.Ok);
+                    x.ShowDialog();
+                }
             }
-            else if (errorCodes == Torlatec.Common.ErrorCodes.ReadingFile) // Not Datasystem user
+            catch (Exception)
             {
-                DialogPrompt x = new DialogPrompt("Þessi notandi er ekki gagnaþjónsnotandi", MessageType.Info, MessageButtons.Ok);
-                x.ShowDialog();
-            }
-            else
-            {
-                DialogPrompt x = new DialogPrompt("Notendanafn eða lykilorð er rangt", MessageType.Info, MessageButtons.Ok);
+                DialogPrompt x = new DialogPrompt("Eitthvað fór úrskeiðis við að tengjast Torlatec þjóninum.", MessageType.Error, MessageButtons.Ok);
                 x.ShowDialog();
             }
 
