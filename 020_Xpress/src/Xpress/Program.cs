@@ -22,12 +22,19 @@ namespace Xpress
                 CurrentVersion = NuGet.Versioning.SemanticVersion.Parse(Velopack.Locators.VelopackLocator.Current.CurrentlyInstalledVersion.ToString());
                 // The update check blocks startup. When an update is found, it is downloaded and
                 // the app restarts into it before any UI is shown.
-                var newVersion = mgr.CheckForUpdatesAsync().GetAwaiter().GetResult();
-                if (newVersion != null)
+                try
                 {
-                    // blocking
-                    mgr.DownloadUpdatesAsync(newVersion).GetAwaiter().GetResult();
-                    mgr.ApplyUpdatesAndRestart(newVersion);
+                    var newVersion = mgr.CheckForUpdatesAsync().GetAwaiter().GetResult();
+                    if (newVersion != null)
+                    {
+                        // blocking
+                        mgr.DownloadUpdatesAsync(newVersion).GetAwaiter().GetResult();
+                        mgr.ApplyUpdatesAndRestart(newVersion);
+                    }
+                }
+                catch (Exception)
+                {
+                    // Start the app with the installed version when no update can be fetched.
                 }
 
                 // start auto update every 30 seconds
