@@ -22,6 +22,7 @@ namespace Xpress.Util
         /// </summary>
         protected override void OnKeyDown(KeyEventArgs e)
         {
+            base.OnKeyDown(e);
             var exe = @"c:\windows\system32\osk.exe";
             var process = new Process
             {
