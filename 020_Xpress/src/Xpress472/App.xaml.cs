@@ -36,7 +36,10 @@ namespace Xpress472
             _mutex = new Mutex(true, AppName, out var isNewInstance);
             if (!isNewInstance)
             {
+                _mutex.Dispose();
+                _mutex = null;
                 Current.Shutdown();
+                return;
             }
 
             var is64BitOs = Environment.Is64BitProcess;
