@@ -69,7 +69,7 @@ namespace Torlatec.DataModel
         if ((flags & 1) != 0) _Date = Streaming.readSmallDate(r);
         else _Date = _p2._Date;
         if ((flags & 8) != 0) r.readNum();
-        if (_p2 != null)
+        if (_p2 != null && (flags & 4) == 0)
         {
             this._MasterType = _p2._MasterType;
             this._MasterTableId = _p2._MasterTableId;
