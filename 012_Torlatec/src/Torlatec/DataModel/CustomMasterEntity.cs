@@ -596,6 +596,9 @@ namespace Torlatec.DataModel
             if (AttachmentFlags != 0 && SaveVersion >= 3)
                 streaming |= 64;
 
+            // Version 1 readers take the table number before the row id.
+            if (SaveVersion == 1)
+                w.writeNum(_TableNo);
             w.writeNum(_RowId);
             w.write((byte)streaming);
             if ((streaming & 8) != 0)
