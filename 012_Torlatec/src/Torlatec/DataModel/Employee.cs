@@ -565,6 +565,15 @@ namespace Torlatec.DataModel
                 var PropVal = new PropValuePair[] { PropValuePair.GenereteWhereElements("Date", typeof(DateTime), string.Format("{0:d}..", _TMApproveDate)) };
                 qapi.Query<TMJournalLineClient>(this, PropVal).ContinueWith(r =>
                 {
+                    if (r.IsFaulted || r.IsCanceled)
+                    {
+                        tts = null;
+                        if (r.IsFaulted)
+                            t.TrySetException(r.Exception.InnerExceptions);
+                        else
+                            t.TrySetCanceled();
+                        return;
+                    }
                     var r1 = r.Result;
                     _TMTransactions = r1;
                     tts = null;
@@ -596,6 +605,15 @@ namespace Torlatec.DataModel
                 tcep = t;
                 qapi.Query<ProjectClient>(this).ContinueWith(r =>
                 {
+                    if (r.IsFaulted || r.IsCanceled)
+                    {
+                        tcep = null;
+                        if (r.IsFaulted)
+                            t.TrySetException(r.Exception.InnerExceptions);
+                        else
+                            t.TrySetCanceled();
+                        return;
+                    }
                     var r1 = r.Result;
                     _EmpProjects = r1;
                     tcep = null;
