@@ -525,6 +525,16 @@ namespace Torlatec.DataModel
             _SendTime = DateTime.MinValue;
             _SendTimeOIO = DateTime.MinValue;
             _SendTimeDirectDebit = DateTime.MinValue;
+            _PackNote = 0;
+            _ReferenceNumber = null;
+            _DocumentRef = 0;
+            _NoEndDiscountAmount = 0.0;
+            _NetWeight = 0.0;
+            _CashDiscountDate = DateTime.MinValue;
+            _GraceDate = DateTime.MinValue;
+            _CreditnoteDate = DateTime.MinValue;
+            _InvoiceInterval = 0;
+            _DeliveryTime = 0;
 
             _Simulation = (bitset & 32) != 0;
             _CompanyId = r.CompanyId;
