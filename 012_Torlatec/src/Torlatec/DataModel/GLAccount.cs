@@ -240,8 +240,12 @@ namespace Torlatec.DataModel
             if ((saveFlags & 1024) != 0)
             {
                 w.writeByte((byte)_Currency);
-                w.write(Exchangerate);
-                w.writeNum(_CurBalanceCur);
+                if (SaveVersion >= 7)
+                {
+                    w.write(Exchangerate);
+                    if (SaveVersion >= 9)
+                        w.writeNum(_CurBalanceCur);
+                }
             }
 
             if ((saveFlags & 4096) != 0) Streaming.writeSmallDate(_Reconciled, w);
