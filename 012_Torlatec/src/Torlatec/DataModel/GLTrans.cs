@@ -566,6 +566,8 @@ namespace Torlatec.DataModel
                 JourRowId = (int)r.readNum();
                 BankStatementLine = (int)r.readNum();
             }
+            else
+                JournalId = JourRowId = BankStatementLine = 0;
             // This record becomes the base for the next record read with the same reader.
             r.clientParm = this;
         }
