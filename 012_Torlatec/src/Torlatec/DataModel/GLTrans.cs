@@ -295,7 +295,7 @@ namespace Torlatec.DataModel
             }
             // The bits below describe this record alone and are set with or without a previous
             // record.
-            if (JournalId != 0) mask |= 1L << 30;
+            if (JournalId != 0 && SaveVersion >= 6) mask |= 1L << 30;
             if (_Flags != 0)  mask |= 1L << 15;
             if (Streaming.HasValue(_Currency))  mask |= 1L << 14;
                
@@ -306,9 +306,10 @@ namespace Torlatec.DataModel
             if (Streaming.HasValue(_Qty) && SaveVersion >= 6) mask |= 1L << 24;
             if (_ReferenceNumber != null && SaveVersion >= 6) mask |= 1L << 25;
             if (Streaming.HasValue(_PrCategory) && SaveVersion >= 7) mask |= 1L << 29;
-            if (_AssetPostType != 0) mask |= 1L << 31;
-            // Custom fields are sent when either the unpacked row or the raw bytes exist.
-            if (userFields != null || _CustomFields != null) mask |= 1L << 32;
+            if (_AssetPostType != 0 && SaveVersion >= 6) mask |= 1L << 31;
+            // Custom fields are sent when either the unpacked row or the raw bytes exist. Bits 24
+            // and above need the wide mask of version 6.
+            if ((userFields != null || _CustomFields != null) && SaveVersion >= 6) mask |= 1L << 32;
 
             // Version 6 and later store the whole mask as a variable-length number. Older versions
             // store exactly three bytes, so bits 24 and above never reach an old reader.
