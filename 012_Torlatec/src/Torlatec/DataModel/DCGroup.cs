@@ -155,16 +155,25 @@ namespace Torlatec.DataModel
             w.write(_VatOpr4);
             w.write(_PriceList);
             w.write(_AutoNumber);
-            w.write(_LayoutGroup);
-            w.write(_ItemNameGroup);
-            w.write(_CurrencyAdjustment);
-            w.write(_DiscountAccount);
-            w.write(_DiscountAccountOffset);
-            w.write(_InvoiceSerie);
-            Streaming.writeMoney(_PaymentFee, w);
+            if (SaveVersion >= 4)
+            {
+                w.write(_LayoutGroup);
+                w.write(_ItemNameGroup);
+            }
+            if (SaveVersion >= 5)
+                w.write(_CurrencyAdjustment);
+            if (SaveVersion >= 8)
+            {
+                w.write(_DiscountAccount);
+                w.write(_DiscountAccountOffset);
+            }
+            if (SaveVersion >= 9)
+                w.write(_InvoiceSerie);
+            if (SaveVersion >= 6)
+                Streaming.writeMoney(_PaymentFee, w);
             _CompanyId = w.CompanyId;
 
-            if (userFields != null)
+            if (SaveVersion >= 7 && userFields != null)
             {
                 var ustream = userFields.PackFieldsInStreamingManager(UserFieldDef());
                 if (ustream != null)
