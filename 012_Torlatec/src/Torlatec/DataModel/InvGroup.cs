@@ -174,21 +174,30 @@ namespace Torlatec.DataModel
             w.write(_BomIncreaseValue);
             w.write(_JournalOffset);
             w.write(_AutoNumber);
-            w.write(_DutyGroup);
-            w.write(_LossProfit);
-            w.write(_Revaluation);
-            w.write(_PrCategory);
-            w.write(_ProfitLossPurchase);
-            w.write(_VATExemptAccount);
-            w.write(_VATExemptVat);
-            Streaming.writeMoney(_VATExemptAmount, w);
+            if (SaveVersion >= 6)
+                w.write(_DutyGroup);
+            if (SaveVersion >= 5)
+            {
+                w.write(_LossProfit);
+                w.write(_Revaluation);
+            }
+            if (SaveVersion >= 7)
+                w.write(_PrCategory);
+            if (SaveVersion >= 8)
+                w.write(_ProfitLossPurchase);
+            if (SaveVersion >= 9)
+            {
+                w.write(_VATExemptAccount);
+                w.write(_VATExemptVat);
+                Streaming.writeMoney(_VATExemptAmount, w);
+            }
             // saveFields takes the company from the writer so that the user field definitions
             // below resolve for that company.
             _CompanyId = w.CompanyId;
-            // Parsed user fields take priority and are packed again from their definitions; an
-            // empty packing is written as one zero byte. Without parsed values the raw bytes are
-            // written as loaded, only from version 5 on.
-            if (userFields != null)
+            // User fields exist only from version 5 on. Parsed ones take priority and are packed
+            // again from their definitions; an empty packing is written as one zero byte. Without
+            // parsed values the raw bytes are written as loaded.
+            if (SaveVersion >= 5 && userFields != null)
             {
                 var sm = userFields.PackFieldsInStreamingManager(UserFieldDef());
                 if (sm != null)
