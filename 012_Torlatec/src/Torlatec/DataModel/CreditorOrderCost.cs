@@ -89,9 +89,12 @@ namespace Torlatec.DataModel
             Streaming.writeString(_Code, w);
             Streaming.writeString(_Name, w);
             Streaming.writeString(_Account, w);
-            Streaming.writeMoney(_Amount, w);
-            w.write((byte)_Currency);
-            w.write(_Flags);
+            if (SaveVersion >= 2)
+            {
+                Streaming.writeMoney(_Amount, w);
+                w.write((byte)_Currency);
+                w.write(_Flags);
+            }
         }
         public void loadFields(CustomReader r, int SavedWithVersion)
         {
