@@ -91,8 +91,8 @@ namespace Torlatec.DataModel
         }
 
         /// <summary>
-        /// The currency and item are always written, but loadFields reads them only for versions 2
-        /// and 3, respectively.
+        /// The currency is written from version 2 and the item from version 3, as loadFields reads
+        /// them.
         /// </summary>
         public void saveFields(CustomWriter w, int SaveVersion)
         {
@@ -101,8 +101,10 @@ namespace Torlatec.DataModel
             Streaming.writeMoney(_Amount, w);
             w.writeByte(Streaming.GetValueOrDefault(_Flags));
             w.write(_CostGroup);
-            w.write((byte)_Currency);
-            w.write(_Item);
+            if (SaveVersion >= 2)
+                w.write((byte)_Currency);
+            if (SaveVersion >= 3)
+                w.write(_Item);
         }
         public void loadFields(CustomReader r, int SavedWithVersion)
         {
