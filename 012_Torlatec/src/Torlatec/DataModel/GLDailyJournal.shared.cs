@@ -77,9 +77,10 @@ namespace Torlatec.DataModel
             var mgr = w.clientParm;
             w.clientParm = this;
             // 2047 sets bits 0 through 10, so every optional field below is written; loadFields
-            // relies on these bits to know which fields follow.
+            // relies on these bits to know which fields follow. Version 1 streams carry no header.
             const int flagStart = 2047;
-            w.writeNum(flagStart);
+            if (SaveVersion >= 2)
+                w.writeNum(flagStart);
             w.writeNum(_RowId);
             w.writeNum(_ReferenceId);
             w.writeNum(Streaming.GetValueOrDefault(_ExternalNumber));
