@@ -194,7 +194,11 @@ namespace Torlatec.DataModel
                     _Variant3 != null ? 3 :
                     _Variant2 != null ? 2 :
                     _Variant1 != null ? 1 : 0;
-                w.write((byte)cnt);
+                // Version 1 has no count and always two variants.
+                if (SaveVersion >= 2)
+                    w.write((byte)cnt);
+                else
+                    cnt = 2;
                 if (cnt >= 1)
                 {
                     w.write(_Variant1);
