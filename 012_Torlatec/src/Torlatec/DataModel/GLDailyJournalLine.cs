@@ -91,8 +91,8 @@ namespace Torlatec.DataModel
             return typeof(GLDailyJournal);
         }
         /// <summary>
-        /// Only a GLDailyJournal master sets the journal id. It also resets RowId to 0, so the line
-        /// is treated as new under that journal.
+        /// Only a GLDailyJournal master sets the journal id. A different journal also resets RowId
+        /// to 0, so the line is treated as new under that journal.
         /// </summary>
         public void SetMaster(TorlatecBaseEntity MasterEntity)
         {
@@ -100,8 +100,9 @@ namespace Torlatec.DataModel
             var master = MasterEntity as GLDailyJournal;
             if (master != null)
             {
+                if (_JournalId != master.RowId)
+                    _RowId = 0;
                 _JournalId = master.RowId;
-                _RowId = 0;
             }
         }
         /// <summary>
