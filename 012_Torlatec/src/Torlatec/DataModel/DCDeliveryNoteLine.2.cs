@@ -194,7 +194,8 @@ namespace Torlatec.DataModel
                     _Variant3 != null ? 3 :
                     _Variant2 != null ? 2 :
                     _Variant1 != null ? 1 : 0;
-                // Version 1 has no count and always two variants.
+                // Version 1 has no count byte and always carries two variants, as loadFields
+                // reads it.
                 if (SaveVersion >= 2)
                     w.write((byte)cnt);
                 else
@@ -237,8 +238,8 @@ namespace Torlatec.DataModel
             if ((Mask & 0x10000000) != 0) w.writeNotNullStr(_Note);
             if ((Mask & 0x20000000) != 0)
             {
-                // The batch objects are streamed first, followed by their count and numbers; the
-                // reader only reads the batch objects when the saved version is 10 or higher.
+                // The batch objects are streamed first, followed by their count and numbers, and
+                // loadFields reads them in that order at every version.
                 w.ToStream(InvoiceSerieBatchLst, false);
                 StreamingManager.writeNum(InvoiceSerieBatchLst.Count(), w);
                 foreach (var x in InvoiceSerieBatchLst)
@@ -439,8 +440,7 @@ namespace Torlatec.DataModel
                 _Note = r.readString();
             if ((Mask & 0x20000000) != 0)
             {
-                if (SavedWithVersion >= 10)
-                    this.InvoiceSerieBatchLst = (InvSerieBatch[])r.ToArray(typeof(InvSerieBatch));
+                this.InvoiceSerieBatchLst = (InvSerieBatch[])r.ToArray(typeof(InvSerieBatch));
                 int len = (int)r.readNum();
                 _SerieBatchNumbers = new List<string>();
                 while ((--len) >= 0)
