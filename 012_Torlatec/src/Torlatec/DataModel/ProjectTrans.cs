@@ -224,7 +224,12 @@ namespace Torlatec.DataModel
             if ((doHave & 1099511627776) != 0)
                 w.writeNum(_InvoicedOn);
             if ((doHave & 1024) != 0)
-                StreamingManager.writeDouble(_Qty, w);
+            {
+                if (SaveVersion >= 5)
+                    StreamingManager.writeDouble(_Qty, w);
+                else
+                    Streaming.writeMoney(_Qty, w);
+            }
             if ((doHave & 32768) != 0)
                 w.writeByte(_Flags);
             if ((doHave & 4096) != 0)
@@ -239,10 +244,12 @@ namespace Torlatec.DataModel
                 Streaming.writeString(_Item, w);
             if ((doHave & 2) != 0)
             {
-                // Only the variants up to the last non-null one are written. For example, if only
-                // Variant1 and Variant3 are set, the count is 3 and Variant2 is written as null.
-                var cnt = (_Variant5 != null) ? 5 : (_Variant4 != null) ? 4 : (_Variant3 != null) ? 3 : (_Variant2 != null) ? 2 : (_Variant1 != null) ? 1 : 0;
-                w.writeByte((byte)cnt);
+                // From version 5, only the variants up to the last non-null one are written. For
+                // example, if only Variant1 and Variant3 are set, the count is 3 and Variant2 is
+                // written as null. Older formats always write two without a count.
+                var cnt = (SaveVersion < 5) ? 2 : (_Variant5 != null) ? 5 : (_Variant4 != null) ? 4 : (_Variant3 != null) ? 3 : (_Variant2 != null) ? 2 : (_Variant1 != null) ? 1 : 0;
+                if (SaveVersion >= 5)
+                    w.writeByte((byte)cnt);
                 if (cnt >= 1)
                 {
                     Streaming.writeString(_Variant1, w);
