@@ -865,12 +865,11 @@ namespace ZenmeTor.System
         /// <returns></returns>
         public Task<ErrorCodes> UpdateCache(IEnumerable<Torlatec.Common.IdKey> Lst)
         {
-            // When no user is logged in, this returns null instead of a task, so callers must
-            // check for null before awaiting.
+            // When no user is logged in, this returns a completed task with UserNotLoggedIn.
             if (!session._LoggendIn)
             {
                 _LastError = ErrorCodes.UserNotLoggedIn;
-                return null;
+                return RetErr(ErrorCodes.UserNotLoggedIn);
             }
 
             var cs = InitCall(new Guid(1031105655, 25690, 17896, 153, 198, 128, 231, 172, 71, 76, 144));
@@ -970,7 +969,7 @@ namespace ZenmeTor.System
             if (!session._LoggendIn)
             {
                 _LastError = ErrorCodes.UserNotLoggedIn;
-                return null;
+                return RetErr(ErrorCodes.UserNotLoggedIn);
             }
 
             var cs = InitCall(new Guid(1031105655, 25690, 17896, 153, 198, 128, 231, 172, 71, 76, 144));
