@@ -75,9 +75,7 @@ namespace VerifoneApi
                 TokenSource.Cancel();              
                 while (!(_pollingTask.IsCompleted || _pollingTask.IsCanceled || _pollingTask.IsFaulted))
                 {
-                    // The returned task is not awaited, so this loop spins and logs without
-                    // pausing until the polling task completes.
-                    System.Threading.Tasks.Task.Delay(1000, TokenSource.Token);
+                    System.Threading.Thread.Sleep(10);
                     Helpers.Globals.log4j.Log("IsCancellationRequested=" + TokenSource.IsCancellationRequested.ToString(), 300, true);
                     Helpers.Globals.log4j.Log("Not cancelled " + _pollingTask?.ToString(), 333, true);
                 }
