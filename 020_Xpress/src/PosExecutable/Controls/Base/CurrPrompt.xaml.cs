@@ -30,6 +30,7 @@ namespace PosExecutable.Controls.Base
                 return;
             }
 
+            if (Topay.Text != "" && !int.TryParse(Topay.Text, out _)) return;
             DialogResult = true;
             // PaidWithCurr is set before the empty check, so even OK with no amount marks the
             // payment as made in foreign currency.
