@@ -62,7 +62,7 @@ namespace Xpress.Controls.Settings{
             }
 
             // The name box follows whatever debtor the steps above left in place.
-            if(vm != null && vm.Debtor.Name != ""){
+            if(vm != null && vm.Debtor != null && vm.Debtor.Name != ""){
                 debtorNameTextBox.Text = vm.Debtor?.Name;
               
             }
