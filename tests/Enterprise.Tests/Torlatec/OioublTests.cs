@@ -25,9 +25,11 @@ public class OioublTests
         var invoice = new DebtorInvoiceClient
         {
             _InvoiceNumber = 1001, _Date = new DateTime(2024, 3, 15), _DueDate = new DateTime(2024, 4, 15), _DCAccount = "D1",
-            _Vat = "S25", _LineTotal = 350, _VatBase = 350, _VatPct = 25,
+            _Vat = "S25", _LineTotal = 333, _VatBase = 333, _VatPct = 25,
         };
         var lines = new[] { Line(1, "A1", 2, 100), Line(2, "B2", 1, 150) };
+        lines[1]._Discount = 10;
+        lines[1]._DiscountPct = 5;
         var items = new SQLCache(new IdKey[] { new InvItemClient { _Item = "A1", _Name = "Apple" }, new InvItemClient { _Item = "B2", _Name = "Banana" } }, true);
         var vats = new SQLCache(new IdKey[] { new GLVat { _Vat = "S25", _Rate = 25 } }, true);
 
@@ -41,7 +43,8 @@ public class OioublTests
         var xmlLines = res.Document.SelectNodes("//cac:InvoiceLine", ns)!.Cast<XmlNode>().ToList();
         Assert.Equal(2, xmlLines.Count);
         Assert.Equal(("2.00", "200.00", "A1"), (xmlLines[0].SelectSingleNode("cbc:InvoicedQuantity", ns)!.InnerText, xmlLines[0].SelectSingleNode("cbc:LineExtensionAmount", ns)!.InnerText, xmlLines[0].SelectSingleNode("cac:Item/cac:SellersItemIdentification/cbc:ID", ns)!.InnerText));
-        Assert.Equal("150.00", xmlLines[1].SelectSingleNode("cbc:LineExtensionAmount", ns)!.InnerText);
-        Assert.Equal(("350.00", "87.50", "437.50"), (Get("//cac:LegalMonetaryTotal/cbc:LineExtensionAmount"), Get("/*/cac:TaxTotal/cbc:TaxAmount"), Get("//cac:LegalMonetaryTotal/cbc:PayableAmount")));
+        Assert.Equal("133.00", xmlLines[1].SelectSingleNode("cbc:LineExtensionAmount", ns)!.InnerText);
+        Assert.Equal("17.000000", xmlLines[1].SelectSingleNode("cac:AllowanceCharge/cbc:Amount", ns)?.InnerText);
+        Assert.Equal(("333.00", "83.25", "416.25"), (Get("//cac:LegalMonetaryTotal/cbc:LineExtensionAmount"), Get("/*/cac:TaxTotal/cbc:TaxAmount"), Get("//cac:LegalMonetaryTotal/cbc:PayableAmount")));
     }
 }
