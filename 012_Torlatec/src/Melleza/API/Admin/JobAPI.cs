@@ -30,22 +30,30 @@ namespace Melleza.API.Admin
             // ErrorCodes.Exception in _LastError for the caller to inspect.
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    JobQueueInfo[] res;
-                    // unpack may return null, in which case the task result is null as well; an
-                    // empty queue and a failed unpack both need a null check by the caller.
-                    var data = unpack(e.Result);
-                    if (data != null)
-                        res = (JobQueueInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
-                    else
-                        res = default;
-                    tcs.TrySetResult(res);
+                    try
+                    {
+                        JobQueueInfo[] res;
+                        // unpack may return null, in which case the task result is null as well; an
+                        // empty queue and a failed unpack both need a null check by the caller.
+                        var data = unpack(e.Result);
+                        if (data != null)
+                            res = (JobQueueInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
+                        else
+                            res = default;
+                        tcs.TrySetResult(res);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(default);
+                    }
                 }
             });
             return tcs.Task;
@@ -65,20 +73,28 @@ namespace Melleza.API.Admin
 
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    JobInfo[] res;
-                    byte[] data = unpack(e.Result);
-                    if (data != null)
-                        res = (JobInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
-                    else
-                        res = default;
-                    tcs.TrySetResult(res);
+                    try
+                    {
+                        JobInfo[] res;
+                        byte[] data = unpack(e.Result);
+                        if (data != null)
+                            res = (JobInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
+                        else
+                            res = default;
+                        tcs.TrySetResult(res);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(default);
+                    }
                 }
             });
             return tcs.Task;
@@ -129,20 +145,28 @@ namespace Melleza.API.Admin
 
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    UserReport[] reports;
-                    var data = unpack(e.Result);
-                    if (data != null)
-                        reports = (UserReport[])StreamingManager.ToArray(typeof(UserReport), data, 94, CompanyId);
-                    else
-                        reports = default;
-                    tcs.TrySetResult(reports);
+                    try
+                    {
+                        UserReport[] reports;
+                        var data = unpack(e.Result);
+                        if (data != null)
+                            reports = (UserReport[])StreamingManager.ToArray(typeof(UserReport), data, 94, CompanyId);
+                        else
+                            reports = default;
+                        tcs.TrySetResult(reports);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(default);
+                    }
                 }
             });
             return tcs.Task;
@@ -254,14 +278,22 @@ namespace Melleza.API.Admin
                 }
                 else
                 {
-                    var data = e.Result;
-                    // The reply is unpacked only while the session is logged in; otherwise the raw
-                    // bytes are decoded directly.
-                    if (session._LoggendIn)
-                        data = unpack(data);
+                    try
+                    {
+                        var data = e.Result;
+                        // The reply is unpacked only while the session is logged in; otherwise the raw
+                        // bytes are decoded directly.
+                        if (session._LoggendIn)
+                            data = unpack(data);
 
-                    UserLoginInfo[] userInfo = (UserLoginInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
-                    tcs.TrySetResult(userInfo);
+                        UserLoginInfo[] userInfo = (UserLoginInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
+                        tcs.TrySetResult(userInfo);
+                    }
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             });
             return tcs.Task;
@@ -347,18 +379,26 @@ namespace Melleza.API.Admin
 
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    var data = e.Result;
-                    if (session._LoggendIn)
-                        data = unpack(data);
-                    Torlatec.DataModel.Partner[] Partners = (Torlatec.DataModel.Partner[])StreamingManager.ToArray(PartnerType.GetType(), data, 94, 0);
-                    tcs.TrySetResult(Partners);
+                    try
+                    {
+                        var data = e.Result;
+                        if (session._LoggendIn)
+                            data = unpack(data);
+                        Torlatec.DataModel.Partner[] Partners = (Torlatec.DataModel.Partner[])StreamingManager.ToArray(PartnerType.GetType(), data, 94, 0);
+                        tcs.TrySetResult(Partners);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(default);
+                    }
                 }
             });
             return tcs.Task;
