@@ -81,8 +81,16 @@ namespace Melleza.Admin.API
                     return;
                 }
 
-                var retVal = unpack(e.Result);
-                tcs.TrySetResult(retVal);
+                try
+                {
+                    var retVal = unpack(e.Result);
+                    tcs.TrySetResult(retVal);
+                }
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
