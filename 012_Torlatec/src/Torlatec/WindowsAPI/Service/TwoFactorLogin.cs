@@ -58,17 +58,25 @@ namespace Torlatec.WindowsAPI.Service
                     tcs.TrySetException(r.Exception);
                     return;
                 }
-                var ret = unpack(r.Result);
-                TwoFactorLoginValues values;
-                if (ret != null)
+                try
                 {
-                    var conn = StreamingManagerReuse.Create(0, 0, ret);
-                    values = new TwoFactorLoginValues { Uid = (int)conn.readNum(), Code = conn.GetGuid() };
-                    conn.Release();
+                    var ret = unpack(r.Result);
+                    TwoFactorLoginValues values;
+                    if (ret != null)
+                    {
+                        var conn = StreamingManagerReuse.Create(0, 0, ret);
+                        values = new TwoFactorLoginValues { Uid = (int)conn.readNum(), Code = conn.GetGuid() };
+                        conn.Release();
+                    }
+                    else
+                        values = null;
+                    tcs.TrySetResult(values);
                 }
-                else
-                    values = null;
-                tcs.TrySetResult(values);
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             });
             return tcs.Task;
         }
@@ -101,18 +109,26 @@ namespace Torlatec.WindowsAPI.Service
                     tcs.TrySetException(r.Exception);
                     return;
                 }
-                var ret = unpack(r.Result);
-                ErrorCodes result;
-                if (ret != null)
+                try
                 {
-                    var conn = StreamingManagerReuse.Create(0, 0, ret);
-                    result = (ErrorCodes)conn.readByte();
-                    WaitingFor = conn.readString();
-                    conn.Release();
+                    var ret = unpack(r.Result);
+                    ErrorCodes result;
+                    if (ret != null)
+                    {
+                        var conn = StreamingManagerReuse.Create(0, 0, ret);
+                        result = (ErrorCodes)conn.readByte();
+                        WaitingFor = conn.readString();
+                        conn.Release();
+                    }
+                    else
+                        result = ErrorCodes.NoSucces;
+                    tcs.TrySetResult(result);
                 }
-                else
-                    result = ErrorCodes.NoSucces;
-                tcs.TrySetResult(result);
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             });
             return tcs.Task;
         }
