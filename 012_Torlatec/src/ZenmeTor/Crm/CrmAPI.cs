@@ -67,7 +67,7 @@ namespace ZenmeTor.Crm
             var res = Call(session);
             res.ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     // A failed call is reported as ErrorCodes.Exception in the result, not as a
@@ -76,27 +76,35 @@ namespace ZenmeTor.Crm
                 }
                 else
                 {
-                    var data = unpack(e.Result);
-                    ErrorCodes error = ErrorCodes.Succes;
-                    // Only a non-null payload means the conversion happened. Null leaves the error
-                    // set by the call.
-                    if (data != null)
+                    try
                     {
-                        var mgr = StreamingManagerReuse.Create(CompanyId, 0, data);
-                        // Overwrites the passed debtor with the server's stored version, then adds
-                        // it to the cache and drops the prospect from the cache.
-                        mgr.ToObject(debtor);
-                        mgr.Release();
-                        var debtorCache = CompanyEntity.GetCache(typeof(Debtor));
-                        if (debtorCache != null)
-                            CrudAPI.UpdateCache(debtorCache, debtor, CacheUpdateAction.add, null);
-                        var prospectCache = CompanyEntity.GetCache(typeof(CrmProspect));
-                        if (prospectCache != null)
-                            CrudAPI.UpdateCache(prospectCache, prospect, CacheUpdateAction.delete, null);
+                        var data = unpack(e.Result);
+                        ErrorCodes error = ErrorCodes.Succes;
+                        // Only a non-null payload means the conversion happened. Null leaves the error
+                        // set by the call.
+                        if (data != null)
+                        {
+                            var mgr = StreamingManagerReuse.Create(CompanyId, 0, data);
+                            // Overwrites the passed debtor with the server's stored version, then adds
+                            // it to the cache and drops the prospect from the cache.
+                            mgr.ToObject(debtor);
+                            mgr.Release();
+                            var debtorCache = CompanyEntity.GetCache(typeof(Debtor));
+                            if (debtorCache != null)
+                                CrudAPI.UpdateCache(debtorCache, debtor, CacheUpdateAction.add, null);
+                            var prospectCache = CompanyEntity.GetCache(typeof(CrmProspect));
+                            if (prospectCache != null)
+                                CrudAPI.UpdateCache(prospectCache, prospect, CacheUpdateAction.delete, null);
+                        }
+                        else
+                            error = _LastError;
+                        tcs.TrySetResult(error);
                     }
-                    else
-                        error = _LastError;
-                    tcs.TrySetResult(error);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(ErrorCodes.Exception);
+                    }
                 }
             }, TaskContinuationOptions.None);
             // The event receives the raw call task, not the final error code.
