@@ -196,7 +196,17 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception!);
                 }
                 else
-                    tcs.TrySetResult(unpack(e.Result));
+                {
+                    try
+                    {
+                        tcs.TrySetResult(unpack(e.Result));
+                    }
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -269,7 +279,17 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception!);
                 }
                 else
-                    tcs.TrySetResult(unpack(e.Result));
+                {
+                    try
+                    {
+                        tcs.TrySetResult(unpack(e.Result));
+                    }
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -295,7 +315,17 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception!);
                 }
                 else
-                    tcs.TrySetResult(unpack(e.Result));
+                {
+                    try
+                    {
+                        tcs.TrySetResult(unpack(e.Result));
+                    }
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -522,23 +552,31 @@ namespace ZenmeTor.DebtorCreditor
             Call(r).ContinueWith((e) =>
             {
                 InvoicePostingResult sendResult = new InvoicePostingResult();
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     sendResult.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    var data = unpack(e.Result);
-                    if (data != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                        r.type = GLTransType?.GetType();
-                        r.ToObject(sendResult);
-                        r.Release();
+                        var data = unpack(e.Result);
+                        if (data != null)
+                        {
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                            r.type = GLTransType?.GetType();
+                            r.ToObject(sendResult);
+                            r.Release();
+                        }
+                        else
+                            sendResult.ledgerRes.Err = _LastError;
                     }
-                    else
-                        sendResult.ledgerRes.Err = _LastError;
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        sendResult.ledgerRes.Err = ErrorCodes.Exception;
+                    }
                 }
                 tcs.TrySetResult(sendResult);
             }, TaskContinuationOptions.None);
@@ -627,40 +665,48 @@ namespace ZenmeTor.DebtorCreditor
                 InvoicePostingResult sendResult = new InvoicePostingResult();
                 // Transport faults never surface as exceptions to the caller; they are turned into
                 // a result whose Err is Exception.
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     sendResult.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    var data = unpack(e.Result);
-                    if (data != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                        // When bit 2 is clear the server returns invoice and item transactions, so
-                        // the client tells the reader which concrete types to build; otherwise it
-                        // returns posting lines typed by GLTransType.
-                        if ((ShowOption & 2) == 0)
+                        var data = unpack(e.Result);
+                        if (data != null)
                         {
-                            var typ = new InvoiceTypes
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                            // When bit 2 is clear the server returns invoice and item transactions, so
+                            // the client tells the reader which concrete types to build; otherwise it
+                            // returns posting lines typed by GLTransType.
+                            if ((ShowOption & 2) == 0)
                             {
-                                InvTransType = InvTransType != null ? InvTransType.GetType() : typeof(InvTransClient),
-                                DCInvoiceType = InvoiceType != null ? InvoiceType.GetType() : DCType == (byte)GLJournalAccountType.Creditor ? typeof(CreditorInvoiceClient) : typeof(DebtorInvoiceClient),
-                            };
-                            r.clientParm = typ;
+                                var typ = new InvoiceTypes
+                                {
+                                    InvTransType = InvTransType != null ? InvTransType.GetType() : typeof(InvTransClient),
+                                    DCInvoiceType = InvoiceType != null ? InvoiceType.GetType() : DCType == (byte)GLJournalAccountType.Creditor ? typeof(CreditorInvoiceClient) : typeof(DebtorInvoiceClient),
+                                };
+                                r.clientParm = typ;
+                            }
+                            else
+                                r.type = GLTransType?.GetType();
+                            r.ToObject(sendResult);
+                            r.Release();
+                            // For pack notes the returned number is the pack note number, so it is
+                            // written back onto the order to keep its last pack note current.
+                            if (DocumentType == CompanyLayoutType.Packnote || DocumentType == CompanyLayoutType.PurchasePacknote)
+                                order._LastPackNote = sendResult.ledgerRes.InvoiceNumber;
                         }
                         else
-                            r.type = GLTransType?.GetType();
-                        r.ToObject(sendResult);
-                        r.Release();
-                        // For pack notes the returned number is the pack note number, so it is
-                        // written back onto the order to keep its last pack note current.
-                        if (DocumentType == CompanyLayoutType.Packnote || DocumentType == CompanyLayoutType.PurchasePacknote)
-                            order._LastPackNote = sendResult.ledgerRes.InvoiceNumber;
+                            sendResult.ledgerRes.Err = _LastError;
                     }
-                    else
-                        sendResult.ledgerRes.Err = _LastError;
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        sendResult.ledgerRes.Err = ErrorCodes.Exception;
+                    }
                 }
                 tcs.TrySetResult(sendResult);
             }, TaskContinuationOptions.None);
@@ -690,7 +736,7 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<string?>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith((t) =>
             {
-                if (t.IsFaulted)
+                if (t.IsFaulted || t.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     // A fault gives a null result rather than an exception, and callers can read
@@ -699,18 +745,26 @@ namespace ZenmeTor.DebtorCreditor
                 }
                 else
                 {
-                    string? InvoiceNo;
-                    var responseData = unpack(t.Result);
-                    if (responseData != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                        InvoiceNo = r.readString();
-                        r.Release();
-                    }
-                    else
-                        InvoiceNo = null;
+                        string? InvoiceNo;
+                        var responseData = unpack(t.Result);
+                        if (responseData != null)
+                        {
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                            InvoiceNo = r.readString();
+                            r.Release();
+                        }
+                        else
+                            InvoiceNo = null;
 
-                    tcs.TrySetResult(InvoiceNo);
+                        tcs.TrySetResult(InvoiceNo);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -746,28 +800,36 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<DCTransOpen?>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith((t) =>
             {
-                if (t.IsFaulted)
+                if (t.IsFaulted || t.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    DCTransOpen? Openpost;
-                    var responseData = unpack(t.Result);
-                    if (responseData != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                        // Any type other than Debtor is read as a creditor open transaction.
-                        if (DCType == GLJournalAccountType.Debtor)
-                            Openpost = new DebtorTransOpen();
-                        else
-                            Openpost = new CreditorTransOpen();
-                        r.ToObject(Openpost);
-                        r.Release();
+                        DCTransOpen? Openpost;
+                        var responseData = unpack(t.Result);
+                        if (responseData != null)
+                        {
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                            // Any type other than Debtor is read as a creditor open transaction.
+                            if (DCType == GLJournalAccountType.Debtor)
+                                Openpost = new DebtorTransOpen();
+                            else
+                                Openpost = new CreditorTransOpen();
+                            r.ToObject(Openpost);
+                            r.Release();
+                        }
+                        else Openpost = null;
+                        tcs.TrySetResult(Openpost);
                     }
-                    else Openpost = null;
-                    tcs.TrySetResult(Openpost);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -803,46 +865,54 @@ namespace ZenmeTor.DebtorCreditor
                 }
                 else
                 {
-                    InvTrans[]? Invlines;
-                    var responseData = unpack(e.Result);
-                    if (responseData != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                        Invlines = (InvTrans[])r.ToArray(InvTransType.GetType());
-                        // An optional block of per-line overrides follows the array. Each line has
-                        // its own presence flag, and the values are read in this order: user item
-                        // number, text, note, EAN.
-                        if (r.readBoolean())
+                        InvTrans[]? Invlines;
+                        var responseData = unpack(e.Result);
+                        if (responseData != null)
                         {
-                            foreach (var line in Invlines)
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                            Invlines = (InvTrans[])r.ToArray(InvTransType.GetType());
+                            // An optional block of per-line overrides follows the array. Each line has
+                            // its own presence flag, and the values are read in this order: user item
+                            // number, text, note, EAN.
+                            if (r.readBoolean())
                             {
-                                if (r.readBoolean())
+                                foreach (var line in Invlines)
                                 {
-                                    line._UserItemNumber = r.readString();
-                                    var text = r.readString();
-                                    // A null text keeps the line's own text; a non-null note is
-                                    // placed before any existing note with a newline, for example
-                                    // "A" and "B" give "A\nB".
-                                    if (text!=null)
-                                        line._Text = text;
-                                    text = r.readString();
-                                    if (text!=null)
+                                    if (r.readBoolean())
                                     {
-                                        if (line._Note==null)
-                                            line._Note = text;
-                                        else
-                                            line._Note = text + '\n' + line._Note;
+                                        line._UserItemNumber = r.readString();
+                                        var text = r.readString();
+                                        // A null text keeps the line's own text; a non-null note is
+                                        // placed before any existing note with a newline, for example
+                                        // "A" and "B" give "A\nB".
+                                        if (text!=null)
+                                            line._Text = text;
+                                        text = r.readString();
+                                        if (text!=null)
+                                        {
+                                            if (line._Note==null)
+                                                line._Note = text;
+                                            else
+                                                line._Note = text + '\n' + line._Note;
+                                        }
+                                        line._EAN = r.readString();
                                     }
-                                    line._EAN = r.readString();
                                 }
                             }
+                            r.Release();
                         }
-                        r.Release();
+                        else
+                            Invlines = null;
+                        // A null payload gives a null array despite the non-null return type.
+                        tcs.TrySetResult(Invlines!);
                     }
-                    else
-                        Invlines = null;
-                    // A null payload gives a null array despite the non-null return type.
-                    tcs.TrySetResult(Invlines!);
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -906,28 +976,36 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(r).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
                 }
                 else
                 {
-                    ErrorCodes Err;
-                    var responseData = unpack(e.Result);
-                    if (responseData != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                        r.ToObject(Message);
-                        r.Release();
-                        // Success means the passed object was filled in place; CouldNotFind means
-                        // no data came back and the object is unchanged.
-                        Err = ErrorCodes.Succes;
-                    }
-                    else
-                        Err = ErrorCodes.CouldNotFind;
+                        ErrorCodes Err;
+                        var responseData = unpack(e.Result);
+                        if (responseData != null)
+                        {
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                            r.ToObject(Message);
+                            r.Release();
+                            // Success means the passed object was filled in place; CouldNotFind means
+                            // no data came back and the object is unchanged.
+                            Err = ErrorCodes.Succes;
+                        }
+                        else
+                            Err = ErrorCodes.CouldNotFind;
 
-                    tcs.TrySetResult(Err);
+                        tcs.TrySetResult(Err);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(ErrorCodes.Exception);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -950,26 +1028,34 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(r).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
                 }
                 else
                 {
-                    ErrorCodes Err;
-                    var responseData = unpack(e.Result);
-                    if (responseData != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                        r.ToObject(eSetup);
-                        r.Release();
-                        Err = ErrorCodes.Succes;
-                    }
-                    else
-                        Err = ErrorCodes.CouldNotFind;
+                        ErrorCodes Err;
+                        var responseData = unpack(e.Result);
+                        if (responseData != null)
+                        {
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                            r.ToObject(eSetup);
+                            r.Release();
+                            Err = ErrorCodes.Succes;
+                        }
+                        else
+                            Err = ErrorCodes.CouldNotFind;
 
-                    tcs.TrySetResult(Err);
+                        tcs.TrySetResult(Err);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(ErrorCodes.Exception);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -1034,30 +1120,38 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<List<string>?>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(r).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    List<string>? res;
-                    var responseData = unpack(e.Result);
-                    if (responseData != null)
+                    try
                     {
-                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                        res = new List<string>();
-                        string? str;
-                        // Filenames are read until a null string marks the end of the list; an
-                        // empty response gives an empty list, not null.
-                        while ((str = r.readString()) != null)
-                            res.Add(str);
-                        r.Release();
-                    }
-                    else
-                        res = null;
+                        List<string>? res;
+                        var responseData = unpack(e.Result);
+                        if (responseData != null)
+                        {
+                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                            res = new List<string>();
+                            string? str;
+                            // Filenames are read until a null string marks the end of the list; an
+                            // empty response gives an empty list, not null.
+                            while ((str = r.readString()) != null)
+                                res.Add(str);
+                            r.Release();
+                        }
+                        else
+                            res = null;
 
-                    tcs.TrySetResult(res);
+                        tcs.TrySetResult(res);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
