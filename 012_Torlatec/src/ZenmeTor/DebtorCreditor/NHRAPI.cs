@@ -41,16 +41,24 @@ namespace ZenmeTor.DebtorCreditor
             {
                 // On failure the error is stored in _LastError and the task completes with null
                 // rather than faulting.
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
 
-                var arr = unpack(e.Result);
-                // An empty reply gives null, not an empty array.
-                tcs.TrySetResult(arr != null ? (eDeliveryNHR[])StreamingManager.ToArray(typeof(eDeliveryNHR), arr, 94, this.CompanyId) : null);
+                try
+                {
+                    var arr = unpack(e.Result);
+                    // An empty reply gives null, not an empty array.
+                    tcs.TrySetResult(arr != null ? (eDeliveryNHR[])StreamingManager.ToArray(typeof(eDeliveryNHR), arr, 94, this.CompanyId) : null);
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
 
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -67,25 +75,33 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(reuse).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
 
-                string result;
-                var arr = unpack(e.Result);
-                if (arr != null)
+                try
                 {
-                    var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
-                    result = strReuse.readString();
-                    strReuse.Release();
-                }
-                else
-                    result = null;
+                    string result;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
+                    {
+                        var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
+                        result = strReuse.readString();
+                        strReuse.Release();
+                    }
+                    else
+                        result = null;
 
-                tcs.TrySetResult(result);
+                    tcs.TrySetResult(result);
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -158,15 +174,23 @@ namespace ZenmeTor.DebtorCreditor
                     return;
                 }
 
-                string xml = null;
-                var arr = unpack(e.Result);
-                if (arr != null)
+                try
                 {
-                    var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
-                    xml = strReuse.readString();
-                    strReuse.Release();
+                    string xml = null;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
+                    {
+                        var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
+                        xml = strReuse.readString();
+                        strReuse.Release();
+                    }
+                    cs.TrySetResult(xml);
                 }
-                cs.TrySetResult(xml);
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    cs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return cs.Task;
         }
