@@ -98,43 +98,51 @@ namespace ZenmeTor.DebtorCreditor
             var tsk = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             var tskCont = CallLong(streamer).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tsk.TrySetResult(ErrorCodes.Exception);
                 }
                 else
                 {
-                    var retLong = e.Result;
-                    // The high 32 bits of the reply hold the new order number and the low 32 bits
-                    // hold its RowId. A zero order number means failure, and the error code is
-                    // then in the low 16 bits.
-                    int retInt = (int)(retLong >> 32);
-                    if (retInt != 0)
+                    try
                     {
-                        // The offer records the new order number only when it is kept; otherwise
-                        // the server has consumed it.
-                        if (KeepOffer)
-                            Offer._RelatedOrder = retInt;
-                        if (Order != null)
+                        var retLong = e.Result;
+                        // The high 32 bits of the reply hold the new order number and the low 32 bits
+                        // hold its RowId. A zero order number means failure, and the error code is
+                        // then in the low 16 bits.
+                        int retInt = (int)(retLong >> 32);
+                        if (retInt != 0)
                         {
-                            Order.SetMaster(Offer);
-                            Order._OrderNumber = retInt;
-                            Order._Offer = Offer._OrderNumber;
-                            Order.RowId = (int)retLong;
-                            // A zero RowId in the reply means the order took over the offer's row,
-                            // so the offer's RowId is used instead.
-                            if (Order.RowId == 0)
-                                Order.RowId = Offer.RowId;
-                            // The order is placed in the DebtorOrder cache whatever its own type.
-                            var cache = CompanyEntity.GetCache(typeof(DebtorOrder));
-                            if (cache != null)
-                                UNO.CrudAPI.UpdateCache(cache, Order, CacheUpdateAction.add);
+                            // The offer records the new order number only when it is kept; otherwise
+                            // the server has consumed it.
+                            if (KeepOffer)
+                                Offer._RelatedOrder = retInt;
+                            if (Order != null)
+                            {
+                                Order.SetMaster(Offer);
+                                Order._OrderNumber = retInt;
+                                Order._Offer = Offer._OrderNumber;
+                                Order.RowId = (int)retLong;
+                                // A zero RowId in the reply means the order took over the offer's row,
+                                // so the offer's RowId is used instead.
+                                if (Order.RowId == 0)
+                                    Order.RowId = Offer.RowId;
+                                // The order is placed in the DebtorOrder cache whatever its own type.
+                                var cache = CompanyEntity.GetCache(typeof(DebtorOrder));
+                                if (cache != null)
+                                    UNO.CrudAPI.UpdateCache(cache, Order, CacheUpdateAction.add);
+                            }
+                            tsk.TrySetResult(ErrorCodes.Succes);
                         }
-                        tsk.TrySetResult(ErrorCodes.Succes);
+                        else
+                            tsk.TrySetResult((ErrorCodes)(int)(retLong & 0xFFFF));
                     }
-                    else
-                        tsk.TrySetResult((ErrorCodes)(int)(retLong & 0xFFFF));
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tsk.TrySetResult(ErrorCodes.Exception);
+                    }
                 }
             }, TaskContinuationOptions.None);
             if (hasEventHandler)
@@ -508,7 +516,7 @@ namespace ZenmeTor.DebtorCreditor
             var tskCont = CallLong(streamer).ContinueWith(e =>
             {
                 ErrorCodes err;
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     err = ErrorCodes.Exception;
@@ -586,7 +594,7 @@ namespace ZenmeTor.DebtorCreditor
             var tskCont = CallLong(streamer).ContinueWith(e =>
             {
                 ErrorCodes err;
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     err = ErrorCodes.Exception;
