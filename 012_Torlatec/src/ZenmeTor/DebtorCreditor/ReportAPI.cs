@@ -64,19 +64,27 @@ namespace ZenmeTor.DebtorCreditor
             {
                 // A failed call does not throw here: the task completes with null and the reason
                 // is left in _LastError, so callers must check for null.
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                DCTrans[] result;
-                var arr = unpack(e.Result);
-                if (arr != null)
-                    result = (DCTrans[])Torlatec.Common.StreamingManager.ToArray(record.GetType(), arr, 94, CompanyId);
-                else
-                    result = null;
-               tcs.TrySetResult(result);
+                try
+                {
+                    DCTrans[] result;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
+                        result = (DCTrans[])Torlatec.Common.StreamingManager.ToArray(record.GetType(), arr, 94, CompanyId);
+                    else
+                        result = null;
+                   tcs.TrySetResult(result);
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -135,17 +143,25 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<DCTrans[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(strcwr).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                DCTrans[] result = (DCTrans[])this.UnpackCompression(record, e.Result, null, false);
-                if (result != null)
-                    Array.Sort(result, new DCTransDateSort());
+                try
+                {
+                    DCTrans[] result = (DCTrans[])this.UnpackCompression(record, e.Result, null, false);
+                    if (result != null)
+                        Array.Sort(result, new DCTransDateSort());
 
-                tcs.TrySetResult(result);
+                    tcs.TrySetResult(result);
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -241,7 +257,15 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                tcs.TrySetResult(unpack(e.Result));
+                try
+                {
+                    tcs.TrySetResult(unpack(e.Result));
+                }
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -355,13 +379,21 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<DCTransOpen[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(strcwr).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                tcs.TrySetResult((DCTransOpen[])UnpackCompression(record, e.Result, null, false));
+                try
+                {
+                    tcs.TrySetResult((DCTransOpen[])UnpackCompression(record, e.Result, null, false));
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
 
