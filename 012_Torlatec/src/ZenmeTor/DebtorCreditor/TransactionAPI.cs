@@ -183,31 +183,39 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<List<string>>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(strcwr).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                List<string> result;
-                var arr = unpack(e.Result);
-                if (arr != null)
+                try
                 {
-                    // One string is read per input transaction in input order, so the returned
-                    // list lines up index for index with the trans argument. The reader is
-                    // released once done.
-                    var read = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                    result = new List<string>();
-                    foreach (var ol in trans)
+                    List<string> result;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
                     {
-                        result.Add(read.readString());
+                        // One string is read per input transaction in input order, so the returned
+                        // list lines up index for index with the trans argument. The reader is
+                        // released once done.
+                        var read = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                        result = new List<string>();
+                        foreach (var ol in trans)
+                        {
+                            result.Add(read.readString());
+                        }
+                        read.Release();
                     }
-                    read.Release();
-                }
-                else
-                    result = null;
+                    else
+                        result = null;
 
-                tcs.TrySetResult(result);
+                    tcs.TrySetResult(result);
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
