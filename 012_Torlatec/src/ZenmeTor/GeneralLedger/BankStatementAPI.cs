@@ -397,13 +397,23 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<BankStatementLine[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(writer).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
-                    tcs.TrySetResult((BankStatementLine[])UnpackCompression(ObjectType, e.Result, null, false));
+                {
+                    try
+                    {
+                        tcs.TrySetResult((BankStatementLine[])UnpackCompression(ObjectType, e.Result, null, false));
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
+                }
             });
             return tcs.Task;
         }
@@ -487,26 +497,34 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(writer).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    string res;
-                    var record = unpack(e.Result);
-                    if (record != null)
+                    try
                     {
-                        // The reply record holds one string. A null record gives a null result
-                        // rather than an error.
-                        var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
-                        res = reader.readString();
-                        reader.Release();
+                        string res;
+                        var record = unpack(e.Result);
+                        if (record != null)
+                        {
+                            // The reply record holds one string. A null record gives a null result
+                            // rather than an error.
+                            var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
+                            res = reader.readString();
+                            reader.Release();
+                        }
+                        else
+                            res = null;
+                        tcs.TrySetResult(res);
                     }
-                    else
-                        res = null;
-                    tcs.TrySetResult(res);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             });
             return tcs.Task;
@@ -591,24 +609,32 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(writer).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    string res;
-                    var record = unpack(e.Result);
-                    if (record != null)
+                    try
                     {
-                        var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
-                        res = reader.readString();
-                        reader.Release();
+                        string res;
+                        var record = unpack(e.Result);
+                        if (record != null)
+                        {
+                            var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
+                            res = reader.readString();
+                            reader.Release();
+                        }
+                        else
+                            res = null;
+                        tcs.TrySetResult(res);
                     }
-                    else
-                        res = null;
-                    tcs.TrySetResult(res);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             });
             return tcs.Task;
