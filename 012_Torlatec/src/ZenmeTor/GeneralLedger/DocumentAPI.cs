@@ -147,13 +147,21 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<Document[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                tcs.TrySetResult((Document[])UnpackCompression(folder, e.Result, null, false));
+                try
+                {
+                    tcs.TrySetResult((Document[])UnpackCompression(folder, e.Result, null, false));
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -168,28 +176,36 @@ namespace ZenmeTor.GeneralLedger
             var req = InitCall(new Guid(0x120C78E7, 0x2E72, 0x3683, 0x9F, 0xAA, 0xA2, 0xD5, 0x11, 0x4A, 0xAD, 0x83));
             Call(req).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                List<int> res;
-                var arr = unpack(e.Result);
-                if (arr != null)
+                try
                 {
-                    var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                    res = new List<int>();
-                    int rowId;
-                    // Row id 0 ends the list, so a document with row id 0 could never be reported.
-                    while ((rowId = (int)strm.readNum()) != 0)
-                        res.Add(rowId);
-                    strm.Release();
-                }
-                else
-                    res = null;
+                    List<int> res;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
+                    {
+                        var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                        res = new List<int>();
+                        int rowId;
+                        // Row id 0 ends the list, so a document with row id 0 could never be reported.
+                        while ((rowId = (int)strm.readNum()) != 0)
+                            res.Add(rowId);
+                        strm.Release();
+                    }
+                    else
+                        res = null;
 
-                tcs.TrySetResult(res);
+                    tcs.TrySetResult(res);
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -274,20 +290,28 @@ namespace ZenmeTor.GeneralLedger
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                ErrorCodes err;
-                var arr = unpack(e.Result);
-                if (arr != null)
+                try
                 {
-                    var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                    // On success the server's reply overwrites the fields of the passed envelope,
-                    // for example a new row id after create.
-                    strm.ToObject(Envelope);
-                    strm.Release();
-                    err = ErrorCodes.Succes;
+                    ErrorCodes err;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
+                    {
+                        var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                        // On success the server's reply overwrites the fields of the passed envelope,
+                        // for example a new row id after create.
+                        strm.ToObject(Envelope);
+                        strm.Release();
+                        err = ErrorCodes.Succes;
+                    }
+                    else
+                        err = _LastError;
+                    tcs.TrySetResult(err);
                 }
-                else
-                    err = _LastError;
-                tcs.TrySetResult(err);
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -336,18 +360,26 @@ namespace ZenmeTor.GeneralLedger
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                ErrorCodes err;
-                var arr = unpack(e.Result);
-                if (arr != null)
+                try
                 {
-                    var strm = StreamingManagerReuse.Create(0, 0, arr);
-                    strm.ToObject(Doc);
-                    strm.Release();
-                    err = ErrorCodes.Succes;
+                    ErrorCodes err;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
+                    {
+                        var strm = StreamingManagerReuse.Create(0, 0, arr);
+                        strm.ToObject(Doc);
+                        strm.Release();
+                        err = ErrorCodes.Succes;
+                    }
+                    else
+                        err = _LastError;
+                    tcs.TrySetResult(err);
                 }
-                else
-                    err = _LastError;
-                tcs.TrySetResult(err);
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -418,13 +450,21 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<Document[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                tcs.TrySetResult((Document[])UnpackCompression(SelectType, e.Result, null, false));
+                try
+                {
+                    tcs.TrySetResult((Document[])UnpackCompression(SelectType, e.Result, null, false));
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -482,7 +522,7 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             CallLong(req).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
