@@ -179,18 +179,26 @@ namespace ZenmeTor.GeneralLedger
                 }
                 else
                 {
-                    var ret = new PostingResult();
-                    var response = unpack(e.Result);
-                    if (response != null)
+                    try
                     {
-                        var cs1 = StreamingManagerReuse.Create(CompanyId, 0, response);
-                        cs1.type = TypeForSimulation?.GetType();
-                        cs1.ToObject(ret);
-                        cs1.Release();
+                        var ret = new PostingResult();
+                        var response = unpack(e.Result);
+                        if (response != null)
+                        {
+                            var cs1 = StreamingManagerReuse.Create(CompanyId, 0, response);
+                            cs1.type = TypeForSimulation?.GetType();
+                            cs1.ToObject(ret);
+                            cs1.Release();
+                        }
+                        else
+                            ret.Err = _LastError;
+                        tcs.TrySetResult(ret);
                     }
-                    else
-                        ret.Err = _LastError;
-                    tcs.TrySetResult(ret);
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -1098,12 +1106,20 @@ namespace ZenmeTor.GeneralLedger
                 }
                 else
                 {
-                    var res = e.Result;
-                    if (res < int.MaxValue)
-                        tcs.TrySetResult((ErrorCodes)res);
-                    else
-                        GeneratedTrans._VoucherLine = (short)(res >> 32);
-                    tcs.TrySetResult(ErrorCodes.Succes);
+                    try
+                    {
+                        var res = e.Result;
+                        if (res < int.MaxValue)
+                            tcs.TrySetResult((ErrorCodes)res);
+                        else
+                            GeneratedTrans._VoucherLine = (short)(res >> 32);
+                        tcs.TrySetResult(ErrorCodes.Succes);
+                    }
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
