@@ -208,15 +208,23 @@ namespace ZenmeTor.GeneralLedger
 
             Call(w).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    var ret = UnpackRes(e.Result);
-                    tcs.TrySetResult(ret);
+                    try
+                    {
+                        var ret = UnpackRes(e.Result);
+                        tcs.TrySetResult(ret);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             });
 
@@ -323,8 +331,16 @@ namespace ZenmeTor.GeneralLedger
                 }
                 else
                 {
-                    var ret = UnpackRes(e.Result);
-                    tcs.TrySetResult(ret);
+                    try
+                    {
+                        var ret = UnpackRes(e.Result);
+                        tcs.TrySetResult(ret);
+                    }
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             });
 
@@ -760,19 +776,27 @@ namespace ZenmeTor.GeneralLedger
 
             Call(cs).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    var records = (GLTrans[])UnpackCompression(ObjectType, e.Result);
-                    // Transactions are sorted by date on the client, whatever order they arrived
-                    // in.
-                    if (records != null && records.Length > 1)
-                        Array.Sort(records, new GLTransDateSort());
-                    tcs.TrySetResult(records);
+                    try
+                    {
+                        var records = (GLTrans[])UnpackCompression(ObjectType, e.Result);
+                        // Transactions are sorted by date on the client, whatever order they arrived
+                        // in.
+                        if (records != null && records.Length > 1)
+                            Array.Sort(records, new GLTransDateSort());
+                        tcs.TrySetResult(records);
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             });
 
@@ -844,13 +868,23 @@ namespace ZenmeTor.GeneralLedger
 
             Call(w).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     Res.TrySetResult(null);
                 }
                 else
-                    Res.TrySetResult(UnpackRes(e.Result));
+                {
+                    try
+                    {
+                        Res.TrySetResult(UnpackRes(e.Result));
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        Res.TrySetResult(null);
+                    }
+                }
             });
 
             return Res.Task;
@@ -871,13 +905,23 @@ namespace ZenmeTor.GeneralLedger
 
             Call(w).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     Res.TrySetResult(null);
                 }
                 else
-                    Res.TrySetResult(UnpackRes(e.Result));
+                {
+                    try
+                    {
+                        Res.TrySetResult(UnpackRes(e.Result));
+                    }
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        Res.TrySetResult(null);
+                    }
+                }
             });
 
             return Res.Task;
