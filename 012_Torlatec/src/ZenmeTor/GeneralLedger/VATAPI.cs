@@ -48,13 +48,21 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<byte[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(data).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                tcs.TrySetResult(unpack(e.Result));
+                try
+                {
+                    tcs.TrySetResult(unpack(e.Result));
+                }
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(null);
+                }
             });
             return tcs.Task;           
         }
