@@ -123,22 +123,30 @@ namespace ZenmeTor.Inventory
                         tcs.TrySetException(e.Exception);
                         return;
                     }
-                    var result = new PostingResult();
-                    var b = unpack(e.Result);
-                    // With no payload to unpack, the result still completes normally, with Err
-                    // copied from _LastError and no exception.
-                    if (b != null)
+                    try
                     {
-                        var strManager = StreamingManagerReuse.Create(b, CompanyId);
-                        // During simulation the returned postings are deserialized as the runtime
-                        // type of TypeForSimulation. When it is null, the type is set to null.
-                        strManager.type = TypeForSimulation?.GetType();
-                        strManager.ToObject(result);
-                        strManager.Release();
+                        var result = new PostingResult();
+                        var b = unpack(e.Result);
+                        // With no payload to unpack, the result still completes normally, with Err
+                        // copied from _LastError and no exception.
+                        if (b != null)
+                        {
+                            var strManager = StreamingManagerReuse.Create(b, CompanyId);
+                            // During simulation the returned postings are deserialized as the runtime
+                            // type of TypeForSimulation. When it is null, the type is set to null.
+                            strManager.type = TypeForSimulation?.GetType();
+                            strManager.ToObject(result);
+                            strManager.Release();
+                        }
+                        else
+                            result.Err = _LastError;
+                        tcs.TrySetResult(result);                    
                     }
-                    else
-                        result.Err = _LastError;
-                    tcs.TrySetResult(result);                    
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -321,17 +329,25 @@ namespace ZenmeTor.Inventory
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                var result = new PostingResult();
-                var b = unpack(e.Result);
-                if (b != null)
+                try
                 {
-                    var strManager = StreamingManagerReuse.Create(b, CompanyId);
-                    strManager.ToObject(result);
-                    strManager.Release();
+                    var result = new PostingResult();
+                    var b = unpack(e.Result);
+                    if (b != null)
+                    {
+                        var strManager = StreamingManagerReuse.Create(b, CompanyId);
+                        strManager.ToObject(result);
+                        strManager.Release();
+                    }
+                    else
+                        result.Err = _LastError;
+                    tcs.TrySetResult(result);
                 }
-                else
-                    result.Err = _LastError;
-                tcs.TrySetResult(result);
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
