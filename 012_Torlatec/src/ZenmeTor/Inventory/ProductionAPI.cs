@@ -109,20 +109,28 @@ namespace ZenmeTor.Inventory
                 }
                 else
                 {
-                    var result = new PostingResult();
-                    var data = unpack(e.Result);
-                    if (data != null)
+                    try
                     {
-                        var r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                        // Tells PostingResult which GLTrans subtype to create for simulated lines.
-                        // When this is null, it falls back to GLTrans.
-                        r.type = TypeForSimulation?.GetType();
-                        r.ToObject(result);
-                        r.Release();
+                        var result = new PostingResult();
+                        var data = unpack(e.Result);
+                        if (data != null)
+                        {
+                            var r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                            // Tells PostingResult which GLTrans subtype to create for simulated lines.
+                            // When this is null, it falls back to GLTrans.
+                            r.type = TypeForSimulation?.GetType();
+                            r.ToObject(result);
+                            r.Release();
+                        }
+                        else
+                            result.Err = _LastError;
+                        tcs.TrySetResult(result);
                     }
-                    else
-                        result.Err = _LastError;
-                    tcs.TrySetResult(result);
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             }, TaskContinuationOptions.None);
             if (hasEventHandler) callEvent(tcs.Task, new object[] { Order, Date, Text, TransType, Comment, FixedVoucher, Simulation, LinesToPost, NumberSerie, Partly });
@@ -151,22 +159,30 @@ namespace ZenmeTor.Inventory
             Call(api).ContinueWith(e =>
             {
                 ErrorCodes error;
-                if (e.IsFaulted)
+                try
+                {
+                    if (e.IsFaulted || e.IsCanceled)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        error = ErrorCodes.Exception;
+                    }
+                    else if (unpack(e.Result) is byte[] data)
+                    {
+                        var r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                        // On success the new order's fields are loaded from the service reply into the
+                        // entity the caller passed in.
+                        r.ToObject(ToOrder);
+                        r.Release();
+                        error = ErrorCodes.Succes;
+                    }
+                    else
+                        error = _LastError;
+                }
+                catch (Exception)
                 {
                     _LastError = ErrorCodes.Exception;
                     error = ErrorCodes.Exception;
                 }
-                else if (unpack(e.Result) is byte[] data)
-                {
-                    var r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                    // On success the new order's fields are loaded from the service reply into the
-                    // entity the caller passed in.
-                    r.ToObject(ToOrder);
-                    r.Release();
-                    error = ErrorCodes.Succes;
-                }
-                else
-                    error = _LastError;
 
                 tcs.TrySetResult(error);
             }, TaskContinuationOptions.None);
