@@ -128,20 +128,28 @@ namespace ZenmeTor.Project.API
                 }
                 else
                 {
-                    PostingResult res = new PostingResult();
-                    byte[] data = unpack(e.Result);
-                    if (data != null)
+                    try
                     {
-                        StreamingManagerReuse sr = StreamingManagerReuse.Create(data, CompanyId);
-                        // The runtime type of TypeForSimulation tells the decoder which class to
-                        // build for simulated transactions; null leaves it unset.
-                        sr.type = TypeForSimulation?.GetType();
-                        sr.ToObject(res);
-                        sr.Release();
+                        PostingResult res = new PostingResult();
+                        byte[] data = unpack(e.Result);
+                        if (data != null)
+                        {
+                            StreamingManagerReuse sr = StreamingManagerReuse.Create(data, CompanyId);
+                            // The runtime type of TypeForSimulation tells the decoder which class to
+                            // build for simulated transactions; null leaves it unset.
+                            sr.type = TypeForSimulation?.GetType();
+                            sr.ToObject(res);
+                            sr.Release();
+                        }
+                        else
+                            res.Err = _LastError;
+                        tcs.TrySetResult(res);
                     }
-                    else
-                        res.Err = _LastError;
-                    tcs.TrySetResult(res);
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             });
             return tcs.Task;
@@ -173,8 +181,16 @@ namespace ZenmeTor.Project.API
                 }
                 else
                 {
-                    var trans = (ProjectTransSum[])UnpackCompression(RecordType, e.Result);
-                    tcs.TrySetResult(trans);
+                    try
+                    {
+                        var trans = (ProjectTransSum[])UnpackCompression(RecordType, e.Result);
+                        tcs.TrySetResult(trans);
+                    }
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             });
             return tcs.Task;
