@@ -45,21 +45,29 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                var result = new InvoicePostingResult();
-                var data = unpack(e.Result);
-                if (data != null)
+                try
                 {
-                    var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
-                    // The concrete types of InvoiceType and InvTransType tell the reader which
-                    // classes to build for the returned invoice and lines; a null argument falls
-                    // back to InvTrans and DebtorInvoice.
-                    f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
-                    f.ToObject(result);
-                    f.Release();
+                    var result = new InvoicePostingResult();
+                    var data = unpack(e.Result);
+                    if (data != null)
+                    {
+                        var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
+                        // The concrete types of InvoiceType and InvTransType tell the reader which
+                        // classes to build for the returned invoice and lines; a null argument falls
+                        // back to InvTrans and DebtorInvoice.
+                        f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
+                        f.ToObject(result);
+                        f.Release();
+                    }
+                    else
+                        result.ledgerRes.Err = _LastError;
+                    tcs.TrySetResult(result);
                 }
-                else
-                    result.ledgerRes.Err = _LastError;
-                tcs.TrySetResult(result);
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
@@ -162,29 +170,37 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             Call(cs).ContinueWith(e =>
             {
                 var result = new InvoicePostingResult();
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     result.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    var data = unpack(e.Result);
-                    if (data != null)
+                    try
                     {
-                        var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
-                        // Bit 2 clear means a shown invoice, so the reply holds invoice and line
-                        // objects; otherwise the reply is read as ledger transactions of
-                        // GLTransType's type, which may be null.
-                        if ((ShowOption & 2) == 0)
-                            f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
+                        var data = unpack(e.Result);
+                        if (data != null)
+                        {
+                            var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
+                            // Bit 2 clear means a shown invoice, so the reply holds invoice and line
+                            // objects; otherwise the reply is read as ledger transactions of
+                            // GLTransType's type, which may be null.
+                            if ((ShowOption & 2) == 0)
+                                f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
+                            else
+                                f.type = GLTransType?.GetType();
+                            f.ToObject(result);
+                            f.Release();
+                        }
                         else
-                            f.type = GLTransType?.GetType();
-                        f.ToObject(result);
-                        f.Release();
+                            result.ledgerRes.Err = _LastError;
                     }
-                    else
-                        result.ledgerRes.Err = _LastError;
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        result.ledgerRes.Err = ErrorCodes.Exception;
+                    }
                 }
                 tcs.TrySetResult(result);
             }, TaskContinuationOptions.None);
@@ -240,27 +256,35 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     // Faults resolve to ErrorCodes.Exception rather than faulting the task.
                     tcs.TrySetResult(ErrorCodes.Exception);
                     return;
                 }
-                var data = unpack(e.Result);
-                ErrorCodes res;
-                if (data != null)
+                try
                 {
-                    var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
-                    // On success the server's reply overwrites the fields of the passed-in Order
-                    // object.
-                    f.ToObject(Order);
-                    f.Release();
-                    res = ErrorCodes.Succes;
+                    var data = unpack(e.Result);
+                    ErrorCodes res;
+                    if (data != null)
+                    {
+                        var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
+                        // On success the server's reply overwrites the fields of the passed-in Order
+                        // object.
+                        f.ToObject(Order);
+                        f.Release();
+                        res = ErrorCodes.Succes;
+                    }
+                    else
+                        res = _LastError;
+                    tcs.TrySetResult(res);
                 }
-                else
-                    res = _LastError;
-                tcs.TrySetResult(res);
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(ErrorCodes.Exception);
+                }
             }, TaskContinuationOptions.None);
             if (hasEventHandler)
                 callEvent(tcs.Task, new object[] { Order, Project, InvoiceCategory, InvoiceDate, FromDate, ToDate, Task, WorkSpace });
@@ -298,25 +322,33 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             Call(cs).ContinueWith(e =>
             {
                 var result = new InvoicePostingResult();
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     result.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    var data = unpack(e.Result);
-                    if (data != null)
+                    try
                     {
-                        var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
-                        // The reply is read as ledger transactions of GLTransType's type; with
-                        // null GLTransType no type is set.
-                        f.type = GLTransType?.GetType();
-                        f.ToObject(result);
-                        f.Release();
+                        var data = unpack(e.Result);
+                        if (data != null)
+                        {
+                            var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
+                            // The reply is read as ledger transactions of GLTransType's type; with
+                            // null GLTransType no type is set.
+                            f.type = GLTransType?.GetType();
+                            f.ToObject(result);
+                            f.Release();
+                        }
+                        else
+                            result.ledgerRes.Err = _LastError;
                     }
-                    else
-                        result.ledgerRes.Err = _LastError;
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        result.ledgerRes.Err = ErrorCodes.Exception;
+                    }
                 }
                 tcs.TrySetResult(result);
             }, TaskContinuationOptions.None);
@@ -369,25 +401,33 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
                     return;
                 }
-                var data = unpack(e.Result);
-                ErrorCodes res;
-                if (data != null)
+                try
                 {
-                    var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
-                    // The regenerated order is read back into the same Order instance.
-                    f.ToObject(Order);
-                    f.Release();
-                    res = ErrorCodes.Succes;
+                    var data = unpack(e.Result);
+                    ErrorCodes res;
+                    if (data != null)
+                    {
+                        var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
+                        // The regenerated order is read back into the same Order instance.
+                        f.ToObject(Order);
+                        f.Release();
+                        res = ErrorCodes.Succes;
+                    }
+                    else
+                        res = _LastError;
+                    tcs.TrySetResult(res);
                 }
-                else
-                    res = _LastError;
-                tcs.TrySetResult(res);
+                catch (Exception)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetResult(ErrorCodes.Exception);
+                }
             }, TaskContinuationOptions.None);
             if (hasEventHandler)
                 callEvent(tcs.Task, new object[] { Order, ExcludedTrans });
@@ -420,8 +460,16 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
                     return;
                 }
 
-                var trans = (ProjectTrans[])UnpackCompression(SelectType, e.Result, null, false);
-                tcs.TrySetResult(trans);
+                try
+                {
+                    var trans = (ProjectTrans[])UnpackCompression(SelectType, e.Result, null, false);
+                    tcs.TrySetResult(trans);
+                }
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             if (hasEventHandler)
                 callEvent(tcs.Task, new object[] { Order, FromDate, ToDate });
