@@ -124,8 +124,16 @@ namespace ZenmeTor.Project
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                var res = (ProjectWIPTotals[])UnpackCompression(record, e.Result, null, false);
-                tcs.TrySetResult(res);
+                try
+                {
+                    var res = (ProjectWIPTotals[])UnpackCompression(record, e.Result, null, false);
+                    tcs.TrySetResult(res);
+                }
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                }
             }, global::System.Threading.Tasks.TaskContinuationOptions.None);
             return tcs.Task;
         }
