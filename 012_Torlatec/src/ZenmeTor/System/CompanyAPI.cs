@@ -234,24 +234,32 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    var arr = unpack(e.Result);
-                    int[] arr2;
-                    if (arr != null)
+                    try
                     {
-                        // The reply is an element count followed by that many numbers; each number
-                        // is narrowed to int.
-                        var strm = StreamingManagerReuse.Create(0, 0, arr);
-                        var Length = (int)strm.readNum();
-                        arr2 = new int[Length];
-                        for (int n = 0; n < Length; n++)
-                            arr2[n] = (int)strm.readNum();
-                        // The stream is released only when reading succeeds; if a read throws, the
-                        // stream is not released and the task is never completed.
-                        strm.Release();
+                        var arr = unpack(e.Result);
+                        int[] arr2;
+                        if (arr != null)
+                        {
+                            // The reply is an element count followed by that many numbers; each number
+                            // is narrowed to int.
+                            var strm = StreamingManagerReuse.Create(0, 0, arr);
+                            var Length = (int)strm.readNum();
+                            arr2 = new int[Length];
+                            for (int n = 0; n < Length; n++)
+                                arr2[n] = (int)strm.readNum();
+                            // The stream is released only when reading succeeds; if a read throws, the
+                            // stream is not released and the task faults with that exception.
+                            strm.Release();
+                        }
+                        else
+                            arr2 = null;
+                        res2.TrySetResult(arr2);
                     }
-                    else
-                        arr2 = null;
-                    res2.TrySetResult(arr2);
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        res2.TrySetException(ex);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return res2.Task;
@@ -277,20 +285,28 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    ErrorCodes result;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
+                    try
                     {
-                        var strm = StreamingManagerReuse.Create(0, 0, arr);
-                        // The attachment is read into the Doc passed in, so the caller owns the
-                        // result.
-                        strm.ToObject(Doc);
-                        strm.Release();
-                        result = ErrorCodes.Succes;
+                        ErrorCodes result;
+                        var arr = unpack(e.Result);
+                        if (arr != null)
+                        {
+                            var strm = StreamingManagerReuse.Create(0, 0, arr);
+                            // The attachment is read into the Doc passed in, so the caller owns the
+                            // result.
+                            strm.ToObject(Doc);
+                            strm.Release();
+                            result = ErrorCodes.Succes;
+                        }
+                        else
+                            result = _LastError;
+                        tcs.TrySetResult(result);
                     }
-                    else
-                        result = _LastError;
-                    tcs.TrySetResult(result);
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -327,26 +343,34 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<string>();
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    string result;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
+                    try
                     {
-                        // The stream is created with the requested CompanyId, unlike the other
-                        // readers here, which use 0.
-                        var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                        result = strm.readString();
-                        strm.Release();
+                        string result;
+                        var arr = unpack(e.Result);
+                        if (arr != null)
+                        {
+                            // The stream is created with the requested CompanyId, unlike the other
+                            // readers here, which use 0.
+                            var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                            result = strm.readString();
+                            strm.Release();
+                        }
+                        else
+                            result = null;
+                        tcs.TrySetResult(result);
                     }
-                    else
-                        result = null;
-                    tcs.TrySetResult(result);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -448,18 +472,26 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    ErrorCodes result;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
+                    try
                     {
-                        var strm = StreamingManagerReuse.Create(0, 0, arr);
-                        strm.ToObject(Doc);
-                        strm.Release();
-                        result = ErrorCodes.Succes;
+                        ErrorCodes result;
+                        var arr = unpack(e.Result);
+                        if (arr != null)
+                        {
+                            var strm = StreamingManagerReuse.Create(0, 0, arr);
+                            strm.ToObject(Doc);
+                            strm.Release();
+                            result = ErrorCodes.Succes;
+                        }
+                        else
+                            result = _LastError;
+                        tcs.TrySetResult(result);
                     }
-                    else
-                        result = _LastError;
-                    tcs.TrySetResult(result);
+                    catch (Exception ex)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetException(ex);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
