@@ -24,25 +24,29 @@ namespace ZenmeTor.System
 
             var tcs = new global::System.Threading.Tasks.TaskCompletionSource<global::System.Collections.Generic.Dictionary<int, string>>();
             Call(sm).ContinueWith((e) => {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                     _LastError = ErrorCodes.Exception;
                 else {
-                    var stream = unpack(e.Result);
-                    if (stream != null) {
-                        sm = StreamingManagerReuse.Create(stream, CompanyId);
-                        var creader = sm.ReadStream;
-                        var dict = new global::System.Collections.Generic.Dictionary<int, string>();
-                        int key;
-                        // The reply is a list of number/name pairs ended by a zero key, so zero
-                        // can never be a property key; a repeated key makes Add throw inside the
-                        // continuation.
-                        while ((key = (int)StreamingManager.readNum(creader)) != 0)
-                            dict.Add(key, creader.readString());
-                        // Release only after the last read, because the reader belongs to this
-                        // streaming manager.
-                        sm.Release();
-                        tcs.TrySetResult(dict);
-                        return;
+                    try {
+                        var stream = unpack(e.Result);
+                        if (stream != null) {
+                            sm = StreamingManagerReuse.Create(stream, CompanyId);
+                            var creader = sm.ReadStream;
+                            var dict = new global::System.Collections.Generic.Dictionary<int, string>();
+                            int key;
+                            // The reply is a list of number/name pairs ended by a zero key, so zero
+                            // can never be a property key; a repeated key makes Add throw, and the
+                            // task then completes with null.
+                            while ((key = (int)StreamingManager.readNum(creader)) != 0)
+                                dict.Add(key, creader.readString());
+                            // Release only after the last read, because the reader belongs to this
+                            // streaming manager.
+                            sm.Release();
+                            tcs.TrySetResult(dict);
+                            return;
+                        }
+                    } catch (global::System.Exception) {
+                        _LastError = ErrorCodes.Exception;
                     }
                 }
                 tcs.TrySetResult(null);
@@ -63,16 +67,23 @@ namespace ZenmeTor.System
 
             var tcs = new global::System.Threading.Tasks.TaskCompletionSource<ErrorCodes>();
             Call(sm).ContinueWith((e) => {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                     _LastError = ErrorCodes.Exception;
                 else
                 {
-                    var stream = unpack(e.Result);
-                    if (stream != null) {
-                        sm = StreamingManagerReuse.Create(stream, CompanyId);
-                        sm.ToObject(before);
-                        sm.ToObject(after);
-                        sm.Release();
+                    try
+                    {
+                        var stream = unpack(e.Result);
+                        if (stream != null) {
+                            sm = StreamingManagerReuse.Create(stream, CompanyId);
+                            sm.ToObject(before);
+                            sm.ToObject(after);
+                            sm.Release();
+                        }
+                    }
+                    catch (global::System.Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
                     }
                 }
                 // Returns _LastError as it stands, which includes any value left by an earlier
