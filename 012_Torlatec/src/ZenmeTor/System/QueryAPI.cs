@@ -197,9 +197,20 @@ namespace ZenmeTor.System
                         tcs.TrySetException(e.Exception);
                     return;
                 }
-                var d = unpack(e.Result);
-                var lst = d != null ? (KeyNamePair[])StreamingManager.ToArray(typeof(KeyNamePair), d, 94, CompanyId) : null;
-                tcs.TrySetResult(lst);
+                try
+                {
+                    var d = unpack(e.Result);
+                    var lst = d != null ? (KeyNamePair[])StreamingManager.ToArray(typeof(KeyNamePair), d, 94, CompanyId) : null;
+                    tcs.TrySetResult(lst);
+                }
+                catch (Exception ex)
+                {
+                    _LastError = ErrorCodes.Exception;
+                    if (ReturnNullOnException)
+                        tcs.TrySetResult(null);
+                    else
+                        tcs.TrySetException(ex);
+                }
             }, TaskContinuationOptions.None);
             return tcs.Task;
         }
