@@ -32,7 +32,7 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<Torlatec.ClientTools.CompanyInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     // Both a failed call and a missing payload give null, so callers cannot tell
@@ -41,20 +41,28 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    var arr = unpack(e.Result);
-                    Torlatec.ClientTools.CompanyInfo result;
-                    if (arr != null)
+                    try
                     {
-                        var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
-                        // A new CompanyInfo is filled from the stream, and its fields come from
-                        // the server.
-                        result = new Torlatec.ClientTools.CompanyInfo();
-                        strm.ToObject(result);
-                        strm.Release();
+                        var arr = unpack(e.Result);
+                        Torlatec.ClientTools.CompanyInfo result;
+                        if (arr != null)
+                        {
+                            var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
+                            // A new CompanyInfo is filled from the stream, and its fields come from
+                            // the server.
+                            result = new Torlatec.ClientTools.CompanyInfo();
+                            strm.ToObject(result);
+                            strm.Release();
+                        }
+                        else
+                            result = null;
+                        tcs.TrySetResult(result);
                     }
-                    else
-                        result = null;
-                    tcs.TrySetResult(result);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -74,24 +82,32 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    var arr = unpack(e.Result);
-                    string result;
-                    if (arr != null)
+                    try
                     {
-                        var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
-                        result = Torlatec.DataModel.Streaming.readString(strm);
-                        strm.Release();
+                        var arr = unpack(e.Result);
+                        string result;
+                        if (arr != null)
+                        {
+                            var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
+                            result = Torlatec.DataModel.Streaming.readString(strm);
+                            strm.Release();
+                        }
+                        else
+                            result = null;
+                        tcs.TrySetResult(result);
                     }
-                    else
-                        result = null;
-                    tcs.TrySetResult(result);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
@@ -115,27 +131,35 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<string[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted)
+                if (e.IsFaulted || e.IsCanceled)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    var arr = unpack(e.Result);
-                    // The three strings are read in the order city, street name, street number.
-                    var result = new string[3];
-                    if (arr != null)
+                    try
                     {
-                        var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
-                        result[0] = Torlatec.DataModel.Streaming.readString(strm);
-                        result[1] = Torlatec.DataModel.Streaming.readString(strm);
-                        result[2] = Torlatec.DataModel.Streaming.readString(strm);
-                        strm.Release();
+                        var arr = unpack(e.Result);
+                        // The three strings are read in the order city, street name, street number.
+                        var result = new string[3];
+                        if (arr != null)
+                        {
+                            var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
+                            result[0] = Torlatec.DataModel.Streaming.readString(strm);
+                            result[1] = Torlatec.DataModel.Streaming.readString(strm);
+                            result[2] = Torlatec.DataModel.Streaming.readString(strm);
+                            strm.Release();
+                        }
+                        else
+                            result = null;
+                        tcs.TrySetResult(result);
                     }
-                    else
-                        result = null;
-                    tcs.TrySetResult(result);
+                    catch (Exception)
+                    {
+                        _LastError = ErrorCodes.Exception;
+                        tcs.TrySetResult(null);
+                    }
                 }
             }, TaskContinuationOptions.None);
             return tcs.Task;
