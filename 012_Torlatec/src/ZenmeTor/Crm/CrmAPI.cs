@@ -67,7 +67,7 @@ namespace ZenmeTor.Crm
             var res = Call(session);
             res.ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     // A failed call is reported as ErrorCodes.Exception in the result, not as a
@@ -76,37 +76,33 @@ namespace ZenmeTor.Crm
                 }
                 else
                 {
-                    try
+                    var data = unpack(e.Result);
+                    ErrorCodes error = ErrorCodes.Succes;
+                    // Only a non-null payload means the conversion happened. Null leaves the error
+                    // set by the call.
+                    if (data != null)
                     {
-                        var data = unpack(e.Result);
-                        ErrorCodes error = ErrorCodes.Succes;
-                        // Only a non-null payload means the conversion happened. Null leaves the error
-                        // set by the call.
-                        if (data != null)
-                        {
-                            var mgr = StreamingManagerReuse.Create(CompanyId, 0, data);
-                            // Overwrites the passed debtor with the server's stored version, then adds
-                            // it to the cache and drops the prospect from the cache.
-                            mgr.ToObject(debtor);
-                            mgr.Release();
-                            var debtorCache = CompanyEntity.GetCache(typeof(Debtor));
-                            if (debtorCache != null)
-                                CrudAPI.UpdateCache(debtorCache, debtor, CacheUpdateAction.add, null);
-                            var prospectCache = CompanyEntity.GetCache(typeof(CrmProspect));
-                            if (prospectCache != null)
-                                CrudAPI.UpdateCache(prospectCache, prospect, CacheUpdateAction.delete, null);
-                        }
-                        else
-                            error = _LastError;
-                        tcs.TrySetResult(error);
+                        var mgr = StreamingManagerReuse.Create(CompanyId, 0, data);
+                        // Overwrites the passed debtor with the server's stored version, then adds
+                        // it to the cache and drops the prospect from the cache.
+                        mgr.ToObject(debtor);
+                        mgr.Release();
+                        var debtorCache = CompanyEntity.GetCache(typeof(Debtor));
+                        if (debtorCache != null)
+                            CrudAPI.UpdateCache(debtorCache, debtor, CacheUpdateAction.add, null);
+                        var prospectCache = CompanyEntity.GetCache(typeof(CrmProspect));
+                        if (prospectCache != null)
+                            CrudAPI.UpdateCache(prospectCache, prospect, CacheUpdateAction.delete, null);
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(ErrorCodes.Exception);
-                    }
+                    else
+                        error = _LastError;
+                    tcs.TrySetResult(error);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(ErrorCodes.Exception);
+            });
             // The event receives the raw call task, not the final error code.
             if (hasEventHandler)
                 callEvent(res, new object[] { prospect, debtor });

@@ -2,6 +2,7 @@ using System;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.Common;
 using ZenmeTor.DebtorCreditor;
+using ZenmeTor.Service;
 using System.Linq;
 using Torlatec.DataModel;
 using System.IO;
@@ -196,18 +197,12 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception!);
                 }
                 else
-                {
-                    try
-                    {
-                        tcs.TrySetResult(unpack(e.Result));
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
-                }
-            }, TaskContinuationOptions.None);
+                    tcs.TrySetResult(unpack(e.Result));
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -279,18 +274,12 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception!);
                 }
                 else
-                {
-                    try
-                    {
-                        tcs.TrySetResult(unpack(e.Result));
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
-                }
-            }, TaskContinuationOptions.None);
+                    tcs.TrySetResult(unpack(e.Result));
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -315,18 +304,12 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception!);
                 }
                 else
-                {
-                    try
-                    {
-                        tcs.TrySetResult(unpack(e.Result));
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
-                }
-            }, TaskContinuationOptions.None);
+                    tcs.TrySetResult(unpack(e.Result));
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -552,34 +535,32 @@ namespace ZenmeTor.DebtorCreditor
             Call(r).ContinueWith((e) =>
             {
                 InvoicePostingResult sendResult = new InvoicePostingResult();
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     sendResult.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    try
+                    var data = unpack(e.Result);
+                    if (data != null)
                     {
-                        var data = unpack(e.Result);
-                        if (data != null)
-                        {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                            r.type = GLTransType?.GetType();
-                            r.ToObject(sendResult);
-                            r.Release();
-                        }
-                        else
-                            sendResult.ledgerRes.Err = _LastError;
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                        r.type = GLTransType?.GetType();
+                        r.ToObject(sendResult);
+                        r.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        sendResult.ledgerRes.Err = ErrorCodes.Exception;
-                    }
+                    else
+                        sendResult.ledgerRes.Err = _LastError;
                 }
                 tcs.TrySetResult(sendResult);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                InvoicePostingResult sendResult = new InvoicePostingResult();
+                _LastError = ErrorCodes.Exception;
+                sendResult.ledgerRes.Err = ErrorCodes.Exception;
+                tcs.TrySetResult(sendResult);
+            });
             if (hasEventHandler)
                 callEvent(tcs.Task, order, lines, Date, Simulate);
             return tcs.Task;
@@ -665,51 +646,49 @@ namespace ZenmeTor.DebtorCreditor
                 InvoicePostingResult sendResult = new InvoicePostingResult();
                 // Transport faults never surface as exceptions to the caller; they are turned into
                 // a result whose Err is Exception.
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     sendResult.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    try
+                    var data = unpack(e.Result);
+                    if (data != null)
                     {
-                        var data = unpack(e.Result);
-                        if (data != null)
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                        // When bit 2 is clear the server returns invoice and item transactions, so
+                        // the client tells the reader which concrete types to build; otherwise it
+                        // returns posting lines typed by GLTransType.
+                        if ((ShowOption & 2) == 0)
                         {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                            // When bit 2 is clear the server returns invoice and item transactions, so
-                            // the client tells the reader which concrete types to build; otherwise it
-                            // returns posting lines typed by GLTransType.
-                            if ((ShowOption & 2) == 0)
+                            var typ = new InvoiceTypes
                             {
-                                var typ = new InvoiceTypes
-                                {
-                                    InvTransType = InvTransType != null ? InvTransType.GetType() : typeof(InvTransClient),
-                                    DCInvoiceType = InvoiceType != null ? InvoiceType.GetType() : DCType == (byte)GLJournalAccountType.Creditor ? typeof(CreditorInvoiceClient) : typeof(DebtorInvoiceClient),
-                                };
-                                r.clientParm = typ;
-                            }
-                            else
-                                r.type = GLTransType?.GetType();
-                            r.ToObject(sendResult);
-                            r.Release();
-                            // For pack notes the returned number is the pack note number, so it is
-                            // written back onto the order to keep its last pack note current.
-                            if (DocumentType == CompanyLayoutType.Packnote || DocumentType == CompanyLayoutType.PurchasePacknote)
-                                order._LastPackNote = sendResult.ledgerRes.InvoiceNumber;
+                                InvTransType = InvTransType != null ? InvTransType.GetType() : typeof(InvTransClient),
+                                DCInvoiceType = InvoiceType != null ? InvoiceType.GetType() : DCType == (byte)GLJournalAccountType.Creditor ? typeof(CreditorInvoiceClient) : typeof(DebtorInvoiceClient),
+                            };
+                            r.clientParm = typ;
                         }
                         else
-                            sendResult.ledgerRes.Err = _LastError;
+                            r.type = GLTransType?.GetType();
+                        r.ToObject(sendResult);
+                        r.Release();
+                        // For pack notes the returned number is the pack note number, so it is
+                        // written back onto the order to keep its last pack note current.
+                        if (DocumentType == CompanyLayoutType.Packnote || DocumentType == CompanyLayoutType.PurchasePacknote)
+                            order._LastPackNote = sendResult.ledgerRes.InvoiceNumber;
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        sendResult.ledgerRes.Err = ErrorCodes.Exception;
-                    }
+                    else
+                        sendResult.ledgerRes.Err = _LastError;
                 }
                 tcs.TrySetResult(sendResult);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                InvoicePostingResult sendResult = new InvoicePostingResult();
+                _LastError = ErrorCodes.Exception;
+                sendResult.ledgerRes.Err = ErrorCodes.Exception;
+                tcs.TrySetResult(sendResult);
+            });
             return tcs.Task;
         }
 
@@ -736,7 +715,7 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<string?>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith((t) =>
             {
-                if (t.IsFaulted || t.IsCanceled)
+                if (t.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     // A fault gives a null result rather than an exception, and callers can read
@@ -745,28 +724,24 @@ namespace ZenmeTor.DebtorCreditor
                 }
                 else
                 {
-                    try
+                    string? InvoiceNo;
+                    var responseData = unpack(t.Result);
+                    if (responseData != null)
                     {
-                        string? InvoiceNo;
-                        var responseData = unpack(t.Result);
-                        if (responseData != null)
-                        {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                            InvoiceNo = r.readString();
-                            r.Release();
-                        }
-                        else
-                            InvoiceNo = null;
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                        InvoiceNo = r.readString();
+                        r.Release();
+                    }
+                    else
+                        InvoiceNo = null;
 
-                        tcs.TrySetResult(InvoiceNo);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    tcs.TrySetResult(InvoiceNo);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -800,38 +775,34 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<DCTransOpen?>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith((t) =>
             {
-                if (t.IsFaulted || t.IsCanceled)
+                if (t.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
+                    DCTransOpen? Openpost;
+                    var responseData = unpack(t.Result);
+                    if (responseData != null)
                     {
-                        DCTransOpen? Openpost;
-                        var responseData = unpack(t.Result);
-                        if (responseData != null)
-                        {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                            // Any type other than Debtor is read as a creditor open transaction.
-                            if (DCType == GLJournalAccountType.Debtor)
-                                Openpost = new DebtorTransOpen();
-                            else
-                                Openpost = new CreditorTransOpen();
-                            r.ToObject(Openpost);
-                            r.Release();
-                        }
-                        else Openpost = null;
-                        tcs.TrySetResult(Openpost);
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                        // Any type other than Debtor is read as a creditor open transaction.
+                        if (DCType == GLJournalAccountType.Debtor)
+                            Openpost = new DebtorTransOpen();
+                        else
+                            Openpost = new CreditorTransOpen();
+                        r.ToObject(Openpost);
+                        r.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    else Openpost = null;
+                    tcs.TrySetResult(Openpost);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -865,56 +836,52 @@ namespace ZenmeTor.DebtorCreditor
                 }
                 else
                 {
-                    try
+                    InvTrans[]? Invlines;
+                    var responseData = unpack(e.Result);
+                    if (responseData != null)
                     {
-                        InvTrans[]? Invlines;
-                        var responseData = unpack(e.Result);
-                        if (responseData != null)
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                        Invlines = (InvTrans[])r.ToArray(InvTransType.GetType());
+                        // An optional block of per-line overrides follows the array. Each line has
+                        // its own presence flag, and the values are read in this order: user item
+                        // number, text, note, EAN.
+                        if (r.readBoolean())
                         {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                            Invlines = (InvTrans[])r.ToArray(InvTransType.GetType());
-                            // An optional block of per-line overrides follows the array. Each line has
-                            // its own presence flag, and the values are read in this order: user item
-                            // number, text, note, EAN.
-                            if (r.readBoolean())
+                            foreach (var line in Invlines)
                             {
-                                foreach (var line in Invlines)
+                                if (r.readBoolean())
                                 {
-                                    if (r.readBoolean())
+                                    line._UserItemNumber = r.readString();
+                                    var text = r.readString();
+                                    // A null text keeps the line's own text; a non-null note is
+                                    // placed before any existing note with a newline, for example
+                                    // "A" and "B" give "A\nB".
+                                    if (text!=null)
+                                        line._Text = text;
+                                    text = r.readString();
+                                    if (text!=null)
                                     {
-                                        line._UserItemNumber = r.readString();
-                                        var text = r.readString();
-                                        // A null text keeps the line's own text; a non-null note is
-                                        // placed before any existing note with a newline, for example
-                                        // "A" and "B" give "A\nB".
-                                        if (text!=null)
-                                            line._Text = text;
-                                        text = r.readString();
-                                        if (text!=null)
-                                        {
-                                            if (line._Note==null)
-                                                line._Note = text;
-                                            else
-                                                line._Note = text + '\n' + line._Note;
-                                        }
-                                        line._EAN = r.readString();
+                                        if (line._Note==null)
+                                            line._Note = text;
+                                        else
+                                            line._Note = text + '\n' + line._Note;
                                     }
+                                    line._EAN = r.readString();
                                 }
                             }
-                            r.Release();
                         }
-                        else
-                            Invlines = null;
-                        // A null payload gives a null array despite the non-null return type.
-                        tcs.TrySetResult(Invlines!);
+                        r.Release();
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    else
+                        Invlines = null;
+                    // A null payload gives a null array despite the non-null return type.
+                    tcs.TrySetResult(Invlines!);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -976,38 +943,34 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(r).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
                 }
                 else
                 {
-                    try
+                    ErrorCodes Err;
+                    var responseData = unpack(e.Result);
+                    if (responseData != null)
                     {
-                        ErrorCodes Err;
-                        var responseData = unpack(e.Result);
-                        if (responseData != null)
-                        {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                            r.ToObject(Message);
-                            r.Release();
-                            // Success means the passed object was filled in place; CouldNotFind means
-                            // no data came back and the object is unchanged.
-                            Err = ErrorCodes.Succes;
-                        }
-                        else
-                            Err = ErrorCodes.CouldNotFind;
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                        r.ToObject(Message);
+                        r.Release();
+                        // Success means the passed object was filled in place; CouldNotFind means
+                        // no data came back and the object is unchanged.
+                        Err = ErrorCodes.Succes;
+                    }
+                    else
+                        Err = ErrorCodes.CouldNotFind;
 
-                        tcs.TrySetResult(Err);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(ErrorCodes.Exception);
-                    }
+                    tcs.TrySetResult(Err);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(ErrorCodes.Exception);
+            });
             return tcs.Task;
         }
 
@@ -1028,36 +991,32 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(r).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
                 }
                 else
                 {
-                    try
+                    ErrorCodes Err;
+                    var responseData = unpack(e.Result);
+                    if (responseData != null)
                     {
-                        ErrorCodes Err;
-                        var responseData = unpack(e.Result);
-                        if (responseData != null)
-                        {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                            r.ToObject(eSetup);
-                            r.Release();
-                            Err = ErrorCodes.Succes;
-                        }
-                        else
-                            Err = ErrorCodes.CouldNotFind;
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                        r.ToObject(eSetup);
+                        r.Release();
+                        Err = ErrorCodes.Succes;
+                    }
+                    else
+                        Err = ErrorCodes.CouldNotFind;
 
-                        tcs.TrySetResult(Err);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(ErrorCodes.Exception);
-                    }
+                    tcs.TrySetResult(Err);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(ErrorCodes.Exception);
+            });
             return tcs.Task;
         }
 
@@ -1120,40 +1079,36 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<List<string>?>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(r).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
+                    List<string>? res;
+                    var responseData = unpack(e.Result);
+                    if (responseData != null)
                     {
-                        List<string>? res;
-                        var responseData = unpack(e.Result);
-                        if (responseData != null)
-                        {
-                            StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
-                            res = new List<string>();
-                            string? str;
-                            // Filenames are read until a null string marks the end of the list; an
-                            // empty response gives an empty list, not null.
-                            while ((str = r.readString()) != null)
-                                res.Add(str);
-                            r.Release();
-                        }
-                        else
-                            res = null;
+                        StreamingManagerReuse r = StreamingManagerReuse.Create(CompanyId, 0, responseData);
+                        res = new List<string>();
+                        string? str;
+                        // Filenames are read until a null string marks the end of the list; an
+                        // empty response gives an empty list, not null.
+                        while ((str = r.readString()) != null)
+                            res.Add(str);
+                        r.Release();
+                    }
+                    else
+                        res = null;
 
-                        tcs.TrySetResult(res);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    tcs.TrySetResult(res);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 

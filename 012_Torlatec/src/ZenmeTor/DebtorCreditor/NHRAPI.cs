@@ -41,26 +41,22 @@ namespace ZenmeTor.DebtorCreditor
             {
                 // On failure the error is stored in _LastError and the task completes with null
                 // rather than faulting.
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
 
-                try
-                {
-                    var arr = unpack(e.Result);
-                    // An empty reply gives null, not an empty array.
-                    tcs.TrySetResult(arr != null ? (eDeliveryNHR[])StreamingManager.ToArray(typeof(eDeliveryNHR), arr, 94, this.CompanyId) : null);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
+                var arr = unpack(e.Result);
+                // An empty reply gives null, not an empty array.
+                tcs.TrySetResult(arr != null ? (eDeliveryNHR[])StreamingManager.ToArray(typeof(eDeliveryNHR), arr, 94, this.CompanyId) : null);
 
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -75,34 +71,30 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(reuse).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
 
-                try
+                string result;
+                var arr = unpack(e.Result);
+                if (arr != null)
                 {
-                    string result;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
-                    {
-                        var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
-                        result = strReuse.readString();
-                        strReuse.Release();
-                    }
-                    else
-                        result = null;
+                    var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
+                    result = strReuse.readString();
+                    strReuse.Release();
+                }
+                else
+                    result = null;
 
-                    tcs.TrySetResult(result);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult(result);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -174,24 +166,20 @@ namespace ZenmeTor.DebtorCreditor
                     return;
                 }
 
-                try
+                string xml = null;
+                var arr = unpack(e.Result);
+                if (arr != null)
                 {
-                    string xml = null;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
-                    {
-                        var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
-                        xml = strReuse.readString();
-                        strReuse.Release();
-                    }
-                    cs.TrySetResult(xml);
+                    var strReuse = StreamingManagerReuse.Create(this.CompanyId, 0, arr);
+                    xml = strReuse.readString();
+                    strReuse.Release();
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    cs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                cs.TrySetResult(xml);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                cs.TrySetException(ex);
+            });
             return cs.Task;
         }
         

@@ -96,55 +96,51 @@ namespace ZenmeTor.DebtorCreditor
             // Continuations run asynchronously so that callers awaiting the result do not run
             // inline on the continuation's thread.
             var tsk = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
-            var tskCont = CallLong(streamer).ContinueWith(e =>
+            CallLong(streamer).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tsk.TrySetResult(ErrorCodes.Exception);
                 }
                 else
                 {
-                    try
+                    var retLong = e.Result;
+                    // The high 32 bits of the reply hold the new order number and the low 32 bits
+                    // hold its RowId. A zero order number means failure, and the error code is
+                    // then in the low 16 bits.
+                    int retInt = (int)(retLong >> 32);
+                    if (retInt != 0)
                     {
-                        var retLong = e.Result;
-                        // The high 32 bits of the reply hold the new order number and the low 32 bits
-                        // hold its RowId. A zero order number means failure, and the error code is
-                        // then in the low 16 bits.
-                        int retInt = (int)(retLong >> 32);
-                        if (retInt != 0)
+                        // The offer records the new order number only when it is kept; otherwise
+                        // the server has consumed it.
+                        if (KeepOffer)
+                            Offer._RelatedOrder = retInt;
+                        if (Order != null)
                         {
-                            // The offer records the new order number only when it is kept; otherwise
-                            // the server has consumed it.
-                            if (KeepOffer)
-                                Offer._RelatedOrder = retInt;
-                            if (Order != null)
-                            {
-                                Order.SetMaster(Offer);
-                                Order._OrderNumber = retInt;
-                                Order._Offer = Offer._OrderNumber;
-                                Order.RowId = (int)retLong;
-                                // A zero RowId in the reply means the order took over the offer's row,
-                                // so the offer's RowId is used instead.
-                                if (Order.RowId == 0)
-                                    Order.RowId = Offer.RowId;
-                                // The order is placed in the DebtorOrder cache whatever its own type.
-                                var cache = CompanyEntity.GetCache(typeof(DebtorOrder));
-                                if (cache != null)
-                                    UNO.CrudAPI.UpdateCache(cache, Order, CacheUpdateAction.add);
-                            }
-                            tsk.TrySetResult(ErrorCodes.Succes);
+                            Order.SetMaster(Offer);
+                            Order._OrderNumber = retInt;
+                            Order._Offer = Offer._OrderNumber;
+                            Order.RowId = (int)retLong;
+                            // A zero RowId in the reply means the order took over the offer's row,
+                            // so the offer's RowId is used instead.
+                            if (Order.RowId == 0)
+                                Order.RowId = Offer.RowId;
+                            // The order is placed in the DebtorOrder cache whatever its own type.
+                            var cache = CompanyEntity.GetCache(typeof(DebtorOrder));
+                            if (cache != null)
+                                UNO.CrudAPI.UpdateCache(cache, Order, CacheUpdateAction.add);
                         }
-                        else
-                            tsk.TrySetResult((ErrorCodes)(int)(retLong & 0xFFFF));
+                        tsk.TrySetResult(ErrorCodes.Succes);
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tsk.TrySetResult(ErrorCodes.Exception);
-                    }
+                    else
+                        tsk.TrySetResult((ErrorCodes)(int)(retLong & 0xFFFF));
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tsk.TrySetResult(ErrorCodes.Exception);
+            });
             if (hasEventHandler)
                 callEvent(tsk.Task, new object[] { Offer, Order, KeepOffer });
             return tsk.Task;
@@ -513,10 +509,10 @@ namespace ZenmeTor.DebtorCreditor
             else
                 streamer.FillEmpty(8);
             var tsk = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
-            var tskCont = CallLong(streamer).ContinueWith(e =>
+            CallLong(streamer).ContinueWith(e =>
             {
                 ErrorCodes err;
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     err = ErrorCodes.Exception;
@@ -545,7 +541,11 @@ namespace ZenmeTor.DebtorCreditor
                     }
                 }
                 tsk.TrySetResult(err);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tsk.TrySetResult(ErrorCodes.Exception);
+            });
             if (hasEventHandler)
                 callEvent(tsk.Task, new object[] { OrderLine1, OrderLine2 });
             return tsk.Task;
@@ -591,10 +591,10 @@ namespace ZenmeTor.DebtorCreditor
             else
                 streamer.FillEmpty(8);
             var tsk = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
-            var tskCont = CallLong(streamer).ContinueWith(e =>
+            CallLong(streamer).ContinueWith(e =>
             {
                 ErrorCodes err;
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     err = ErrorCodes.Exception;
@@ -620,7 +620,11 @@ namespace ZenmeTor.DebtorCreditor
                     }
                 }
                 tsk.TrySetResult(err);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tsk.TrySetResult(ErrorCodes.Exception);
+            });
             if (hasEventHandler)
                 callEvent(tsk.Task, new object[] { OrderLine1, Trans });
             return tsk.Task;

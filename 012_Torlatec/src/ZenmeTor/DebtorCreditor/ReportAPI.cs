@@ -64,28 +64,24 @@ namespace ZenmeTor.DebtorCreditor
             {
                 // A failed call does not throw here: the task completes with null and the reason
                 // is left in _LastError, so callers must check for null.
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
-                {
-                    DCTrans[] result;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
-                        result = (DCTrans[])Torlatec.Common.StreamingManager.ToArray(record.GetType(), arr, 94, CompanyId);
-                    else
-                        result = null;
-                   tcs.TrySetResult(result);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                DCTrans[] result;
+                var arr = unpack(e.Result);
+                if (arr != null)
+                    result = (DCTrans[])Torlatec.Common.StreamingManager.ToArray(record.GetType(), arr, 94, CompanyId);
+                else
+                    result = null;
+               tcs.TrySetResult(result);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -143,26 +139,22 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<DCTrans[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(strcwr).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
-                {
-                    DCTrans[] result = (DCTrans[])this.UnpackCompression(record, e.Result, null, false);
-                    if (result != null)
-                        Array.Sort(result, new DCTransDateSort());
+                DCTrans[] result = (DCTrans[])this.UnpackCompression(record, e.Result, null, false);
+                if (result != null)
+                    Array.Sort(result, new DCTransDateSort());
 
-                    tcs.TrySetResult(result);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult(result);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -257,16 +249,12 @@ namespace ZenmeTor.DebtorCreditor
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
-                {
-                    tcs.TrySetResult(unpack(e.Result));
-                }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult(unpack(e.Result));
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -379,22 +367,18 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<DCTransOpen[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(strcwr).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
-                {
-                    tcs.TrySetResult((DCTransOpen[])UnpackCompression(record, e.Result, null, false));
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult((DCTransOpen[])UnpackCompression(record, e.Result, null, false));
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
 
         }

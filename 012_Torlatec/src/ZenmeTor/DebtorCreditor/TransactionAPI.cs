@@ -183,40 +183,36 @@ namespace ZenmeTor.DebtorCreditor
             var tcs = new TaskCompletionSource<List<string>>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(strcwr).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
+                List<string> result;
+                var arr = unpack(e.Result);
+                if (arr != null)
                 {
-                    List<string> result;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
+                    // One string is read per input transaction in input order, so the returned
+                    // list lines up index for index with the trans argument. The reader is
+                    // released once done.
+                    var read = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                    result = new List<string>();
+                    foreach (var ol in trans)
                     {
-                        // One string is read per input transaction in input order, so the returned
-                        // list lines up index for index with the trans argument. The reader is
-                        // released once done.
-                        var read = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                        result = new List<string>();
-                        foreach (var ol in trans)
-                        {
-                            result.Add(read.readString());
-                        }
-                        read.Release();
+                        result.Add(read.readString());
                     }
-                    else
-                        result = null;
+                    read.Release();
+                }
+                else
+                    result = null;
 
-                    tcs.TrySetResult(result);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult(result);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 

@@ -397,23 +397,17 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<BankStatementLine[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(writer).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
-                {
-                    try
-                    {
-                        tcs.TrySetResult((BankStatementLine[])UnpackCompression(ObjectType, e.Result, null, false));
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
-                }
+                    tcs.TrySetResult((BankStatementLine[])UnpackCompression(ObjectType, e.Result, null, false));
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
             });
             return tcs.Task;
         }
@@ -497,35 +491,31 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(writer).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
+                    string res;
+                    var record = unpack(e.Result);
+                    if (record != null)
                     {
-                        string res;
-                        var record = unpack(e.Result);
-                        if (record != null)
-                        {
-                            // The reply record holds one string. A null record gives a null result
-                            // rather than an error.
-                            var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
-                            res = reader.readString();
-                            reader.Release();
-                        }
-                        else
-                            res = null;
-                        tcs.TrySetResult(res);
+                        // The reply record holds one string. A null record gives a null result
+                        // rather than an error.
+                        var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
+                        res = reader.readString();
+                        reader.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    else
+                        res = null;
+                    tcs.TrySetResult(res);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
             });
             return tcs.Task;
         }
@@ -609,33 +599,29 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(writer).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
+                    string res;
+                    var record = unpack(e.Result);
+                    if (record != null)
                     {
-                        string res;
-                        var record = unpack(e.Result);
-                        if (record != null)
-                        {
-                            var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
-                            res = reader.readString();
-                            reader.Release();
-                        }
-                        else
-                            res = null;
-                        tcs.TrySetResult(res);
+                        var reader = StreamingManagerReuse.Create(CompanyId, 0, record);
+                        res = reader.readString();
+                        reader.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    else
+                        res = null;
+                    tcs.TrySetResult(res);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
             });
             return tcs.Task;
         }

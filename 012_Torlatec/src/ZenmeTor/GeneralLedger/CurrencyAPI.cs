@@ -48,54 +48,50 @@ namespace ZenmeTor.GeneralLedger
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                CurrencyUtil c = null;
+                var b = e.Result;
+                if (b == null)
+                    _LastError = ErrorCodes.NoSucces; // Error
+                else
                 {
-                    CurrencyUtil c = null;
-                    var b = e.Result;
-                    if (b == null)
-                        _LastError = ErrorCodes.NoSucces; // Error
-                    else
+                    // A reply of one byte carries only an error code. Longer replies are a packed
+                    // history.
+                    if (b.Length > 1)
                     {
-                        // A reply of one byte carries only an error code. Longer replies are a packed
-                        // history.
-                        if (b.Length > 1)
-                        {
-                            var reader = StreamingManagerReuse.Create(unpack(b));
+                        var reader = StreamingManagerReuse.Create(unpack(b));
 
-                            // Layout: a count, the first date and rate, then count pairs of day delta
-                            // and rate delta. Rates are sent times 1e10, so 12345000000 becomes
-                            // 1.2345.
-                            var cnt = reader.readInt32();
-                            var date = Streaming.readSmallDate(reader);
-                            var num = reader.readNum();
-                            // cnt + 1 entries are added: the first point plus one per pair.
-                            var list = new List<CurrencyUtil.DateRate>(cnt + 1);
+                        // Layout: a count, the first date and rate, then count pairs of day delta
+                        // and rate delta. Rates are sent times 1e10, so 12345000000 becomes
+                        // 1.2345.
+                        var cnt = reader.readInt32();
+                        var date = Streaming.readSmallDate(reader);
+                        var num = reader.readNum();
+                        // cnt + 1 entries are added: the first point plus one per pair.
+                        var list = new List<CurrencyUtil.DateRate>(cnt + 1);
+                        list.Add(new CurrencyUtil.DateRate() { Date = date, Rate = num / 1e10 });
+                        while ((--cnt) >= 0)
+                        {
+                            var delta = reader.readNum();
+                            date = date.AddDays(delta);
+                            // Rates accumulate, so each stored rate is the running sum of all
+                            // deltas read so far.
+                            num += reader.readNum();
                             list.Add(new CurrencyUtil.DateRate() { Date = date, Rate = num / 1e10 });
-                            while ((--cnt) >= 0)
-                            {
-                                var delta = reader.readNum();
-                                date = date.AddDays(delta);
-                                // Rates accumulate, so each stored rate is the running sum of all
-                                // deltas read so far.
-                                num += reader.readNum();
-                                list.Add(new CurrencyUtil.DateRate() { Date = date, Rate = num / 1e10 });
-                            }
-                            // The reader is released only after the last value has been read.
-                            reader.Release();
-                            c = new CurrencyUtil();
-                            c.Add(from, to, list);
-                            _LastError = ErrorCodes.Succes;
                         }
-                        else
-                            _LastError = (ErrorCodes)b[0];
+                        // The reader is released only after the last value has been read.
+                        reader.Release();
+                        c = new CurrencyUtil();
+                        c.Add(from, to, list);
+                        _LastError = ErrorCodes.Succes;
                     }
-                    tcs.TrySetResult(c);
+                    else
+                        _LastError = (ErrorCodes)b[0];
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
+                tcs.TrySetResult(c);
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }

@@ -147,22 +147,18 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<Document[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
-                {
-                    tcs.TrySetResult((Document[])UnpackCompression(folder, e.Result, null, false));
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult((Document[])UnpackCompression(folder, e.Result, null, false));
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -176,37 +172,33 @@ namespace ZenmeTor.GeneralLedger
             var req = InitCall(new Guid(0x120C78E7, 0x2E72, 0x3683, 0x9F, 0xAA, 0xA2, 0xD5, 0x11, 0x4A, 0xAD, 0x83));
             Call(req).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
+                List<int> res;
+                var arr = unpack(e.Result);
+                if (arr != null)
                 {
-                    List<int> res;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
-                    {
-                        var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                        res = new List<int>();
-                        int rowId;
-                        // Row id 0 ends the list, so a document with row id 0 could never be reported.
-                        while ((rowId = (int)strm.readNum()) != 0)
-                            res.Add(rowId);
-                        strm.Release();
-                    }
-                    else
-                        res = null;
+                    var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                    res = new List<int>();
+                    int rowId;
+                    // Row id 0 ends the list, so a document with row id 0 could never be reported.
+                    while ((rowId = (int)strm.readNum()) != 0)
+                        res.Add(rowId);
+                    strm.Release();
+                }
+                else
+                    res = null;
 
-                    tcs.TrySetResult(res);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult(res);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -290,29 +282,25 @@ namespace ZenmeTor.GeneralLedger
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                ErrorCodes err;
+                var arr = unpack(e.Result);
+                if (arr != null)
                 {
-                    ErrorCodes err;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
-                    {
-                        var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                        // On success the server's reply overwrites the fields of the passed envelope,
-                        // for example a new row id after create.
-                        strm.ToObject(Envelope);
-                        strm.Release();
-                        err = ErrorCodes.Succes;
-                    }
-                    else
-                        err = _LastError;
-                    tcs.TrySetResult(err);
+                    var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                    // On success the server's reply overwrites the fields of the passed envelope,
+                    // for example a new row id after create.
+                    strm.ToObject(Envelope);
+                    strm.Release();
+                    err = ErrorCodes.Succes;
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                else
+                    err = _LastError;
+                tcs.TrySetResult(err);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -360,27 +348,23 @@ namespace ZenmeTor.GeneralLedger
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                ErrorCodes err;
+                var arr = unpack(e.Result);
+                if (arr != null)
                 {
-                    ErrorCodes err;
-                    var arr = unpack(e.Result);
-                    if (arr != null)
-                    {
-                        var strm = StreamingManagerReuse.Create(0, 0, arr);
-                        strm.ToObject(Doc);
-                        strm.Release();
-                        err = ErrorCodes.Succes;
-                    }
-                    else
-                        err = _LastError;
-                    tcs.TrySetResult(err);
+                    var strm = StreamingManagerReuse.Create(0, 0, arr);
+                    strm.ToObject(Doc);
+                    strm.Release();
+                    err = ErrorCodes.Succes;
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                else
+                    err = _LastError;
+                tcs.TrySetResult(err);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -450,22 +434,18 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<Document[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(req).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
-                {
-                    tcs.TrySetResult((Document[])UnpackCompression(SelectType, e.Result, null, false));
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult((Document[])UnpackCompression(SelectType, e.Result, null, false));
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -522,7 +502,7 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             CallLong(req).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
@@ -542,7 +522,11 @@ namespace ZenmeTor.GeneralLedger
                 Doc.RowId = 0;
                 _LastError = (ErrorCodes)(Int32)res;
                 tcs.TrySetResult((ErrorCodes)(Int32)res); // lower 32 bits in int64 is the ErrorCodes
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(ErrorCodes.Exception);
+            });
             return tcs.Task;
         }
 

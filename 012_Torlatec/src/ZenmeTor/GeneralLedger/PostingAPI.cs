@@ -179,28 +179,24 @@ namespace ZenmeTor.GeneralLedger
                 }
                 else
                 {
-                    try
+                    var ret = new PostingResult();
+                    var response = unpack(e.Result);
+                    if (response != null)
                     {
-                        var ret = new PostingResult();
-                        var response = unpack(e.Result);
-                        if (response != null)
-                        {
-                            var cs1 = StreamingManagerReuse.Create(CompanyId, 0, response);
-                            cs1.type = TypeForSimulation?.GetType();
-                            cs1.ToObject(ret);
-                            cs1.Release();
-                        }
-                        else
-                            ret.Err = _LastError;
-                        tcs.TrySetResult(ret);
+                        var cs1 = StreamingManagerReuse.Create(CompanyId, 0, response);
+                        cs1.type = TypeForSimulation?.GetType();
+                        cs1.ToObject(ret);
+                        cs1.Release();
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    else
+                        ret.Err = _LastError;
+                    tcs.TrySetResult(ret);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -1106,22 +1102,18 @@ namespace ZenmeTor.GeneralLedger
                 }
                 else
                 {
-                    try
-                    {
-                        var res = e.Result;
-                        if (res < int.MaxValue)
-                            tcs.TrySetResult((ErrorCodes)res);
-                        else
-                            GeneratedTrans._VoucherLine = (short)(res >> 32);
-                        tcs.TrySetResult(ErrorCodes.Succes);
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    var res = e.Result;
+                    if (res < int.MaxValue)
+                        tcs.TrySetResult((ErrorCodes)res);
+                    else
+                        GeneratedTrans._VoucherLine = (short)(res >> 32);
+                    tcs.TrySetResult(ErrorCodes.Succes);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 

@@ -208,24 +208,20 @@ namespace ZenmeTor.GeneralLedger
 
             Call(w).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
-                    {
-                        var ret = UnpackRes(e.Result);
-                        tcs.TrySetResult(ret);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    var ret = UnpackRes(e.Result);
+                    tcs.TrySetResult(ret);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
             });
 
             return tcs.Task;
@@ -331,17 +327,13 @@ namespace ZenmeTor.GeneralLedger
                 }
                 else
                 {
-                    try
-                    {
-                        var ret = UnpackRes(e.Result);
-                        tcs.TrySetResult(ret);
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    var ret = UnpackRes(e.Result);
+                    tcs.TrySetResult(ret);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
 
             return tcs.Task;
@@ -776,28 +768,24 @@ namespace ZenmeTor.GeneralLedger
 
             Call(cs).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
-                    {
-                        var records = (GLTrans[])UnpackCompression(ObjectType, e.Result);
-                        // Transactions are sorted by date on the client, whatever order they arrived
-                        // in.
-                        if (records != null && records.Length > 1)
-                            Array.Sort(records, new GLTransDateSort());
-                        tcs.TrySetResult(records);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    var records = (GLTrans[])UnpackCompression(ObjectType, e.Result);
+                    // Transactions are sorted by date on the client, whatever order they arrived
+                    // in.
+                    if (records != null && records.Length > 1)
+                        Array.Sort(records, new GLTransDateSort());
+                    tcs.TrySetResult(records);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
             });
 
             return tcs.Task;
@@ -868,23 +856,17 @@ namespace ZenmeTor.GeneralLedger
 
             Call(w).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     Res.TrySetResult(null);
                 }
                 else
-                {
-                    try
-                    {
-                        Res.TrySetResult(UnpackRes(e.Result));
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        Res.TrySetResult(null);
-                    }
-                }
+                    Res.TrySetResult(UnpackRes(e.Result));
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                Res.TrySetResult(null);
             });
 
             return Res.Task;
@@ -905,23 +887,17 @@ namespace ZenmeTor.GeneralLedger
 
             Call(w).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     Res.TrySetResult(null);
                 }
                 else
-                {
-                    try
-                    {
-                        Res.TrySetResult(UnpackRes(e.Result));
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        Res.TrySetResult(null);
-                    }
-                }
+                    Res.TrySetResult(UnpackRes(e.Result));
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                Res.TrySetResult(null);
             });
 
             return Res.Task;

@@ -48,21 +48,17 @@ namespace ZenmeTor.GeneralLedger
             var tcs = new TaskCompletionSource<byte[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(data).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
-                try
-                {
-                    tcs.TrySetResult(unpack(e.Result));
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
+                tcs.TrySetResult(unpack(e.Result));
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
             });
             return tcs.Task;           
         }

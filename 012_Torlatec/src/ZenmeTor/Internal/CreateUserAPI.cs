@@ -83,25 +83,21 @@ namespace ZenmeTor.Internal
                 }
                 else
                 {
-                    try
-                    {
-                        var res = e.Result;
-                        // The reply packs the error code into the low 16 bits and the new user id into
-                        // the high 32 bits. For example, 0x0000002A00000000 gives uid 42 with error 0.
-                        _LastError = (ErrorCodes)(res & 0xffff);
-                        Int32 uid = (Int32)(res >> 32);
-                        // Sets the uid on the caller's object even when an error code is returned, so
-                        // check LastError as well.
-                        user.Uid = uid;
-                        tcs.TrySetResult(uid);
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    var res = e.Result;
+                    // The reply packs the error code into the low 16 bits and the new user id into
+                    // the high 32 bits. For example, 0x0000002A00000000 gives uid 42 with error 0.
+                    _LastError = (ErrorCodes)(res & 0xffff);
+                    Int32 uid = (Int32)(res >> 32);
+                    // Sets the uid on the caller's object even when an error code is returned, so
+                    // check LastError as well.
+                    user.Uid = uid;
+                    tcs.TrySetResult(uid);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
     }

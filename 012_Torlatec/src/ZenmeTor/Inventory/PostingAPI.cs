@@ -123,31 +123,27 @@ namespace ZenmeTor.Inventory
                         tcs.TrySetException(e.Exception);
                         return;
                     }
-                    try
+                    var result = new PostingResult();
+                    var b = unpack(e.Result);
+                    // With no payload to unpack, the result still completes normally, with Err
+                    // copied from _LastError and no exception.
+                    if (b != null)
                     {
-                        var result = new PostingResult();
-                        var b = unpack(e.Result);
-                        // With no payload to unpack, the result still completes normally, with Err
-                        // copied from _LastError and no exception.
-                        if (b != null)
-                        {
-                            var strManager = StreamingManagerReuse.Create(b, CompanyId);
-                            // During simulation the returned postings are deserialized as the runtime
-                            // type of TypeForSimulation. When it is null, the type is set to null.
-                            strManager.type = TypeForSimulation?.GetType();
-                            strManager.ToObject(result);
-                            strManager.Release();
-                        }
-                        else
-                            result.Err = _LastError;
-                        tcs.TrySetResult(result);                    
+                        var strManager = StreamingManagerReuse.Create(b, CompanyId);
+                        // During simulation the returned postings are deserialized as the runtime
+                        // type of TypeForSimulation. When it is null, the type is set to null.
+                        strManager.type = TypeForSimulation?.GetType();
+                        strManager.ToObject(result);
+                        strManager.Release();
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
-                }, TaskContinuationOptions.None);
+                    else
+                        result.Err = _LastError;
+                    tcs.TrySetResult(result);                    
+                }, TaskContinuationOptions.None).OnThrow(ex =>
+                {
+                    _LastError = ErrorCodes.Exception;
+                    tcs.TrySetException(ex);
+                });
             return tcs.Task;
         }
 
@@ -329,26 +325,22 @@ namespace ZenmeTor.Inventory
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                var result = new PostingResult();
+                var b = unpack(e.Result);
+                if (b != null)
                 {
-                    var result = new PostingResult();
-                    var b = unpack(e.Result);
-                    if (b != null)
-                    {
-                        var strManager = StreamingManagerReuse.Create(b, CompanyId);
-                        strManager.ToObject(result);
-                        strManager.Release();
-                    }
-                    else
-                        result.Err = _LastError;
-                    tcs.TrySetResult(result);
+                    var strManager = StreamingManagerReuse.Create(b, CompanyId);
+                    strManager.ToObject(result);
+                    strManager.Release();
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                else
+                    result.Err = _LastError;
+                tcs.TrySetResult(result);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
     }

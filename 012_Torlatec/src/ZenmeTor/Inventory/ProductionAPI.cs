@@ -109,30 +109,26 @@ namespace ZenmeTor.Inventory
                 }
                 else
                 {
-                    try
+                    var result = new PostingResult();
+                    var data = unpack(e.Result);
+                    if (data != null)
                     {
-                        var result = new PostingResult();
-                        var data = unpack(e.Result);
-                        if (data != null)
-                        {
-                            var r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                            // Tells PostingResult which GLTrans subtype to create for simulated lines.
-                            // When this is null, it falls back to GLTrans.
-                            r.type = TypeForSimulation?.GetType();
-                            r.ToObject(result);
-                            r.Release();
-                        }
-                        else
-                            result.Err = _LastError;
-                        tcs.TrySetResult(result);
+                        var r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                        // Tells PostingResult which GLTrans subtype to create for simulated lines.
+                        // When this is null, it falls back to GLTrans.
+                        r.type = TypeForSimulation?.GetType();
+                        r.ToObject(result);
+                        r.Release();
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    else
+                        result.Err = _LastError;
+                    tcs.TrySetResult(result);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             if (hasEventHandler) callEvent(tcs.Task, new object[] { Order, Date, Text, TransType, Comment, FixedVoucher, Simulation, LinesToPost, NumberSerie, Partly });
             return tcs.Task;
         }
@@ -159,33 +155,29 @@ namespace ZenmeTor.Inventory
             Call(api).ContinueWith(e =>
             {
                 ErrorCodes error;
-                try
-                {
-                    if (e.IsFaulted || e.IsCanceled)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        error = ErrorCodes.Exception;
-                    }
-                    else if (unpack(e.Result) is byte[] data)
-                    {
-                        var r = StreamingManagerReuse.Create(CompanyId, 0, data);
-                        // On success the new order's fields are loaded from the service reply into the
-                        // entity the caller passed in.
-                        r.ToObject(ToOrder);
-                        r.Release();
-                        error = ErrorCodes.Succes;
-                    }
-                    else
-                        error = _LastError;
-                }
-                catch (Exception)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     error = ErrorCodes.Exception;
                 }
+                else if (unpack(e.Result) is byte[] data)
+                {
+                    var r = StreamingManagerReuse.Create(CompanyId, 0, data);
+                    // On success the new order's fields are loaded from the service reply into the
+                    // entity the caller passed in.
+                    r.ToObject(ToOrder);
+                    r.Release();
+                    error = ErrorCodes.Succes;
+                }
+                else
+                    error = _LastError;
 
                 tcs.TrySetResult(error);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(ErrorCodes.Exception);
+            });
             if (hasEventHandler) callEvent(tcs.Task, FromOrder, ToOrder, Quantity, Storage);
             return tcs.Task;
         }

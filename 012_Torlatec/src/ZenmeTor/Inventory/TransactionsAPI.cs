@@ -269,28 +269,24 @@ namespace ZenmeTor.Inventory
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                HashSet<int> result = null;
+                var data = unpack(e.Result);
+                // When nothing is unpacked the result is null, not an empty set.
+                if (data != null)
                 {
-                    HashSet<int> result = null;
-                    var data = unpack(e.Result);
-                    // When nothing is unpacked the result is null, not an empty set.
-                    if (data != null)
-                    {
-                        var sm = StreamingManagerReuse.Create(data, CompanyId);
-                        var count = sm.readInt32();
-                        result = new HashSet<int>();
-                        // Reads count ids. A count of zero or less gives an empty set.
-                        while (--count >= 0)
-                            result.Add((int)sm.readNum());
-                        sm.Release();
-                    }
-                    tcs.TrySetResult(result);
+                    var sm = StreamingManagerReuse.Create(data, CompanyId);
+                    var count = sm.readInt32();
+                    result = new HashSet<int>();
+                    // Reads count ids. A count of zero or less gives an empty set.
+                    while (--count >= 0)
+                        result.Add((int)sm.readNum());
+                    sm.Release();
                 }
-                catch (Exception ex)
-                {
-                    _LastError = Torlatec.Common.ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
+                tcs.TrySetResult(result);
+            }).OnThrow(ex =>
+            {
+                _LastError = Torlatec.Common.ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }

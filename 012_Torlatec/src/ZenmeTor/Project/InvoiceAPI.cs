@@ -45,30 +45,26 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                var result = new InvoicePostingResult();
+                var data = unpack(e.Result);
+                if (data != null)
                 {
-                    var result = new InvoicePostingResult();
-                    var data = unpack(e.Result);
-                    if (data != null)
-                    {
-                        var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
-                        // The concrete types of InvoiceType and InvTransType tell the reader which
-                        // classes to build for the returned invoice and lines; a null argument falls
-                        // back to InvTrans and DebtorInvoice.
-                        f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
-                        f.ToObject(result);
-                        f.Release();
-                    }
-                    else
-                        result.ledgerRes.Err = _LastError;
-                    tcs.TrySetResult(result);
+                    var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
+                    // The concrete types of InvoiceType and InvTransType tell the reader which
+                    // classes to build for the returned invoice and lines; a null argument falls
+                    // back to InvTrans and DebtorInvoice.
+                    f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
+                    f.ToObject(result);
+                    f.Release();
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                else
+                    result.ledgerRes.Err = _LastError;
+                tcs.TrySetResult(result);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
         /// <summary>
@@ -170,40 +166,38 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             Call(cs).ContinueWith(e =>
             {
                 var result = new InvoicePostingResult();
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     result.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    try
+                    var data = unpack(e.Result);
+                    if (data != null)
                     {
-                        var data = unpack(e.Result);
-                        if (data != null)
-                        {
-                            var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
-                            // Bit 2 clear means a shown invoice, so the reply holds invoice and line
-                            // objects; otherwise the reply is read as ledger transactions of
-                            // GLTransType's type, which may be null.
-                            if ((ShowOption & 2) == 0)
-                                f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
-                            else
-                                f.type = GLTransType?.GetType();
-                            f.ToObject(result);
-                            f.Release();
-                        }
+                        var f = Torlatec.Common.StreamingManagerReuse.Create(data, CompanyId);
+                        // Bit 2 clear means a shown invoice, so the reply holds invoice and line
+                        // objects; otherwise the reply is read as ledger transactions of
+                        // GLTransType's type, which may be null.
+                        if ((ShowOption & 2) == 0)
+                            f.clientParm = new InvoiceTypes() { InvTransType = InvTransType!=null ? InvTransType.GetType() : typeof(InvTrans), DCInvoiceType = InvoiceType!=null ? InvoiceType.GetType() : typeof(DebtorInvoice) };
                         else
-                            result.ledgerRes.Err = _LastError;
+                            f.type = GLTransType?.GetType();
+                        f.ToObject(result);
+                        f.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        result.ledgerRes.Err = ErrorCodes.Exception;
-                    }
+                    else
+                        result.ledgerRes.Err = _LastError;
                 }
                 tcs.TrySetResult(result);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                var result = new InvoicePostingResult();
+                _LastError = ErrorCodes.Exception;
+                result.ledgerRes.Err = ErrorCodes.Exception;
+                tcs.TrySetResult(result);
+            });
             // Handlers get the task and the main arguments; dates, category, GLTransType and
             // documents are not passed.
             if (hasEventHandler)
@@ -256,36 +250,32 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     // Faults resolve to ErrorCodes.Exception rather than faulting the task.
                     tcs.TrySetResult(ErrorCodes.Exception);
                     return;
                 }
-                try
+                var data = unpack(e.Result);
+                ErrorCodes res;
+                if (data != null)
                 {
-                    var data = unpack(e.Result);
-                    ErrorCodes res;
-                    if (data != null)
-                    {
-                        var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
-                        // On success the server's reply overwrites the fields of the passed-in Order
-                        // object.
-                        f.ToObject(Order);
-                        f.Release();
-                        res = ErrorCodes.Succes;
-                    }
-                    else
-                        res = _LastError;
-                    tcs.TrySetResult(res);
+                    var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
+                    // On success the server's reply overwrites the fields of the passed-in Order
+                    // object.
+                    f.ToObject(Order);
+                    f.Release();
+                    res = ErrorCodes.Succes;
                 }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(ErrorCodes.Exception);
-                }
-            }, TaskContinuationOptions.None);
+                else
+                    res = _LastError;
+                tcs.TrySetResult(res);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(ErrorCodes.Exception);
+            });
             if (hasEventHandler)
                 callEvent(tcs.Task, new object[] { Order, Project, InvoiceCategory, InvoiceDate, FromDate, ToDate, Task, WorkSpace });
             return tcs.Task;
@@ -322,36 +312,34 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             Call(cs).ContinueWith(e =>
             {
                 var result = new InvoicePostingResult();
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     result.ledgerRes.Err = ErrorCodes.Exception;
                 }
                 else
                 {
-                    try
+                    var data = unpack(e.Result);
+                    if (data != null)
                     {
-                        var data = unpack(e.Result);
-                        if (data != null)
-                        {
-                            var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
-                            // The reply is read as ledger transactions of GLTransType's type; with
-                            // null GLTransType no type is set.
-                            f.type = GLTransType?.GetType();
-                            f.ToObject(result);
-                            f.Release();
-                        }
-                        else
-                            result.ledgerRes.Err = _LastError;
+                        var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
+                        // The reply is read as ledger transactions of GLTransType's type; with
+                        // null GLTransType no type is set.
+                        f.type = GLTransType?.GetType();
+                        f.ToObject(result);
+                        f.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        result.ledgerRes.Err = ErrorCodes.Exception;
-                    }
+                    else
+                        result.ledgerRes.Err = _LastError;
                 }
                 tcs.TrySetResult(result);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                var result = new InvoicePostingResult();
+                _LastError = ErrorCodes.Exception;
+                result.ledgerRes.Err = ErrorCodes.Exception;
+                tcs.TrySetResult(result);
+            });
             if (hasEventHandler)
                 callEvent(tcs.Task, new object[] { Project, InvoiceCategory, Employee, Task, WorkSpace, InvoiceDate, ToDate, Simulate });
             return tcs.Task;
@@ -401,34 +389,30 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
             var tcs = new TaskCompletionSource<ErrorCodes>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(ErrorCodes.Exception);
                     return;
                 }
-                try
+                var data = unpack(e.Result);
+                ErrorCodes res;
+                if (data != null)
                 {
-                    var data = unpack(e.Result);
-                    ErrorCodes res;
-                    if (data != null)
-                    {
-                        var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
-                        // The regenerated order is read back into the same Order instance.
-                        f.ToObject(Order);
-                        f.Release();
-                        res = ErrorCodes.Succes;
-                    }
-                    else
-                        res = _LastError;
-                    tcs.TrySetResult(res);
+                    var f = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, data);
+                    // The regenerated order is read back into the same Order instance.
+                    f.ToObject(Order);
+                    f.Release();
+                    res = ErrorCodes.Succes;
                 }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(ErrorCodes.Exception);
-                }
-            }, TaskContinuationOptions.None);
+                else
+                    res = _LastError;
+                tcs.TrySetResult(res);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(ErrorCodes.Exception);
+            });
             if (hasEventHandler)
                 callEvent(tcs.Task, new object[] { Order, ExcludedTrans });
             return tcs.Task;
@@ -460,17 +444,13 @@ public class InvoiceAPI : ZenmeTor.Service.BaseAPI {
                     return;
                 }
 
-                try
-                {
-                    var trans = (ProjectTrans[])UnpackCompression(SelectType, e.Result, null, false);
-                    tcs.TrySetResult(trans);
-                }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                var trans = (ProjectTrans[])UnpackCompression(SelectType, e.Result, null, false);
+                tcs.TrySetResult(trans);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             if (hasEventHandler)
                 callEvent(tcs.Task, new object[] { Order, FromDate, ToDate });
             return tcs.Task;

@@ -124,17 +124,13 @@ namespace ZenmeTor.Project
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
-                {
-                    var res = (ProjectWIPTotals[])UnpackCompression(record, e.Result, null, false);
-                    tcs.TrySetResult(res);
-                }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, global::System.Threading.Tasks.TaskContinuationOptions.None);
+                var res = (ProjectWIPTotals[])UnpackCompression(record, e.Result, null, false);
+                tcs.TrySetResult(res);
+            }, global::System.Threading.Tasks.TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 

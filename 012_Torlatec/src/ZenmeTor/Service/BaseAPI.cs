@@ -371,4 +371,17 @@ namespace ZenmeTor.Service
                 cache.IsUpdated = true;
         }
     }
+
+    public static class ReplyContinuation
+    {
+        /// <summary>
+        /// A continuation over a call's reply throws when the call was cancelled (reading Result)
+        /// or the reply does not unpack. onThrow is then given that exception, to end the caller's
+        /// task the way the continuation's own fault branch does, so no caller waits forever.
+        /// </summary>
+        public static void OnThrow(this Task continuation, Action<Exception> onThrow)
+        {
+            continuation.ContinueWith(t => onThrow(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+        }
+    }
 }

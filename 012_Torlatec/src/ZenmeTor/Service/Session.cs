@@ -500,89 +500,82 @@ namespace ZenmeTor.Service
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                var buf = e.Result;
+
+                ErrorCodes errorCode;
+                if (buf != null)
                 {
-                    var buf = e.Result;
-
-                    ErrorCodes errorCode;
-                    if (buf != null)
+                    if (buf.Length > 4)
                     {
-                        if (buf.Length > 4)
-                        {
-                            takecare = 0;
-                            var reuse = StreamingManagerReuse.Create(unpack(buf));
-                            user = new Torlatec.DataModel.User();
-                            reuse.ToObject(user);
-                            LoggedInCookie = reuse.readBytes(16);
-                            ServerBuildTime = StreamingManager.readSmallDateTime(reuse);
-                            ServerVersion = (int)reuse.readNum();
-                            ProgramVersion = (int)reuse.readNum();
-                            NeedToUpdate = reuse.readBoolean();
-                            var taketake = reuse.readByte();
-                            if (Connection.Target == APITarget.Live)
-                                takecare = taketake;
+                        takecare = 0;
+                        var reuse = StreamingManagerReuse.Create(unpack(buf));
+                        user = new Torlatec.DataModel.User();
+                        reuse.ToObject(user);
+                        LoggedInCookie = reuse.readBytes(16);
+                        ServerBuildTime = StreamingManager.readSmallDateTime(reuse);
+                        ServerVersion = (int)reuse.readNum();
+                        ProgramVersion = (int)reuse.readNum();
+                        NeedToUpdate = reuse.readBoolean();
+                        var taketake = reuse.readByte();
+                        if (Connection.Target == APITarget.Live)
+                            takecare = taketake;
 
-                            if (reuse.readInt64() == callKey)
-                                errorCode = LoggedInCookie != null ? ErrorCodes.Succes : ErrorCodes.UserNotLoggedIn;
-                            else
-                                errorCode = ErrorCodes.InvalidObject;
-
-                            var flags = reuse.readNum();
-                            _Preference = new Torlatec.ClientTools.DataModel.UserPreference()
-                            {
-                                Flags = flags
-                            };
-
-                            var hasObj = reuse.readBoolean();
-                            if (hasObj)
-                                reuse.ToObject(_Preference);
-
-                            MessageUrl = reuse.readString();
-                            if (restricted) MessageUrl = null;
-
-                            TwoFactorLoginUsed = reuse.readBoolean();
-                            _LoggendIn = true;
-
-                            _lastLoaded = null;
-                            reuse.Release();
-                            if (GlobalSession == null)
-                                GlobalSession = this;
-                        }
+                        if (reuse.readInt64() == callKey)
+                            errorCode = LoggedInCookie != null ? ErrorCodes.Succes : ErrorCodes.UserNotLoggedIn;
                         else
+                            errorCode = ErrorCodes.InvalidObject;
+
+                        var flags = reuse.readNum();
+                        _Preference = new Torlatec.ClientTools.DataModel.UserPreference()
                         {
-                            errorCode = (ErrorCodes)buf[0];
-                            switch (errorCode)
-                            {
-                                case ErrorCodes.AppIdentBlocked:
-                                case ErrorCodes.TooManyCallsOpen:
-                                case ErrorCodes.VersionNoLongerSupported:
-                                case ErrorCodes.NoRightsToRunApp:
-                                    needCheck = Math.Max(needCheck, (byte)30);
-                                    break;
-                            }
-                        }
+                            Flags = flags
+                        };
+
+                        var hasObj = reuse.readBoolean();
+                        if (hasObj)
+                            reuse.ToObject(_Preference);
+
+                        MessageUrl = reuse.readString();
+                        if (restricted) MessageUrl = null;
+
+                        TwoFactorLoginUsed = reuse.readBoolean();
+                        _LoggendIn = true;
+
+                        _lastLoaded = null;
+                        reuse.Release();
+                        if (GlobalSession == null)
+                            GlobalSession = this;
                     }
                     else
-                        errorCode = ErrorCodes.NoSucces;
-
-                    _LastError = errorCode;
-
-                    if (errorCode != ErrorCodes.Succes)
                     {
-                        if (Connection.Target == APITarget.Live || Connection.Target == APITarget.Internal)
+                        errorCode = (ErrorCodes)buf[0];
+                        switch (errorCode)
                         {
-                            takecare = needCheck;
-                            if (needCheck < 100)
-                                needCheck++;
+                            case ErrorCodes.AppIdentBlocked:
+                            case ErrorCodes.TooManyCallsOpen:
+                            case ErrorCodes.VersionNoLongerSupported:
+                            case ErrorCodes.NoRightsToRunApp:
+                                needCheck = Math.Max(needCheck, (byte)30);
+                                break;
                         }
                     }
-                    tcs.TrySetResult(errorCode);
                 }
-                catch (Exception ex)
+                else
+                    errorCode = ErrorCodes.NoSucces;
+
+                _LastError = errorCode;
+
+                if (errorCode != ErrorCodes.Succes)
                 {
-                    tcs.TrySetException(ex);
+                    if (Connection.Target == APITarget.Live || Connection.Target == APITarget.Internal)
+                    {
+                        takecare = needCheck;
+                        if (needCheck < 100)
+                            needCheck++;
+                    }
                 }
-            });
+                tcs.TrySetResult(errorCode);
+            }).OnThrow(ex => tcs.TrySetException(ex));
         }
 
         public Task<StandardError[]> GetErrors()
@@ -604,21 +597,14 @@ namespace ZenmeTor.Service
 
             ServiceConnection.Call(this, buf).ContinueWith((e) =>
            {
-               if (e.IsFaulted || e.IsCanceled)
+               if (e.IsFaulted)
                {
                    tcs.TrySetResult(null);
                    return;
                }
-               try
-               {
-                   StandardError[] retValues = (StandardError[])StreamingManager.ToArray(typeof(StandardError), unpack(e.Result), 94, 0);
-                   tcs.TrySetResult(retValues);
-               }
-               catch (Exception)
-               {
-                   tcs.TrySetResult(null);
-               }
-           });
+               StandardError[] retValues = (StandardError[])StreamingManager.ToArray(typeof(StandardError), unpack(e.Result), 94, 0);
+               tcs.TrySetResult(retValues);
+           }).OnThrow(ex => tcs.TrySetResult(null));
             return tcs.Task;
         }
 
@@ -655,18 +641,11 @@ namespace ZenmeTor.Service
                     tcs.TrySetException(tsk.Exception);
                     return;
                 }
-                try
-                {
-                    var val = tsk.Result;
-                    ServerBuildTime = Torlatec.Common.Utility.SmallDateTime.Unpack((uint)val);
-                    ServerVersion = (int)(val >> 32);
-                    tcs.TrySetResult(ServerVersion);
-                }
-                catch (Exception ex)
-                {
-                    tcs.TrySetException(ex);
-                }
-            });
+                var val = tsk.Result;
+                ServerBuildTime = Torlatec.Common.Utility.SmallDateTime.Unpack((uint)val);
+                ServerVersion = (int)(val >> 32);
+                tcs.TrySetResult(ServerVersion);
+            }).OnThrow(ex => tcs.TrySetException(ex));
             return tcs.Task;
         }
 
@@ -780,133 +759,129 @@ namespace ZenmeTor.Service
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                var buf1 = e.Result;
+                if (buf1 != null && buf1.Length > 1)
                 {
-                    var buf1 = e.Result;
-                    if (buf1 != null && buf1.Length > 1)
+                    var reuse = StreamingManagerReuse.Create(CompanyId, 0, unpack(buf1));
+                    if (Comp == null)
                     {
-                        var reuse = StreamingManagerReuse.Create(CompanyId, 0, unpack(buf1));
+                        if (force)
+                            Comp = GetOpenCompany(CompanyId);
                         if (Comp == null)
-                        {
-                            if (force)
-                                Comp = GetOpenCompany(CompanyId);
-                            if (Comp == null)
-                                Comp = new Torlatec.ClientTools.DataModel.CompanyClient();
-                        }
+                            Comp = new Torlatec.ClientTools.DataModel.CompanyClient();
+                    }
 
-                        reuse.ToObject(Comp);
-                        reuse.CompanyId = Comp.RowId;
-                        Dictionary<int, TableField[]> userTables = null;
-                        bool archieveupdated = false;
-                        int key, count = 0;
-                        while ((key = (int)reuse.readNum()) != 0)
-                        {
-                            var fields = (TableField[])reuse.ToArray(typeof(TableField));
-                            if (userTables == null)
-                                userTables = new Dictionary<int, TableField[]>();
-                            count += fields.Length;
-                            userTables.Add(key, fields);
-                        }
-                        List<TableHeader> userTableNames = null;
-                        while (reuse.readByte() != 0)
-                        {
-                            var uTable = new Torlatec.ClientTools.DataModel.TableHeaderClient();
-                            reuse.ToObject(uTable);
-                            if (userTableNames == null)
-                                userTableNames = new List<TableHeader>();
-                            userTableNames.Add(uTable);
-                        }
-                        if (count != Comp.CountUserFields)
+                    reuse.ToObject(Comp);
+                    reuse.CompanyId = Comp.RowId;
+                    Dictionary<int, TableField[]> userTables = null;
+                    bool archieveupdated = false;
+                    int key, count = 0;
+                    while ((key = (int)reuse.readNum()) != 0)
+                    {
+                        var fields = (TableField[])reuse.ToArray(typeof(TableField));
+                        if (userTables == null)
+                            userTables = new Dictionary<int, TableField[]>();
+                        count += fields.Length;
+                        userTables.Add(key, fields);
+                    }
+                    List<TableHeader> userTableNames = null;
+                    while (reuse.readByte() != 0)
+                    {
+                        var uTable = new Torlatec.ClientTools.DataModel.TableHeaderClient();
+                        reuse.ToObject(uTable);
+                        if (userTableNames == null)
+                            userTableNames = new List<TableHeader>();
+                        userTableNames.Add(uTable);
+                    }
+                    if (count != Comp.CountUserFields)
+                        archieveupdated = true;
+                    else if (Comp.UserTables != null && userTableNames != null)
+                    {
+                        if (userTableNames.Count != Comp.UserTables.Count)
                             archieveupdated = true;
-                        else if (Comp.UserTables != null && userTableNames != null)
+                    }
+                    else if (Comp.UserTables == null && userTableNames != null)
+                        archieveupdated = true;
+                    int len = (int)reuse.readNum();
+                    if (len > 0)
+                    {
+                        int lastLang = -1;
+                        Localization TextArchive = null;
+                        while (--len >= 0)
                         {
-                            if (userTableNames.Count != Comp.UserTables.Count)
-                                archieveupdated = true;
-                        }
-                        else if (Comp.UserTables == null && userTableNames != null)
-                            archieveupdated = true;
-                        int len = (int)reuse.readNum();
-                        if (len > 0)
-                        {
-                            int lastLang = -1;
-                            Localization TextArchive = null;
-                            while (--len >= 0)
+                            var lang = reuse.readByte();
+                            if (lang != lastLang)
                             {
-                                var lang = reuse.readByte();
-                                if (lang != lastLang)
-                                {
-                                    lastLang = lang;
-                                    TextArchive = Localization.GetLocalization((Language)lastLang);
-                                }
-                                if (!restricted)
-                                    TextArchive.AddUserLabel(reuse.readString(), reuse.readString(), len + 1);
-                                else
-                                {
-                                    reuse.SkipString();  // skip key
-                                    reuse.SkipString(); // skip value
-                                }
+                                lastLang = lang;
+                                TextArchive = Localization.GetLocalization((Language)lastLang);
+                            }
+                            if (!restricted)
+                                TextArchive.AddUserLabel(reuse.readString(), reuse.readString(), len + 1);
+                            else
+                            {
+                                reuse.SkipString();  // skip key
+                                reuse.SkipString(); // skip value
                             }
                         }
-                        if (reuse.readBoolean())
-                        {
-                            Comp._HasADControl = true;
-                            Comp._ADClientId = reuse.GetGuid();
-                            Comp._ADTenantId = reuse.GetGuid();
-                            AdValidated = reuse.readBoolean();
-                        }
-                        else
-                        {
-                            // if not ad control then assumption is that it is not needed to validate.
-                            AdValidated = true;
-                        }
-                        reuse.Release();
-
-                        Torlatec.DataModel.Company.AddCompany(Comp);
-
-                        if (archieveupdated)
-                        {
-                            Comp.SetUserField(userTables);
-                            Comp.UserTables = userTableNames;
-                            Comp.GenerateUserType();
-                            // we need to get the type after that we have created GenerateUserType
-                            // we need Clone to becomet the same type as GenerateUserType
-                            if (Comp.GetType() == typeof(Torlatec.ClientTools.DataModel.CompanyClient))
-                            {
-                                var CloneType = Comp.GetUserType(typeof(Torlatec.DataModel.Company));
-                                if (CloneType != null && CloneType != typeof(Torlatec.ClientTools.DataModel.CompanyClient))
-                                {
-                                    var newClone = Activator.CreateInstance(CloneType) as Torlatec.ClientTools.DataModel.CompanyClient;
-                                    newClone.Copy(Comp);
-                                    newClone._HasADControl = Comp._HasADControl;
-                                    newClone._ADClientId = Comp._ADClientId;
-                                    newClone._ADTenantId = Comp._ADTenantId;
-                                    Torlatec.DataModel.Company.AddCompany(newClone);
-                                    Comp = newClone;
-                                }
-                            }
-                        }
-                        Comp.LoadedInGetCompany = true;
-                        if (restricted)
-                        {
-                            Comp.XmlMenu = null;
-                            Comp.menuFlags = 0;
-                            AdValidated = true;
-                        }
-                        _LastError = ErrorCodes.Succes;
+                    }
+                    if (reuse.readBoolean())
+                    {
+                        Comp._HasADControl = true;
+                        Comp._ADClientId = reuse.GetGuid();
+                        Comp._ADTenantId = reuse.GetGuid();
+                        AdValidated = reuse.readBoolean();
                     }
                     else
                     {
-                        Comp = null;
-                        if (buf1 != null && buf1.Length == 1)
-                            _LastError = (ErrorCodes)buf1[0];
+                        // if not ad control then assumption is that it is not needed to validate.
+                        AdValidated = true;
                     }
-                    tcs.TrySetResult(Comp);
+                    reuse.Release();
+
+                    Torlatec.DataModel.Company.AddCompany(Comp);
+
+                    if (archieveupdated)
+                    {
+                        Comp.SetUserField(userTables);
+                        Comp.UserTables = userTableNames;
+                        Comp.GenerateUserType();
+                        // we need to get the type after that we have created GenerateUserType
+                        // we need Clone to becomet the same type as GenerateUserType
+                        if (Comp.GetType() == typeof(Torlatec.ClientTools.DataModel.CompanyClient))
+                        {
+                            var CloneType = Comp.GetUserType(typeof(Torlatec.DataModel.Company));
+                            if (CloneType != null && CloneType != typeof(Torlatec.ClientTools.DataModel.CompanyClient))
+                            {
+                                var newClone = Activator.CreateInstance(CloneType) as Torlatec.ClientTools.DataModel.CompanyClient;
+                                newClone.Copy(Comp);
+                                newClone._HasADControl = Comp._HasADControl;
+                                newClone._ADClientId = Comp._ADClientId;
+                                newClone._ADTenantId = Comp._ADTenantId;
+                                Torlatec.DataModel.Company.AddCompany(newClone);
+                                Comp = newClone;
+                            }
+                        }
+                    }
+                    Comp.LoadedInGetCompany = true;
+                    if (restricted)
+                    {
+                        Comp.XmlMenu = null;
+                        Comp.menuFlags = 0;
+                        AdValidated = true;
+                    }
+                    _LastError = ErrorCodes.Succes;
                 }
-                catch (Exception ex)
+                else
                 {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
+                    Comp = null;
+                    if (buf1 != null && buf1.Length == 1)
+                        _LastError = (ErrorCodes)buf1[0];
                 }
+                tcs.TrySetResult(Comp);
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }
@@ -965,37 +940,33 @@ namespace ZenmeTor.Service
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                ErrorCodes errorCode = ErrorCodes.NoSucces;
+                Company[] retValues = null;
+                var buf1 = e.Result;
+                if (buf1 != null)
                 {
-                    ErrorCodes errorCode = ErrorCodes.NoSucces;
-                    Company[] retValues = null;
-                    var buf1 = e.Result;
-                    if (buf1 != null)
+                    if (buf1.Length > 1)
                     {
-                        if (buf1.Length > 1)
+                        retValues = (Company[])StreamingManager.ToArray(CompanyType, unpack(buf1), 94, 0);
+                        if (retValues != null)
                         {
-                            retValues = (Company[])StreamingManager.ToArray(CompanyType, unpack(buf1), 94, 0);
-                            if (retValues != null)
-                            {
-                                if (Compsort == null)
-                                    Compsort = new CompanySort();
-                                Array.Sort(retValues, Compsort);
-                                errorCode = ErrorCodes.Succes;
-                                if (Standard == 0 && Uid == 0 && Code == 0)
-                                    _lastLoaded = retValues;
-                            }
+                            if (Compsort == null)
+                                Compsort = new CompanySort();
+                            Array.Sort(retValues, Compsort);
+                            errorCode = ErrorCodes.Succes;
+                            if (Standard == 0 && Uid == 0 && Code == 0)
+                                _lastLoaded = retValues;
                         }
-                        else
-                            errorCode = (ErrorCodes)buf1[0];
                     }
-                    _LastError = errorCode;
-                    tcs.TrySetResult(retValues);
+                    else
+                        errorCode = (ErrorCodes)buf1[0];
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
+                _LastError = errorCode;
+                tcs.TrySetResult(retValues);
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }
@@ -1061,32 +1032,28 @@ namespace ZenmeTor.Service
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                var buf1 = e.Result;
+                ErrorCodes errorCode;
+                if (buf1 == null)
+                    errorCode = ErrorCodes.NoSucces;
+                else if (buf1.Length > 1)
                 {
-                    var buf1 = e.Result;
-                    ErrorCodes errorCode;
-                    if (buf1 == null)
-                        errorCode = ErrorCodes.NoSucces;
-                    else if (buf1.Length > 1)
-                    {
-                        var reuse = StreamingManagerReuse.Create(unpack(buf1));
-                        reuse.ToObject(Comp);
-                        reuse.Release();
-                        Comp.LoadedInGetCompany = true;
-                        _lastLoaded = null;
-                        errorCode = ErrorCodes.Succes;
-                    }
-                    else
-                        errorCode = (ErrorCodes)buf1[0];
+                    var reuse = StreamingManagerReuse.Create(unpack(buf1));
+                    reuse.ToObject(Comp);
+                    reuse.Release();
+                    Comp.LoadedInGetCompany = true;
+                    _lastLoaded = null;
+                    errorCode = ErrorCodes.Succes;
+                }
+                else
+                    errorCode = (ErrorCodes)buf1[0];
 
-                    _LastError = errorCode;
-                    tcs.TrySetResult(errorCode);
-                }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
+                _LastError = errorCode;
+                tcs.TrySetResult(errorCode);
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }
@@ -1173,7 +1140,7 @@ namespace ZenmeTor.Service
 
                 ServiceConnection.CallLong(this, buf).ContinueWith((e) =>
                 {
-                    if (e.IsFaulted || e.IsCanceled)
+                    if (e.IsFaulted)
                     {
                         tcs.TrySetResult(0);
                         return;
@@ -1183,7 +1150,7 @@ namespace ZenmeTor.Service
                     this.from = from;
                     this.Time = Torlatec.Common.Utility.SmallDate.Pack(Time);
                     tcs.TrySetResult(e.Result / 10000000000.0d);
-                });
+                }).OnThrow(ex => tcs.TrySetResult(0));
             }
             return tcs.Task;
         }
@@ -1211,31 +1178,27 @@ namespace ZenmeTor.Service
                     tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
+                var buf1 = e.Result;
+                string[] keys;
+                if (buf1 == null)
+                    keys = null;
+                else if (buf1.Length > 1)
                 {
-                    var buf1 = e.Result;
-                    string[] keys;
-                    if (buf1 == null)
-                        keys = null;
-                    else if (buf1.Length > 1)
-                    {
-                        var reuse = StreamingManagerReuse.Create(unpack(buf1));
-                        keys = new string[2] { reuse.readString(), reuse.readString() };
-                        reuse.Release();
-                    }
-                    else
-                    {
-                        _LastError = (ErrorCodes)buf1[0];
-                        keys = null;
-                    }
+                    var reuse = StreamingManagerReuse.Create(unpack(buf1));
+                    keys = new string[2] { reuse.readString(), reuse.readString() };
+                    reuse.Release();
+                }
+                else
+                {
+                    _LastError = (ErrorCodes)buf1[0];
+                    keys = null;
+                }
 
-                    tcs.TrySetResult(keys);
-                }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
+                tcs.TrySetResult(keys);
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }

@@ -6,6 +6,7 @@ using Torlatec.ClientTools;
 using System.IO;
 using ZenmeTor.GeneralLedger;
 using ZenmeTor.System;
+using ZenmeTor.Service;
 
 namespace ZenmeTor.System
 {
@@ -234,34 +235,30 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    try
+                    var arr = unpack(e.Result);
+                    int[] arr2;
+                    if (arr != null)
                     {
-                        var arr = unpack(e.Result);
-                        int[] arr2;
-                        if (arr != null)
-                        {
-                            // The reply is an element count followed by that many numbers; each number
-                            // is narrowed to int.
-                            var strm = StreamingManagerReuse.Create(0, 0, arr);
-                            var Length = (int)strm.readNum();
-                            arr2 = new int[Length];
-                            for (int n = 0; n < Length; n++)
-                                arr2[n] = (int)strm.readNum();
-                            // The stream is released only when reading succeeds; if a read throws, the
-                            // stream is not released and the task faults with that exception.
-                            strm.Release();
-                        }
-                        else
-                            arr2 = null;
-                        res2.TrySetResult(arr2);
+                        // The reply is an element count followed by that many numbers; each number
+                        // is narrowed to int.
+                        var strm = StreamingManagerReuse.Create(0, 0, arr);
+                        var Length = (int)strm.readNum();
+                        arr2 = new int[Length];
+                        for (int n = 0; n < Length; n++)
+                            arr2[n] = (int)strm.readNum();
+                        // The stream is released only when reading succeeds; if a read throws, the
+                        // stream is not released and the task faults with that exception.
+                        strm.Release();
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        res2.TrySetException(ex);
-                    }
+                    else
+                        arr2 = null;
+                    res2.TrySetResult(arr2);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                res2.TrySetException(ex);
+            });
             return res2.Task;
         }
 
@@ -285,30 +282,26 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    try
+                    ErrorCodes result;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
                     {
-                        ErrorCodes result;
-                        var arr = unpack(e.Result);
-                        if (arr != null)
-                        {
-                            var strm = StreamingManagerReuse.Create(0, 0, arr);
-                            // The attachment is read into the Doc passed in, so the caller owns the
-                            // result.
-                            strm.ToObject(Doc);
-                            strm.Release();
-                            result = ErrorCodes.Succes;
-                        }
-                        else
-                            result = _LastError;
-                        tcs.TrySetResult(result);
+                        var strm = StreamingManagerReuse.Create(0, 0, arr);
+                        // The attachment is read into the Doc passed in, so the caller owns the
+                        // result.
+                        strm.ToObject(Doc);
+                        strm.Release();
+                        result = ErrorCodes.Succes;
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    else
+                        result = _LastError;
+                    tcs.TrySetResult(result);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 
@@ -343,36 +336,32 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<string>();
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
+                    string result;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
                     {
-                        string result;
-                        var arr = unpack(e.Result);
-                        if (arr != null)
-                        {
-                            // The stream is created with the requested CompanyId, unlike the other
-                            // readers here, which use 0.
-                            var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
-                            result = strm.readString();
-                            strm.Release();
-                        }
-                        else
-                            result = null;
-                        tcs.TrySetResult(result);
+                        // The stream is created with the requested CompanyId, unlike the other
+                        // readers here, which use 0.
+                        var strm = StreamingManagerReuse.Create(CompanyId, 0, arr);
+                        result = strm.readString();
+                        strm.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    else
+                        result = null;
+                    tcs.TrySetResult(result);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -472,28 +461,24 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    try
+                    ErrorCodes result;
+                    var arr = unpack(e.Result);
+                    if (arr != null)
                     {
-                        ErrorCodes result;
-                        var arr = unpack(e.Result);
-                        if (arr != null)
-                        {
-                            var strm = StreamingManagerReuse.Create(0, 0, arr);
-                            strm.ToObject(Doc);
-                            strm.Release();
-                            result = ErrorCodes.Succes;
-                        }
-                        else
-                            result = _LastError;
-                        tcs.TrySetResult(result);
+                        var strm = StreamingManagerReuse.Create(0, 0, arr);
+                        strm.ToObject(Doc);
+                        strm.Release();
+                        result = ErrorCodes.Succes;
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    else
+                        result = _LastError;
+                    tcs.TrySetResult(result);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
     }

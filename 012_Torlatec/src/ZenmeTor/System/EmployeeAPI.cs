@@ -49,36 +49,33 @@ namespace ZenmeTor.System
                     ErrorCodes Err;
                     // A faulted call becomes NetworkError and is also stored in _LastError; no
                     // exception reaches the caller.
-                    if (r.IsFaulted || r.IsCanceled)
+                    if (r.IsFaulted)
                         Err = _LastError = ErrorCodes.NetworkError;
                     else
                     {
                         // A null result from unpack means the server returned an error, which is
                         // read back from _LastError.
-                        try
+                        var data = unpack(r.Result);
+                        if (data != null)
                         {
-                            var data = unpack(r.Result);
-                            if (data != null)
-                            {
-                                // The reader is tied to this API's CompanyId and must be released
-                                // after ToObject has filled Employee.
-                                var StreamObj = StreamingManagerReuse.Create(CompanyId, 0, data);
-                                StreamObj.ToObject(Employee);
-                                StreamObj.Release();
-                                Err = ErrorCodes.Succes;
-                            }
-                            else
-                                Err = _LastError;
+                            // The reader is tied to this API's CompanyId and must be released
+                            // after ToObject has filled Employee.
+                            var StreamObj = StreamingManagerReuse.Create(CompanyId, 0, data);
+                            StreamObj.ToObject(Employee);
+                            StreamObj.Release();
+                            Err = ErrorCodes.Succes;
                         }
-                        catch (Exception)
-                        {
-                            Err = _LastError = ErrorCodes.NetworkError;
-                        }
+                        else
+                            Err = _LastError;
                     }
                     // TrySetResult is used so the task is set exactly once whichever branch runs.
                     tcs.TrySetResult(Err);
                 }
-                , TaskContinuationOptions.None);
+                , TaskContinuationOptions.None).OnThrow(ex =>
+                {
+                    _LastError = ErrorCodes.NetworkError;
+                    tcs.TrySetResult(ErrorCodes.NetworkError);
+                });
             return tcs.Task;
         }
     }

@@ -24,33 +24,32 @@ namespace ZenmeTor.System
 
             var tcs = new global::System.Threading.Tasks.TaskCompletionSource<global::System.Collections.Generic.Dictionary<int, string>>();
             Call(sm).ContinueWith((e) => {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                     _LastError = ErrorCodes.Exception;
                 else {
-                    try {
-                        var stream = unpack(e.Result);
-                        if (stream != null) {
-                            sm = StreamingManagerReuse.Create(stream, CompanyId);
-                            var creader = sm.ReadStream;
-                            var dict = new global::System.Collections.Generic.Dictionary<int, string>();
-                            int key;
-                            // The reply is a list of number/name pairs ended by a zero key, so zero
-                            // can never be a property key; a repeated key makes Add throw, and the
-                            // task then completes with null.
-                            while ((key = (int)StreamingManager.readNum(creader)) != 0)
-                                dict.Add(key, creader.readString());
-                            // Release only after the last read, because the reader belongs to this
-                            // streaming manager.
-                            sm.Release();
-                            tcs.TrySetResult(dict);
-                            return;
-                        }
-                    } catch (global::System.Exception) {
-                        _LastError = ErrorCodes.Exception;
+                    var stream = unpack(e.Result);
+                    if (stream != null) {
+                        sm = StreamingManagerReuse.Create(stream, CompanyId);
+                        var creader = sm.ReadStream;
+                        var dict = new global::System.Collections.Generic.Dictionary<int, string>();
+                        int key;
+                        // The reply is a list of number/name pairs ended by a zero key, so zero
+                        // can never be a property key; a repeated key makes Add throw, and the
+                        // task then completes with null.
+                        while ((key = (int)StreamingManager.readNum(creader)) != 0)
+                            dict.Add(key, creader.readString());
+                        // Release only after the last read, because the reader belongs to this
+                        // streaming manager.
+                        sm.Release();
+                        tcs.TrySetResult(dict);
+                        return;
                     }
                 }
                 tcs.TrySetResult(null);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex => {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
 		}
 
@@ -67,29 +66,25 @@ namespace ZenmeTor.System
 
             var tcs = new global::System.Threading.Tasks.TaskCompletionSource<ErrorCodes>();
             Call(sm).ContinueWith((e) => {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                     _LastError = ErrorCodes.Exception;
                 else
                 {
-                    try
-                    {
-                        var stream = unpack(e.Result);
-                        if (stream != null) {
-                            sm = StreamingManagerReuse.Create(stream, CompanyId);
-                            sm.ToObject(before);
-                            sm.ToObject(after);
-                            sm.Release();
-                        }
-                    }
-                    catch (global::System.Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
+                    var stream = unpack(e.Result);
+                    if (stream != null) {
+                        sm = StreamingManagerReuse.Create(stream, CompanyId);
+                        sm.ToObject(before);
+                        sm.ToObject(after);
+                        sm.Release();
                     }
                 }
                 // Returns _LastError as it stands, which includes any value left by an earlier
                 // call on this API object when this call succeeds.
                 tcs.TrySetResult(_LastError);
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex => {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(_LastError);
+            });
             return tcs.Task;
 		}
 		

@@ -197,21 +197,17 @@ namespace ZenmeTor.System
                         tcs.TrySetException(e.Exception);
                     return;
                 }
-                try
-                {
-                    var d = unpack(e.Result);
-                    var lst = d != null ? (KeyNamePair[])StreamingManager.ToArray(typeof(KeyNamePair), d, 94, CompanyId) : null;
-                    tcs.TrySetResult(lst);
-                }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    if (ReturnNullOnException)
-                        tcs.TrySetResult(null);
-                    else
-                        tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                var d = unpack(e.Result);
+                var lst = d != null ? (KeyNamePair[])StreamingManager.ToArray(typeof(KeyNamePair), d, 94, CompanyId) : null;
+                tcs.TrySetResult(lst);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                if (ReturnNullOnException)
+                    tcs.TrySetResult(null);
+                else
+                    tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 

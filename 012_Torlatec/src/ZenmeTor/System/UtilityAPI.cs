@@ -3,6 +3,7 @@ using Torlatec.DataModel;
 using Torlatec.Common;
 using System.Threading.Tasks;
 using Torlatec.ClientTools;
+using ZenmeTor.Service;
 
 namespace ZenmeTor.System
 {
@@ -32,7 +33,7 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<Torlatec.ClientTools.CompanyInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     // Both a failed call and a missing payload give null, so callers cannot tell
@@ -41,30 +42,26 @@ namespace ZenmeTor.System
                 }
                 else
                 {
-                    try
+                    var arr = unpack(e.Result);
+                    Torlatec.ClientTools.CompanyInfo result;
+                    if (arr != null)
                     {
-                        var arr = unpack(e.Result);
-                        Torlatec.ClientTools.CompanyInfo result;
-                        if (arr != null)
-                        {
-                            var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
-                            // A new CompanyInfo is filled from the stream, and its fields come from
-                            // the server.
-                            result = new Torlatec.ClientTools.CompanyInfo();
-                            strm.ToObject(result);
-                            strm.Release();
-                        }
-                        else
-                            result = null;
-                        tcs.TrySetResult(result);
+                        var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
+                        // A new CompanyInfo is filled from the stream, and its fields come from
+                        // the server.
+                        result = new Torlatec.ClientTools.CompanyInfo();
+                        strm.ToObject(result);
+                        strm.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    else
+                        result = null;
+                    tcs.TrySetResult(result);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -82,34 +79,30 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
+                    var arr = unpack(e.Result);
+                    string result;
+                    if (arr != null)
                     {
-                        var arr = unpack(e.Result);
-                        string result;
-                        if (arr != null)
-                        {
-                            var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
-                            result = Torlatec.DataModel.Streaming.readString(strm);
-                            strm.Release();
-                        }
-                        else
-                            result = null;
-                        tcs.TrySetResult(result);
+                        var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
+                        result = Torlatec.DataModel.Streaming.readString(strm);
+                        strm.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    else
+                        result = null;
+                    tcs.TrySetResult(result);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
 
@@ -131,37 +124,33 @@ namespace ZenmeTor.System
             var tcs = new TaskCompletionSource<string[]>(TaskCreationOptions.RunContinuationsAsynchronously);
             Call(rq).ContinueWith((e) =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                 }
                 else
                 {
-                    try
+                    var arr = unpack(e.Result);
+                    // The three strings are read in the order city, street name, street number.
+                    var result = new string[3];
+                    if (arr != null)
                     {
-                        var arr = unpack(e.Result);
-                        // The three strings are read in the order city, street name, street number.
-                        var result = new string[3];
-                        if (arr != null)
-                        {
-                            var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
-                            result[0] = Torlatec.DataModel.Streaming.readString(strm);
-                            result[1] = Torlatec.DataModel.Streaming.readString(strm);
-                            result[2] = Torlatec.DataModel.Streaming.readString(strm);
-                            strm.Release();
-                        }
-                        else
-                            result = null;
-                        tcs.TrySetResult(result);
+                        var strm = Torlatec.Common.StreamingManagerReuse.Create(CompanyId, 0, arr);
+                        result[0] = Torlatec.DataModel.Streaming.readString(strm);
+                        result[1] = Torlatec.DataModel.Streaming.readString(strm);
+                        result[2] = Torlatec.DataModel.Streaming.readString(strm);
+                        strm.Release();
                     }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(null);
-                    }
+                    else
+                        result = null;
+                    tcs.TrySetResult(result);
                 }
-            }, TaskContinuationOptions.None);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
             return tcs.Task;
         }
     }

@@ -30,31 +30,27 @@ namespace Melleza.API.Admin
             // ErrorCodes.Exception in _LastError for the caller to inspect.
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    try
-                    {
-                        JobQueueInfo[] res;
-                        // unpack may return null, in which case the task result is null as well; an
-                        // empty queue and a failed unpack both need a null check by the caller.
-                        var data = unpack(e.Result);
-                        if (data != null)
-                            res = (JobQueueInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
-                        else
-                            res = default;
-                        tcs.TrySetResult(res);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(default);
-                    }
+                    JobQueueInfo[] res;
+                    // unpack may return null, in which case the task result is null as well; an
+                    // empty queue and a failed unpack both need a null check by the caller.
+                    var data = unpack(e.Result);
+                    if (data != null)
+                        res = (JobQueueInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
+                    else
+                        res = default;
+                    tcs.TrySetResult(res);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(default);
             });
             return tcs.Task;
         }
@@ -73,29 +69,25 @@ namespace Melleza.API.Admin
 
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    try
-                    {
-                        JobInfo[] res;
-                        byte[] data = unpack(e.Result);
-                        if (data != null)
-                            res = (JobInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
-                        else
-                            res = default;
-                        tcs.TrySetResult(res);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(default);
-                    }
+                    JobInfo[] res;
+                    byte[] data = unpack(e.Result);
+                    if (data != null)
+                        res = (JobInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
+                    else
+                        res = default;
+                    tcs.TrySetResult(res);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(default);
             });
             return tcs.Task;
         }
@@ -145,29 +137,25 @@ namespace Melleza.API.Admin
 
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    try
-                    {
-                        UserReport[] reports;
-                        var data = unpack(e.Result);
-                        if (data != null)
-                            reports = (UserReport[])StreamingManager.ToArray(typeof(UserReport), data, 94, CompanyId);
-                        else
-                            reports = default;
-                        tcs.TrySetResult(reports);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(default);
-                    }
+                    UserReport[] reports;
+                    var data = unpack(e.Result);
+                    if (data != null)
+                        reports = (UserReport[])StreamingManager.ToArray(typeof(UserReport), data, 94, CompanyId);
+                    else
+                        reports = default;
+                    tcs.TrySetResult(reports);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(default);
             });
             return tcs.Task;
         }
@@ -278,23 +266,19 @@ namespace Melleza.API.Admin
                 }
                 else
                 {
-                    try
-                    {
-                        var data = e.Result;
-                        // The reply is unpacked only while the session is logged in; otherwise the raw
-                        // bytes are decoded directly.
-                        if (session._LoggendIn)
-                            data = unpack(data);
+                    var data = e.Result;
+                    // The reply is unpacked only while the session is logged in; otherwise the raw
+                    // bytes are decoded directly.
+                    if (session._LoggendIn)
+                        data = unpack(data);
 
-                        UserLoginInfo[] userInfo = (UserLoginInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
-                        tcs.TrySetResult(userInfo);
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    UserLoginInfo[] userInfo = (UserLoginInfo[])StreamingManager.ToArray(ObjectType.GetType(), data, 94, CompanyId);
+                    tcs.TrySetResult(userInfo);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }
@@ -379,27 +363,23 @@ namespace Melleza.API.Admin
 
             Call(cs).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(default);
                 }
                 else
                 {
-                    try
-                    {
-                        var data = e.Result;
-                        if (session._LoggendIn)
-                            data = unpack(data);
-                        Torlatec.DataModel.Partner[] Partners = (Torlatec.DataModel.Partner[])StreamingManager.ToArray(PartnerType.GetType(), data, 94, 0);
-                        tcs.TrySetResult(Partners);
-                    }
-                    catch (Exception)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetResult(default);
-                    }
+                    var data = e.Result;
+                    if (session._LoggendIn)
+                        data = unpack(data);
+                    Torlatec.DataModel.Partner[] Partners = (Torlatec.DataModel.Partner[])StreamingManager.ToArray(PartnerType.GetType(), data, 94, 0);
+                    tcs.TrySetResult(Partners);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(default);
             });
             return tcs.Task;
         }

@@ -44,24 +44,20 @@ namespace Melleza.Admin.API
             {
                 // A failed call records Exception as the last error and completes with null rather
                 // than faulting, so callers must check for null.
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
 
-                try
-                {
-                    var retVal = getServerlog(e.Result, objectType);
-                    tcs.TrySetResult(retVal);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                var retVal = getServerlog(e.Result, objectType);
+                tcs.TrySetResult(retVal);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
 
             return tcs.Task;
         }
@@ -73,24 +69,20 @@ namespace Melleza.Admin.API
 
             Call(write).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
 
-                try
-                {
-                    var retVal = getServerlog(e.Result, objectType);
-                    tcs.TrySetResult(retVal);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                var retVal = getServerlog(e.Result, objectType);
+                tcs.TrySetResult(retVal);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
 
             return tcs.Task;
         }
@@ -102,24 +94,20 @@ namespace Melleza.Admin.API
 
             Call(write).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
                     return;
                 }
 
-                try
-                {
-                    var retVal = getServerlog(e.Result, objectType);
-                    tcs.TrySetResult(retVal);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                var retVal = getServerlog(e.Result, objectType);
+                tcs.TrySetResult(retVal);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
 
             return tcs.Task;
         }
@@ -153,7 +141,7 @@ namespace Melleza.Admin.API
             write.writeNum(offset);
             Call(write).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     // A failure in any chunk ends the whole download with null, and the data
                     // already gathered is dropped.
@@ -162,35 +150,31 @@ namespace Melleza.Admin.API
                     return;
                 }
 
-                try
+                var retVal = unpack(e.Result);
+                if (retVal == null)
                 {
-                    var retVal = unpack(e.Result);
-                    if (retVal == null)
-                    {
-                        tcs.TrySetResult(null);
-                        return;
-                    }
-                    st.write(retVal);
-                    var len = retVal.Length;
-                    // Ending a loop: a short chunk means the data is finished. When the size is an
-                    // exact multiple of downloadSize, one more request is needed and it returns an
-                    // empty chunk. For example, 250 bytes in chunks of 100 takes requests at offsets
-                    // 0, 100 and 200.
-                    if (len < downloadSize)
-                    {
-                        // Rewinds the stream so the caller reads from the start.
-                        st.SetPosition(0);
-                        tcs.TrySetResult(st);
-                    }
-                    else
-                        DownloadPart(Command, downloadSize, offset + len, tcs, st);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
+                    return;
                 }
-            }, TaskContinuationOptions.None);
+                st.write(retVal);
+                var len = retVal.Length;
+                // Ending a loop: a short chunk means the data is finished. When the size is an
+                // exact multiple of downloadSize, one more request is needed and it returns an
+                // empty chunk. For example, 250 bytes in chunks of 100 takes requests at offsets
+                // 0, 100 and 200.
+                if (len < downloadSize)
+                {
+                    // Rewinds the stream so the caller reads from the start.
+                    st.SetPosition(0);
+                    tcs.TrySetResult(st);
+                }
+                else
+                    DownloadPart(Command, downloadSize, offset + len, tcs, st);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
         }
 
         public Task<string[]> ServerMethodNames()
@@ -200,7 +184,7 @@ namespace Melleza.Admin.API
 
             Call(write).ContinueWith(e =>
             {
-                if (e.IsFaulted || e.IsCanceled)
+                if (e.IsFaulted)
                 {
                     _LastError = ErrorCodes.Exception;
                     tcs.TrySetResult(null);
@@ -209,35 +193,31 @@ namespace Melleza.Admin.API
 
                 // Names are stored at the index the server sends, so some slots can stay null. The
                 // array grows to index plus 100 when an index falls outside it.
-                try
+                var arr = new string[200];
+                var retVal = unpack(e.Result);
+                if (retVal != null)
                 {
-                    var arr = new string[200];
-                    var retVal = unpack(e.Result);
-                    if (retVal != null)
+                    var reader = Torlatec.Common.StreamingManagerReuse.Create(retVal);
+                    int index;
+                    // An index of 0 ends the list, so slot 0 is never filled.
+                    while ((index = (int)reader.readNum()) != 0)
                     {
-                        var reader = Torlatec.Common.StreamingManagerReuse.Create(retVal);
-                        int index;
-                        // An index of 0 ends the list, so slot 0 is never filled.
-                        while ((index = (int)reader.readNum()) != 0)
-                        {
-                            var value = reader.readString();
-                            if (index >= arr.Length)
-                                Array.Resize(ref arr, index + 100);
-                            arr[index] = value;
-                        }
-                        reader.Release();
+                        var value = reader.readString();
+                        if (index >= arr.Length)
+                            Array.Resize(ref arr, index + 100);
+                        arr[index] = value;
                     }
-                    else
-                        arr = null;
+                    reader.Release();
+                }
+                else
+                    arr = null;
 
-                    tcs.TrySetResult(arr);
-                }
-                catch (Exception)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetResult(null);
-                }
-            }, TaskContinuationOptions.None);
+                tcs.TrySetResult(arr);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetResult(null);
+            });
 
             return tcs.Task;
         }

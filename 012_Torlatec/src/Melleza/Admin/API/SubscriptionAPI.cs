@@ -81,17 +81,13 @@ namespace Melleza.Admin.API
                     return;
                 }
 
-                try
-                {
-                    var retVal = unpack(e.Result);
-                    tcs.TrySetResult(retVal);
-                }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
-            }, TaskContinuationOptions.None);
+                var retVal = unpack(e.Result);
+                tcs.TrySetResult(retVal);
+            }, TaskContinuationOptions.None).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
+            });
             return tcs.Task;
         }
 

@@ -58,25 +58,21 @@ namespace Torlatec.WindowsAPI.Service
                     tcs.TrySetException(r.Exception);
                     return;
                 }
-                try
+                var ret = unpack(r.Result);
+                TwoFactorLoginValues values;
+                if (ret != null)
                 {
-                    var ret = unpack(r.Result);
-                    TwoFactorLoginValues values;
-                    if (ret != null)
-                    {
-                        var conn = StreamingManagerReuse.Create(0, 0, ret);
-                        values = new TwoFactorLoginValues { Uid = (int)conn.readNum(), Code = conn.GetGuid() };
-                        conn.Release();
-                    }
-                    else
-                        values = null;
-                    tcs.TrySetResult(values);
+                    var conn = StreamingManagerReuse.Create(0, 0, ret);
+                    values = new TwoFactorLoginValues { Uid = (int)conn.readNum(), Code = conn.GetGuid() };
+                    conn.Release();
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
+                else
+                    values = null;
+                tcs.TrySetResult(values);
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }
@@ -109,26 +105,22 @@ namespace Torlatec.WindowsAPI.Service
                     tcs.TrySetException(r.Exception);
                     return;
                 }
-                try
+                var ret = unpack(r.Result);
+                ErrorCodes result;
+                if (ret != null)
                 {
-                    var ret = unpack(r.Result);
-                    ErrorCodes result;
-                    if (ret != null)
-                    {
-                        var conn = StreamingManagerReuse.Create(0, 0, ret);
-                        result = (ErrorCodes)conn.readByte();
-                        WaitingFor = conn.readString();
-                        conn.Release();
-                    }
-                    else
-                        result = ErrorCodes.NoSucces;
-                    tcs.TrySetResult(result);
+                    var conn = StreamingManagerReuse.Create(0, 0, ret);
+                    result = (ErrorCodes)conn.readByte();
+                    WaitingFor = conn.readString();
+                    conn.Release();
                 }
-                catch (Exception ex)
-                {
-                    _LastError = ErrorCodes.Exception;
-                    tcs.TrySetException(ex);
-                }
+                else
+                    result = ErrorCodes.NoSucces;
+                tcs.TrySetResult(result);
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }

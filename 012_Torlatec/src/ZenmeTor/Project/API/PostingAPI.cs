@@ -128,29 +128,25 @@ namespace ZenmeTor.Project.API
                 }
                 else
                 {
-                    try
+                    PostingResult res = new PostingResult();
+                    byte[] data = unpack(e.Result);
+                    if (data != null)
                     {
-                        PostingResult res = new PostingResult();
-                        byte[] data = unpack(e.Result);
-                        if (data != null)
-                        {
-                            StreamingManagerReuse sr = StreamingManagerReuse.Create(data, CompanyId);
-                            // The runtime type of TypeForSimulation tells the decoder which class to
-                            // build for simulated transactions; null leaves it unset.
-                            sr.type = TypeForSimulation?.GetType();
-                            sr.ToObject(res);
-                            sr.Release();
-                        }
-                        else
-                            res.Err = _LastError;
-                        tcs.TrySetResult(res);
+                        StreamingManagerReuse sr = StreamingManagerReuse.Create(data, CompanyId);
+                        // The runtime type of TypeForSimulation tells the decoder which class to
+                        // build for simulated transactions; null leaves it unset.
+                        sr.type = TypeForSimulation?.GetType();
+                        sr.ToObject(res);
+                        sr.Release();
                     }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    else
+                        res.Err = _LastError;
+                    tcs.TrySetResult(res);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }
@@ -181,17 +177,13 @@ namespace ZenmeTor.Project.API
                 }
                 else
                 {
-                    try
-                    {
-                        var trans = (ProjectTransSum[])UnpackCompression(RecordType, e.Result);
-                        tcs.TrySetResult(trans);
-                    }
-                    catch (Exception ex)
-                    {
-                        _LastError = ErrorCodes.Exception;
-                        tcs.TrySetException(ex);
-                    }
+                    var trans = (ProjectTransSum[])UnpackCompression(RecordType, e.Result);
+                    tcs.TrySetResult(trans);
                 }
+            }).OnThrow(ex =>
+            {
+                _LastError = ErrorCodes.Exception;
+                tcs.TrySetException(ex);
             });
             return tcs.Task;
         }
