@@ -7,11 +7,11 @@ internal partial class Module1
     /// at offset 4 is set to 1 to mark it present. Every CreateOptional helper below keeps this
     /// same two-field layout, with the value written before the flag.
     /// </summary>
-    internal static unsafe NativeStd.FallbackCodeHandle* CreateOptionalFallbackCode (NativeStd.FallbackCodeHandle* a, NativeStd.in_place_t __param0, fenlezo.FallbackCode * __param1)
+    internal static unsafe NativeStd.FallbackCodeHandle* CreateOptionalFallbackCode (NativeStd.FallbackCodeHandle* target, NativeStd.in_place_t inPlace, fenlezo.FallbackCode * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.FallbackReason* PassThroughFallbackReasonPointer (fenlezo.FallbackReason* _Arg)
@@ -19,11 +19,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.FallbackReasonHandle* CreateOptionalFallbackReason (NativeStd.FallbackReasonHandle* a, NativeStd.in_place_t __param0, fenlezo.FallbackReason * __param1)
+    internal static unsafe NativeStd.FallbackReasonHandle* CreateOptionalFallbackReason (NativeStd.FallbackReasonHandle* target, NativeStd.in_place_t inPlace, fenlezo.FallbackReason * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.MerchantPresent* PassThroughMerchantPresentPointer (fenlezo.MerchantPresent* _Arg)
@@ -31,11 +31,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.MerchantPresentHandle* CreateOptionalMerchantPresent (NativeStd.MerchantPresentHandle* a, NativeStd.in_place_t __param0, fenlezo.MerchantPresent * __param1)
+    internal static unsafe NativeStd.MerchantPresentHandle* CreateOptionalMerchantPresent (NativeStd.MerchantPresentHandle* target, NativeStd.in_place_t inPlace, fenlezo.MerchantPresent * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.HostPaymentContext* PassThroughHostPaymentContextPointer (fenlezo.HostPaymentContext* _Arg)
@@ -48,11 +48,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.CardEncryptionTypeHandle* CreateOptionalCardEncryptionType (NativeStd.CardEncryptionTypeHandle* a, NativeStd.in_place_t __param0, fenlezo.CardEncryptionType * __param1)
+    internal static unsafe NativeStd.CardEncryptionTypeHandle* CreateOptionalCardEncryptionType (NativeStd.CardEncryptionTypeHandle* target, NativeStd.in_place_t inPlace, fenlezo.CardEncryptionType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.InstrumentType* PassThroughInstrumentTypePointer (fenlezo.InstrumentType* _Arg)
@@ -60,11 +60,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.InstrumentTypeHandle* CreateOptionalInstrumentType (NativeStd.InstrumentTypeHandle* a, NativeStd.in_place_t __param0, fenlezo.InstrumentType * __param1)
+    internal static unsafe NativeStd.InstrumentTypeHandle* CreateOptionalInstrumentType (NativeStd.InstrumentTypeHandle* target, NativeStd.in_place_t inPlace, fenlezo.InstrumentType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.HostPaymentData* PassThroughHostPaymentDataPointer (fenlezo.HostPaymentData* _Arg)
@@ -87,11 +87,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.NavigatorAccessibilityModeHandle* CreateOptionalNavigatorAccessibilityMode (NativeStd.NavigatorAccessibilityModeHandle* a, NativeStd.in_place_t __param0, fenlezo.NavigatorAccessibilityMode * __param1)
+    internal static unsafe NativeStd.NavigatorAccessibilityModeHandle* CreateOptionalNavigatorAccessibilityMode (NativeStd.NavigatorAccessibilityModeHandle* target, NativeStd.in_place_t inPlace, fenlezo.NavigatorAccessibilityMode * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.NavigatorSettings* PassThroughNavigatorSettingsPointer (fenlezo.NavigatorSettings* _Arg)
@@ -104,11 +104,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.NotificationTypeHandle* CreateOptionalNotificationType (NativeStd.NotificationTypeHandle* a, NativeStd.in_place_t __param0, fenlezo.NotificationType * __param1)
+    internal static unsafe NativeStd.NotificationTypeHandle* CreateOptionalNotificationType (NativeStd.NotificationTypeHandle* target, NativeStd.in_place_t inPlace, fenlezo.NotificationType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.PendingReversalTotals* PassThroughPendingReversalTotalsPointer (fenlezo.PendingReversalTotals* _Arg)
@@ -126,11 +126,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.SafUploadStateHandle* CreateOptionalSafUploadState (NativeStd.SafUploadStateHandle* a, NativeStd.in_place_t __param0, fenlezo.SafUploadState * __param1)
+    internal static unsafe NativeStd.SafUploadStateHandle* CreateOptionalSafUploadState (NativeStd.SafUploadStateHandle* target, NativeStd.in_place_t inPlace, fenlezo.SafUploadState * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     /// <summary>
@@ -189,11 +189,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.DeliveryMethodHandle* CreateOptionalDeliveryMethod (NativeStd.DeliveryMethodHandle* a, NativeStd.in_place_t __param0, fenlezo.DeliveryMethod * __param1)
+    internal static unsafe NativeStd.DeliveryMethodHandle* CreateOptionalDeliveryMethod (NativeStd.DeliveryMethodHandle* target, NativeStd.in_place_t inPlace, fenlezo.DeliveryMethod * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.ReconciliationSummary* PassThroughReconciliationSummaryPointer (fenlezo.ReconciliationSummary* _Arg)
@@ -250,11 +250,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.ScannerBarcodeFormatHandle* CreateOptionalScannerBarcodeFormat (NativeStd.ScannerBarcodeFormatHandle* a, NativeStd.in_place_t __param0, fenlezo.ScannerBarcodeFormatEnum * __param1)
+    internal static unsafe NativeStd.ScannerBarcodeFormatHandle* CreateOptionalScannerBarcodeFormat (NativeStd.ScannerBarcodeFormatHandle* target, NativeStd.in_place_t inPlace, fenlezo.ScannerBarcodeFormatEnum * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.InputSubcommand* PassThroughInputSubcommandPointer (fenlezo.InputSubcommand* _Arg)
@@ -262,11 +262,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.InputSubcommandHandle* CreateOptionalInputSubcommand (NativeStd.InputSubcommandHandle* a, NativeStd.in_place_t __param0, fenlezo.InputSubcommand * __param1)
+    internal static unsafe NativeStd.InputSubcommandHandle* CreateOptionalInputSubcommand (NativeStd.InputSubcommandHandle* target, NativeStd.in_place_t inPlace, fenlezo.InputSubcommand * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.InputType* PassThroughInputTypePointer (fenlezo.InputType* _Arg)
@@ -274,11 +274,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.InputTypeHandle* CreateOptionalInputType (NativeStd.InputTypeHandle* a, NativeStd.in_place_t __param0, fenlezo.InputType * __param1)
+    internal static unsafe NativeStd.InputTypeHandle* CreateOptionalInputType (NativeStd.InputTypeHandle* target, NativeStd.in_place_t inPlace, fenlezo.InputType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.AvsCscValue* PassThroughAvsCscValuePointer (fenlezo.AvsCscValue* _Arg)
@@ -286,11 +286,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.AvsCscValueHandle* CreateOptionalAvsCscValue (NativeStd.AvsCscValueHandle* a, NativeStd.in_place_t __param0, fenlezo.AvsCscValue * __param1)
+    internal static unsafe NativeStd.AvsCscValueHandle* CreateOptionalAvsCscValue (NativeStd.AvsCscValueHandle* target, NativeStd.in_place_t inPlace, fenlezo.AvsCscValue * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.AvsCscResult* PassThroughAvsCscResultPointer (fenlezo.AvsCscResult* _Arg)
@@ -303,11 +303,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.CharacterMaskTypeHandle* CreateOptionalCharacterMaskType (NativeStd.CharacterMaskTypeHandle* a, NativeStd.in_place_t __param0, fenlezo.CharacterMaskType * __param1)
+    internal static unsafe NativeStd.CharacterMaskTypeHandle* CreateOptionalCharacterMaskType (NativeStd.CharacterMaskTypeHandle* target, NativeStd.in_place_t inPlace, fenlezo.CharacterMaskType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.ContentType* PassThroughContentTypePointer (fenlezo.ContentType* _Arg)
@@ -315,11 +315,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.ContentTypeHandle* CreateOptionalContentType (NativeStd.ContentTypeHandle* a, NativeStd.in_place_t __param0, fenlezo.ContentType * __param1)
+    internal static unsafe NativeStd.ContentTypeHandle* CreateOptionalContentType (NativeStd.ContentTypeHandle* target, NativeStd.in_place_t inPlace, fenlezo.ContentType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     /// <summary>
@@ -338,11 +338,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.ConnectionStatusStorage* CreateOptionalConnectionStatus (NativeStd.ConnectionStatusStorage* a, NativeStd.in_place_t __param0, fenlezo.ConnectionStatus * __param1)
+    internal static unsafe NativeStd.ConnectionStatusStorage* CreateOptionalConnectionStatus (NativeStd.ConnectionStatusStorage* target, NativeStd.in_place_t inPlace, fenlezo.ConnectionStatus * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe void InitConnectionInterfaceHolder (NativeStd.DeviceInfoHandleHolder* a, FenleZo.ConnectionInterfaceAdapter* _Px, NativeStd._Ref_count_base* _Rx)
@@ -419,11 +419,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.PaymentDeviceStateStorage* CreateOptionalPaymentDeviceState (NativeStd.PaymentDeviceStateStorage* a, NativeStd.in_place_t __param0, fenlezo.PaymentDeviceState * __param1)
+    internal static unsafe NativeStd.PaymentDeviceStateStorage* CreateOptionalPaymentDeviceState (NativeStd.PaymentDeviceStateStorage* target, NativeStd.in_place_t inPlace, fenlezo.PaymentDeviceState * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.EmvContact* PassThroughEmvContactPointer (fenlezo.EmvContact* _Arg)
@@ -467,11 +467,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.PsdkLogLevelStorage* CreateOptionalPsdkLogLevel (NativeStd.PsdkLogLevelStorage* a, NativeStd.in_place_t __param0, fenlezo.PsdkLogLevel * __param1)
+    internal static unsafe NativeStd.PsdkLogLevelStorage* CreateOptionalPsdkLogLevel (NativeStd.PsdkLogLevelStorage* target, NativeStd.in_place_t inPlace, fenlezo.PsdkLogLevel * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.Roles* PassThroughRolesPointer (fenlezo.Roles* _Arg)
@@ -479,11 +479,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.RolesStorage* CreateOptionalRoles (NativeStd.RolesStorage* a, NativeStd.in_place_t __param0, fenlezo.Roles * __param1)
+    internal static unsafe NativeStd.RolesStorage* CreateOptionalRoles (NativeStd.RolesStorage* target, NativeStd.in_place_t inPlace, fenlezo.Roles * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.BluetoothSetupStatus* PassThroughBluetoothSetupStatusPointer (fenlezo.BluetoothSetupStatus* _Arg)
@@ -491,11 +491,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.BluetoothSetupStatusStorage* CreateOptionalBluetoothSetupStatus (NativeStd.BluetoothSetupStatusStorage* a, NativeStd.in_place_t __param0, fenlezo.BluetoothSetupStatus * __param1)
+    internal static unsafe NativeStd.BluetoothSetupStatusStorage* CreateOptionalBluetoothSetupStatus (NativeStd.BluetoothSetupStatusStorage* target, NativeStd.in_place_t inPlace, fenlezo.BluetoothSetupStatus * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.HostDecisionType* PassThroughHostDecisionTypePointer (fenlezo.HostDecisionType* _Arg)
@@ -503,11 +503,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.HostDecisionTypeStorage* CreateOptionalHostDecisionType (NativeStd.HostDecisionTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.HostDecisionType * __param1)
+    internal static unsafe NativeStd.HostDecisionTypeStorage* CreateOptionalHostDecisionType (NativeStd.HostDecisionTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.HostDecisionType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.HostResponseType* PassThroughHostResponseTypePointer (fenlezo.HostResponseType* _Arg)
@@ -515,11 +515,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.HostResponseTypeStorage* CreateOptionalHostResponseType (NativeStd.HostResponseTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.HostResponseType * __param1)
+    internal static unsafe NativeStd.HostResponseTypeStorage* CreateOptionalHostResponseType (NativeStd.HostResponseTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.HostResponseType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.EarlyCaptureOperationType* PassThroughEarlyCaptureOperationTypePointer (fenlezo.EarlyCaptureOperationType* _Arg)
@@ -527,11 +527,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.EarlyCaptureOperationTypeStorage* CreateOptionalEarlyCaptureOperationType (NativeStd.EarlyCaptureOperationTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.EarlyCaptureOperationType * __param1)
+    internal static unsafe NativeStd.EarlyCaptureOperationTypeStorage* CreateOptionalEarlyCaptureOperationType (NativeStd.EarlyCaptureOperationTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.EarlyCaptureOperationType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.LoyaltyHandlingType* PassThroughLoyaltyHandlingTypePointer (fenlezo.LoyaltyHandlingType* _Arg)
@@ -539,11 +539,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.LoyaltyHandlingTypeStorage* CreateOptionalLoyaltyHandlingType (NativeStd.LoyaltyHandlingTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.LoyaltyHandlingType * __param1)
+    internal static unsafe NativeStd.LoyaltyHandlingTypeStorage* CreateOptionalLoyaltyHandlingType (NativeStd.LoyaltyHandlingTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.LoyaltyHandlingType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.DisplayType* PassThroughDisplayTypePointer (fenlezo.DisplayType* _Arg)
@@ -551,11 +551,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.DisplayTypeStorage* CreateOptionalDisplayType (NativeStd.DisplayTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.DisplayType * __param1)
+    internal static unsafe NativeStd.DisplayTypeStorage* CreateOptionalDisplayType (NativeStd.DisplayTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.DisplayType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.PinRequestType* PassThroughPinRequestTypePointer (fenlezo.PinRequestType* _Arg)
@@ -563,11 +563,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.PinRequestTypeStorage* CreateOptionalPinRequestType (NativeStd.PinRequestTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.PinRequestType * __param1)
+    internal static unsafe NativeStd.PinRequestTypeStorage* CreateOptionalPinRequestType (NativeStd.PinRequestTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.PinRequestType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.DeviceManagementCommand* PassThroughDeviceManagementCommandPointer (fenlezo.DeviceManagementCommand* _Arg)
@@ -580,11 +580,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.EncryptionOptionsStorage* CreateOptionalEncryptionOptions (NativeStd.EncryptionOptionsStorage* a, NativeStd.in_place_t __param0, fenlezo.EncryptionOptions * __param1)
+    internal static unsafe NativeStd.EncryptionOptionsStorage* CreateOptionalEncryptionOptions (NativeStd.EncryptionOptionsStorage* target, NativeStd.in_place_t inPlace, fenlezo.EncryptionOptions * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.EncryptionType* PassThroughEncryptionTypePointer (fenlezo.EncryptionType* _Arg)
@@ -592,11 +592,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.EncryptionTypeStorage* CreateOptionalEncryptionType (NativeStd.EncryptionTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.EncryptionType * __param1)
+    internal static unsafe NativeStd.EncryptionTypeStorage* CreateOptionalEncryptionType (NativeStd.EncryptionTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.EncryptionType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.PinType* PassThroughPinTypePointer (fenlezo.PinType* _Arg)
@@ -604,11 +604,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.PinTypeStorage* CreateOptionalPinType (NativeStd.PinTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.PinType * __param1)
+    internal static unsafe NativeStd.PinTypeStorage* CreateOptionalPinType (NativeStd.PinTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.PinType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     /// <summary>
@@ -646,11 +646,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.TransactionManagerStateStorage* CreateOptionalTransactionManagerState (NativeStd.TransactionManagerStateStorage* a, NativeStd.in_place_t __param0, fenlezo.TransactionManagerState * __param1)
+    internal static unsafe NativeStd.TransactionManagerStateStorage* CreateOptionalTransactionManagerState (NativeStd.TransactionManagerStateStorage* target, NativeStd.in_place_t inPlace, fenlezo.TransactionManagerState * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.TransactionResult* PassThroughTransactionResultPointer (fenlezo.TransactionResult* _Arg)
@@ -658,11 +658,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.TransactionResultStorage* CreateOptionalTransactionResult (NativeStd.TransactionResultStorage* a, NativeStd.in_place_t __param0, fenlezo.TransactionResult * __param1)
+    internal static unsafe NativeStd.TransactionResultStorage* CreateOptionalTransactionResult (NativeStd.TransactionResultStorage* target, NativeStd.in_place_t inPlace, fenlezo.TransactionResult * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe void InitDeviceScanListenerHolder (NativeStd.NativeDeviceScanListener* a, FenleZo.DeviceScanListenerInterfaceAdapter* _Px, NativeStd._Ref_count_base* _Rx)
@@ -676,11 +676,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.LocalizedStringStorage* CreateOptionalLocalizedString (NativeStd.LocalizedStringStorage* a, NativeStd.in_place_t __param0, fenlezo.LocalizedStringEnum * __param1)
+    internal static unsafe NativeStd.LocalizedStringStorage* CreateOptionalLocalizedString (NativeStd.LocalizedStringStorage* target, NativeStd.in_place_t inPlace, fenlezo.LocalizedStringEnum * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe fenlezo.EbtType* PassThroughEbtTypePointer (fenlezo.EbtType* _Arg)
@@ -688,11 +688,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.EbtTypeStorage* CreateOptionalEbtType (NativeStd.EbtTypeStorage* a, NativeStd.in_place_t __param0, fenlezo.EbtType * __param1)
+    internal static unsafe NativeStd.EbtTypeStorage* CreateOptionalEbtType (NativeStd.EbtTypeStorage* target, NativeStd.in_place_t inPlace, fenlezo.EbtType * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe void InitKeepaliveHandlerHolder (NativeStd.KeepaliveHandlerHolder* a, FenleZo.KeepaliveHandlerAdapter* _Px, NativeStd._Ref_count_base* _Rx)
@@ -706,11 +706,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.BarcodeAutoBeepStorage* CreateOptionalBarcodeAutoBeep (NativeStd.BarcodeAutoBeepStorage* a, NativeStd.in_place_t __param0, fenlezo.BarcodeAutoBeepEnum * __param1)
+    internal static unsafe NativeStd.BarcodeAutoBeepStorage* CreateOptionalBarcodeAutoBeep (NativeStd.BarcodeAutoBeepStorage* target, NativeStd.in_place_t inPlace, fenlezo.BarcodeAutoBeepEnum * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     internal static unsafe NativeStd.EnumRangeHelper* ConstructFromSourceBct (NativeStd.ForwardAhv* a, NativeStd.EnumRangeHelper* e)
@@ -725,11 +725,11 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe NativeStd.BarcodeTriggerModeStorage* CreateOptionalBarcodeTriggerMode (NativeStd.BarcodeTriggerModeStorage* a, NativeStd.in_place_t __param0, fenlezo.BarcodeTriggerModeEnum * __param1)
+    internal static unsafe NativeStd.BarcodeTriggerModeStorage* CreateOptionalBarcodeTriggerMode (NativeStd.BarcodeTriggerModeStorage* target, NativeStd.in_place_t inPlace, fenlezo.BarcodeTriggerModeEnum * value)
     {
-        *(int*) a = (int) (*__param1);
-        *(sbyte*) ((byte*) a + 4) = 1;
-        return a;
+        *(int*) target = (int) (*value);
+        *(sbyte*) ((byte*) target + 4) = 1;
+        return target;
     }
 
     /// <summary>
