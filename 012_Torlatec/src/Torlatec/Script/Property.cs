@@ -579,17 +579,17 @@ namespace Torlatec.Script
 
         public long IntValue() {
             if (isInt) {
-                var str1 = ex.sValue();
-                var str2 = arg2?.sValue();
+                var s = ex.sValue();
+                var s2 = arg2?.sValue();
                 switch (strFunction) {
                     case StringFunctions.Length:
-                        return str1 == null ? 0 : str1.Length;
+                        return s == null ? 0 : s.Length;
                     case StringFunctions.IndexOf:
                         // Returns -1 when either string is null, as well as when the text is not
                         // found.
-                        return (str1 == null || str2 == null) ? -1 : str1.IndexOf(str2);
+                        return (s == null || s2 == null) ? -1 : s.IndexOf(s2);
                     case StringFunctions.Contains:
-                        return (str1 != null && str2 != null) ? (str1.Contains(str2) ? 1 : 0) : 0;
+                        return (s != null && s2 != null) ? (s.Contains(s2) ? 1 : 0) : 0;
                 }
             }
             // For string-valued functions, the resulting text is parsed as an integer.

@@ -65,18 +65,18 @@ namespace ZenmeTor.GeneralLedger
                         // 1.2345.
                         var cnt = reader.readInt32();
                         var date = Streaming.readSmallDate(reader);
-                        var num = reader.readNum();
+                        var rate = reader.readNum();
                         // cnt + 1 entries are added: the first point plus one per pair.
                         var list = new List<CurrencyUtil.DateRate>(cnt + 1);
-                        list.Add(new CurrencyUtil.DateRate() { Date = date, Rate = num / 1e10 });
+                        list.Add(new CurrencyUtil.DateRate() { Date = date, Rate = rate / 1e10 });
                         while ((--cnt) >= 0)
                         {
                             var delta = reader.readNum();
                             date = date.AddDays(delta);
                             // Rates accumulate, so each stored rate is the running sum of all
                             // deltas read so far.
-                            num += reader.readNum();
-                            list.Add(new CurrencyUtil.DateRate() { Date = date, Rate = num / 1e10 });
+                            rate += reader.readNum();
+                            list.Add(new CurrencyUtil.DateRate() { Date = date, Rate = rate / 1e10 });
                         }
                         // The reader is released only after the last value has been read.
                         reader.Release();

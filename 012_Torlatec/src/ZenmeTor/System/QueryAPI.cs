@@ -1075,11 +1075,11 @@ namespace ZenmeTor.System
                     if (data != null)
                     {
                         var Resp = _unpack(data, CompanyId, session.UseCompression);
-                        int num;
+                        int rowCount;
                         // The reply is a series of blocks, each headed by a 32-bit row count. A
                         // count of 0 ends the series. Each block then carries a class id and that
                         // many rows.
-                        while ((num = Resp.readInt32()) != 0)
+                        while ((rowCount = Resp.readInt32()) != 0)
                         {
                             Type cacheType = null;
                             SQLCache lst = null;
@@ -1114,7 +1114,7 @@ namespace ZenmeTor.System
                             // when there is one, so they match rows that are already cached.
                             cacheType = CompanyEntity.GetUserTypeNotNull(cacheType);
                             int t = -1;
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < rowCount; i++)
                             {
                                 int rowId = (int)Resp.readNum();
                                 var row = lst.Get(rowId);

@@ -38,8 +38,8 @@ namespace Torlatec.ClientTools.DataModel
                 {
                     // Days to step back to Monday, for example Sunday (0) gives 6 and Wednesday
                     // (3) gives 2. The time of day is kept, unlike in FirstDayOfWeek.
-                    int num = (((int)dayOfWeek - 1) + 7) % 7;
-                    _Date = date.AddDays(-num);
+                    int daysSinceMonday = (((int)dayOfWeek - 1) + 7) % 7;
+                    _Date = date.AddDays(-daysSinceMonday);
                 }
                 NotifyPropertyChanged("Date");
             }
@@ -102,14 +102,14 @@ namespace Torlatec.ClientTools.DataModel
                 // Moves the week start to its Thursday, so a week that spans New Year belongs to
                 // the year that holds its Thursday. That matches FirstFourDayWeek with Monday as
                 // the first day.
-                var num = (int)DayOfWeek.Thursday - (int)date.DayOfWeek;
-                if (num > 0)
-                    date = Date.AddDays(num);
-                var num1 = CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-                var str1 = NumberConvert.ToString(num1);
+                var daysToThursday = (int)DayOfWeek.Thursday - (int)date.DayOfWeek;
+                if (daysToThursday > 0)
+                    date = Date.AddDays(daysToThursday);
+                var week = CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+                var weekText = NumberConvert.ToString(week);
                 // Formatted as year, underscore and a two-digit week, for example week 7 gives
                 // "_07" after the year.
-                return NumberConvert.ToString(date.Year) + "_" + str1.PadLeft(2, '0');
+                return NumberConvert.ToString(date.Year) + "_" + weekText.PadLeft(2, '0');
             }
             set
             {
@@ -784,8 +784,8 @@ namespace Torlatec.ClientTools.DataModel
         {
             DateTime date = selectedDate;
             // Same Monday step as the Date setter, but the time of day is dropped.
-            int num = (7 + ((int)date.DayOfWeek - 1)) % 7;
-            return date.AddDays(-num).Date;
+            int daysSinceMonday = (7 + ((int)date.DayOfWeek - 1)) % 7;
+            return date.AddDays(-daysSinceMonday).Date;
         }
 
         /// <summary>

@@ -865,20 +865,20 @@ public partial class StringBuilderReuse : IDisposable, IReuseClass<StringBuilder
                 char ch = _s[i];
                 if ((ch == '\r') || (ch == '\n'))
                 {
-                    string str = _s.SubString(_pos, i - _pos);
+                    string line = _s.SubString(_pos, i - _pos);
                     _pos = i + 1;
                     if ((ch == '\r') && (_pos < _length) && (_s[_pos] == '\n'))
                     {
                         _pos++;
                     }
-                    return str;
+                    return line;
                 }
             }
             if (_pos < i)
             {
-                string str2 = _s.SubString(_pos, i - _pos);
+                string line = _s.SubString(_pos, i - _pos);
                 _pos = i;
-                return str2;
+                return line;
             }
             return null;
         }

@@ -231,12 +231,12 @@ namespace ZenmeTor.Project.API
             // Bit 0 of the flag byte is simulate and bit 1 is add WIP, so Simulate with AddWIP
             // sends 3.
             var cs = InitCall(new Guid(1461668259, 17372, 18579, 182, 188, 101, 58, 173, 24, 213, 54));
-            var num = 0;
+            var flags = 0;
             if (Simulate)
-                num |= POSTWIP;
+                flags |= POSTWIP;
             if (AddWIP)
-                num |= POSTWIP << 1;
-            cs.writeByte((byte)num);
+                flags |= POSTWIP << 1;
+            cs.writeByte((byte)flags);
             Streaming.writeSmallDate(PostingDate, cs);
             cs.write(TransType);
             cs.write(NumberSerie);
