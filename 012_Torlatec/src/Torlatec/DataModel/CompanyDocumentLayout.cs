@@ -590,7 +590,7 @@ namespace Torlatec.DataModel
         {
             get { return (FileextensionsTypes)_Cols[41]; }
             // Stored as one byte, so only enum values from 0 to 255 survive a round trip.
-            set { _Cols[41] = (byte)(int)value; }
+            set { _Cols[41] = (byte)value; }
         }
         /// <summary>
         /// The VAT percent column is kept in row slot 42, while column slot 42 holds the week

@@ -149,7 +149,7 @@ public class EmpPayrollCategory : ITableFieldData, TorlatecBaseEntity, TorlatecS
             Streaming.writeMoney(Streaming.GetValueOrDefault(_Rate), w);
             w.write(_InvoiceText);
             Streaming.writeMoney(Streaming.GetValueOrDefault(_SalesPrice), w);
-            w.write(((byte)(int)(_PayrollType)));
+            w.write((byte)_PayrollType);
             w.write((byte)_Unit);
             w.write(_Item);
             w.write(_Dim1);

@@ -192,7 +192,7 @@ namespace Torlatec.DataModel
 
         public int Version(int ClientAPIVersion)
         {
-            return (int)1;
+            return 1;
         }
 
         public int ClassId()

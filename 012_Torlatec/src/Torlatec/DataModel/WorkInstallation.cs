@@ -117,24 +117,24 @@ namespace Torlatec.DataModel
         public void saveFields(CustomWriter w, int SaveVersion)
         {
             int SaveMask = 0;
-            if (_Flags != 0) SaveMask |= (int)1;
-            if (_Address1 != null) SaveMask |= (int)2;
-            if (_Address2 != null) SaveMask |= (int)4;
-            if (_Address3 != null) SaveMask |= (int)8;
-            if (_City != null) SaveMask |= (int)16;
-            if (_Phone != null) SaveMask |= (int)32;
-            if (_ZipCode != null) SaveMask |= (int)64;
-            if (_Country != CountryCode.Unknown) SaveMask |= (int)128;
-            if (_DCAccount != null) SaveMask |= (int)256;
-            if (_Group != null) SaveMask |= (int)512;
-            if (_LegalIdent != null) SaveMask |= (int)1024;
-            if (_ContactPerson != null) SaveMask |= (int)2048;
-            if (_ContactEmail != null) SaveMask |= (int)4096;
-            if (_GLN != null) SaveMask |= (int)8192;
-            if (AttachmentFlags != 0) SaveMask |= (int)16384;
-            if (_Contact != null) SaveMask |= (int)32768;
-            if (_DeliveryTerm != null) SaveMask |= (int)65536;
-            if (_DeliveryId != null) SaveMask |= (int)131072;
+            if (_Flags != 0) SaveMask |= 1;
+            if (_Address1 != null) SaveMask |= 2;
+            if (_Address2 != null) SaveMask |= 4;
+            if (_Address3 != null) SaveMask |= 8;
+            if (_City != null) SaveMask |= 16;
+            if (_Phone != null) SaveMask |= 32;
+            if (_ZipCode != null) SaveMask |= 64;
+            if (_Country != CountryCode.Unknown) SaveMask |= 128;
+            if (_DCAccount != null) SaveMask |= 256;
+            if (_Group != null) SaveMask |= 512;
+            if (_LegalIdent != null) SaveMask |= 1024;
+            if (_ContactPerson != null) SaveMask |= 2048;
+            if (_ContactEmail != null) SaveMask |= 4096;
+            if (_GLN != null) SaveMask |= 8192;
+            if (AttachmentFlags != 0) SaveMask |= 16384;
+            if (_Contact != null) SaveMask |= 32768;
+            if (_DeliveryTerm != null) SaveMask |= 65536;
+            if (_DeliveryId != null) SaveMask |= 131072;
 
             // The mask is written first so the reader knows which optional fields follow; an unset
             // bit means the field is absent and loads as null, 0 or Unknown. Example: only

@@ -414,7 +414,7 @@ namespace ZenmeTor.DebtorCreditor
         {
             // Flag bits used here: 1 simulate, 2 do not show the invoice, 4 return the number, 8
             // return posting lines, 16 return PDF, 32 post only delivered lines.
-            int flags = Simulate ? (int)1 : 0;
+            int flags = Simulate ? 1 : 0;
             if (!ShowInvoice)
             {
                 flags |= 2;
@@ -1155,7 +1155,7 @@ namespace ZenmeTor.DebtorCreditor
             {
                 // Flag bits 1 to 32 match the public PostInvoice; 64 sends XML, 128 sends by
                 // Outlook, 512 saves the PDF and 1024 skips the credit limit check.
-                int flags = Simulate ? (int)1 : 0;
+                int flags = Simulate ? 1 : 0;
                 if (!ShowInvoice)
                 {
                     flags |= 2;

@@ -651,14 +651,14 @@ namespace ZenmeTor.Service
 
         public Task<long> LastActiveMS(int CompanyId)
         {
-            var buf = InitCall(new Guid((int)2049056567, 32355, 18285, 133, 213, 217, 255, 23, 34, 94, 70), 0, 1);
+            var buf = InitCall(new Guid(2049056567, 32355, 18285, 133, 213, 217, 255, 23, 34, 94, 70), 0, 1);
             buf.writeNum(CompanyId);
             return ServiceConnection.CallLong(this, buf);
         }
 
         public Task<ErrorCodes> ChangePassword(string OldPsw, string NewPsw)
         {
-            var buf = InitCall(new Guid((int)1637066707, 23544, 16499, 182, 192, 42, 123, 1, 189, 74, 71), 0, 1);
+            var buf = InitCall(new Guid(1637066707, 23544, 16499, 182, 192, 42, 123, 1, 189, 74, 71), 0, 1);
             buf.write(OldPsw);
             buf.write(NewPsw);
             buf.writeByte0();
@@ -667,14 +667,14 @@ namespace ZenmeTor.Service
 
         public Task<ErrorCodes> RecoverPassword(string LoginId)
         {
-            var buf = InitCall(new Guid((int)1894009758, 13309, 16759, 129, 171, 103, 138, 12, 226, 169, 205), 0, 1);
+            var buf = InitCall(new Guid(1894009758, 13309, 16759, 129, 171, 103, 138, 12, 226, 169, 205), 0, 1);
             buf.write(LoginId);
             return ServiceConnection.CallErrorCode(this, buf);
         }
 
         public Task<ErrorCodes> ValidateToken(string token, Company Comp)
         {
-            var buf = InitCall(new Guid((int)1150994288, 8634, 19027, 186, 160, 159, 236, 186, 164, 120, 144), Comp.CompanyId, 1);
+            var buf = InitCall(new Guid(1150994288, 8634, 19027, 186, 160, 159, 236, 186, 164, 120, 144), Comp.CompanyId, 1);
             buf.write(token);
             return ServiceConnection.CallErrorCode(this, buf);
         }
@@ -686,15 +686,15 @@ namespace ZenmeTor.Service
 
         public Task<ErrorCodes> MessageRecieved(int MessageNumber, int CompanyId)
         {
-            var buf = InitCall(new Guid((int)1958336757, 4707, 20293, 137, 63, 121, 180, 27, 185, 221, 38), CompanyId, 1);
+            var buf = InitCall(new Guid(1958336757, 4707, 20293, 137, 63, 121, 180, 27, 185, 221, 38), CompanyId, 1);
             buf.writeNum(MessageNumber);
             return ServiceConnection.CallErrorCode(this, buf);
         }
 
         public void SetDefaultCompany(int CompanyId)
         {
-            var buf = InitCall(new Guid((int)180333291, 2951, 17375, 157, 195, 99, 19, 89, 119, 39, 247), 0, 1);
-            user._DefaultCompany = (int)CompanyId;
+            var buf = InitCall(new Guid(180333291, 2951, 17375, 157, 195, 99, 19, 89, 119, 39, 247), 0, 1);
+            user._DefaultCompany = CompanyId;
             buf.writeNum(CompanyId);
             buf.writeByte0();
             ServiceConnection.CallVoid(this, buf);
@@ -709,7 +709,7 @@ namespace ZenmeTor.Service
             var tempbuf = StreamingManagerReuse.Create();
             tempbuf.ToStream(_Preference);
             var tempArr = tempbuf.ToByteArrayAndExit(0);
-            var buf = InitCall(new Guid((int)1581370089, 8648, 18247, 157, 161, 190, 229, 4, 75, 235, 252), 0, 1);
+            var buf = InitCall(new Guid(1581370089, 8648, 18247, 157, 161, 190, 229, 4, 75, 235, 252), 0, 1);
             _Preference.Updated = false;
             buf.writeNum(_Preference.Flags);
             StreamingManager.writeBytes(tempArr, buf);
