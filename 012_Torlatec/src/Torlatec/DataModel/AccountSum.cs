@@ -43,7 +43,7 @@ namespace Torlatec.DataModel
                 var acc = accountList[i];
                 // Type codes above 2 are treated as posting accounts; only those feed buckets
                 // directly.
-                if (acc != null && acc.SaveTotalInIndex != 0 && (byte)acc.AccountTypeEnum > 2)
+                if (acc != null && acc.SaveTotalInIndex != 0 && acc.AccountTypeEnum > GLAccountTypes.CalculationExpression)
                 {
                     arr2[0] = acc._CurBalance;
                     arr2[1] = acc._PrevBalance;
@@ -69,7 +69,7 @@ namespace Torlatec.DataModel
                             for (int n = 0; n < accountList.Length; n++)
                             {
                                 var checkAcc = accountList[n];
-                                if (checkAcc != null && (byte)checkAcc.AccountTypeEnum > 2)
+                                if (checkAcc != null && checkAcc.AccountTypeEnum > GLAccountTypes.CalculationExpression)
                                 {
                                     if (AccountSum.IsIncluded(Accounts, checkAcc.AccountNumber))
                                     {

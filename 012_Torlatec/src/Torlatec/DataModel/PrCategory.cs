@@ -76,7 +76,7 @@ namespace Torlatec.DataModel
         /// Type codes 0 and 1 count as revenue, and Header is excluded as well. Every other type
         /// counts as cost.
         /// </summary>
-        public bool _IsCost { get { return (byte)_CatType > 1 && _CatType != CategoryType.Header; } }
+        public bool _IsCost { get { return _CatType > CategoryType.Revenue && _CatType != CategoryType.Header; } }
 
         /// <summary>
         /// Bit 0 of _Flags holds the cost recognition setting. Only the low bit of the value is

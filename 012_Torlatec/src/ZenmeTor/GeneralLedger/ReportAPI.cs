@@ -485,7 +485,7 @@ namespace ZenmeTor.GeneralLedger
                         {
                             var row = numAccounts[i2];
                             var accountType = row.AccountTypeEnum;
-                            if ((byte)accountType <= 2)
+                            if (accountType <= GLAccountTypes.CalculationExpression)
                                 continue;
                             if (Torlatec.DataModel.AccountSum.IsIncluded(accRange, row._Account))
                             {
