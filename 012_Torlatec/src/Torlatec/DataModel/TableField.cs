@@ -434,8 +434,7 @@ private string[] getArray()
 {
     // Enum choices come from EnumLst when set, otherwise from the format string split on
     // semicolons. Null means no list.
-    var arrayStr = (EnumLst != null) ? EnumLst : _Format?.Split(IdObject.SemicolonArr);
-	return arrayStr;
+	return (EnumLst != null) ? EnumLst : _Format?.Split(IdObject.SemicolonArr);
 }
 /// <summary>
 /// An exact entry match wins. Otherwise an all-digit key is treated as an index. For example, "2"

@@ -132,8 +132,7 @@ namespace ZenmeTor.DebtorCreditor
             if (defaultGroup == null)
                 return null;
 
-            var mappings = await crudAPI.Query<eDeliveryMappingClient>(defaultGroup);
-            return mappings;
+            return await crudAPI.Query<eDeliveryMappingClient>(defaultGroup);
         }
 
         public Task<string> GetValidatedeDeliveryMappingDoc(DebtorInvoiceClient invoice, global::System.Collections.Generic.Dictionary<string, string> xmlPathAndValue)

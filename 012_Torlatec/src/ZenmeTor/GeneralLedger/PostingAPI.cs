@@ -846,8 +846,7 @@ namespace ZenmeTor.GeneralLedger
             cs.writeByte0(); // no rows
             cs.write(WorkSpace);
 
-            var task = CallErrorCode(cs);
-            return task;
+            return CallErrorCode(cs);
         }
 
         /// <summary>
@@ -877,8 +876,7 @@ namespace ZenmeTor.GeneralLedger
                 cs.writeByte0(); // no rows
             cs.write(WorkSpace);
 
-            var task = CallErrorCode(cs);
-            return task;
+            return CallErrorCode(cs);
         }
 
         /// <summary>

@@ -20,8 +20,7 @@ namespace ZenmeTor.System
             sm.write(Name);
             sm.writeNum(ReportVersion);
             var stream = await Call(sm);
-            var res = unpack(stream);
-            return res;
+            return unpack(stream);
         }
 
         public Task<ErrorCodes> ChangeOwner(UserReport report, string NewUser)

@@ -127,8 +127,7 @@ namespace Torlatec.ClientTools.DataModel
     {
         public int Compare(CrmCampaignMemberClient x, CrmCampaignMemberClient y)
         {
-            var rtn = String.Compare(x.Name, y.Name, System.StringComparison.CurrentCultureIgnoreCase);
-            return rtn;
+            return String.Compare(x.Name, y.Name, System.StringComparison.CurrentCultureIgnoreCase);
         }
     }
 }
