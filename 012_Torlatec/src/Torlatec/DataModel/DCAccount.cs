@@ -13,7 +13,7 @@ namespace Torlatec.DataModel
         public DateTime _UpdatedAt;
         byte AttachmentFlags;
         TableFieldDataRow userFields;
-        private const byte _DCType = (byte)0;
+        private const byte _DCType = 0;
         
         public double _CurBalance;
         public double _CurBalanceCur;

@@ -423,7 +423,7 @@ namespace Torlatec.DataModel
             _RowId = (int)r.readNum();
             _JournalId = (int)r.readNum();
             _LineNumber = r.readSingle();
-            if ((what & 4096L) != 0) _Flags = r.readByte(); else _Flags = (byte)0;
+            if ((what & 4096L) != 0) _Flags = r.readByte(); else _Flags = 0;
             // The account types are held in locals until the branch below, so they are stored only
             // when at least one of them is non-zero.
             var _AccountType = (what & 64L) != 0 ? r.readByte() : (byte)0;
@@ -465,7 +465,7 @@ namespace Torlatec.DataModel
                 _DCPostType = DCPostType.Other;
                 _Payment = null;
             }
-            if ((what & 16L) != 0) _Currency = r.readByte(); else _Currency = (byte)(0);
+            if ((what & 16L) != 0) _Currency = r.readByte(); else _Currency = 0;
             if ((what & 4L) != 0) _DebitCur = Streaming.readMoney(r); else _DebitCur = 0d;
             if ((what & 8L) != 0) _CreditCur = Streaming.readMoney(r); else _CreditCur = 0d;
             if ((what & 1L) != 0) _Debit = Streaming.readMoney(r); else _Debit = 0d;

@@ -50,7 +50,7 @@ namespace Torlatec.DataModel
         public Double _Day5;
         public Double _Day6;
         public Double _Day7;
-        byte _Flags = (byte)0;
+        byte _Flags = 0;
         public String _Dim1;
         public String _Dim2;
         public String _Dim3;
@@ -779,7 +779,7 @@ namespace Torlatec.DataModel
         int _CompanyId;
         Int16 _RowNo;
         public string _Number;
-        byte _Flags = (byte)0;
+        byte _Flags = 0;
         public string _Name;
         public string _Address1;
         public string _Address2;
