@@ -272,7 +272,7 @@ namespace PrinterApiLibary
 
             const byte GroupSeperator = 29;
             const byte Code128_BARCODE_COMMAND = 107;
-            var BARCODE_TYPE = (byte)BarcodeTypeCode128;
+            var BARCODE_TYPE = BarcodeTypeCode128;
             var newStr = barcode;
 
 

@@ -342,7 +342,7 @@ namespace PrinterApiLibary
                 GS,
                 k,
                
-                (byte)(73),
+                73,
                 n
             };
 

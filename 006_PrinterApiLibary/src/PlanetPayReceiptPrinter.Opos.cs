@@ -17,7 +17,7 @@ namespace PrinterApiLibary
         {
             byte ESC = 0x1B;
             byte t = 0x74;
-            byte codepage = Convert.ToByte(16);
+            byte codepage = 16;
             return new List<byte>() { ESC, t, codepage }.ToArray();
         }
 
