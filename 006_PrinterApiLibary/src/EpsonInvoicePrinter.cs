@@ -420,8 +420,8 @@ namespace PrinterApiLibary
             {
                 // The amount is cast to decimal and formatted with N0: group separators, no
                 // decimals. The ESC/POS paths print Amount.ToString() unformatted.
-                decimal aaa = (decimal)record.Amount;
-                string money = String.Format("{0:N0}", aaa);
+                decimal amount = (decimal)record.Amount;
+                string money = String.Format("{0:N0}", amount);
 
                 // Payment types that are not listed here are skipped without a row. CreditCard and
                 // DebitCard share one label, and both transfer types share another.
