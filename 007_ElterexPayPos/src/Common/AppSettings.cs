@@ -5,7 +5,7 @@ namespace Elterex.Pay.Pos.Common
     internal static class AppSettings
     {
         /// <summary>
-        /// InputType repeats 10, 4 and 6 as literals, so change both places together.
+        /// InputType, the payment screen and the cart check take their lengths and code from these.
         /// </summary>
         public const int SsnAppCodeLength = 10;
         public const int SmsCodeLength = 4;

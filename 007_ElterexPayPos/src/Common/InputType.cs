@@ -19,8 +19,8 @@ namespace Elterex.Pay.Pos.Common
         /// Lengths match AppSettings: 10, 4, and 6 for phone, where 6 equals MinimumGsmCodeLength
         /// and is a minimum, not an exact length.
         /// </summary>
-        public static readonly InputType SsnAppCode = new InputType(1, 10, Resources.SsnOrApplicationCode);
-        public static readonly InputType SmsCode = new InputType(2, 4, Resources.SmsCode);
-        public static readonly InputType GsmCode = new InputType(3, 6, Resources.PhoneNumber);
+        public static readonly InputType SsnAppCode = new InputType(1, AppSettings.SsnAppCodeLength, Resources.SsnOrApplicationCode);
+        public static readonly InputType SmsCode = new InputType(2, AppSettings.SmsCodeLength, Resources.SmsCode);
+        public static readonly InputType GsmCode = new InputType(3, AppSettings.MinimumGsmCodeLength, Resources.PhoneNumber);
     }
 }

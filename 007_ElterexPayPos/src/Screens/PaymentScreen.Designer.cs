@@ -346,7 +346,7 @@ namespace Elterex.Pay.Pos.Screens
 
                             result = this._api.CheckCart(request);
 
-                            if (!result.Success || result.PaymentSuccessful || result.ResultCode == 10201)
+                            if (!result.Success || result.PaymentSuccessful || result.ResultCode == AppSettings.PaymentCanceledResponseCode)
                             {
                                 this._form.Log("Check cart done - " + this._form.Version);
                                 break;

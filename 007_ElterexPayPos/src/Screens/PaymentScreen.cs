@@ -122,7 +122,7 @@ namespace Elterex.Pay.Pos.Screens
             // 11 characters.
             var digits = this.txtSsnAppCode.Text.Count(char.IsDigit);
 
-            this.ToggleBtnContinue(digits >= 6);
+            this.ToggleBtnContinue(digits >= AppSettings.MinimumGsmCodeLength);
             this.ToggleBtnBackspace(digits > 0);
 
             // Emptying the box returns to the entry status, which also replaces any error text
@@ -138,7 +138,7 @@ namespace Elterex.Pay.Pos.Screens
             var digits = this.txtSmsCode.Text.Count(char.IsDigit);
 
             // Continue needs exactly 4 digits, which is also the box's MaxLength.
-            this.ToggleBtnContinue(digits == 4);
+            this.ToggleBtnContinue(digits == AppSettings.SmsCodeLength);
             this.ToggleBtnBackspace(digits > 0);
 
             if (digits == 0)
