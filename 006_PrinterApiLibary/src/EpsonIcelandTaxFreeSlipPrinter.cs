@@ -43,8 +43,7 @@ public class EpsonIcelandTaxFreeSlipPrinter : EpsonInvoicePrinter
             var counterNo = _counter.ToString("D5").Substring(0, 5);
             var date = invoice.Date.ToString("yyMMdd");
             var storeNo = _storeNo.ToString("D3").Substring(0, 3);
-            var number = counterNo + date + storeNo;
-            return number;
+            return counterNo + date + storeNo;
         }
     }
 
@@ -97,8 +96,7 @@ public class EpsonIcelandTaxFreeSlipPrinter : EpsonInvoicePrinter
             var vat2 = ((int)vatCategoryRefund2.Refund).ToString("D6");
             var vat1 = ((int)vatCategoryRefund.Refund).ToString("D6");
             var posNo = _posNo.ToString("D2");
-            var result = vat2 + vat1 + posNo;
-            return result;
+            return vat2 + vat1 + posNo;
         }
     }
     /// <summary>
@@ -118,8 +116,7 @@ public class EpsonIcelandTaxFreeSlipPrinter : EpsonInvoicePrinter
 
             var lowerAmount = ((int)(lowerCategory.baseAmount + lowerCategory.vatAmount)).ToString("D7");
             var upperAmount = ((int)(upperCategory.baseAmount + upperCategory.vatAmount)).ToString("D7");
-            var answer = lowerAmount + upperAmount;
-            return answer;
+            return lowerAmount + upperAmount;
         }
     }
     /// <summary>

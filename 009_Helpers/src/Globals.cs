@@ -131,8 +131,7 @@ namespace Helpers
             cryptoStream.Close();
 
             // Return the encrypted string along with the plain password
-            string encryptedString = Convert.ToBase64String(Encoding.UTF8.GetBytes(passPhrase + ";" + Convert.ToBase64String(cipherTextBytes)));
-            return encryptedString;
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(passPhrase + ";" + Convert.ToBase64String(cipherTextBytes)));
         }
 
         /// <summary>
