@@ -121,7 +121,7 @@ public class PrintFunctions
         // The invoice is added after the card receipts, so the card receipts come first in the
         // batch.
         documentPrinters.Add(new EpsonInvoicePrinter(_invoice, _invoiceLines, _paymentRecords, _defaultPrinter, _kt, _storeInfo));
-        ((IPrinter)new MultiDocumentPrinter(documentPrinters)).Print();
+        new MultiDocumentPrinter(documentPrinters).Print();
     }
     
     /// <summary>
@@ -136,7 +136,7 @@ public class PrintFunctions
             _paymentRecords, _defaultPrinter, _storeInfo));
 
 
-        ((IPrinter)new MultiDocumentPrinter(documentPrinters)).Print();
+        new MultiDocumentPrinter(documentPrinters).Print();
     }
 
     /// <summary>
@@ -204,7 +204,7 @@ public class PrintFunctions
                 break;
         }
 
-        ((IPrinter)new MultiDocumentPrinter(documentPrinters)).Print();
+        new MultiDocumentPrinter(documentPrinters).Print();
     }
 
     /// <summary>
@@ -215,7 +215,7 @@ public class PrintFunctions
         var documentPrinters = new List<DocumentPrinter>();
 
         documentPrinters.Add(new CreditNotesPrinter(_defaultPrinter, employee, note, company, _storeInfo));
-        ((IPrinter)new MultiDocumentPrinter(documentPrinters)).Print();
+        new MultiDocumentPrinter(documentPrinters).Print();
     }
 
     /// <summary>
@@ -225,6 +225,6 @@ public class PrintFunctions
     {
         var documentPrinters = new List<DocumentPrinter>();
         documentPrinters.Add(new GiftCardPrinter(_defaultPrinter, employee, note, company, _storeInfo));
-        ((IPrinter)new MultiDocumentPrinter(documentPrinters)).Print();
+        new MultiDocumentPrinter(documentPrinters).Print();
     }
 }

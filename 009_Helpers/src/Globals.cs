@@ -47,10 +47,10 @@ namespace Helpers
         {
             // Variants are queried only when the company has item variants enabled. The item must
             // also have _UseVariants set and at least one variant row.
-            if (((BaseAPI)Api).CompanyEntity.ItemVariants)
+            if (Api.CompanyEntity.ItemVariants)
             {
-                var varlist = ((QueryAPI)Api).Query<InvVariantDetail>((TorlatecBaseEntity)itm).GetAwaiter().GetResult();
-                return ((InvItem)itm)._UseVariants && varlist != null &&  varlist.Length > 0;
+                var varlist = Api.Query<InvVariantDetail>(itm).GetAwaiter().GetResult();
+                return itm._UseVariants && varlist != null &&  varlist.Length > 0;
             }
             return false;
         }
