@@ -2,7 +2,7 @@ using System.Globalization;
 
 namespace PrinterApiLibary;
 
-// What PlanetPayReceiptPrinter's static receipts (PlanetPayReceiptPrinter.6) are given and use.
+// What PlanetPayReceiptPrinter's static receipts (PlanetPayReceiptPrinter.PrinterTable.cs) are given and use.
 
 /// <summary>The PlanetPay terminal connection a receipt is printed for.</summary>
 public class PlanetPayCom
