@@ -114,7 +114,7 @@ namespace AdyenApi
                 else
                 {
                     status.statusDescription = "No amount";
-                    status.statusValue = 5;
+                    status.statusValue = (int)TeyaApi.ClientActions.MessageStatus.ReadError;
 
                     // The same Status instance is added on every update, so every list entry shows
                     // the latest description and value.

@@ -567,7 +567,7 @@ namespace Ixdara.Psdk.Core
                     var code = status.StatusInformation.Result_code;
                     // Negative result codes and code 304 are reported as "Connection failed". Any
                     // other code without a CONNECTED state is reported as "Connection incomplete".
-                    string errorType = code < 0 || code == 304 ? "Connection failed" : "Connection incomplete";
+                    string errorType = code < 0 || code == SdkResultHelpers.DEVICE_CONNECTION_FAILED ? "Connection failed" : "Connection incomplete";
                     var error = $"{errorType}: {SdkResultHelpers.GetStatusMessage(code)} (code: {code})";
                     Log(error);
                     return (false, error);

@@ -337,7 +337,7 @@ namespace TeyaApi
 
             // Transaction type 0 starts a new payment. A refund and an abort instead set
             // teyastatus directly.
-            if (transactionObject is TransactionRequest && (transactionObject as TransactionRequest)?.TransactionType == 0)
+            if (transactionObject is TransactionRequest && (transactionObject as TransactionRequest)?.TransactionType == TransactionType.PAYMENT)
             {
                 paymentId = await teyaclient.createPaymentReq((transactionObject as TransactionRequest).EcrCardTransactionReferenceNumber, (transactionObject as TransactionRequest)?.Amount);
                 teyastatus = "";
