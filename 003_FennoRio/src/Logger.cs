@@ -67,7 +67,7 @@ namespace FennoRio
                 // The native logger is torn down before its memory is released, so this call must
                 // come before Delete.
                 PelsaTra.Logger.DestroyLogger(_myLoggerLocal);
-                PelsaTra.Logger.Delete((void*)_myLoggerLocal, 4u);
+                PelsaTra.Logger.Delete(_myLoggerLocal, 4u);
                 // Clearing the field makes a second Dispose skip the block, so the pointer is
                 // never freed twice.
                 myLogger = null;

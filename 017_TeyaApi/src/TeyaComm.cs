@@ -256,7 +256,7 @@ namespace TeyaApi
                 // "{0,18:#######}" right-aligns the amount in 18 characters, so 200 becomes 15
                 // spaces followed by "200". A zero amount prints as 18 spaces, because '#' drops a
                 // lone zero.
-                wholesale.Replace("> ISK               200 </text>", "> ISK" + string.Format("{0,18:#######}", (int)((decimal)teyaclient.successfulpaymentresponse.requested_amount.amount)) + " </text>");
+                wholesale.Replace("> ISK               200 </text>", "> ISK" + string.Format("{0,18:#######}", teyaclient.successfulpaymentresponse.requested_amount.amount) + " </text>");
             }
             else
             {
