@@ -206,8 +206,7 @@ public class CurioTime
 
             // ReadFromJsonAsync uses web defaults, so lower-case names such as "result" bind
             // case-insensitively to these properties.
-            var responseContent = await response.Content.ReadFromJsonAsync<T>();
-            return responseContent;
+            return await response.Content.ReadFromJsonAsync<T>();
         }
         catch (Exception)
         {

@@ -53,9 +53,8 @@ namespace VerifoneApi
         /// </summary>
         public override string ToString()
         {
-            var tranStr=$"{PaymentTerm},{MerchantSlip},{CardholderSlip},{CardType},{CardholderHTML},{Amount},{TransactionType}," +
+            return $"{PaymentTerm},{MerchantSlip},{CardholderSlip},{CardType},{CardholderHTML},{Amount},{TransactionType}," +
                 $"{PointTransReference},{Voided},{Guid},{BatchNo},{TransactionNo},{Authorization},{CardIssuer},{Success},{DateTime},{PointId}";            
-            return tranStr;
         }
     }
 }

@@ -157,8 +157,7 @@ namespace VerifoneApi
                 var ping = new Ping();
                 var ip = System.Net.IPAddress.Parse(ipaddr);
 
-                var ping2 = new Ping();
-                var startVal = ping2.Send(ip);
+                var startVal = ping.Send(ip);
                 return startVal.Status == IPStatus.Success;
             }
 

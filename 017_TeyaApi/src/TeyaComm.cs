@@ -316,8 +316,7 @@ namespace TeyaApi
             if (kss.CDataSection is not null)
             {
 
-                var korthafiCS = kss.UnwrapCData() as CardholderSlip;
-                return korthafiCS;
+                return kss.UnwrapCData() as CardholderSlip;
             }
             return null;
         }

@@ -57,8 +57,7 @@ namespace ValitorApi
                 try
                 {
                     var result = await client.PostAsync($"{baseUrl}transaction?tid={tid}&disablePrinting={disablePrint}", new StringContent(content,Encoding.UTF8, "application/json"));
-                    TransactionResponse transResponse = new TransactionResponse();
-                    transResponse = await result.Content.ReadFromJsonAsync<TransactionResponse>();
+                    TransactionResponse transResponse = await result.Content.ReadFromJsonAsync<TransactionResponse>();
                     Globals.log4j.Log("transResponse.uti=" + transResponse.uti, 3333);                   
                     return transResponse;
                 }
