@@ -351,23 +351,23 @@ namespace VerifoneApi
 
             if (dibuggIgangi == true)
             {               
-                var ques = dummyMarchantSlip();
-                var sbq = new StringBuilder(ques);
+                var merchantSlipXml = dummyMarchantSlip();
+                var merchantSlipBuilder = new StringBuilder(merchantSlipXml);
                 // The replacement text must match the dummy slip exactly, including the run of
                 // spaces, or the slip keeps the sample amount of 200.
-                sbq.Replace(">ISK               200</text>", ">ISK " + ((int)amount.Value).ToString()+"</text>");
-                ques=sbq.ToString();
+                merchantSlipBuilder.Replace(">ISK               200</text>", ">ISK " + ((int)amount.Value).ToString()+"</text>");
+                merchantSlipXml=merchantSlipBuilder.ToString();
                 Token.ThrowIfCancellationRequested();
-                HandleIncomingString(ques, Token);
+                HandleIncomingString(merchantSlipXml, Token);
               
-                var quer = dummyCardholderSlip();
-                var sbq2 = new StringBuilder(quer);
-                sbq2.Replace("> ISK               200 </text>", "> ISK " + ((int)amount.Value).ToString() + " </text>");
-                quer=sbq2.ToString();
+                var cardholderSlipXml = dummyCardholderSlip();
+                var cardholderSlipBuilder = new StringBuilder(cardholderSlipXml);
+                cardholderSlipBuilder.Replace("> ISK               200 </text>", "> ISK " + ((int)amount.Value).ToString() + " </text>");
+                cardholderSlipXml=cardholderSlipBuilder.ToString();
                 Token.ThrowIfCancellationRequested();
-                HandleIncomingString(quer, Token);
+                HandleIncomingString(cardholderSlipXml, Token);
             
-                var quer3 = "<?xml version=\"1.0\" encoding =\"ISO-8859-1\" ?><transactionReply><responseCode>0</responseCode><actionCode>0</actionCode><acquirerResponseCode>0</acquirerResponseCode>" +
+                var transactionReplyXml = "<?xml version=\"1.0\" encoding =\"ISO-8859-1\" ?><transactionReply><responseCode>0</responseCode><actionCode>0</actionCode><acquirerResponseCode>0</acquirerResponseCode>" +
                 "<aquirerResponseCode>0</aquirerResponseCode><amount>200</amount><amountOther></amountOther>" +
                 "<authorizationNumber>ADUMMY</authorizationNumber><printAuthNumber>HEIMILD:ADUMMY</printAuthNumber>" +
                 "<currencyCode>352</currencyCode><terminalCountryCode>352</terminalCountryCode><stan>0000140</stan>" +
@@ -386,22 +386,22 @@ namespace VerifoneApi
                 // The same random STAN goes into both the transaction reply and the confirmation,
                 // so listeners can match them.
                 var stan = Get7Digits();
-                var sb = new StringBuilder(quer3);
-                sb.Replace("<stan>0000140</stan>", "<stan>"+stan+"</stan>");
-                quer3 = sb.ToString();
-                var sb2 = new StringBuilder(quer3);
+                var stanBuilder = new StringBuilder(transactionReplyXml);
+                stanBuilder.Replace("<stan>0000140</stan>", "<stan>"+stan+"</stan>");
+                transactionReplyXml = stanBuilder.ToString();
+                var amountBuilder = new StringBuilder(transactionReplyXml);
                 // Appends "00" to express the amount in minor units. For example, amount 1500.75
                 // becomes 1500 and then "150000".
-                sb2.Replace("<amount>200</amount>", "<amount>"+((int)amount.Value).ToString()+"00</amount>");
-                quer3=sb2.ToString();
+                amountBuilder.Replace("<amount>200</amount>", "<amount>"+((int)amount.Value).ToString()+"00</amount>");
+                transactionReplyXml=amountBuilder.ToString();
                 Token.ThrowIfCancellationRequested();
-                HandleIncomingString(quer3, Token);
-                string track2 = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?><confirmationReply><stan>0000144</stan><amount>20000</amount><transactionCurrency>352</transactionCurrency></confirmationReply>";
-                var sb3 = new StringBuilder(track2);
-                sb3.Replace("<stan>0000144</stan>", "<stan>" + stan + "</stan>");
-                track2 = sb3.ToString();
+                HandleIncomingString(transactionReplyXml, Token);
+                string confirmationReplyXml = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?><confirmationReply><stan>0000144</stan><amount>20000</amount><transactionCurrency>352</transactionCurrency></confirmationReply>";
+                var confirmationBuilder = new StringBuilder(confirmationReplyXml);
+                confirmationBuilder.Replace("<stan>0000144</stan>", "<stan>" + stan + "</stan>");
+                confirmationReplyXml = confirmationBuilder.ToString();
                 Token.ThrowIfCancellationRequested();
-                HandleIncomingString(track2, Token);
+                HandleIncomingString(confirmationReplyXml, Token);
             }
             return transRef;
         }
