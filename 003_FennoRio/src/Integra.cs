@@ -20,11 +20,11 @@ namespace FennoRio
         { NativeMethods.AutoReconnectSetEnabled(myIntegra, bEnable); System.GC.KeepAlive(this); }
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool isAutoReconnectEnabled()
-        { System.Boolean returnValue1 = NativeMethods.AutoReconnectIsEnabled(myIntegra); try { return returnValue1; } finally { System.GC.KeepAlive(this); } }
+        { System.Boolean result = NativeMethods.AutoReconnectIsEnabled(myIntegra); try { return result; } finally { System.GC.KeepAlive(this); } }
         public unsafe void setMessageTimeout(int nMilliseconds)
         { NativeMethods.MessageTimeoutSet(myIntegra, nMilliseconds); System.GC.KeepAlive(this); }
         public unsafe int getMessageTimeout()
-        { System.Int32 returnValue1 = NativeMethods.MessageTimeoutGet(myIntegra); try { return returnValue1; } finally { System.GC.KeepAlive(this); } }
+        { System.Int32 result = NativeMethods.MessageTimeoutGet(myIntegra); try { return result; } finally { System.GC.KeepAlive(this); } }
         /// <summary>
         /// Native state is released only on an explicit Dispose call; the disposing false path does
         /// nothing.

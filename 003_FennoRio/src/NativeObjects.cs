@@ -91,9 +91,9 @@ namespace FennoRio
 
         public unsafe ErrorType sendRequest(IRequest request, out int requestId)
         {
-            ErrorType returnValue1 = (ErrorType)PelsaTra.Integra.SendRequest(myIntegra, request.getRequest(), out requestId);
+            ErrorType result = (ErrorType)PelsaTra.Integra.SendRequest(myIntegra, request.getRequest(), out requestId);
             System.GC.KeepAlive(this);
-            return returnValue1;
+            return result;
         }
 
         private unsafe void ReleaseNative()

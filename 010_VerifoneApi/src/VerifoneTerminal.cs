@@ -94,7 +94,7 @@ namespace VerifoneApi
         /// </summary>
         public async System.Threading.Tasks.Task<TransactionResponse> pay(double amount, string reference)
         {
-            TransactionResponse resultString = null;
+            TransactionResponse init = null;
             
             try
             {
@@ -103,7 +103,7 @@ namespace VerifoneApi
                     throw new Exception("Verifone device not in range.");
                 }
 
-                resultString = new TransactionResponse();
+                init = new TransactionResponse();
 
                 if (amount < 0)
                 {
@@ -113,12 +113,12 @@ namespace VerifoneApi
                     {
                         amount = 0;
                     }
-                    resultString.transType = "REFUND";
+                    init.transType = "REFUND";
                     amount = Math.Abs(amount);
                 }
                 else
                 {
-                    resultString.transType = "SALE";
+                    init.transType = "SALE";
                 }
 
                 Cts = new CancellationTokenSource();
@@ -132,7 +132,7 @@ namespace VerifoneApi
                 PointComm.MessageReceived += OnMessageReceived;
                 // The cast truncates toward zero, so 12.9 becomes 12; the amount is expected to be
                 // passed in already as whole minor units.
-                resultString.amountTrans = (int) amount;
+                init.amountTrans = (int) amount;
             } catch (Exception e)
             {
                 Globals.log4j.Log("Náði ekki að tengjast?", 1, true);
@@ -142,7 +142,7 @@ namespace VerifoneApi
                 statuses.Add(status);
             }
 
-            return resultString;
+            return init;
         }
 
 

@@ -523,9 +523,9 @@ public class VerifoneAndroidTerminal : IDisposable
                     return;
                 }
 
-                if (e is StatusDTO sataus1)
+                if (e is StatusDTO failedStatus)
                 {
-                    tcs.SetException(new Exception(sataus1.Message));
+                    tcs.SetException(new Exception(failedStatus.Message));
                     return;
                 }
 
@@ -540,7 +540,7 @@ public class VerifoneAndroidTerminal : IDisposable
                     return;
                 }
 
-                if (e is CommerceEvent er1) tcs.SetException(new Exception(er1.Message));
+                if (e is CommerceEvent failedEvent) tcs.SetException(new Exception(failedEvent.Message));
             };
             operationAwaiter.OperationLogicAsync = async ct =>
             {
