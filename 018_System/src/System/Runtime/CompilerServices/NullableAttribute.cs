@@ -7,13 +7,13 @@ internal sealed class NullableAttribute : Attribute
 {
     public readonly byte[] NullableFlags;
 
-    public NullableAttribute(byte w)
+    public NullableAttribute(byte nullableFlag)
     {
-        NullableFlags = new byte[] { w };
+        NullableFlags = new byte[] { nullableFlag };
     }
 
-    public NullableAttribute(byte[] w)
+    public NullableAttribute(byte[] nullableFlags)
     {
-        NullableFlags = w;
+        NullableFlags = nullableFlags;
     }
 }

@@ -7,8 +7,8 @@ internal sealed class NullableContextAttribute : Attribute
 {    
     public readonly byte Flag;
 
-    public NullableContextAttribute(byte w)
+    public NullableContextAttribute(byte flag)
     {
-        Flag = w;
+        Flag = flag;
     }
 }
