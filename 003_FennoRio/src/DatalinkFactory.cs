@@ -31,7 +31,7 @@ namespace FennoRio
         /// </summary>
         public static unsafe List<string> getDatalinkList()
         {
-            return NativeMethods.Convert_std__vector_of_std__unique_ptr_AbstractGenericData__std__allocator_of_std__unique_ptr_AbstractGenericData____Pointer_to_List_of_string( NativeMethods.DatalinkFactoryGetDatalinkList());
+            return NativeMethods.ToStringList( NativeMethods.DatalinkFactoryGetDatalinkList());
         }
     }
 }

@@ -11,7 +11,7 @@ namespace FennoRio
     {
         internal static string[] ChannelFactoryGetChannelList() => PelsaTra.ChannelFactory.GetChannelList();
         internal static string[] DatalinkFactoryGetDatalinkList() => PelsaTra.DatalinkFactory.GetDatalinkList();
-        internal static List<string> Convert_std__vector_of_std__unique_ptr_AbstractGenericData__std__allocator_of_std__unique_ptr_AbstractGenericData____Pointer_to_List_of_string(string[] names) => new List<string>(names);
+        internal static List<string> ToStringList(string[] names) => new List<string>(names);
 
         internal static void StartCommunicationContext(IntPtr context) => PelsaTra.CommunicationContext.Start((PelsaTra.CommunicationContext*)context);
         internal static void StopCommunicationContext(IntPtr context) => PelsaTra.CommunicationContext.Stop((PelsaTra.CommunicationContext*)context);
