@@ -118,7 +118,6 @@ namespace VerifoneApi
                 // With AutoFlush each write goes out immediately, so a request is not held in the
                 // buffer while the terminal waits for it.
                 Writer.AutoFlush = true;
-                Writer.AutoFlush = true;
                 Reader = new StreamReader(Stream, Encoding.GetEncoding("iso-8859-1"));
                 _pollingTask = Task.Run(() => ListenForMessage(Token), Token);
             }
