@@ -44,7 +44,7 @@ public partial class DepositWindow
     }
 
     /// <summary>Books the charged deposit: amount, the terminal's authorisation code and its receipt.</summary>
-    private async Task NewMethod(double value, string sequenceNumber, string merchantCopy, DebtorOrderClient debtorOrder)
+    private async Task BookChargedDeposit(double value, string sequenceNumber, string merchantCopy, DebtorOrderClient debtorOrder)
     {
         amount = value;
         authCode = sequenceNumber ?? "";

@@ -327,7 +327,7 @@ namespace Xpress.Controls.Base
                 // unmatched terminal type leaves it at "" or "1" and nothing is recorded.
                 if (kardnumer == "0")
                 {
-                    await NewMethod(value, sequenceNumber, merchantCopy, order).ConfigureAwait(false);
+                    await BookChargedDeposit(value, sequenceNumber, merchantCopy, order).ConfigureAwait(false);
                 }
             });
 
