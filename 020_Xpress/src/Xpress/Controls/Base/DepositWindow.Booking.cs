@@ -51,7 +51,7 @@ namespace Xpress.Controls.Base
                 );
 
                 dagbokaLinur.Add(
-                    createJournalLine(greidsluskilmalar.Get("KRED")._Account, amount, nextJournalId, authCode, DCPostType.Invoice, (byte)17,
+                    createJournalLine(greidsluskilmalar.Get("KRED")._Account, amount, nextJournalId, authCode, DCPostType.Invoice, 17,
                         string.IsNullOrEmpty(SerialInput.Text) ? "Innborgun með korti" : SerialInput.Text)
                 );
 
