@@ -209,7 +209,7 @@ namespace PosExecutable.Controls
             if (payment.PaymentType == PaymentTypes.Account)
             {
                 journalLine._DCPostType = DCPostType.Invoice;
-                journalLine._AccountType = 1;
+                journalLine._AccountType = (byte)GLJournalAccountType.Debtor;
                 journalLine.Account = _DCAccount;
             }
             return journalLine;
@@ -271,7 +271,7 @@ namespace PosExecutable.Controls
             if (payment.PaymentType == PaymentTypes.Account)
             {
                 journalLine._DCPostType = DCPostType.Invoice;
-                journalLine._AccountType = 1;
+                journalLine._AccountType = (byte)GLJournalAccountType.Debtor;
                 journalLine.Account = _DCAccount;
             }
             return journalLine;

@@ -46,7 +46,7 @@ namespace Xpress.Controls.Base
                 // The customer line is negative and the card account line is positive, so the two
                 // lines balance to zero.
                 dagbokaLinur.Add(
-                    createJournalLine(debtorAccount, -1 * amount, nextJournalId, authCode, DCPostType.Invoice, 1,
+                    createJournalLine(debtorAccount, -1 * amount, nextJournalId, authCode, DCPostType.Invoice, (byte)GLJournalAccountType.Debtor,
                         string.IsNullOrEmpty(SerialInput.Text) ? "Innborgun með korti" : SerialInput.Text)
                 );
 
