@@ -92,7 +92,7 @@ namespace PosExecutable.Models
         private bool _debtorNameIsEditable;
         private bool _debtorIsVerified;
         private string _debtorAccount;
-        private double _paidAmount1;
+        private double _paidAmount;
         private List<QuickItem> _currQuickItems = new List<QuickItem>();
         private ObservableCollection<QuickItem> _quickItemBarItems = new ObservableCollection<QuickItem>();
         private ObservableCollection<Category> _quickCategories = new ObservableCollection<Category>();
@@ -601,13 +601,13 @@ namespace PosExecutable.Models
         {
             get
             {
-                return this._paidAmount1;
+                return this._paidAmount;
             }
             set
             {
-                if (value.Equals(this._paidAmount1))
+                if (value.Equals(this._paidAmount))
                     return;
-                this._paidAmount1 = value;
+                this._paidAmount = value;
                 // RemainingPayment is reduced by the amount currently due from GetToPay, not by
                 // the value just assigned.
                 this.RemainingPayment -= (double)this.GetToPay();
