@@ -483,9 +483,7 @@ namespace PosExecutable.Models
             // when Config is not set yet.
             if (this.config != null)
             {
-                double dummy = this.Config.CurrencyCommissionFixed;
                 CurrencyCommissionFixed = this.Config.CurrencyCommissionFixed;
-                double dummy1 = this.Config.CurrencyCommissionPercent;
                 // The percentage becomes a multiplier: a CurrencyCommissionPercent of 2.5 gives
                 // (100 + 2.5) / 100 = 1.025.
                 CurrencyCommissionPercent = (100 + this.Config.CurrencyCommissionPercent) / 100;
