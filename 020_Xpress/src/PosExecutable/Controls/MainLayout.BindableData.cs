@@ -135,7 +135,7 @@ namespace PosExecutable.Controls
                 var tmpList = new List<Torlatec.Common.PropValuePair>();
                 var filtrukassi = new CollectionViewSource();
 
-                ICollectionView items2 = filtrukassi.View;
+                ICollectionView mainItemsView = filtrukassi.View;
                 ICollectionView varItemsView = new CollectionViewSource().View;
 
                 // Items whose configured user field matches any semicolon-separated value in the
@@ -148,9 +148,9 @@ namespace PosExecutable.Controls
                     var strengir = productGroupFilter.Split(";");
                     var nyrFeldur = new List<InvItemClient>();
 
-                    foreach (var item2 in ViewModel.AllItems)
+                    foreach (var invItem in ViewModel.AllItems)
                     {
-                        var userField = item2.GetUserField(feldur);
+                        var userField = invItem.GetUserField(feldur);
                         if(userField != null)
                         {
                             foreach(string s in strengir)
@@ -159,22 +159,22 @@ namespace PosExecutable.Controls
                                 // which Except tolerates because it returns distinct results.
                                 if(s == userField.ToString())
                                 {
-                                    nyrFeldur.Add(item2);
+                                    nyrFeldur.Add(invItem);
                                 }
                             }
                         }
                     }
-                    items2 = new CollectionViewSource { Source = (ViewModel.AllItems.Except(nyrFeldur)).ToList() }.View;
+                    mainItemsView = new CollectionViewSource { Source = (ViewModel.AllItems.Except(nyrFeldur)).ToList() }.View;
                 }
                 else
                 {
-                    items2 = new CollectionViewSource { Source = ViewModel.AllItems }.View;
+                    mainItemsView = new CollectionViewSource { Source = ViewModel.AllItems }.View;
                 }
                 varItemsView = new CollectionViewSource { 
                     Source = ViewModel.AllVariantItems
                 }.View;
 
-                ViewModel.MainItems = items2;
+                ViewModel.MainItems = mainItemsView;
                 ViewModel.MainVarItems = varItemsView;
                 SetDebtorFromConfig();
                 // Each sale starts from a clone of the template order, so edits never change the
@@ -220,13 +220,13 @@ namespace PosExecutable.Controls
                     {
                         var categories = JsonConvert.DeserializeObject<List<Category>>(ViewModel.BranchConfig?.QuickJson ?? "[]");
                         var quickCategories = new ObservableCollection<Category>(categories);
-                        foreach (var item2 in categories)
+                        foreach (var category in categories)
                         {
-                            foreach (var item3 in item2.QuickItems)
+                            foreach (var quickItem in category.QuickItems)
                             {
                                 // SingleOrDefault throws if two items share an item number and
                                 // leaves Product null when none matches.
-                                item3.Product = ViewModel.AllItems.SingleOrDefault(i => i.Item == item3.Item);
+                                quickItem.Product = ViewModel.AllItems.SingleOrDefault(i => i.Item == quickItem.Item);
                             }
                         }
                         ViewModel.QuickCategories = quickCategories;
@@ -235,9 +235,9 @@ namespace PosExecutable.Controls
                     if (ViewModel.Config.QuickItems != null)
                     {
                         var quickItems = new ObservableCollection<QuickItem>(JsonConvert.DeserializeObject<List<QuickItem>>(ViewModel.BranchConfig?.QuickItems ?? "[]"));
-                        foreach (var item2 in quickItems)
+                        foreach (var quickItem in quickItems)
                         {
-                            item2.Product = ViewModel.AllItems.SingleOrDefault(i => i.Item == item2.Item);
+                            quickItem.Product = ViewModel.AllItems.SingleOrDefault(i => i.Item == quickItem.Item);
                         }
                         ViewModel.QuickItemBarItems = quickItems;
                     }
