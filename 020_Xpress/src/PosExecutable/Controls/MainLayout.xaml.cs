@@ -265,15 +265,15 @@ namespace PosExecutable.Controls
         {
             bool pricesInclVat = ViewModel.Order.PricesInclVat;
 
-            string tra = (items.Get(orderLine.Item) as InvItemClient)?.InventoryGroup?.SalesVat;
-            var vat = tra == null ? new GLVatClient() { Rate =  0} : vats.Get(tra) as GLVatClient;
+            string salesVat = (items.Get(orderLine.Item) as InvItemClient)?.InventoryGroup?.SalesVat;
+            var vat = salesVat == null ? new GLVatClient() { Rate =  0} : vats.Get(salesVat) as GLVatClient;
             double taxNumber = vat == null ? 0 : vat.Rate;
 
-            var num = (taxNumber + 100) / 100;
+            var vatFactor = (taxNumber + 100) / 100;
             if (!pricesInclVat)
-                return orderLine.Total * (num - 1);
+                return orderLine.Total * (vatFactor - 1);
             else
-                return orderLine.Total - orderLine.Total / num;
+                return orderLine.Total - orderLine.Total / vatFactor;
         }
         /// <summary>
         /// Keeps the last incoming-payments category found, but stops at the first such category

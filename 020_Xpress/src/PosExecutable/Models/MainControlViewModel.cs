@@ -948,8 +948,8 @@ namespace PosExecutable.Models
                     // non-null at that point. Any extra EAN stored for the item gives the same top
                     // rank 0.
                     var textHits = this.InvItemEanRecord.FindAll(j => j.Item == item.Item);
-                    foreach (var short1 in textHits)
-                        if (EanEquals(short1.EAN, termDigits)) return 0; // additional EAN
+                    foreach (var eanText in textHits)
+                        if (EanEquals(eanText.EAN, termDigits)) return 0; // additional EAN
                 }
             }
             string? yfirFlokkar2 = item.GetUserField("xVoruflokkar2")?.ToString();
