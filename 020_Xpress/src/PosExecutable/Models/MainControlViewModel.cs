@@ -403,7 +403,7 @@ namespace PosExecutable.Models
             }
             set
             {
-                if (Equals((object)value, (object)this._PricingRules))
+                if (Equals(value, this._PricingRules))
                     return;
                 this._PricingRules = value;
                 this.OnPropertyChanged(nameof(PricingRules));
@@ -508,15 +508,15 @@ namespace PosExecutable.Models
                 this.OrderLineTotal = (CurrencyCommissionFixed + this.OrderLineTotal) * (CurrencyCommissionPercent);
             // VAT is computed per line by the MainLayout singleton, so that instance must exist
             // before any recalculation runs.
-            this.OrderVatTotal = (double)this.OrderLines.Sum<XpressOrderLine>(new Func<XpressOrderLine, double>(MainLayout._singleton.GetVatForLine));
+            this.OrderVatTotal = this.OrderLines.Sum<XpressOrderLine>(new Func<XpressOrderLine, double>(MainLayout._singleton.GetVatForLine));
             // Once any payment is in a foreign currency, every foreign record is converted to ISK
             // through CurrencyCalculator, which must then be set. Convert.ToInt32 rounds halves to
             // even, so 10.5 ISK counts as 10, unlike the away-from-zero rounding used for the
             // cart.
-            if (this.PaymentRecords.Any<PaymentRecord>((Func<PaymentRecord, bool>)(o => o.Currency != Currencies.ISK)))
+            if (this.PaymentRecords.Any<PaymentRecord>(o => o.Currency != Currencies.ISK))
             {
                 this.TotalPaid = 0;
-                foreach (PaymentRecord paymentRecord in (IEnumerable<PaymentRecord>)this.PaymentRecords)
+                foreach (PaymentRecord paymentRecord in this.PaymentRecords)
                 {
                     if (paymentRecord.Currency != Currencies.ISK)
                         this.TotalPaid += System.Convert.ToInt32(this.CurrencyCalculator.GetIsk(paymentRecord.Currency, paymentRecord.Amount));
@@ -525,7 +525,7 @@ namespace PosExecutable.Models
                 }
             }
             else
-                this.TotalPaid = this.PaymentRecords.Sum<PaymentRecord>((Func<PaymentRecord, double>)(o => o.Amount));
+                this.TotalPaid = this.PaymentRecords.Sum<PaymentRecord>(o => o.Amount);
             // With no currency commission this is the amount saved by line discounts. For example,
             // 2000 before discounts and 1735 after gives 265.
             this.OrderDiscountTotal = this.OrderLineTotalNoDisc - this.OrderLineTotal;
@@ -1069,18 +1069,18 @@ namespace PosExecutable.Models
             {
                 // The palette is changed only when MutateVerbose reports a new value, which avoids
                 // rebuilding the theme for repeated assignments.
-                if (!this.MutateVerbose<bool>(ref this._isDarkTheme, value, (Action<PropertyChangedEventArgs>)(e =>
+                if (!this.MutateVerbose<bool>(ref this._isDarkTheme, value, e =>
                 {
                     PropertyChangedEventHandler? propertyChanged = this.PropertyChanged;
                     if (propertyChanged == null)
                         return;
-                    propertyChanged((object)this, e);
-                }), nameof(IsDarkTheme)))
+                    propertyChanged(this, e);
+                }, nameof(IsDarkTheme)))
                     return;
-                MainControlViewModel.ModifyTheme((Action<ITheme>)(theme =>
+                MainControlViewModel.ModifyTheme(theme =>
                 {
                     theme.SetBaseTheme(value ? Theme.Dark : Theme.Light);
-                }));
+                });
             }
         }
 
@@ -1267,7 +1267,7 @@ namespace PosExecutable.Models
             }
             set
             {
-                if (Equals((object)value, (object)this._orderLineTotalNoDisc))
+                if (Equals(value, this._orderLineTotalNoDisc))
                     return;
                 this._orderLineTotalNoDisc = value;
                 this.OnPropertyChanged(nameof(OrderLineTotalNoDisc));
@@ -1500,7 +1500,7 @@ namespace PosExecutable.Models
             // binding does not break the property setter.
             try
             {
-                this.PropertyChanged?.Invoke((object)this, new PropertyChangedEventArgs(propertyName));
+                this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
             }
             catch
             {
@@ -1643,7 +1643,7 @@ namespace PosExecutable.Models
                 this._currCategory = value;
                 // A null category gives an empty list. Otherwise its QuickItems must be a
                 // List<QuickItem>, or the cast throws.
-                this.CurrentQuickItems = (List<QuickItem>)this.CurrentCategory?.QuickItems ?? new List<QuickItem>();
+                this.CurrentQuickItems = this.CurrentCategory?.QuickItems ?? new List<QuickItem>();
                 this.OnPropertyChanged(nameof(CurrentCategory));
             }
         }
