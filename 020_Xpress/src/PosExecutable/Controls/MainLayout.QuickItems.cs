@@ -84,8 +84,8 @@ namespace PosExecutable.Controls
             // Blocked items are refused before any line is touched.
             if (item.Blocked)
             {
-                DialogPrompt Wrongunit = new DialogPrompt("Vara er læst", MessageType.Warning);
-                Wrongunit.ShowDialog();
+                DialogPrompt lockedItemPrompt = new DialogPrompt("Vara er læst", MessageType.Warning);
+                lockedItemPrompt.ShowDialog();
                 return;
             }
 
@@ -132,8 +132,8 @@ namespace PosExecutable.Controls
             if (item == null) return;
             if (item.Blocked)
             {
-                DialogPrompt Wrongunit = new DialogPrompt("Vara er læst", MessageType.Warning);
-                Wrongunit.ShowDialog();
+                DialogPrompt lockedItemPrompt = new DialogPrompt("Vara er læst", MessageType.Warning);
+                lockedItemPrompt.ShowDialog();
                 return;
             }
 
