@@ -142,11 +142,11 @@ namespace PosExecutable.Controls
             // The combo's DisplayMemberPath is passed on as the changed property name. This runs
             // the same handling as an edit made directly in the grid.
             var propertyName = ((ComboBox)sender).DisplayMemberPath;
-            var paymentLines = (XpressOrderLine)paymentCard.dgDebtorOrderLineGrid.SelectedItem;
+            var selectedLine = (XpressOrderLine)paymentCard.dgDebtorOrderLineGrid.SelectedItem;
             // Takes the first InvItemClient among the added selections. First throws if the
             // selection added none.
-            paymentLines.Item = e.AddedItems.OfType<InvItemClient>().First().Item;
-            DebtorOrderLineGrid_PropertyChanged(paymentLines, new PropertyChangedEventArgs(propertyName));
+            selectedLine.Item = e.AddedItems.OfType<InvItemClient>().First().Item;
+            DebtorOrderLineGrid_PropertyChanged(selectedLine, new PropertyChangedEventArgs(propertyName));
         }
         /// <summary>
         /// Handles property changes on an order line. Whatever case runs, the order amount is

@@ -222,8 +222,8 @@ namespace PosExecutable.Controls
                         }
                         else
                         {
-                            DialogPrompt addSerialNumberWindow2 = new DialogPrompt("Raðnúmer fannst ekki, eða hefur ekki næga birgðarstöðu.", MessageType.Warning, MessageButtons.Ok, false, null);
-                            addSerialNumberWindow2.ShowDialog();
+                            DialogPrompt serialNotFoundPrompt = new DialogPrompt("Raðnúmer fannst ekki, eða hefur ekki næga birgðarstöðu.", MessageType.Warning, MessageButtons.Ok, false, null);
+                            serialNotFoundPrompt.ShowDialog();
                             return;
                         }
                     }
