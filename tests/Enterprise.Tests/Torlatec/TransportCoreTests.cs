@@ -34,6 +34,15 @@ public class TransportCoreTests
     }
 
     [Fact]
+    public void FirstDeliveryNoteLineTravelsWithItsWarehouseVariantsAndDiscount()
+    {
+        var line = new DebtorDeliveryNoteLine { _Item = "SHIRT", _Qty = 2, _Warehouse = "MAIN", _Location = "A1", _Variant1 = "RED", _Variant2 = "XL", _DiscountPct = 12.5 };
+        var bytes = StreamingManager.ToStream(new[] { line }, 94, 7).ToByteArrayAndExit(0);
+        var back = Assert.Single((DebtorDeliveryNoteLine[])StreamingManager.ToArray(typeof(DebtorDeliveryNoteLine), bytes, 94, 7));
+        Assert.Equal(("SHIRT", 2d, "MAIN", "A1", "RED", "XL", 12.5), (back._Item, back._Qty, back._Warehouse, back._Location, back._Variant1, back._Variant2, back._DiscountPct));
+    }
+
+    [Fact]
     public void CompanyTravelsToAnOlderPeer()
     {
         var comp = new Company { _Name = "Verslun ehf", _Address1 = "Laugavegur 1" };

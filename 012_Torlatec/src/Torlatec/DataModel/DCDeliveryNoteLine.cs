@@ -117,7 +117,7 @@ namespace Torlatec.DataModel
             else
             {
                 // With no previous line, the fixed set of key fields is always sent in full.
-                Mask = 0xfe108ffL;
+                Mask = 0xfe1ccffL;
                 if (_Employee != null) Mask |= 0x8000000L;
                 if (Util.HasValue(_DCAccount) && SaveVersion >= 4) Mask |= 0x100000000000L;
             }
