@@ -1,6 +1,10 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.Common;
 using Torlatec.DataModel;
+using ZenmeTor.Service;
+using ZenmeTor.System;
 
 namespace Enterprise.Tests.Torlatec;
 
@@ -50,5 +54,21 @@ public class OrderAndInvoiceTests
         Assert.Equal((193.55, 1000d, 806.45), (inv.VatTotal, inv.TotalAmount, inv._NetAmount));
         inv.SetFlags(8 | 4); // whole-unit currency (ISK) rounds VAT to whole units
         Assert.Equal(194, inv.VatTotal);
+    }
+
+    // An imported journal line on a finance account that has dimensions and withholding but no
+    // VAT code gets them from the account.
+    [Fact]
+    public void ImportedJournalLine_TakesTheAccountsDimensionsWithoutAVatCode()
+    {
+        global::Torlatec.WindowsAPI.Startup.OnLoad(); // as the program's connection sets up the record lookups
+        var company = (Company)StreamingManager.Clone(new Company { RowId = 4344 });
+        typeof(Company).GetMethod("AddCompany", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke(null, [company]);
+        company.UpdateCache(new TorlatecBaseEntity[] { new GLAccount { _Account = "2000", _Dim1 = "Store1", _Withholding = "W10", CompanyId = 4344 } });
+        var ses = (Session)RuntimeHelpers.GetUninitializedObject(typeof(Session));
+        ses.NoCheck = true;
+        var line = new GLDailyJournalLineClient { _Account = "2000", _AccountType = (byte)GLJournalAccountType.Finance };
+        line.PostImport(new DefaultValuesFiller(new CrudAPI(ses, company)));
+        Assert.Equal(("Store1", "W10"), (line.Dimension1, line.Withholding));
     }
 }

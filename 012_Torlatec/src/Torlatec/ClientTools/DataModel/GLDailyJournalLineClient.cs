@@ -1297,13 +1297,11 @@ namespace Torlatec.ClientTools.DataModel
                     var Acc = ClientHelper.GetRef(CWServer, typeof(GLAccount), _Account) as GLAccount;
                     if (Acc != null)
                     {
-                        // SetGLDim is only applied when the account carries a VAT code. A finance
-                        // account without VAT contributes neither VAT nor dimensions here.
+                        // The account's VAT code is taken when it has one; its dimensions,
+                        // withholding and no-VAT rule are applied either way.
                         if (Acc._Vat != null)
-                        {
                             _Vat = Acc._Vat;
-                            SetGLDim(Acc);
-                        }
+                        SetGLDim(Acc);
                     }
                 }
 
