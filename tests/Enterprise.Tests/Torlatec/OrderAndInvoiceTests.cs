@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using Torlatec.ClientTools;
 using Torlatec.ClientTools.DataModel;
 using Torlatec.Common;
 using Torlatec.DataModel;
@@ -70,5 +71,20 @@ public class OrderAndInvoiceTests
         var line = new GLDailyJournalLineClient { _Account = "2000", _AccountType = (byte)GLJournalAccountType.Finance };
         line.PostImport(new DefaultValuesFiller(new CrudAPI(ses, company)));
         Assert.Equal(("Store1", "W10"), (line.Dimension1, line.Withholding));
+    }
+
+    // A night shift 22:00 to 06:00 from Monday to Wednesday is two nights, a line for each, with
+    // the hours CalculateTotalTime counts; changing it to end on Thursday adds the later nights.
+    [Fact]
+    public void OvernightActivity_GetsALineForEachNight()
+    {
+        var employee = new EmployeeClient { _Number = "E7" };
+        DateTime from = new(2024, 3, 4), to = new(2024, 3, 6);
+        TimeSpan start = new(22, 0, 0), end = new(6, 0, 0);
+        var lines = EmployeeActivityRegistrationHelper.BreakActivityLineForNew(from, to, start, end, null, "Night shift", employee).InsertList;
+        Assert.Equal([new DateTime(2024, 3, 4, 22, 0, 0), new DateTime(2024, 3, 5, 22, 0, 0)], lines.Select(l => l.FromTime));
+        Assert.Equal(EmployeeActivityRegistrationHelper.CalculateTotalTime(from, to, start, end).TotalHours, lines.Sum(l => l.Qty));
+        var changed = EmployeeActivityRegistrationHelper.BreakActivityLineForModify(lines[0], from, to.AddDays(1), start, end, null, "Night shift", employee);
+        Assert.Equal([new DateTime(2024, 3, 5, 22, 0, 0), new DateTime(2024, 3, 6, 22, 0, 0)], changed.InsertList.Select(l => l.FromTime));
     }
 }

@@ -17,7 +17,7 @@ namespace Torlatec.ClientTools
         /// <summary>
         /// Splits one entry into per-day lines for insertion. If start is before end, every date
         /// gets its own same-day line. Otherwise each line runs overnight from one date to the
-        /// next, so dates are paired off. Returns null when either date has zero ticks. When the
+        /// next, one line for every date but the last. Returns null when either date has zero ticks. When the
         /// times are equal and there is only one date, InsertList is empty.
         /// </summary>
         public static EmployeeActivityRegistrationHelper BreakActivityLineForNew(DateTime startDate, DateTime endDate, TimeSpan startTime, TimeSpan endTime, string activity, string text, Employee master)
@@ -47,17 +47,15 @@ namespace Torlatec.ClientTools
             }
             else if (startTime > endTime || (dateList.Count > 1 && startTime == endTime))
             {
-                // counter is also increased inside the loop, so each pass uses two dates. Four
-                // dates give two lines, day1 to day2 and day3 to day4. With an odd count the last
-                // date gets no line.
+                // Each pass runs from one date to the next. Four dates give three lines, day1 to
+                // day2, day2 to day3 and day3 to day4.
                 for (int counter = 0; counter < dateList.Count - 1; counter++)
                 {
                     var emplActivityLine = new EmployeeRegistrationLineClient();
                     emplActivityLine.SetMaster(master);
                     emplActivityLine.FromTime = dateList[counter].Date.AddHours(startTime.Hours).AddMinutes(startTime.Minutes);
-                    // Pre-increment moves to the next date, so this line ends on the following
-                    // day.
-                    emplActivityLine.ToTime = dateList[++counter].Date.AddHours(endTime.Hours).AddMinutes(endTime.Minutes);
+                    // This line ends on the following day.
+                    emplActivityLine.ToTime = dateList[counter + 1].Date.AddHours(endTime.Hours).AddMinutes(endTime.Minutes);
                     emplActivityLine.Qty = (emplActivityLine.ToTime - emplActivityLine.FromTime).TotalHours;
                     emplActivityLine.Activity = activity;
                     emplActivityLine.Text = text;
@@ -124,9 +122,8 @@ namespace Torlatec.ClientTools
                     if (counter == 0)
                     {
                         clonedSource.FromTime = dateList[counter].Date.AddHours(startTime.Hours).AddMinutes(startTime.Minutes);
-                        // This moves counter to 1 and the loop increment moves it to 2, so the
-                        // else branch starts on the third date.
-                        clonedSource.ToTime = dateList[++counter].Date.AddHours(endTime.Hours).AddMinutes(endTime.Minutes);
+                        // This line ends on the second date, and the else branch starts there.
+                        clonedSource.ToTime = dateList[counter + 1].Date.AddHours(endTime.Hours).AddMinutes(endTime.Minutes);
                         clonedSource.Activity = activity;
                         clonedSource.Text = text;
                         clonedSource.Qty = (clonedSource.ToTime - clonedSource.FromTime).TotalHours;
@@ -136,7 +133,7 @@ namespace Torlatec.ClientTools
                         var newEntityLine = new EmployeeRegistrationLineClient();
                         newEntityLine.SetMaster(master);
                         newEntityLine.FromTime = dateList[counter].Date.AddHours(startTime.Hours).AddMinutes(startTime.Minutes);
-                        newEntityLine.ToTime = dateList[++counter].Date.AddHours(endTime.Hours).AddMinutes(endTime.Minutes);
+                        newEntityLine.ToTime = dateList[counter + 1].Date.AddHours(endTime.Hours).AddMinutes(endTime.Minutes);
                         newEntityLine.Qty = (newEntityLine.ToTime - newEntityLine.FromTime).TotalHours;
                         newEntityLine.Activity = activity;
                         newEntityLine.Text = text;
