@@ -113,9 +113,9 @@ namespace ZenmeTor.Service
             return CallLong(_CallSP(Name, args, types));
         }
 
-        public void CallSPNoResponse(string Name, object[] args, CustomTypeCode[] types)
+        public Task CallSPNoResponse(string Name, object[] args, CustomTypeCode[] types)
         {
-            CallVoid(_CallSP(Name, args, types));
+            return CallVoid(_CallSP(Name, args, types));
         }
         /// <summary>
         /// Declared column types drive the encoding, and any argument is converted to that type.
