@@ -54,7 +54,12 @@ namespace Xpress.Controls.Base
                     return;
                 }
 
-                value = Convert.ToDouble(InnbUpphaed.Text);
+                // An empty amount or one with letters is refused the same way.
+                if (!double.TryParse(InnbUpphaed.Text, out value))
+                {
+                    MessageBox.Show("Aðeins heilar upphæðir leyfilegar.");
+                    return;
+                }
                 // The configured terminal type picks the payment branch. A value that matches no
                 // case charges nothing, leaves kardnumer empty and records nothing.
                 var paymentTerminal = Globals.VM.ComputerList.getComputerSettings().TerminalType as string;
