@@ -278,7 +278,7 @@ namespace PosExecutable.Controls
         public async void startPrinting(string invoiceNum, int rowID, ReceiptType type, string kt = "", InvoicePostingResult invoiceRes = null)
         {
             DebtorInvoiceLines[]? lines = null;
-            List<ElvelixTransaction>? paymentRecord = null;
+            List<ElvelixTransaction>? paymentRecord = new List<ElvelixTransaction>();
             DebtorInvoiceClient invoice;
 
             // After a fresh post, the header, lines and in-memory payments are printed directly.
@@ -322,6 +322,11 @@ namespace PosExecutable.Controls
                         new DialogPrompt(LocalizeDictionary.Instance.GetLocalizedObject("InvoicedFromTorlatecWarning1", null, LocalizeDictionary.Instance.Culture)?.ToString() + "\n" + LocalizeDictionary.Instance.GetLocalizedObject("InvoicedFromTorlatecWarning2", null, LocalizeDictionary.Instance.Culture)?.ToString(), MessageType.Info, MessageButtons.Ok).ShowDialog();
                         return;
                     }
+                }
+                else
+                {
+                    // No invoice has this row id, so there is nothing to print.
+                    return;
                 }
             }
 
