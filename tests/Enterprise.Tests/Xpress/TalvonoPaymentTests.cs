@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.Text.Json.Nodes;
 using Xpress.Services.Talvono;
 using static Xpress.Services.Talvono.TalvonoClient;
+using Xpress.Util;
 
 namespace Enterprise.Tests.Xpress;
 
@@ -70,6 +71,17 @@ public class TalvonoPaymentTests : IDisposable
         while (!(last = Next()).ResultCodeValue.IsTerminal) { }
         Assert.True(last.ResultCodeValue.IsCancelled);
         Assert.False(last.ResultCodeValue.IsPaymentCompleted);
+    }
+
+    [Fact]
+    public async Task CancellingTheDialogsCommandEndsItsRun()
+    {
+        var command = new AsyncRelayCommand(token => Task.Delay(Timeout.Infinite, token));
+        var done = new TaskCompletionSource();
+        command.CanExecuteChanged += (_, _) => { if (command.CanExecute(null)) done.TrySetResult(); };
+        command.Execute(null);
+        command.Cancel();
+        await done.Task.WaitAsync(TimeSpan.FromSeconds(5));
     }
 
     [Fact]

@@ -12,12 +12,18 @@ namespace Xpress.Util
     /// </summary>
     public class AsyncRelayCommand : ICommand
     {
-        private readonly Func<Task>       _execute;
+        private readonly Func<CancellationToken, Task> _execute;
         private readonly Func<bool>       _canExecute;
         private          bool             _isExecuting;
         private          CancellationTokenSource _cts;
 
         public AsyncRelayCommand(Func<Task> execute, Func<bool> canExecute = null)
+            : this(execute == null ? null : _ => execute(), canExecute)
+        {
+        }
+
+        /// <summary>The delegate gets the run's token, which Cancel cancels.</summary>
+        public AsyncRelayCommand(Func<CancellationToken, Task> execute, Func<bool> canExecute = null)
         {
             _execute    = execute    ?? throw new ArgumentNullException(nameof(execute));
             _canExecute = canExecute;
@@ -50,7 +56,7 @@ namespace Xpress.Util
                 // Raised after setting the flag, so listeners re-query and get false.
                 RaiseCanExecuteChanged();
                 
-                await _execute();
+                await _execute(_cts.Token);
             }
             catch (OperationCanceledException)
             {
