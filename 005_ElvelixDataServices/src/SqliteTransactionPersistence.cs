@@ -36,7 +36,8 @@ public class SqliteTransactionPersistence : ITransactionPersistence, IDisposable
 
         // The transaction type is stored as a small JSON payload, for example {"type":"SALE"}.
         var paymentData = System.Text.Encoding.UTF8.GetBytes($"{{\"type\":\"{transactionType}\"}}");
-        await _storage.InsertPaymentAsync(actualOrderId, correlationId, amount, paymentData);
+        if (!await _storage.InsertPaymentAsync(actualOrderId, correlationId, amount, paymentData))
+            throw new InvalidOperationException($"Pending payment {correlationId} was not saved");
     }
 
     public async Task ResolveAsync(Guid correlationId, PaymentResult result)

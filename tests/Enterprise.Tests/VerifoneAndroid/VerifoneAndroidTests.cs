@@ -101,6 +101,16 @@ public class VerifoneAndroidTests : IDisposable
         Assert.Single(await store.GetPendingAsync());
     }
 
+    /// <summary>A second pending record under an id already stored is refused by the store, and the caller hears of it.</summary>
+    [Fact]
+    public async Task PendingSaleTheStoreRefusesIsNotTakenAsSaved()
+    {
+        using var store = new SqliteTransactionPersistence();
+        var id = Guid.NewGuid();
+        await store.SavePendingAsync(Guid.NewGuid(), id, 3100, "SALE");
+        await Assert.ThrowsAsync<InvalidOperationException>(() => store.SavePendingAsync(Guid.NewGuid(), id, 500, "REFUND"));
+    }
+
     /// <summary>A split sale: two card payments, each merchant copy printed as 020's PayCommand prints it.</summary>
     [Fact]
     public async Task OlderAdapterTakesTwoPaymentsInOneSaleAndPrintsEachSlip()
