@@ -78,8 +78,8 @@ namespace ZenmeTor.System
                         sm.Release();
                     }
                 }
-                // Returns _LastError as it stands, which includes any value left by an earlier
-                // call on this API object when this call succeeds.
+                // unpack has set _LastError from this call's reply, so no earlier call's code is
+                // returned.
                 tcs.TrySetResult(_LastError);
             }, TaskContinuationOptions.None).OnThrow(ex => {
                 _LastError = ErrorCodes.Exception;
