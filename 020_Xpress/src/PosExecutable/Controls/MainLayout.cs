@@ -290,7 +290,6 @@ namespace PosExecutable.Controls
 
                 if (ViewModel.PaymentRecords.Count != 0)
                 {
-                    paymentRecord = new List<ElvelixTransaction>();
                     foreach (var p in ViewModel.PaymentRecords)
                     {
                         paymentRecord.Add(p.GetBaseClassFormat());

@@ -45,17 +45,11 @@ namespace Xpress.Controls.Base
 
 
 
-                // Whole amounts are enforced by rejecting both separators. The parse below would
+                // Whole amounts are enforced by rejecting both separators. The parse would
                 // read either "." or "," as a decimal or group separator depending on culture. For
-                // example, "5000" passes and becomes 5000, but "50,00" is refused.
-                if (InnbUpphaed.Text.Contains(".") || InnbUpphaed.Text.Contains(","))
-                {
-                    MessageBox.Show("Aðeins heilar upphæðir leyfilegar.");
-                    return;
-                }
-
-                // An empty amount or one with letters is refused the same way.
-                if (!double.TryParse(InnbUpphaed.Text, out value))
+                // example, "5000" passes and becomes 5000, but "50,00" is refused. An empty amount
+                // or one with letters is refused the same way.
+                if (InnbUpphaed.Text.Contains(".") || InnbUpphaed.Text.Contains(",") || !double.TryParse(InnbUpphaed.Text, out value))
                 {
                     MessageBox.Show("Aðeins heilar upphæðir leyfilegar.");
                     return;
