@@ -26,7 +26,7 @@ namespace FenleZo {
             // The amount is rebuilt from two native fields read at fixed byte offsets 32 and 40
             // and passed to the Decimal constructor; these offsets must match the native struct
             // layout.
-            a.allowedPendingAmount_ = new System.Decimal((*(int*)((nint)value + 24 + 8)), (*(long*)((nint)value + 24 + 16)));
+            a.allowedPendingAmount_ = new FenleZo.Decimal((*(int*)((nint)value + 24 + 8)), (*(long*)((nint)value + 24 + 16)));
             // The currency string sits at the very start of the native struct, so the struct
             // pointer itself is read as a UTF-8 string.
             a.currency_ = Module1.ReadUtf8String((NativeStd.NativeString*)((fenlezo.AllowedPendingSAFAmount*)value));
