@@ -10,6 +10,11 @@ public class BasketEventBase : IDisposable
 {
     unsafe private NativeStd.NativeBasketEvent* target_;
 
+    unsafe internal BasketEventBase(NativeStd.NativeBasketEvent* psdk_value)
+    {
+        target_ = psdk_value;
+    }
+
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe override Boolean Equals(Object obj)
     {

@@ -10,6 +10,11 @@ public class CardInformationEventBase : IDisposable
 {
     unsafe private NativeStd.NativeCardInformationReceivedEvent* target_;
 
+    unsafe internal CardInformationEventBase(NativeStd.NativeCardInformationReceivedEvent* psdk_value)
+    {
+        target_ = psdk_value;
+    }
+
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe override Boolean Equals(Object obj)
     {
