@@ -197,9 +197,13 @@ namespace PlanetPayApi
             myChannel.Dispose();
         }
 
-        public string Activate()
+        public async Task Activate(Action<Dictionary<string, string>> callback)
         {
             respData = new List<ResponseData>();
+            taskCompletionSource = new TaskCompletionSource<Dictionary<string, string>>();
+            integra.statusUpdateHandler += myHandler;
+            integra.responseUpdateHandler += responseHandler;
+            integra.channelStatusListener += channelHandler;
             Dictionary<string, string> dictionary = new Dictionary<string, string>
             {
                 { "RequesterTransRefNum", "202205232933-13" }
@@ -207,7 +211,12 @@ namespace PlanetPayApi
             ActivateRequest request = new ActivateRequest(dictionary);
             integra.sendRequest(request, out _);
 
-            return respData.ToString();
+            try { await AwaitReplyOrTimeout("202205232933-13", callback); }
+            finally
+            {
+                Disconnect();
+                myChannel.Dispose();
+            }
         }
 
         private void responseHandler(Response response)

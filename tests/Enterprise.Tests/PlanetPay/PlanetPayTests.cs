@@ -47,4 +47,12 @@ public class PlanetPayTests
         await Terminal().HandleTimeoutAsync("late-1", "LOC1", g => r = g);
         Assert.Equal(("A", "1200", "late-1"), (r["Result"], r["Amount"], r["RequesterTransRefNum"]));
     }
+
+    [Fact]
+    public async Task ActivateGivesTheTerminalsReply()
+    {
+        Dictionary<string, string> r = null;
+        await Terminal().Activate(g => r = g);
+        Assert.Equal(("A", "00"), (r["Result"], r["ResultReason"]));
+    }
 }
