@@ -19,6 +19,13 @@ public class ScriptTests
     }
 
     [Fact]
+    public void MathTruncateAndFraction_CutTowardZero()
+    {
+        Assert.Equal((2d, -2d), (Compile("Math.Truncate(2.3)", ScriptType.Double).Value(), Compile("Math.Truncate(-2.3)", ScriptType.Double).Value()));
+        Assert.Equal(0.3, Compile("Math.Fraction(2.3)", ScriptType.Double).Value(), 9);
+    }
+
+    [Fact]
     public void StringAndDateFunctions()
     {
         Assert.Equal("ABCyz", Compile("String.ToUpper(\"abc\") + String.SubStr(\"xyz\", 1)", ScriptType.String).sValue());

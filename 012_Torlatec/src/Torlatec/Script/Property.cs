@@ -683,8 +683,8 @@ namespace Torlatec.Script
 
         static double Truncate(double d) {
             if (d > 0)
-                return Math.Round(d + 0.4999);
-            return Math.Round(d - 0.4999);
+                return Math.Floor(d);
+            return Math.Ceiling(d);
         }
 
         public bool Evaluate() {
