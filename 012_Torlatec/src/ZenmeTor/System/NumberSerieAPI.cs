@@ -66,11 +66,11 @@ namespace ZenmeTor.System
         /// </summary>
         /// <param name="Serie">Serie value</param>
         /// <param name="Number">Value to be set</param>
-        public void SetNumber(string Serie,int Number)
+        public Task SetNumber(string Serie,int Number)
         {
             // SetNumber and CancelNumber share one server call; the last flag picks between
             // setting the series value and cancelling an issued number.
-            cancel(Serie, Number, true);
+            return cancel(Serie, Number, true);
         }
 
 
@@ -79,20 +79,20 @@ namespace ZenmeTor.System
         /// </summary>
         /// <param name="Serie">Series</param>
         /// <param name="Number">Number to cancel</param>
-        public void CancelNumber(string Serie, int Number)
+        public Task CancelNumber(string Serie, int Number)
         {
-            cancel(Serie, Number, false);
+            return cancel(Serie, Number, false);
         }
 
-        void cancel(string Serie, int Number, bool setNewVal)
+        Task cancel(string Serie, int Number, bool setNewVal)
         {
             var rq = InitCall(NumberSerieCancelNewNumberId);
             rq.write(Serie);
             rq.writeNum(Number);
             rq.write(setNewVal);
-            // The call returns void, so any error from the server is not passed back through this
-            // method.
-            CallVoid(rq);
+            // The call has no reply, so a failed send or connection faults the returned task; the
+            // server sends back no error code.
+            return CallVoid(rq);
         }
     }
 }
