@@ -885,7 +885,7 @@ namespace Torlatec.Common
             else if (val < 0)
             {
                 // Negative values are a 255 marker followed by the magnitude. -32768 has no
-                // positive Int16 counterpart, so it is written as 32767 and reads back as -32767.
+                // positive Int16 counterpart, so it is written as 32767 and reads back as -32511.
                 m.writeByte(255);
                 if (val > -32768)
                     writeShortId((Int16)(-val), m);
@@ -896,6 +896,7 @@ namespace Torlatec.Common
             {
                 // Values 128..32767 use two bytes: first byte is (val >> 8) + 128, clamped to 254
                 // so it never collides with the 255 negative marker. Example: 300 gives 129, 44.
+                // The format has no room above 32511, so 32512..32767 read back 256 lower.
                 var msb = (val >> 8) + 128;
                 m.writeByte(msb < 255 ? (byte)msb : (byte)254);
                 m.writeByte((byte)val);
