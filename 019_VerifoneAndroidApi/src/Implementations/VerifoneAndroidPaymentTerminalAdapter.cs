@@ -256,7 +256,8 @@ namespace VerifoneAndroidApi.Implementations
         private async void OnTerminalEvent(object? sender, TerminalEventArgs args)
         {
             // Every terminal message is forwarded as a status update; only user input requests
-            // also go to RequestUserInputAsync, whose response is not used here.
+            // also go to RequestUserInputAsync, whose response is not used here. When no callback
+            // is set or it throws, the request is answered as cancelled.
             StatusUpdated?.Invoke(this, args.Message);
 
             // Forward user input requests to the POS
@@ -269,7 +270,16 @@ namespace VerifoneAndroidApi.Implementations
                     InputData = userInputEvent
                 };
 
-                await RequestUserInputAsync(inputRequest);
+                try
+                {
+                    await RequestUserInputAsync(inputRequest);
+                }
+                catch (Exception ex)
+                {
+                    var response = userInputEvent.GenerateUserInputEventResponse();
+                    response.SetCancelled();
+                    await _terminal.SubmitUserInputResponseAsync(response);
+                }
             }
         }
         

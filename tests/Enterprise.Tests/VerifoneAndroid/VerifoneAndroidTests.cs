@@ -132,6 +132,18 @@ public class VerifoneAndroidTests : IDisposable
         }
     }
 
+    /// <summary>The terminal asks for input before a payment dialog has set the adapter's input callback.</summary>
+    [Fact]
+    public async Task OlderAdapterOutlivesAnInputRequestWithNoCallbackSet()
+    {
+        var adapter = new VerifoneAndroidPaymentTerminalAdapter();
+        Assert.True(await adapter.InstantiateTerminal(new() { ["VAIP"] = "terminal-adapter", ["VAUserId"] = "1", ["VAPassword"] = "1234" }, NullLogger.Instance));
+        new VerifoneAndroidApi.Core.CombinedListener(VerifoneAndroidApi.Core.VerifoneAndroidTerminal.Instance!)
+            .HandleUserInputEvent(new UserInputEvent { Type = "USER_INPUT_REQUESTED_EVENT" });
+        var payment = await adapter.PerformPayment(new VerifoneAndroidPaymentInput { Amount = 100 }).WaitAsync(TimeSpan.FromSeconds(30));
+        Assert.Equal(PaymentStatus.Completed, payment.Status);
+    }
+
     [Fact]
     public void StatusCodesAreClassified()
     {
