@@ -304,12 +304,12 @@ namespace PosExecutable.Controls
                     await api.LoadCache<GLVat>();
                     lines = await api.Query<DebtorInvoiceLines>(invoice);
 
-                    // An invoice without the XpressPayment user field was not created through this
-                    // till, so there are no payment records to print. The user is warned and
-                    // nothing is printed.
+                    // An invoice without the XpressPayment user field, or with it empty, was not
+                    // created through this till, so there are no payment records to print. The user
+                    // is warned and nothing is printed.
                     string? payid = ((DCInvoice)invoice).GetUserField("XpressPayment")?.ToString();
                     int row = 0;
-                    if (payid is not null)
+                    if (!string.IsNullOrEmpty(payid))
                     {
                         // The user field holds the payment header's row id as text. int.Parse
                         // throws if it is not a whole number.
