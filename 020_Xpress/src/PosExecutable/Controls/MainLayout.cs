@@ -168,6 +168,8 @@ namespace PosExecutable.Controls
                 p._Employee = ViewModel.ActiveEmployee.KeyStr;
             }
             c = await api.Insert(payments);
+            if (c != ErrorCodes.Succeeded)
+                new DialogPrompt("Failed to insert payment records with error " + c.ToString(), MessageType.Error, MessageButtons.Ok).ShowDialog();
 
             // If the posted invoice header lacks the XpressPayment user field, the link, reference
             // and store dimension are written onto the header again and saved with a separate
