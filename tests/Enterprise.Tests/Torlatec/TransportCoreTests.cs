@@ -77,6 +77,15 @@ public class TransportCoreTests
     }
 
     [Fact]
+    public void StoredFiltersTurnBackIntoTheTextTheyCameFrom()
+    {
+        var typed = new[] { "abc*", "*abc", "1..5", "!1..5" };
+        var pairs = typed.Select(f => PropValuePair.GenereteWhereElements(f[^1] == '5' ? "Qty" : "Name", f[^1] == '5' ? typeof(int) : typeof(string), f)).ToList();
+        global::Torlatec.ClientTools.Controls.FilterSortHelper.ConvertPropValuePair(pairs, out var filters, out _);
+        Assert.Equal(typed, filters.Select(f => f.UserInput));
+    }
+
+    [Fact]
     public void NumberConvertRules()
     {
         Assert.Equal((3L, -3L, 100L, 200L), (NumberConvert.ToLong(2.5), NumberConvert.ToLong(-2.5), NumberConvert.ToLong(149.4, true), NumberConvert.ToLong(150d, true)));

@@ -648,10 +648,14 @@ namespace Torlatec.ClientTools.Controls
                             strFilter += "<" + filterStr;
                             break;
                         case CompareOperator.StartsWith:
-                            strFilter += "*" + filterStr;
+                            strFilter += filterStr + "*";
                             break;
                         case CompareOperator.EndsWith:
-                            strFilter += filterStr + "*";
+                            strFilter += "*" + filterStr;
+                            break;
+                        case CompareOperator.Between:
+                        case CompareOperator.NotBetween:
+                            strFilter += filterStr + "..";
                             break;
                         case CompareOperator.Contains:
                             strFilter += "*" + filterStr + "*";
