@@ -180,8 +180,9 @@ namespace VerifoneApi
 
         /// <summary>
         /// Returns null when nothing is waiting, so the caller's loop can poll without blocking.
-        /// The eight-character prefix is read with a single Read call. NumberStyles.None rejects
-        /// signs and spaces, so a bad prefix throws instead of giving a wrong length.
+        /// The eight-character prefix and then the message are each read until complete, however
+        /// the text arrives. NumberStyles.None rejects signs and spaces, so a bad prefix throws
+        /// instead of giving a wrong length.
         /// </summary>
         public string GetMessageFromPoint(System.Threading.CancellationToken token)
         {
@@ -192,7 +193,13 @@ namespace VerifoneApi
                 if (!Stream.DataAvailable && Reader.Peek() < 0)
                     return null;
                 char[] prefixBuffer = new char[8];
-                Reader.Read(prefixBuffer, 0, 8);
+                for (int i = 0; i < 8;)
+                {
+                    int read = Reader.Read(prefixBuffer, i, 8 - i);
+                    if (read == 0)
+                        throw new EndOfStreamException("Connection closed before the full length prefix was received.");
+                    i += read;
+                }
                 Helpers.Globals.log4j.Log("prefixBuffer=" + new string(prefixBuffer), 3333, true);
                 if (!Int32.TryParse(new string(prefixBuffer), NumberStyles.None, CultureInfo.InvariantCulture, out int messageLength))
                     throw new InvalidDataException("Invalid message length prefix: " + new string(prefixBuffer));

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using Helpers;
 using VerifoneApi;
 using VerifonePointTerminal;
@@ -44,5 +46,24 @@ public class VerifoneTerminalTests
         var paym = await monitor.WaitAsync(TimeSpan.FromSeconds(60));
         Assert.Equal(1, paym.statusesDeserialized[0].statusValue);
         Assert.Null(api.MerchantSlip);
+    }
+
+    [Fact]
+    public async Task AReplyWhoseLengthArrivesInTwoPiecesIsRead()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, PointTerminal.Port);
+        listener.Start();
+        try
+        {
+            var api = Till();
+            var monitor = api.MonitorPaymentAsync(await api.pay(700, "Kassi 1"));
+            using var client = await listener.AcceptTcpClientAsync();
+            await client.GetStream().WriteAsync("0000"u8.ToArray());
+            await Task.Delay(300);
+            await client.GetStream().WriteAsync("0007<busy/>"u8.ToArray());
+            var paym = await monitor.WaitAsync(TimeSpan.FromSeconds(30));
+            Assert.Equal((2, "Posi í notkun"), (paym.statusesDeserialized[0].statusValue, paym.statusesDeserialized[0].statusDescription));
+        }
+        finally { listener.Stop(); }
     }
 }
