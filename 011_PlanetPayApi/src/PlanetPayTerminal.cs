@@ -211,7 +211,10 @@ namespace PlanetPayApi
             ActivateRequest request = new ActivateRequest(dictionary);
             integra.sendRequest(request, out _);
 
-            try { await AwaitReplyOrTimeout("202205232933-13", callback); }
+            try
+            {
+                await AwaitReplyOrTimeout("202205232933-13", callback);
+            }
             finally
             {
                 Disconnect();
